@@ -1,0 +1,177 @@
+using System;
+using System.Runtime.InteropServices;
+using System.Text;
+using com.gardetix.engine;
+using com.gardetix.impl.engine;
+using com.gardetix.text;
+
+namespace com.gardetix.impl.text
+{
+/// <summary>
+/// Marshals lexicon word edits and listing to native interface 351.
+/// </summary>
+public sealed class ILexiconInvoker
+{
+  [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
+  [return: MarshalAs(UnmanagedType.U1)]
+  unsafe delegate bool AddWordD(void* engine, void* target, void* charset, voString* str);
+
+  [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
+  unsafe delegate void* GetWordsD(void* engine, void* target);
+
+  [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
+  [return: MarshalAs(UnmanagedType.U1)]
+  unsafe delegate bool RemoveWordD(void* engine, void* target, void* charset, voString* str,
+    bool* removed);
+
+  /// <summary>
+  /// Interface id. The calls below use the literal 351.
+  /// </summary>
+  const int IFACE = 351;
+
+  /// <summary>
+  /// Function indices within interface 351; they must match the native slot order.
+  /// </summary>
+  const int ADD_WORD = 0;
+  const int GET_WORDS = 1;
+  const int REMOVE_WORD = 2;
+
+  public ILexiconInvoker()
+  {
+  }
+
+  /// <summary>
+  /// Adds one word, sent as UTF-8 with a null charset. An empty word is rejected before the native
+  /// call.
+  /// </summary>
+  public unsafe void AddWord(EngineObject target, string word)
+  {
+    if ((object) target == null)
+      throw new NullReferenceException("invalid target: null is not allowed");
+    if (word == null)
+      throw new NullReferenceException("invalid word: null is not allowed");
+    if (word.Length == 0)
+      throw new ArgumentException("invalid word: empty string is not allowed");
+    void* engine = target.Engine.NativeReference;
+    void* target1 = target.NativeReference;
+    var delegateForInterfaceFunction = Library.GetDelegateForInterfaceFunction<AddWordD>(engine, target1, 351, 0);
+    voString voString = new voString();
+    byte[] bytes = Encoding.UTF8.GetBytes(word);
+    fixed (byte* bytes1 = bytes)
+    {
+      voString.bytes = bytes1;
+      // Byte count of the UTF-8 form, which can exceed word.Length.
+      voString.byteCount = new UIntPtr((ulong) bytes.Length);
+      if (delegateForInterfaceFunction(engine, target1, (void*) null, &voString))
+        return;
+      Library.GetError(engine);
+    }
+  }
+
+  /// <summary>
+  /// Adds a word given as bytes in the given charset.
+  /// </summary>
+  public unsafe void AddWord(EngineObject target, Charset charset, byte[] word)
+  {
+    if ((object) target == null)
+      throw new NullReferenceException("invalid target: null is not allowed");
+    if ((object) charset == null)
+      throw new NullReferenceException("invalid charset: null is not allowed");
+    if (word == null)
+      throw new NullReferenceException("invalid word: null is not allowed");
+    if (word.Length == 0)
+      throw new ArgumentException("invalid word: empty string is not allowed");
+    Library.CheckEngine((IEngineObject) target, (IEngineObject) charset);
+    void* engine = target.Engine.NativeReference;
+    void* target1 = target.NativeReference;
+    void* nativeReference = charset.NativeReference;
+    var delegateForInterfaceFunction = Library.GetDelegateForInterfaceFunction<AddWordD>(engine, target1, 351, 0);
+    voString voString = new voString();
+    fixed (byte* bytes = word)
+    {
+      voString.bytes = bytes;
+      voString.byteCount = new UIntPtr((ulong) word.Length);
+      if (delegateForInterfaceFunction(engine, target1, nativeReference, &voString))
+        return;
+      Library.GetError(engine);
+    }
+  }
+
+  /// <summary>
+  /// Returns an iterator over the lexicon's words, wrapped from the native handle.
+  /// </summary>
+  public unsafe WordIterator GetWords(EngineObject target)
+  {
+    if ((object) target == null)
+      throw new NullReferenceException("invalid target: null is not allowed");
+    Engine engine1 = target.Engine;
+    void* engine2 = engine1.NativeReference;
+    void* target1 = target.NativeReference;
+    void* num = Library.GetDelegateForInterfaceFunction<GetWordsD>(engine2, target1, 351, 1)(engine2, target1);
+    // A null handle signals failure, so the engine's pending error goes to Library.GetError.
+    if ((IntPtr) num == IntPtr.Zero)
+      Library.GetError(engine2);
+    return (WordIterator) EngineObjectFactory.Create(engine1, num);
+  }
+
+  /// <summary>
+  /// Returns whether the word was present and removed. The call itself succeeding does not imply
+  /// removal.
+  /// </summary>
+  public unsafe bool RemoveWord(EngineObject target, string word)
+  {
+    if ((object) target == null)
+      throw new NullReferenceException("invalid target: null is not allowed");
+    if (word == null)
+      throw new NullReferenceException("invalid word: null is not allowed");
+    if (word.Length == 0)
+      throw new ArgumentException("invalid word: empty string is not allowed");
+    void* engine = target.Engine.NativeReference;
+    void* target1 = target.NativeReference;
+    var delegateForInterfaceFunction = Library.GetDelegateForInterfaceFunction<RemoveWordD>(engine, target1, 351, 2);
+    voString voString = new voString();
+    byte[] bytes = Encoding.UTF8.GetBytes(word);
+    // Written by the native call through &removed. Its value is only meaningful when that call
+    // returns true.
+    bool removed;
+    fixed (byte* bytes1 = bytes)
+    {
+      voString.bytes = bytes1;
+      voString.byteCount = new UIntPtr((ulong) bytes.Length);
+      if (!delegateForInterfaceFunction(engine, target1, (void*) null, &voString, &removed))
+        Library.GetError(engine);
+    }
+    return removed;
+  }
+
+  /// <summary>
+  /// Byte-array form of RemoveWord, in the given charset.
+  /// </summary>
+  public unsafe bool RemoveWord(EngineObject target, Charset charset, byte[] word)
+  {
+    if ((object) target == null)
+      throw new NullReferenceException("invalid target: null is not allowed");
+    if ((object) charset == null)
+      throw new NullReferenceException("invalid charset: null is not allowed");
+    if (word == null)
+      throw new NullReferenceException("invalid word: null is not allowed");
+    if (word.Length == 0)
+      throw new ArgumentException("invalid word: empty string is not allowed");
+    Library.CheckEngine((IEngineObject) target, (IEngineObject) charset);
+    void* engine = target.Engine.NativeReference;
+    void* target1 = target.NativeReference;
+    void* nativeReference = charset.NativeReference;
+    var delegateForInterfaceFunction = Library.GetDelegateForInterfaceFunction<RemoveWordD>(engine, target1, 351, 2);
+    voString voString = new voString();
+    bool removed;
+    fixed (byte* bytes = word)
+    {
+      voString.bytes = bytes;
+      voString.byteCount = new UIntPtr((ulong) word.Length);
+      if (!delegateForInterfaceFunction(engine, target1, nativeReference, &voString, &removed))
+        Library.GetError(engine);
+    }
+    return removed;
+  }
+}
+}

@@ -1,0 +1,102 @@
+using System;
+using System.Runtime.InteropServices;
+using com.gardetix.engine;
+using com.gardetix.impl.engine;
+using com.gardetix.text;
+
+namespace com.gardetix.impl.text
+{
+/// <summary>
+/// Segment-specific calls on interface 356. Slots 0 to 2 come from the IIteratorInvoker base class,
+/// so these start at 3.
+/// </summary>
+public sealed class ISegmentIteratorInvoker : IIteratorInvoker
+{
+  [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
+  unsafe delegate void* GetCandidatesD(void* engine, void* target);
+
+  [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
+  [return: MarshalAs(UnmanagedType.U1)]
+  unsafe delegate bool GetInputRangeD(void* engine, void* target, voInputRange* range);
+
+  [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
+  unsafe delegate float GetObservationScoreD(void* engine, void* target);
+
+  [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
+  unsafe delegate int GetSelectedCandidateIndexD(void* engine, void* target);
+
+  const int IFACE = 356;
+
+  const int GET_INPUT_RANGE = 3;
+  const int GET_SELECTED_CANDIDATE_INDEX = 4;
+  const int GET_OBSERVATION_SCORE = 5;
+  const int GET_CANDIDATES = 6;
+
+  public ISegmentIteratorInvoker()
+  {
+  }
+
+  /// <summary>
+  /// Two-pass query: the first call reports only the element count, the second fills an array of
+  /// that size.
+  /// </summary>
+  public unsafe voInputRangeElement[] GetInputRange(EngineObject target)
+  {
+    if ((object) target == null)
+      throw new NullReferenceException("invalid target: null is not allowed");
+    void* engine1 = target.Engine.NativeReference;
+    void* target1 = target.NativeReference;
+    var delegateForInterfaceFunction = Library.GetDelegateForInterfaceFunction<GetInputRangeD>(engine1, target1, 356, 3);
+    voInputRange voInputRange = new voInputRange();
+    // A zero count with null elements asks the engine for the count only.
+    voInputRange.count = 0U;
+    if (!delegateForInterfaceFunction(engine1, target1, &voInputRange))
+      Library.GetError(engine1);
+    voInputRangeElement[] inputRangeElementArray = new voInputRangeElement[(int) voInputRange.count];
+    // The array stays pinned while native code writes the elements into it.
+    fixed (voInputRangeElement* elementPtr = inputRangeElementArray)
+    {
+      voInputRange.elements = elementPtr;
+      if (!delegateForInterfaceFunction(engine1, target1, &voInputRange))
+        Library.GetError(engine1);
+      return inputRangeElementArray;
+    }
+  }
+
+  public unsafe int GetSelectedCandidateIndex(EngineObject target)
+  {
+    if ((object) target == null)
+      throw new NullReferenceException("invalid target: null is not allowed");
+    void* engine = target.Engine.NativeReference;
+    void* target1 = target.NativeReference;
+    // Slot 4. -1 signals failure.
+    int num = Library.GetDelegateForInterfaceFunction<GetSelectedCandidateIndexD>(engine, target1, 356, 4)(engine, target1);
+    if (num == -1)
+      Library.GetError(engine);
+    return num;
+  }
+
+  public unsafe float GetObservationScore(EngineObject target)
+  {
+    if ((object) target == null)
+      throw new NullReferenceException("invalid target: null is not allowed");
+    void* engine = target.Engine.NativeReference;
+    void* target1 = target.NativeReference;
+    float f = Library.GetDelegateForInterfaceFunction<GetObservationScoreD>(engine, target1, 356, 5)(engine, target1);
+    if ((double) f < 0.0)
+      Library.GetError(engine);
+    return f;
+  }
+
+  public unsafe CandidateIterator GetCandidates(EngineObject target)
+  {
+    Engine engine1 = target.Engine;
+    void* engine2 = engine1.NativeReference;
+    void* target1 = target.NativeReference;
+    void* num = Library.GetDelegateForInterfaceFunction<GetCandidatesD>(engine2, target1, 356, 6)(engine2, target1);
+    if ((IntPtr) num == IntPtr.Zero)
+      Library.GetError(engine2);
+    return (CandidateIterator) EngineObjectFactory.Create(engine1, num);
+  }
+}
+}

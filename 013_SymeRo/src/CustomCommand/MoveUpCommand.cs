@@ -1,0 +1,24 @@
+using System.Windows.Input;
+
+namespace SymeRo.CustomCommand
+{
+    /// <summary>
+    /// Ctrl+Oem4 (the left-bracket key on US layouts) is registered, but Execute is empty.
+    /// </summary>
+    public class MoveUpCommand : RoutedCommand
+    {
+        public MoveUpCommand()
+        {
+            InputGestures.Add(new KeyGesture(Key.Oem4,ModifierKeys.Control));
+        }
+
+        public void Execute(object sender, ExecutedRoutedEventArgs e)
+        {
+        }
+
+        public void CanExecute(object sender, CanExecuteRoutedEventArgs e)
+        {
+            e.CanExecute = true;
+        }
+    }
+}

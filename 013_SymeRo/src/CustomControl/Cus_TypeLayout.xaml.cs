@@ -1,0 +1,30 @@
+using System.IO.Compression;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Forms;
+using System.Windows.Threading;
+using DrawView_UIResource;
+using System.Diagnostics.CodeAnalysis;
+using SymeRo.LRSSControl;
+using Microsoft.Win32;
+using DrawView_CommonLib;
+using DrawView_CommonLib.ExportWholeFile;
+using NPOI.SS.UserModel;
+using System.Windows.Media.Animation;
+using SymeRo.Common;
+using SymeRo.Utilities;
+
+namespace SymeRo.CustomControl
+{
+    public partial class Cus_TypeLayout : System.Windows.Controls.UserControl
+    {
+        /// <summary>
+        /// Builds the object order, alignment, grouping, locking, rotation and pane buttons from
+        /// XAML; no click handlers are attached here.
+        /// </summary>
+        public Cus_TypeLayout()
+        {
+            InitializeComponent();
+        }
+    }
+}

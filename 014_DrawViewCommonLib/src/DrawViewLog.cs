@@ -1,0 +1,81 @@
+using System;
+using System.IO;
+using log4net;
+
+namespace DrawView_CommonLib
+{
+    /// <summary>
+    /// Write Log File
+    /// </summary>
+    public class DrawViewLog
+    {
+        /// <summary>
+        /// DrawViewLog
+        /// </summary>
+        private static  ILog log = null;
+        /// <summary>
+        /// write log
+        /// </summary>
+        public static void WriteLog()
+        {
+            // Writes one fixed test entry at each level; it takes no input.
+            log.Error("Error",new Exception("Failed Load App!"));
+            log.Fatal("Fatal", new Exception("System is Dead!"));
+            log.Info("This is Info!");
+            log.Debug("This is Debug");
+            log.Warn("This is Warn!!");
+        }
+        /// <summary>
+        /// write log
+        /// </summary>
+        public static void WriteLog(string logContent)
+        {
+            log.Info(logContent);
+        }
+        /// <summary>
+        /// write log
+        /// </summary>
+        public static void WriteLog(object type, string logContent)
+        {
+            // Throws if type is null; the type text and the content are joined with no separator.
+            log.Info(type.ToString()+logContent);
+        }
+        /// <summary>
+        /// write log
+        /// </summary>
+        public static void WriteLog(EnumlogType logType,string logContent)
+        {
+            // The content is wrapped in an Exception so it is written with the exception output as
+            // well as the fixed message. Any value without a case, including a debug level if the
+            // enum has one, is dropped without a log entry.
+            switch (logType)
+            {
+                case EnumlogType.error:
+                    log.Error("Error", new Exception(logContent));
+                    break;
+                case EnumlogType.fatal:
+                    log.Fatal("Fatal", new Exception(logContent));
+                    break;
+                case EnumlogType.info:
+                    log.Info("This is Info!",new Exception(logContent));
+                    break;
+                case EnumlogType.warn:
+                    log.Warn("This is Warn!!", new Exception(logContent));
+                    break;
+                default:
+                    break;
+            }
+
+        }
+
+        /// <summary>
+        /// Runs before the first WriteLog call, so log is never null inside these methods. Output
+        /// depends on the log4net configuration for the "logerror" logger; without one, nothing is
+        /// written.
+        /// </summary>
+        static DrawViewLog()
+        {
+            log = LogManager.GetLogger("logerror");
+        }
+    }
+}

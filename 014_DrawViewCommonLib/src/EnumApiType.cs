@@ -1,0 +1,26 @@
+namespace DrawView_CommonLib
+{
+    /// <summary>
+    /// API请求类型
+    /// </summary>
+    public enum EnumApiType
+    {
+        /// <summary>
+        /// Only Upload is pinned to 0; the others follow in order, e.g. teacher is 3 and
+        /// DatDeviceinfo 12.
+        /// </summary>
+        Upload = 0,
+        Picture,
+        oauth2,
+        teacher,
+        Courseware,
+        Grade,
+        Subject,
+        Otheritem,
+        Resources,
+        Collection,
+        Storagespace,
+        DatRunlog,
+        DatDeviceinfo
+    }
+}
