@@ -422,7 +422,7 @@ namespace DrawViewService
         private void InitializeComponent()
         {
             components = new System.ComponentModel.Container();
-            this.ServiceName = "DrawVidewService";
+            this.ServiceName = "DrawViewService";
         }
         #endregion
     }
