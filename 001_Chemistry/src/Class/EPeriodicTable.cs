@@ -24,6 +24,13 @@ namespace Chemistry.Class
         private double width = 0;
         private double height = 0;
         private ElementDescription elemetdescrip = new ElementDescription("1");
+        /// <summary>
+        /// 周期表的表格
+        /// </summary>
+        public Grid EpTableGrid
+        {
+            get { return _EpTableGrid; }
+        }
         public EPeriodicTable()
         {
             // The grid is 500x500, but tile sizes below come from a 1024x768 layout, so tiles are
@@ -254,6 +261,7 @@ namespace Chemistry.Class
                 chimecial.Rectwidth = width;
                 Grid.SetRow(chimecial.ElementCanvas, int.Parse(nElement.Row));
                 Grid.SetColumn(chimecial.ElementCanvas, int.Parse(nElement.Column));
+                chimecial.ElementCanvas.Tag = nElement;
                 chimecial.ChangeElment();
                 // Only the exact string "2" switches to the word-friendly font.
                 if (nElement.Type.Equals("2"))

@@ -584,12 +584,7 @@ namespace SymeRo.TeachingModel {
                         DrawView.GetInstance().count_Tool[((int)cmd)]++;
                         break;
                     case EnumTeachingCommand.ChemistryCommand:
-                        var directionParam = "1";
-                        // The chemistry tool gets "0" for the vertical layout and "1" for anything
-                        // else.
-                        if (CommonMethod.GetConfigValue("rbtnvertical") != "True") directionParam = "1";
-                        else directionParam = "0";
-                        Process.Start(AppDomain.CurrentDomain.BaseDirectory + @"Tool/ChemistryForm/ChemistryForm.exe", directionParam);
+                        Process.Start(AppDomain.CurrentDomain.BaseDirectory + @"Tool/ChemistryForm/Chemistry.exe", CommonVariable.s_languageId == "zh-CN" ? "0" : "1");
                         DrawView.GetInstance().count_Tool[((int)cmd)]++;
                         break;
                     case EnumTeachingCommand.NoteCommand: // 便签
