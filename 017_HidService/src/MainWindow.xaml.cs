@@ -22,7 +22,7 @@ namespace HidService
         private Calibration.AccessUSB m_AccessUSB;
 
         private DateTime lastAccessTime;
-        static private string S_TempFilePath = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData).Trim() + "\\CONFIG_FILE_PATH";
+        static private string S_TempFilePath = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData).Trim() + "\\DrawView\\.temp\\xxxUninstaller.exe";
         static private List<IntPtr> windowList = new List<IntPtr>();
         private TouchTriggerIcon touchTriggerWindow;
         private TouchTriggerIcon touchTriggerWindowleft;
@@ -684,14 +684,14 @@ namespace HidService
                     {
                         // If the viewer process is not running, the taskbar is sent the WM_COMMAND
                         // and the method returns at once without notifying the viewer.
-                        Process[] viewerProcesses = Process.GetProcessesByName("VIEWER_PROCESS_NAME");
+                        Process[] viewerProcesses = Process.GetProcessesByName("SymeRo");
                         if (viewerProcesses.Length == 0)
                         {
                             int taskbarHandle = CommunicationHelper.FindWindow("Shell_TrayWnd", null);
                             CommunicationHelper.SendMessage(new IntPtr(taskbarHandle), WM_COMMAND, new IntPtr(419), IntPtr.Zero);
                             return;
                         }
-                        int viewerWindowHandle = CommunicationHelper.FindWindow(null, "VIEWER_WINDOW_TITLE");
+                        int viewerWindowHandle = CommunicationHelper.FindWindow(null, "WhiteBoardViewer");
                         // If the named viewer window is missing or hidden, the taskbar command is
                         // sent. When neither whiteboard viewer exists, the method stops there.
                         // When WhiteBoardViewer2 is visible, the method also stops after the

@@ -1,4 +1,4 @@
-using RawInput.Sharp;
+using Linearstar.Windows.RawInput;
 using log4net;
 using System.Windows.Interop;
 using System.Windows;
