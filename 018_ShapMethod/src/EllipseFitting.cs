@@ -139,8 +139,9 @@ namespace ShapMethod
         }
 
         //根据拟合的椭圆收到的坐标，返回椭圆长轴，短轴，矩阵，中心点X信息。
-        public static void GetEllipseFeature(Vector2F[] temp_points, ref System.Windows.Media.Matrix matrix, ref double long_axi, ref double short_axi)
+        public static void GetEllipseFeature(Vector2F[] temp_points, out System.Windows.Media.Matrix matrix, out double long_axi, out double short_axi)
         {
+            long_axi = short_axi = 0;
             // The axes come from the minimum-area rectangle around the hull of the sampled points,
             // not from pvec. The sides are halved to semi-axes, so a 200 × 120 rectangle gives 100
             // and 60.
@@ -168,10 +169,11 @@ namespace ShapMethod
         /// <param name="Direct">椭圆扫描方向 SweepDirection</param>
         /// <param name="rotatoAngle">输出的椭圆旋转角度 double</param>
         /// <param name="ptsOnArc">椭圆弧上的点 Vector2F[]</param>
-        public static void GetArcOnEllipseFeature(Vector2F[] Points, Vector2F[] temp_points, ref double long_axi, ref double short_axi,
-                                                  ref Point fistpt, ref Point endPt, ref bool islargArc, ref SweepDirection Direct, ref double rotatoAngle, ref Vector2F[] ptsOnArc,
-                                                 ref Point ptLineStart,ref Point ptLineEnd)
+        public static void GetArcOnEllipseFeature(Vector2F[] Points, Vector2F[] temp_points, out double long_axi, out double short_axi,
+                                                  out Point fistpt, out Point endPt, out bool islargArc, out SweepDirection Direct, out double rotatoAngle, out Vector2F[] ptsOnArc,
+                                                 out Point ptLineStart,out Point ptLineEnd)
         {
+            long_axi = short_axi = 0; ptLineStart = new Point();
             Vector2F[] model_Contour = MathEx.ConvexHull(temp_points);
             Vector2F[] rect = new Vector2F[4];
             MathEx.MinAreaEnclosingRectangle(model_Contour, ref rect, ref long_axi, ref short_axi);
@@ -272,9 +274,10 @@ namespace ShapMethod
         /// <param name="islargArc">判断椭圆弧大弧小弧 bool</param>
         /// <param name="Direct">椭圆扫描方向 SweepDirection</param>
         /// <param name="rotatoAngle">输出的椭圆旋转角度 double</param>
-        public static void GetArcOnEllipseFeature(Vector2F[] Points, Vector2F[] temp_points, ref double long_axi, ref double short_axi,
-                                                  ref Point fistpt, ref Point endPt, ref bool islargArc, ref SweepDirection Direct, ref double rotatoAngle)
+        public static void GetArcOnEllipseFeature(Vector2F[] Points, Vector2F[] temp_points, out double long_axi, out double short_axi,
+                                                  out Point fistpt, out Point endPt, out bool islargArc, out SweepDirection Direct, out double rotatoAngle)
         {
+            long_axi = short_axi = 0;
             // These are the same steps as the overload above, without isAnti or the construction
             // line.
             Vector2F[] model_Contour = MathEx.ConvexHull(temp_points);
