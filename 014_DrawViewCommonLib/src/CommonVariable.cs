@@ -160,5 +160,33 @@ namespace DrawView_CommonLib
         /// Page number
         /// </summary>
         public static int saveindex = 0;
+        /// <summary>
+        /// Name of the printer that documents are printed to when they are imported as pages
+        /// </summary>
+        public static string PDFPrinterName = string.Empty;
+        /// <summary>
+        /// Key between the parts of a share request
+        /// </summary>
+        public static string gs_InterUrlSplit = string.Empty;
+        /// <summary>
+        /// Signed-in user name
+        /// </summary>
+        public static string gs_userName = string.Empty;
+        /// <summary>
+        /// Current lesson id
+        /// </summary>
+        public static string m_sLessonID = string.Empty;
+        /// <summary>
+        /// Separator between a courseware's temp folder and its file names
+        /// </summary>
+        public static string mstrFileSeperator = "\\";
+        /// <summary>
+        /// Device information (names the device picture)
+        /// </summary>
+        public static string s_DeviceInfo = string.Empty;
+        /// <summary>
+        /// Resource key of the tip shown when a media file can't be added (the one MediaManager shows)
+        /// </summary>
+        public static string s_TipKey = "str_ImportTime";
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using log4net;
+using log4net.Config;
 
 namespace DrawView_CommonLib
 {
@@ -69,12 +70,12 @@ namespace DrawView_CommonLib
         }
 
         /// <summary>
-        /// Runs before the first WriteLog call, so log is never null inside these methods. Output
-        /// depends on the log4net configuration for the "logerror" logger; without one, nothing is
-        /// written.
+        /// Runs before the first WriteLog call, so log is never null inside these methods. It loads
+        /// log4net.config from the program's folder, which sends the "logerror" logger to its file.
         /// </summary>
         static DrawViewLog()
         {
+            XmlConfigurator.Configure(new FileInfo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "log4net.config")));
             log = LogManager.GetLogger("logerror");
         }
     }

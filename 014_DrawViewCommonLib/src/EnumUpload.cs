@@ -29,6 +29,14 @@ namespace DrawView_CommonLib
         /// <summary>
         /// 新的文件上传
         /// </summary>
-        UploadFileNew
+        UploadFileNew,
+
+        media,
+        Courseware,
+        image,
+        flash,
+        Upload,
+        MainFile,
+        ClickUpload
     }
 }

@@ -12,6 +12,13 @@ namespace DrawView_CommonLib
         error = 0,
         fatal = 1,
         info = 2,
-        warn = 3
+        warn = 3,
+        // The spellings SymeRo uses: the three error names are the error level; Debug and System
+        // are levels of their own.
+        Error = error,
+        ERROR = error,
+        ErrorLog = error,
+        Debug = 4,
+        System = 5
     }
 }

@@ -116,7 +116,7 @@ namespace DrawView_CommonLib
         {
             // An empty or blank setting falls back to "zh-CN", the same default as
             // CommonVariable.s_languageId.
-            string curLanguageId = CommonMethod.GetConfigValue("language");
+            string curLanguageId = CommonMethod.GetConfigValue("LanguageId");
             if(string.IsNullOrWhiteSpace(curLanguageId))
             {
                 curLanguageId = "zh-CN";
