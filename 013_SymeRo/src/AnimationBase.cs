@@ -4,11 +4,9 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using Lierda.WPFHelper;
 using System.Windows.Media.Effects;
 using Newtonsoft.Json.Linq;
 using SymeRo.DrawViewPage;
-using SymeRo.SeniorAnimationHelp;
 
 namespace SymeRo
 {

@@ -8,7 +8,6 @@ using System.IO;
 using System.Windows.Media;
 using System.Windows.Threading;
 using SymeRo.LoginWin;
-using SymeRo.LoginWin.ViewModel;
 using SymeRo.SaveOpen;
 using SymeRo.TeachingModel;
 using SymeRo.DrawViewPage;
@@ -22,9 +21,7 @@ using System.Diagnostics;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using DrawView_CommonLib;
-using SymeRo.TeachingModel.ViewModel;
 using ICSharpCode.SharpZipLib.Zip;
-using DrawView_UIResource.ViewModel;
 using System.Net.NetworkInformation;
 using System.Management;
 using Newtonsoft.Json;
@@ -796,13 +793,13 @@ namespace SymeRo
             // paths leave m_start empty.
             DrawView.GetInstance().m_start = DateTime.Now.ToLocalTime().ToString("yyyy-MM-dd HH:mm:ss");
 
-            if (!Directory.Exists((string)RootDirectory))
+            if (Directory.Exists((string)RootDirectory))
             {
-                Directory.Delete((string)RootDirectory);
+                Directory.Delete((string)RootDirectory, true);
             }
-            if (!Directory.Exists((string)RootDirectoryTemp))
+            if (Directory.Exists((string)RootDirectoryTemp))
             {
-                Directory.Delete((string)RootDirectoryTemp);
+                Directory.Delete((string)RootDirectoryTemp, true);
             }
             if (!Directory.Exists(CommonVariable.s_TempFilePath + "InitTemp"))
             {

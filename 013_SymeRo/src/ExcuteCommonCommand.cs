@@ -2,15 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Microsoft.Win32;
-using SymeRo.SkinManage;
 using SymeRo.CustomCommand;
-using SymeRo.Common;
 using SymeRo.DrawViewMedia;
 using SymeRo.DrawViewShape;
 using SymeRo.DrawViewPage;
-using SymeRo.DrawViewTools;
 using SymeRo.RecoderAction;
-using SymeRo.DrawViewData;
 using SymeRo.CustomControl;
 using SymeRo.SaveOpen;
 using SymeRo.CourseMana;
@@ -29,9 +25,7 @@ using SymeRo.DrawViewTable;
 using SymeRo.TextNode;
 using SymeRo.DrawViewFormulas;
 using SymeRo.MathFormulas;
-using DrawView;
 using LRSS;
-using SimpleUpdater;
 
 namespace SymeRo
 {

@@ -7,9 +7,7 @@ using System.IO;
 using System.Windows.Automation.Peers;
 using System.Windows.Automation.Provider;
 using DrawView_UIResource;
-using Lierda.Paint.FuzzyLogic;
 using LRSS;
-using Shap_Method;
 using Path = System.Windows.Shapes.Path;
 
 namespace SymeRo

@@ -1,9 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using SymeRo.CommApp;
-using SymeRo.CommTool;
-using SymeRo.ControlPlusIn;
 using System.Windows.Threading;
 using System.Windows.Controls.Primitives;
 using System.Windows.Markup;

@@ -3,10 +3,6 @@ using System.Windows.Controls;
 using DrawView_UIResource;
 using SymeRo.DrawViewMedia;
 using DrawView_CommonLib.DrawViewShape;
-using ChartingWindow;
-using SymeRo.ViewModel;
-using SymeRo.CommandHandler;
-using GL.ShapeModel;
 
 namespace SymeRo.CustomControl
 {

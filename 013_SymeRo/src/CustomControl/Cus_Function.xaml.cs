@@ -1,4 +1,3 @@
-using GL.UIResource.CustomControl;
 using SymeRo.LoginWin;
 using System.Windows.Controls;
 using System.Windows.Input;

@@ -8,19 +8,7 @@ namespace SymeRo.CustomControl
 	using System.Windows.Media;
 	using DrawView_CommonLib;
 	using DrawView_UIResource;
-	using DrawView_OperatLog;
-	using SymeRo.UIResource;
-	using SymeRo.CustomControl.ControlEntity;
 	using SymeRo.TeachingModel;
-	using DrawView_Page;
-	using DrawView_ExcuteCommand;
-	using DrawView_MainView;
-	using DrawView_BindXml;
-	using DrawView_Stroke;
-	using MAB_Learning;
-	using DrawView;
-	using Entity;
-    using SymeRo.TeachingModel.Entity;
 
     /// <summary>
     ///  主菜单栏

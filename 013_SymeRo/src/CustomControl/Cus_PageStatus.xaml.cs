@@ -4,25 +4,10 @@ namespace SymeRo.CustomControl
 	using System.Windows;
 	using System.Windows.Controls;
 	using System.Windows.Media;
-	using DrawView;
 	using DrawView_CommonLib;
-	using DrawView_ExcuteCommand;
 	using DrawView_UIResource;
-	using SymeRo.UIResource;
-	using DrawView_Expression;
-	using DrawView_OperatLog;
-	using DrawView_Stroke;
-	using DrawView_MainView;
-	using DrawView_Page;
-	using DrawView_Shape.GraphEntity;
-	using DrawView_Operat;
-	using DrawView_Shape;
-	using SymeRo.CustomControl.ControlEntity;
-	using DrawView_Shape.StrokeEntity;
-	using DrawView_BindXml;
 	using System.Drawing.Imaging;
 	using System.Windows.Ink;
-	using DrawView_Entity;
 	using Image = System.Drawing.Image;
 
     /// <summary>

@@ -9,7 +9,6 @@ using System.Windows.Media;
 using System.Windows.Media.Effects;
 using System.Windows.Shapes;
 using DrawView_UIResource;
-using Enumerations;
 using SymeRo;
 using SymeRo.TextNode;
 using Microsoft.Web.WebView2.Wpf;

@@ -5,14 +5,11 @@ using System.Windows.Forms;
 using System.Windows.Threading;
 using DrawView_UIResource;
 using System.Diagnostics.CodeAnalysis;
-using SymeRo.LRSSControl;
 using Microsoft.Win32;
 using DrawView_CommonLib;
 using DrawView_CommonLib.ExportWholeFile;
 using NPOI.SS.UserModel;
 using System.Windows.Media.Animation;
-using SymeRo.Common;
-using SymeRo.Utilities;
 
 namespace SymeRo.CustomControl
 {

@@ -7,7 +7,6 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Windows.Threading;
 using DrawView_CommonLib;
-using SymeRo.Utility;
 using System.Runtime.CompilerServices;
 
 namespace SymeRo.CustomControl

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Controls;
 using System.Windows.Input;
-using SymeRo.Utility;
 using System.Runtime.CompilerServices;
 
 namespace SymeRo.CustomControl

@@ -5,7 +5,6 @@ using SymeRo.DrawViewPage;
 using System.Windows.Ink;
 using System.Xml.Linq;
 using DrawView_CommonLib;
-using SymeRo.DocumentDisPlayPage;
 using System.Xml.Serialization;
 using SymeRo.DrawViewPage;
 using DrawView_UIResource;

@@ -1,6 +1,5 @@
 using DrawView_CommonLib;
 using DrawView_UIResource;
-using SymeRo.Utilities;
 using NPOI.XWPF.UserModel;
 using System;
 using System.Collections.Generic;

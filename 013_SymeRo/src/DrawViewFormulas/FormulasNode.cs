@@ -1,6 +1,4 @@
-using Iboard_CorcInteraction;
 using SymeRo.CustomCommand;
-using SymeRo.CustomVisual;
 using SymeRo.DrawViewPage;
 using SymeRo.MathFormulas;
 using SymeRo.TeachingModel;

@@ -3,8 +3,6 @@
 using SymeRo.CustomCommand;
 using DrawView_CommonLib;
 using SymeRo.DrawViewPage;
-using SymeRo.InkCanvasEx;
-using SymeRo.PropertyTreeLib;
 using SymeRo.TeachingModel;
 using System;
 using System.Collections.Generic;

@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using System.Windows;
 using DrawView_CommonLib;
 using System.Windows.Media;
-using Lierda.WPFHelper;
 
 namespace SymeRo.DrawViewMedia
 {

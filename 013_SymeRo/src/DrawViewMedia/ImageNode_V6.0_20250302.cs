@@ -1,9 +1,6 @@
-using com.garbetia.Iboard.CommunicationProtocol;
 using Microsoft.Web.WebView2.Core;
-using MoonPdfLib.DrawViewTool;
 using NPOI.HSSF.UserModel;
 using NPOI.XSSF.UserModel;
-using pb;
 using SharpVectors.Converters;
 using System;
 using System.Collections.Generic;
@@ -16,7 +13,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Effects;
 using System.Windows.Media.Imaging;
-using xkapi;
 using XamlAnimatedGif;
 using SymeRo.CustomCommand;
 using SymeRo.DrawViewPage;

@@ -1,4 +1,3 @@
-using SymeRo.Model;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;

@@ -1,4 +1,3 @@
-using Com.Gardetix.Document;
 using SymeRo.DrawViewPage;
 using System;
 using System.Collections.Generic;

@@ -2,7 +2,6 @@ namespace SymeRo.DrawViewMedia
 {
     using ICSharpCode.SharpZipLib.Zip;
     using SymeRo.CustomCommand;
-    using SymeRo.DrawViewAnnotation;
     using SymeRo.DrawViewPage;
     using SymeRo.LoginWin;
     using SymeRo.TeachingModel;

@@ -17,7 +17,6 @@ using System.Windows.Input.StylusPlugIns;
 using com.gardetix.content;
 using com.gardetix.atk.sltw;
 using com.gardetix.atk.math;
-using Lierda.WPFHelper;
 using SymeRo.CustomCommand;
 using SymeRo.DrawViewPage;
 
@@ -27,7 +26,6 @@ using DrawView_CommonLib;
 using com.gardetix.snt.core.math;
 using com.gardetix.snt.core;
 using System.Runtime.Serialization.Formatters;
-using WPFVisifire.Charts;
 
 
 namespace SymeRo.DrawViewShape

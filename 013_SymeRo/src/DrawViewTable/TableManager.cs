@@ -1,5 +1,4 @@
 using SymeRo.CustomControl;
-using SymeRo.DrawEvent;
 using SymeRo.DrawViewPage;
 using SymeRo.RecoderAction;
 using System.Collections.Generic;

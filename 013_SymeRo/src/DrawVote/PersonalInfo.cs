@@ -1,4 +1,3 @@
-using Lierda.WPFHelper;
 
 namespace SymeRo.DrawVote
 {

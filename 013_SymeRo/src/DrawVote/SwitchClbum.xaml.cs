@@ -1,5 +1,4 @@
 using SymeRo.TeachingModel;
-using SymeRo.TeachingReourse;
 using System;
 using System.Collections.Generic;
 using System.Data;

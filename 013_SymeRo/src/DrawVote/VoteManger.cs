@@ -1,4 +1,3 @@
-using ICCAi_EDUUP.UIWindow;
 using System;
 using System.Collections.Generic;
 using System.Data;

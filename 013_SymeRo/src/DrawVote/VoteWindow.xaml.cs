@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
-using Lierda.WPFHelper;
 using System.Windows.Input;
 using System.Drawing;
 using System.IO;

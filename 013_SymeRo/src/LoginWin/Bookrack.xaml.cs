@@ -1,6 +1,5 @@
 using DrawView_CommonLib;
 using DrawView_UIResource;
-using SymeRo.COM;
 using System;
 using System.Runtime.CompilerServices;
 using System.Security.Policy;

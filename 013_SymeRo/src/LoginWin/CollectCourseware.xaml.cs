@@ -1,4 +1,3 @@
-using SymeRo.COM;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;

@@ -6,14 +6,9 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Collections.ObjectModel;
-using SymeRo.LogWin;
 using DrawView_CommonLib;
-using SymeRo.Service.OAuth;
 using DrawView_UIResource;
-using SymeRo.WelComWin;
 using System.IO;
-using Lierda.DBDataStore;
-using SymeRo.Service.Base;
 
 namespace SymeRo.LoginWin
 {
@@ -72,7 +67,7 @@ namespace SymeRo.LoginWin
         private void TabId_Selected(object sender, RoutedEventArgs e)
         {
             InitLogin();
-            Grid ButtonGrid = DrawView_CommonLib.ChildObject.GetChildObject<Grid>(Text, "ButtonGrid");
+            Grid ButtonGrid = ChildObject.GetChildObject<Grid>(Text, "ButtonGrid");
             if (ButtonGrid == null)
             {
                 return;
@@ -150,7 +145,7 @@ namespace SymeRo.LoginWin
             Registerphone.Style = style;
             Style style1 = (Style)this.FindResource("WrongTextboxStyle_1");
             RegisterVerification.Style = style1;
-            Border bdphone = DrawView_CommonLib.ChildObject.GetChildObject<Border>(TextRegister, "bd");
+            Border bdphone = ChildObject.GetChildObject<Border>(TextRegister, "bd");
             if (bdphone != null)
                 bdphone.BorderBrush = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#e1e7ee"));
         }
@@ -173,13 +168,13 @@ namespace SymeRo.LoginWin
             Style passStyle = (Style)this.FindResource("WrongPasswordStyle");
             LoginImportPwd.Style = passStyle;
 
-            Border bd = DrawView_CommonLib.ChildObject.GetChildObject<Border>(Text, "bd");
+            Border bd = ChildObject.GetChildObject<Border>(Text, "bd");
             if (bd != null)
                 bd.BorderBrush = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#e1e7ee"));
-            Border bdId = DrawView_CommonLib.ChildObject.GetChildObject<Border>(LoginImportId, "bd");
+            Border bdId = ChildObject.GetChildObject<Border>(LoginImportId, "bd");
             if (bdId != null)
                 bdId.BorderBrush = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#e1e7ee"));
-            Border bdPass = DrawView_CommonLib.ChildObject.GetChildObject<Border>(LoginImportPwd, "bd");
+            Border bdPass = ChildObject.GetChildObject<Border>(LoginImportPwd, "bd");
             if (bdPass != null)
                 bdPass.BorderBrush = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#e1e7ee"));
 
@@ -197,13 +192,13 @@ namespace SymeRo.LoginWin
             Forgetphone.Style = style;
             Style style1 = (Style)this.FindResource("WrongTextboxStyle_1");
             ForgetVerification.Style = style1;
-            Border bdphone = DrawView_CommonLib.ChildObject.GetChildObject<Border>(TextForget, "bd");
+            Border bdphone = ChildObject.GetChildObject<Border>(TextForget, "bd");
             if (bdphone != null)
                 bdphone.BorderBrush = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#e1e7ee"));
-            Border bd = DrawView_CommonLib.ChildObject.GetChildObject<Border>(Forgetphone, "bd");
+            Border bd = ChildObject.GetChildObject<Border>(Forgetphone, "bd");
             if (bd != null)
                 bd.BorderBrush = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#e1e7ee"));
-            Border bdve = DrawView_CommonLib.ChildObject.GetChildObject<Border>(ForgetVerification, "bd");
+            Border bdve = ChildObject.GetChildObject<Border>(ForgetVerification, "bd");
             if (bdve != null)
                 bdve.BorderBrush = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#e1e7ee"));
         }
@@ -326,23 +321,23 @@ namespace SymeRo.LoginWin
                 //排序
                 souRegion = new ObservableCollection<Region>(souRegion.OrderByDescending(p => p.Record).ToList());
                 // Defaults to the login phone panel when the type matches none of the names below.
-                StackPanel stackPanel = DrawView_CommonLib.ChildObject.GetChildObject<StackPanel>(importphone, "LoginRegions_DL");
+                StackPanel stackPanel = ChildObject.GetChildObject<StackPanel>(importphone, "LoginRegions_DL");
 
                 if (type.Contains("ListRegions_DL"))
                 {
-                    stackPanel = DrawView_CommonLib.ChildObject.GetChildObject<StackPanel>(importphone, "LoginRegions_DL");
+                    stackPanel = ChildObject.GetChildObject<StackPanel>(importphone, "LoginRegions_DL");
                 }
                 else if (type.Contains("ListRegions_ZH"))
                 {
-                    stackPanel = DrawView_CommonLib.ChildObject.GetChildObject<StackPanel>(LoginImportId, "LoginRegions_ZH");
+                    stackPanel = ChildObject.GetChildObject<StackPanel>(LoginImportId, "LoginRegions_ZH");
                 }
                 else if (type.Contains("ListRegions_ZC"))
                 {
-                    stackPanel = DrawView_CommonLib.ChildObject.GetChildObject<StackPanel>(Registerphone, "RegistererRegions_ZC");
+                    stackPanel = ChildObject.GetChildObject<StackPanel>(Registerphone, "RegistererRegions_ZC");
                 }
                 else if (type.Contains("ListRegions_MM"))
                 {
-                    stackPanel = DrawView_CommonLib.ChildObject.GetChildObject<StackPanel>(Forgetphone, "ForgeterRegions_MM");
+                    stackPanel = ChildObject.GetChildObject<StackPanel>(Forgetphone, "ForgeterRegions_MM");
                 }
 
                 // After a pick the list is closed, so the up button is shown and the down button
@@ -429,22 +424,22 @@ namespace SymeRo.LoginWin
         /// </summary>
         private void RegionsDispose(string type)
         {
-            StackPanel stackPanel = DrawView_CommonLib.ChildObject.GetChildObject<StackPanel>(importphone, "LoginRegions_DL");
+            StackPanel stackPanel = ChildObject.GetChildObject<StackPanel>(importphone, "LoginRegions_DL");
             if (type.Contains("ListRegions_DL"))
             {
-                stackPanel = DrawView_CommonLib.ChildObject.GetChildObject<StackPanel>(importphone, "LoginRegions_DL");
+                stackPanel = ChildObject.GetChildObject<StackPanel>(importphone, "LoginRegions_DL");
             }
             else if (type.Contains("ListRegions_ZH"))
             {
-                stackPanel = DrawView_CommonLib.ChildObject.GetChildObject<StackPanel>(LoginImportId, "LoginRegions_ZH");
+                stackPanel = ChildObject.GetChildObject<StackPanel>(LoginImportId, "LoginRegions_ZH");
             }
             else if (type.Contains("ListRegions_ZC"))
             {
-                stackPanel = DrawView_CommonLib.ChildObject.GetChildObject<StackPanel>(Registerphone, "RegistererRegions_ZC");
+                stackPanel = ChildObject.GetChildObject<StackPanel>(Registerphone, "RegistererRegions_ZC");
             }
             else if (type.Contains("ListRegions_MM"))
             {
-                stackPanel = DrawView_CommonLib.ChildObject.GetChildObject<StackPanel>(Forgetphone, "ForgeterRegions_MM");
+                stackPanel = ChildObject.GetChildObject<StackPanel>(Forgetphone, "ForgeterRegions_MM");
             }
             foreach (Object childObject in stackPanel.Children)
             {

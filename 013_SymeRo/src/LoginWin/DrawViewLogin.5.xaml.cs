@@ -1,6 +1,5 @@
 using DrawView_CommonLib;
 using DrawView_UIResource;
-using Lierda.WPFHelper;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,5 @@
-using SymeRo.Common_lib;
 using DrawView_CommonLib.Utility;
 using DrawView_UIResource;
-using Lierda.WPFHelper;
 using System;
 using System.Windows;
 using System.Windows.Controls;

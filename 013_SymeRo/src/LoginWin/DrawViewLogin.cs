@@ -1,7 +1,4 @@
 using DrawView_CommonLib;
-using DrawView_UIResource.MessageBox;
-using SymeRo.ChildrenPages;
-using SymeRo.Resource;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

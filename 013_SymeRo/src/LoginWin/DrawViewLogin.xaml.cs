@@ -1,14 +1,7 @@
-using Iboard.ControlManage;
 using SymeRo.CourseMana;
 using SymeRo.TeachingModel;
 using DrawView_CommonLib;
 using DrawView_UIResource;
-using SymeRo.BlackBoard;
-using SymeRo.ChildWindows;
-using SymeRo.ChildWindows.VoteModel;
-using SymeRo.Manager;
-using SymeRo.Regions;
-using SymeRo.Vanishing;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;

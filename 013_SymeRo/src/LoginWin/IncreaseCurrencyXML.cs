@@ -4,7 +4,6 @@ using Newtonsoft.Json;
 using System.Xml;
 using System.Xml.Serialization;
 using DrawView_CommonLib;
-using Lierda.WPFHelper;
 namespace SymeRo.LoginWin
 {
     /// <summary>

@@ -17,17 +17,14 @@ using Newtonsoft.Json;
 using DrawView_CommonLib;
 using Newtonsoft.Json.Linq;
 using SymeRo.CourseMana;
-using SymeRo.IwbPackageManage;
 using System.ComponentModel;
 using SymeRo.Properties;
-using Lierda.WPFHelper;
 using SymeRo.TextNode;
 using System.Windows.Media.Animation;
 using System.Windows.Interop;
 using System.Threading;
 using System.Windows.Threading;
 using WinForms = System.Windows.Forms;
-using SymeRo.CommonFunc;
 
 using System.Data.SQLite;
 using System.IO.Compression;

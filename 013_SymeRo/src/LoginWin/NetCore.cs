@@ -2,7 +2,6 @@ using System.Windows.Controls;
 using Newtonsoft.Json;
 using System.Xml.Serialization;
 using DrawView_CommonLib;
-using Lierda.WPFHelper;
 using System.Runtime.InteropServices;
 
 namespace SymeRo.LoginWin

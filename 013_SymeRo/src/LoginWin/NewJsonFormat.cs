@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Windows.Controls;
 using Newtonsoft.Json;
 using DrawView_CommonLib;
-using Lierda.WPFHelper;
 
 namespace SymeRo.LoginWin
 {

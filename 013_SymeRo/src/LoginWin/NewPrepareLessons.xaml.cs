@@ -13,22 +13,13 @@ using MessageBox = System.Windows.MessageBox;
 using DrawView_CommonLib;
 using SymeRo.CourseMana;
 using SymeRo.CustomCommand;
-using SymeRo.DrawViewControls;
-using SymeRo.DrawViewEdit;
-using SymeRo.DrawViewEraser;
-using SymeRo.DrawViewGraph;
 using SymeRo.DrawViewMedia;
 using SymeRo.DrawViewPage;
-using SymeRo.DrawViewPaint;
-using SymeRo.DrawViewSketchpad;
-using SymeRo.DrawViewText;
 using SymeRo.TeachingModel;
 using Application = System.Windows.Application;
 using System.Windows.Input;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
-using LrssFramework.LrFrame.SysNetRelated;
-using DrawView;
 using NPOI.OpenXmlFormats.Dml;
 using DrawView_UIResource;
 
@@ -591,7 +582,7 @@ namespace SymeRo.LoginWin
                                 string Collectresources = System.Windows.Application.Current.FindResource("Collectresources").ToString();
                                 Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                                 {
-                                    DrawView_CommonLib.MessageBoxEx.TimeShow(Collectresources);
+                                    MessageBoxEx.TimeShow(Collectresources);
                                 }));
                             }
                             else
@@ -642,7 +633,7 @@ namespace SymeRo.LoginWin
                         {
                             Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                             {
-                                DrawView_CommonLib.MessageBoxEx.TimeShow(NetworkConnectionFailed);
+                                MessageBoxEx.TimeShow(NetworkConnectionFailed);
                             }));
                         }
                     }));
@@ -679,7 +670,7 @@ namespace SymeRo.LoginWin
                                 Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                                 {
                                     DrawView_CommonLib.DrawViewLog.WriteLog(JsonDataNumberTeaching.Message + "\t   StatusCode:" + JsonDataNumberTeaching.StatusCode);
-                                    DrawView_CommonLib.MessageBoxEx.TimeShow(Online_obtain);
+                                    MessageBoxEx.TimeShow(Online_obtain);
                                 }));
                             }
                             else
@@ -721,7 +712,7 @@ namespace SymeRo.LoginWin
                         {
                             Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                             {
-                                DrawView_CommonLib.MessageBoxEx.TimeShow(NetworkConnectionFailed);
+                                MessageBoxEx.TimeShow(NetworkConnectionFailed);
                             }));
                         }
                     }));
@@ -950,7 +941,7 @@ namespace SymeRo.LoginWin
                     string Check_Template = Application.Current.FindResource("Check_Template").ToString();
                     Application.Current.Dispatcher.Invoke(new Action(() =>
                     {
-                        DrawView_CommonLib.MessageBoxEx.TimeShow(Check_Template);
+                        MessageBoxEx.TimeShow(Check_Template);
                     }));
                     return;
                 }
@@ -1332,7 +1323,7 @@ namespace SymeRo.LoginWin
                 {
                     Application.Current.Dispatcher.Invoke(new Action(() =>
                     {
-                        DrawView_CommonLib.MessageBoxEx.TimeShow(NetworkConnectionFailed);
+                        MessageBoxEx.TimeShow(NetworkConnectionFailed);
                     }));
                     return;
                 }
@@ -1341,7 +1332,7 @@ namespace SymeRo.LoginWin
                     string Online_obtain = System.Windows.Application.Current.FindResource("Collectresources").ToString();
                     Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                     {
-                        DrawView_CommonLib.MessageBoxEx.TimeShow(Online_obtain);
+                        MessageBoxEx.TimeShow(Online_obtain);
                     }));
                 }
                 else
@@ -1452,7 +1443,7 @@ namespace SymeRo.LoginWin
                     Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                     {
                         DrawView_CommonLib.DrawViewLog.WriteLog(JsonDataNumberTeaching.Message + "\t   StatusCode:" + JsonDataNumberTeaching.StatusCode);
-                        DrawView_CommonLib.MessageBoxEx.TimeShow(Online_obtain_NumberTeaching_resource);
+                        MessageBoxEx.TimeShow(Online_obtain_NumberTeaching_resource);
                     }));
                 }
                 else
@@ -1550,7 +1541,7 @@ namespace SymeRo.LoginWin
                 {
                     Application.Current.Dispatcher.Invoke(new Action(() =>
                     {
-                        DrawView_CommonLib.MessageBoxEx.TimeShow(NetworkConnectionFailed);
+                        MessageBoxEx.TimeShow(NetworkConnectionFailed);
                     }));
                     return;
                 }
@@ -1560,7 +1551,7 @@ namespace SymeRo.LoginWin
                     Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                     {
                         DrawView_CommonLib.DrawViewLog.WriteLog(JsonData.Message + "\t   StatusCode:" + JsonData.StatusCode);
-                        DrawView_CommonLib.MessageBoxEx.TimeShow(Online_obtain_online_resource);
+                        MessageBoxEx.TimeShow(Online_obtain_online_resource);
                     }));
                 }
                 else
@@ -1642,7 +1633,7 @@ namespace SymeRo.LoginWin
                         string Online_obtain = Application.Current.FindResource("Online_obtain").ToString();
                         Application.Current.Dispatcher.Invoke(new Action(() =>
                         {
-                            DrawView_CommonLib.MessageBoxEx.TimeShow(Online_obtain);
+                            MessageBoxEx.TimeShow(Online_obtain);
                         }));
                         return;
                     }
@@ -1909,7 +1900,7 @@ namespace SymeRo.LoginWin
             {
                 Application.Current.Dispatcher.Invoke(new Action(() =>
                 {
-                    DrawView_CommonLib.MessageBoxEx.TimeShow(NetworkConnectionFailed);
+                    MessageBoxEx.TimeShow(NetworkConnectionFailed);
                 }));
                 return;
             }
@@ -1918,7 +1909,7 @@ namespace SymeRo.LoginWin
                 string Collectcourseware = Application.Current.FindResource("Collectcourseware").ToString();
                 Application.Current.Dispatcher.Invoke(new Action(() =>
                 {
-                    DrawView_CommonLib.MessageBoxEx.TimeShow(Collectcourseware);
+                    MessageBoxEx.TimeShow(Collectcourseware);
                 }));
             }
             else
@@ -1995,7 +1986,7 @@ namespace SymeRo.LoginWin
             {
                 Application.Current.Dispatcher.Invoke(new Action(() =>
                 {
-                    DrawView_CommonLib.MessageBoxEx.TimeShow(NetworkConnectionFailed);
+                    MessageBoxEx.TimeShow(NetworkConnectionFailed);
                 }));
                 return;
             }
@@ -2005,7 +1996,7 @@ namespace SymeRo.LoginWin
                 Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                 {
                     DrawView_CommonLib.DrawViewLog.WriteLog(JsonData.Message + "\t   StatusCode:" + JsonData.StatusCode);
-                    DrawView_CommonLib.MessageBoxEx.TimeShow(Online_obtain_online_resource);
+                    MessageBoxEx.TimeShow(Online_obtain_online_resource);
                 }));
             }
             else

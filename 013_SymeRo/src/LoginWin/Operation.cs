@@ -1,4 +1,3 @@
-using SymeRo.Utility;
 
 namespace SymeRo.LoginWin
 {

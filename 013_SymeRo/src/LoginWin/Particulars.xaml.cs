@@ -4,7 +4,6 @@ using SymeRo.CourseMana;
 using SymeRo.DrawViewMedia;
 using SymeRo.DrawViewPage;
 using SymeRo.SaveOpen;
-using SymeRo.UCItemControl;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;

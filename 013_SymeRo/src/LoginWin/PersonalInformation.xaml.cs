@@ -15,7 +15,6 @@ using System.Windows.Shapes;
 using System.Xml;
 using DrawView_CommonLib;
 using DrawView_UIResource;
-using DrawView6._0.Disciplin;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 

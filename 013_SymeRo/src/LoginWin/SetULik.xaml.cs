@@ -1,10 +1,4 @@
 using DrawView_UIResource;
-using SymeRo.CourseManager;
-using SymeRo.Report;
-using Lierda.DataAccess.ADO;
-using Lierda.Entity;
-using Lierda.PDAService;
-using Lierda.WPFHelper;
 using Microsoft.Win32;
 using Microsoft.Win32.SafeHandles;
 using Newtonsoft.Json;

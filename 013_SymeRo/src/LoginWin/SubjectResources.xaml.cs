@@ -8,15 +8,12 @@ using System.Windows.Controls.Primitives;
 using System.Xml;
 using DrawView_CommonLib;
 using System.Windows.Markup;
-using DrawView_UIResource.FontSourceHelper;
 using System.Net.Sockets;
 using ICSharpCode.SharpZipLib.Zip;
 using System.Security.Cryptography;
 using DrawView_UIResource;
 using DrawView_UIResource.CustomCtrl;
 using System.Drawing.Drawing2D;
-using Lierda.WPFHelper;
-using Lierda.WPFHelper.Async;
 using Microsoft.Win32;
 namespace SymeRo.LoginWin
 {

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using SymeRo.Utility;
 
 namespace SymeRo.LoginWin
 {

@@ -1,16 +1,10 @@
 using DrawView_UIResource;
-using SymeRo.LanguageResource;
-using SymeRo.Utility;
 using System;
 using System.Media;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Shapes;
-using LIERDA.DataBase;
-using JSONHelper;
-using Lierda.WPFHelper;
-using SymeRo.LoadingWnd;
 
 namespace SymeRo.LoginWin
 {

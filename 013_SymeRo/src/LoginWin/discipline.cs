@@ -1,5 +1,4 @@
 using SymeRo;
-using SymeRo.DrawWin;
 using SymeRo.LoginWin;
 namespace SymeRo.LoginWin
 {

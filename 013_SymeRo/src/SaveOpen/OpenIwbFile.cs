@@ -22,9 +22,7 @@ using SymeRo.RecoderAction;
 using DrawView_CommonLib;
 using SymeRo.TextNode;
 using SymeRo.LoginWin;
-using SymeRo.WhiteBoardNotepad;
 using SymeRo.DrawViewTable;
-using DrawView_CommonLib.Data;
 
 namespace SymeRo.SaveOpen
 {

@@ -16,17 +16,13 @@ using SymeRo.C_SQLite;
 using SymeRo.CustomCommand;
 using SymeRo.DrawViewMedia;
 using SymeRo.DrawViewPage;
-using SymeRo.DrawViewReport;
 using SymeRo.DrawViewShape;
 using SymeRo.DrawViewTable;
 using SymeRo.LoginWin;
-using SymeRo.MainMenu;
 using SymeRo.Properties;
 using SymeRo.RecoderAction;
-using SymeRo.ReportForm;
 using SymeRo.TeachingModel;
 using SymeRo.TextNode;
-using SunDraw;
 using DrawView_CommonLib;
 using System.Timers;
 

@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 using System.Runtime.CompilerServices;
-using ICCEmbedded.SharpZipLib.Zip;
+using ICSharpCode.SharpZipLib.Zip;
 
 namespace SymeRo.SaveOpen
 {

@@ -1,7 +1,6 @@
 namespace SymeRo.TeachingModel
 {
     using DrawView_CommonLib;
-    using LierdaWpfHelper;
     using Microsoft.CSharp.RuntimeBinder;
     using Microsoft.Office.Interop.PowerPoint;
     using System;

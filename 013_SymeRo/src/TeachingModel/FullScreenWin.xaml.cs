@@ -1,14 +1,9 @@
-using DrawView.Helper;
-using DrawView.Model;
-using DrawView.UIResource.Custom;
 using SymeRo.CustomCommand;
 using SymeRo.CustomControl;
 using SymeRo.DrawViewMedia;
 using SymeRo.DrawViewPage;
-using SymeRo.DrawViewPage.PageNode;
 using SymeRo.LoginWin;
 using SymeRo.TeachingModel.Control;
-using syteRio_HoverMenu;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,3 @@
-using SymeRo.Common.Swz;
-using SymeRo.DrawingPage.Common;
 using System;
 using System.ComponentModel;
 using System.Linq;

@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Ink;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
-using SymeRo.DrawingPage.Common;
 using System.Windows.Controls.Primitives;
 
 namespace SymeRo.TeachingModel

@@ -1,16 +1,7 @@
-using DrawView_Common;
-using DrawView_Common.PublicEven;
-using DrawView_ToolControl;
-using DrawView_ToolModel;
 using DrawView_UIResource;
-using DrawView_UIResource.Common.Control;
-using DrawViewModel.Controller;
-using WELVARO_WB.Common.Tool;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using TeacherServiceReference;
-using WindowsFormsApplication1;
 
 namespace SymeRo.TeachingModel
 {

@@ -4,7 +4,6 @@ namespace SymeRo.TeachingModel {
     using SymeRo.DrawViewMedia;
     using SymeRo.DrawViewPage;
     using SymeRo.SaveOpen;
-    using SymeRo.Watermark_operate;
     using DrawView_CommonLib;
     using DrawView_UIResource;
     using Microsoft.Win32;

@@ -1,4 +1,3 @@
-using IntLib.DrawControls;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;

@@ -10,7 +10,6 @@ using System.Windows.Input;
 using System.IO;
 using DrawView_CommonLib;
 using DrawView_UIResource;
-using Lierda.WPFHelper;
 using WPF_PopupEx;
 using UIElement = System.Windows.UIElement;
 using com.gardetix.text;

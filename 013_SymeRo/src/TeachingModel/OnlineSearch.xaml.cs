@@ -1,5 +1,4 @@
 using DrawView_UIResource;
-using IbardUtils;
 using SymeRo.DrawViewMedia;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,4 +1,3 @@
-using IntLib.DrawControls;
 using System;
 using System.Windows;
 using System.Windows.Controls;

@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Threading;
 using System.Diagnostics;
 using DrawView_CommonLib;
-using WPFSVGDemo;
 using Newtonsoft.Json;
 using System.Windows.Ink;
 

@@ -2,7 +2,6 @@
 
 namespace SymeRo.TeachingModel
 {
-    using DrawViewShape;
 
     using System;
     using System.Collections;

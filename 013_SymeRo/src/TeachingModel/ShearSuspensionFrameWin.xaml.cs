@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Drawing;
-using SymeRo.InkNoteUtility;
 using SymeRo.DrawViewMedia;
 using SymeRo.DrawViewPage;
 

@@ -1,6 +1,5 @@
 using SymeRo.CustomCommand;
 using SymeRo.DrawViewPage;
-using SymeRo.ncxy003;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using System;

@@ -18,7 +18,6 @@ using SymeRo.DrawViewMedia;
 using SymeRo.RecoderAction;
 using SymeRo.TextNode;
 using ShapMethod;
-using FuzzyLogicLibrary;
 using DrawView_UIResource.SelectResource;
 using System.Diagnostics;
 using gardetix = com.gardetix;

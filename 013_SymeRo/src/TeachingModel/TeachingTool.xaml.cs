@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using DrawView_CommonLib;
-using Full_DrawView;
 using System.Windows.Media.Effects;
 
 namespace SymeRo.TeachingModel

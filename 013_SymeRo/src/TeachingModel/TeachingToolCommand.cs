@@ -1,8 +1,6 @@
 using DrawView_UIResource;
-using SymeRo.CrossOptimization;
 using DrawView_CommonLib;
 using SymeRo.DrawViewPage;
-using SymeRo.DrawViewTemplate;
 using SymeRo.RecoderAction;
 using System;
 using System.Windows;

@@ -4,9 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Markup;
 using System.Windows.Threading;
 using Microsoft.Win32;
-using WELVARO_WB.Common.Tool;
-using DrawView_Common;
-using DrawViewModel.Controller;
 
 namespace SymeRo.TeachingModel
 {

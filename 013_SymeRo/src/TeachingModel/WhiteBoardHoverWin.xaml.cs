@@ -1,4 +1,3 @@
-using DrawView_Common;
 using Microsoft.Office.Interop.PowerPoint;
 using System;
 using System.Runtime.InteropServices;

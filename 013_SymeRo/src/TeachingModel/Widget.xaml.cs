@@ -2,7 +2,6 @@ using DrawView_CommonLib;
 using DrawView_UIResource;
 using SymeRo.CustomCommand;
 using SymeRo.RecoderAction;
-using SymeRo.ViewerFiles;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -5,7 +5,6 @@ namespace SymeRo.TeachingModel
     using System.Windows.Forms;
     using System.Windows.Input;
     using SymeRo.ScreenShot;
-    using SymeRo.Tools;
     using SymeRo.DrawViewPage;
     using SymeRo.DrawViewMedia;
     using DrawView_CommonLib;

@@ -1,10 +1,8 @@
-using DrawView_UIResource.SetupConfig;
 using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using DrawView_UIResource.Theme.Assist;
 using Microsoft.Win32;
 using Svg;
 

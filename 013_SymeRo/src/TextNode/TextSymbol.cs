@@ -1,4 +1,3 @@
-using SymeRo.NewCore;
 using ICSharpCode.SharpZipLib.Zip;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows;
