@@ -7,7 +7,6 @@ using System.Windows.Ink;
 using System.Windows.Media.Animation;
 using System.Windows.Forms;
 using System.Windows.Interop;
-using ViedoShow.UIResource;
 
 namespace ViedoShow
 {

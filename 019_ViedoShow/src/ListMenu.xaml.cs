@@ -1,8 +1,6 @@
 using System.Windows.Controls;
 using System.Windows;
 using System.Windows.Ink;
-using ViedoShow.UIResource;
-using ViedoShow.UIMessage;
 using System.Windows.Controls.Primitives;
 using System.Windows.Media.Animation;
 

@@ -3,8 +3,6 @@ using System.Linq;
 using System.IO;
 using System.Windows;
 using System.Windows.Ink;
-using ViedoShow.UIResource;
-using ViedoShow.UIMessage;
 using System.Windows.Shapes;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;

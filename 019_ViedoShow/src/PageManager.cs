@@ -12,7 +12,7 @@ using System.Collections.ObjectModel;
 using System.Windows.Media;
 using System.Windows;
 using System.Windows.Ink;
-using ViedoShow.UIResource;
+using DrawView_UIResource;
 using System.Windows.Media.Imaging;
 using System.IO;
 //必须引入，否则FolderBrowserDialog无法识别
@@ -156,7 +156,7 @@ namespace ViedoShow
                     #region 第一页的显示问题
                     if (ow.pageindex == 0)
                     {
-                        ow.Visibility = Visibility.Hidden;
+                        ow.Visibility = Visibility.Collapsed;
                     }
                     else
                     {
@@ -231,7 +231,7 @@ namespace ViedoShow
             // page at position 1. Leaving a page hides the capture page or removes that second
             // child.
             if (curPageNode.pageIndex == 0)
-                camerapage.Visibility = Visibility.Hidden;
+                camerapage.Visibility = Visibility.Collapsed;
             else
             {
                 if (wpPageContrast.Children.Count > 1)
@@ -296,7 +296,7 @@ namespace ViedoShow
                             // hidden; other pages are removed.
                             if (owTemp.pageindex == 0)
                             {
-                                owTemp.Visibility = Visibility.Hidden;
+                                owTemp.Visibility = Visibility.Collapsed;
                             }
                             else
                                 wpPageContrast.Children.Remove(owTemp);
@@ -621,7 +621,7 @@ namespace ViedoShow
                         }
                         else
                         {
-                            oww.Visibility = Visibility.Hidden;
+                            oww.Visibility = Visibility.Collapsed;
                         }
                     }
                 }

@@ -29,8 +29,6 @@ namespace ViedoShow
             if (isManipulation)
             {
                 //缩放
-                FrameworkElement fe = (FrameworkElement)e.Source;
-                Matrix m = ((MatrixTransform)fe.RenderTransform).Matrix;
 
                 ManipulationDelta mp = e.DeltaManipulation;
 

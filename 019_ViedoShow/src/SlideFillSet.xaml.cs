@@ -8,7 +8,7 @@ using System.Windows.Data;
 using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
-using ViedoShow.UIResource;
+using DrawView_UIResource;
 
 namespace ViedoShow
 {
@@ -138,7 +138,7 @@ namespace ViedoShow
              
                 System.Diagnostics.Debug.Assert(colorSet.Count > j);
                 // The path "[j]" indexes colorSet, so "[3]" binds the fourth brush.
-                ColorBlockColor.SetBinding(UIResource.ColorBlock.colorBlockFillProperty, new Binding("[" + j + "]") { Source = colorSet });
+                ColorBlockColor.SetBinding(ColorBlock.colorBlockFillProperty, new Binding("[" + j + "]") { Source = colorSet });
                 // The first swatch starts checked, so each page opens with a selection.
                 if (j == 0)
                 {

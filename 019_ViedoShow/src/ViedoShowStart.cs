@@ -2,7 +2,6 @@ using System.Configuration;
 using System.Windows;
 using System.Windows.Controls;
 
-using ViedoShow.UIResource;
 
 namespace ViedoShow
 {
