@@ -344,9 +344,9 @@ namespace com.gardetix.edk.dotNET.analyzer
               AnalyzerPointData p0 = new AnalyzerPointData { x = (dsl.line.p1).x, y = (dsl.line.p1).y };
               AnalyzerPointData p1 = new AnalyzerPointData { x = (dsl.line.p2).x, y = (dsl.line.p2).y };
               svgDecoratedLine(document, state, config, p0, p1, markerIndex, decorationLength,
-                dsl.p1Decoration == DecorationType.DECORATION_ARROWHEAD,
+                dsl.p1Decoration == DecorationType.ARROW_HEAD,
                 ((ShapeDecoratedLine) primitive).P1TangentAngle * 180 / (float) Math.PI,
-                dsl.p2Decoration == DecorationType.DECORATION_ARROWHEAD,
+                dsl.p2Decoration == DecorationType.ARROW_HEAD,
                 ((ShapeDecoratedLine) primitive).P2TangentAngle * 180 / (float) Math.PI);
             }
             else if (primitive is ShapeEllipticArc)
@@ -400,9 +400,9 @@ namespace com.gardetix.edk.dotNET.analyzer
                 AnalyzerPointData p1 = GetEllipsePoint(c, dsea.arc.minRadius, dsea.arc.maxRadius, dsea.arc.orientation, dsea.arc.startAngle + dsea.arc.sweepAngle);
                 svgDecoratedArc(state, config, p0, p1, dsea.arc.maxRadius, dsea.arc.minRadius, dsea.arc.orientation * 180 / (float) Math.PI,
                     (Math.Abs(dsea.arc.sweepAngle) > (float) Math.PI) ? 1 : 0, (dsea.arc.sweepAngle >= 0) ? 1 : 0, markerIndex, decorationLength,
-                dsea.firstDecoration == DecorationType.DECORATION_ARROWHEAD,
+                dsea.firstDecoration == DecorationType.ARROW_HEAD,
                 ((ShapeDecoratedEllipticArc) primitive).FirstTangentAngle * 180 / (float) Math.PI,
-                dsea.lastDecoration == DecorationType.DECORATION_ARROWHEAD,
+                dsea.lastDecoration == DecorationType.ARROW_HEAD,
                 ((ShapeDecoratedEllipticArc) primitive).LastTangentAngle * 180 / (float) Math.PI);
               }
             }

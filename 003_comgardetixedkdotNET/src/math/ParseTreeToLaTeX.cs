@@ -719,7 +719,7 @@ namespace com.gardetix.edk.dotNET.math
 					if (child is MathBorderNode)
 					{
 						MathBorderData bdata = ((MathBorderNode)child).Data;
-						if (bdata.type == MathBorderType.MC_BORDER_TYPE_LINE) lineBorders[lineIndex++] = bdata; else columnBorders[columnIndex++] = bdata;
+						if (bdata.type == MathBorderType.HORIZONTAL) lineBorders[lineIndex++] = bdata; else columnBorders[columnIndex++] = bdata;
 					}
 				}
 			}

@@ -1157,15 +1157,15 @@ namespace com.gardetix.edk.dotNET.math
             MathOperationFlags operationFlags = 0;
 
             if ("columnar division english".Equals(name)) {
-                operationFlags = MathOperationFlags.ENGLISH;
+                operationFlags = MathOperationFlags.DIVISION_ENGLISH;
             } else if ("columnar division french".Equals(name)) {
-                operationFlags = MathOperationFlags.FRENCH;
+                operationFlags = MathOperationFlags.DIVISION_FRENCH;
             } else if ("columnar division dutch".Equals(name)) {
-                operationFlags = MathOperationFlags.DUTCH;
+                operationFlags = MathOperationFlags.DIVISION_DUTCH;
             } else if ("columnar division indian".Equals(name)) {
-                operationFlags = MathOperationFlags.INDIAN;
+                operationFlags = MathOperationFlags.DIVISION_INDIAN;
             } else if ("columnar division german".Equals(name)) {
-                operationFlags = MathOperationFlags.GERMAN;
+                operationFlags = MathOperationFlags.DIVISION_GERMAN;
             }
 
             MathTableData tableData = node.Data;
@@ -1192,7 +1192,7 @@ namespace com.gardetix.edk.dotNET.math
                     cellData = ((MathCellNode) child).Data;
                     Boolean contentEnabled = true;
                     if (operationFlags != 0) {
-                        if (operationFlags == MathOperationFlags.ENGLISH) {
+                        if (operationFlags == MathOperationFlags.DIVISION_ENGLISH) {
                             if (divisorStart == tableData.columnCount) {
                                 if (cellData.rowStart == cellData.rowStop) {
                                     MathTerminalNode parenthesis;
@@ -1206,19 +1206,19 @@ namespace com.gardetix.edk.dotNET.math
                                     }
                                 }
                             }
-                        } else if (operationFlags == MathOperationFlags.FRENCH) {
+                        } else if (operationFlags == MathOperationFlags.DIVISION_FRENCH) {
                             contentEnabled = cellData.columnStop < verticalBorders[0].position;
                         } else {
                             // operationFlags in {DUTCH, INDIAN, GERMAN}
                             string firstText = null, secondText = null;
-                            if (operationFlags == MathOperationFlags.DUTCH) {
+                            if (operationFlags == MathOperationFlags.DIVISION_DUTCH) {
                                 firstText = "solidus";
                                 secondText = "reverse solidus";
-                            } else if (operationFlags == MathOperationFlags.INDIAN) {
+                            } else if (operationFlags == MathOperationFlags.DIVISION_INDIAN) {
                                 firstText = "right parenthesis";
                                 secondText = "left parenthesis";
                             }
-                            else if (operationFlags == MathOperationFlags.GERMAN) {
+                            else if (operationFlags == MathOperationFlags.DIVISION_GERMAN) {
                                 firstText = "colon";
                                 secondText = "equals sign";
                             }
@@ -1239,15 +1239,15 @@ namespace com.gardetix.edk.dotNET.math
                                         parenthesis.Dispose();
                                     }
                                 }
-                                if (operationFlags == MathOperationFlags.DUTCH) {
+                                if (operationFlags == MathOperationFlags.DIVISION_DUTCH) {
                                     // In the Dutch and Indian styles only the dividend between the
                                     // two separators counts toward columnStop and decimal points.
                                     // In the German style only the columns left of the colon
                                     // count.
                                     contentEnabled = cellData.columnStart > divisorStart && cellData.columnStop < dividendLeftStop;
-                                } else if (operationFlags == MathOperationFlags.INDIAN) {
+                                } else if (operationFlags == MathOperationFlags.DIVISION_INDIAN) {
                                     contentEnabled = cellData.columnStart > divisorStart && cellData.columnStop < dividendLeftStop;
-                                } else if (operationFlags == MathOperationFlags.GERMAN) {
+                                } else if (operationFlags == MathOperationFlags.DIVISION_GERMAN) {
                                     contentEnabled = cellData.columnStop < divisorStart;
                                 }
                             }
@@ -1287,7 +1287,7 @@ namespace com.gardetix.edk.dotNET.math
             int firstRowStop = tableData.columnCount - 1;
             int borderIndex = 0;
 
-            if (operationFlags == MathOperationFlags.ENGLISH) {
+            if (operationFlags == MathOperationFlags.DIVISION_ENGLISH) {
                 // divisorStart of 0 means there is no column left of the parenthesis, so a
                 // placeholder row stands in for the divisor.
                 Boolean dividendVisible = divisorStart > 0;
@@ -1328,7 +1328,7 @@ namespace com.gardetix.edk.dotNET.math
                 firstRowStart = (divisorStart + 1);
                 firstRowStop = columnStop;
                 borderIndex = 1;
-            } else if (operationFlags == MathOperationFlags.FRENCH) {
+            } else if (operationFlags == MathOperationFlags.DIVISION_FRENCH) {
                 Boolean dividendFirstRowVisible = verticalBorderIndex <= 0 || verticalBorders[0].position != 0;
                 state.StartElement("<mlongdiv longdivstyle=\"stackedrightright\" stackalign=\"right\">\n");
                 // French layout: the divisor is row 0 and the quotient is row 1, both taken from
@@ -1347,8 +1347,8 @@ namespace com.gardetix.edk.dotNET.math
                 // nothing.
                 firstRowStop = dividendFirstRowVisible ? columnStop : -1;
                 borderIndex = 1;
-            } else if (operationFlags == MathOperationFlags.DUTCH || operationFlags == MathOperationFlags.INDIAN) {
-                if (operationFlags == MathOperationFlags.DUTCH) {
+            } else if (operationFlags == MathOperationFlags.DIVISION_DUTCH || operationFlags == MathOperationFlags.DIVISION_INDIAN) {
+                if (operationFlags == MathOperationFlags.DIVISION_DUTCH) {
                     state.StartElement("<mlongdiv longdivstyle=\"left/\\right\" stackalign=\"right\">\n");
                 } else {
                     state.StartElement("<mlongdiv longdivstyle=\"left)(right\" stackalign=\"right\">\n");
@@ -1381,7 +1381,7 @@ namespace com.gardetix.edk.dotNET.math
                 state.StartElement("<msgroup position=\"");
                 state.Append(System.Convert.ToString(groupPosition));
                 state.Append("\">\n");
-            } else if (operationFlags == MathOperationFlags.GERMAN) {
+            } else if (operationFlags == MathOperationFlags.DIVISION_GERMAN) {
                 state.StartElement("<mlongdiv longdivstyle=\":right=right\" stackalign=\"right\">\n");
                 // German children: the divisor lies between the colon and the equals sign, the
                 // quotient lies right of the equals sign, and the dividend lies left of the colon.
@@ -1418,8 +1418,8 @@ namespace com.gardetix.edk.dotNET.math
                 firstRowStart, firstRowStop, columnHasDecimalPoint, false, state);
             // The closing tags mirror the opening branches. msgroup was opened only for the Dutch,
             // Indian and German styles.
-            if (operationFlags == MathOperationFlags.DUTCH || operationFlags == MathOperationFlags.INDIAN ||
-                operationFlags == MathOperationFlags.GERMAN)
+            if (operationFlags == MathOperationFlags.DIVISION_DUTCH || operationFlags == MathOperationFlags.DIVISION_INDIAN ||
+                operationFlags == MathOperationFlags.DIVISION_GERMAN)
             {
                 state.EndElement("</msgroup>\n");
             }

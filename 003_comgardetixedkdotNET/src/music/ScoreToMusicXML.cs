@@ -204,9 +204,9 @@ namespace com.gardetix.edk.dotNET.music
 				MusicDecorationSymbol symbol = decoration.Symbol;
 				MusicPlacement placement = decoration.Placement;
 
-				if (symbol == MusicDecorationSymbol.CROWN_M ||
-					symbol == MusicDecorationSymbol.CROWN_R ||
-					symbol == MusicDecorationSymbol.CROWN_S)
+				if (symbol == MusicDecorationSymbol.NORMAL_FERMATA ||
+					symbol == MusicDecorationSymbol.ANGLED_FERMATA ||
+					symbol == MusicDecorationSymbol.SQUARE_FERMATA)
 				{
 					fermatas.Add(new Decoration(symbol, placement));
 				}
@@ -215,13 +215,13 @@ namespace com.gardetix.edk.dotNET.music
 						symbol == MusicDecorationSymbol.STACCATO ||
 						symbol == MusicDecorationSymbol.TENUTO ||
 						symbol == MusicDecorationSymbol.STACCATISSIMO ||
-						symbol == MusicDecorationSymbol.MARCATO)
+						symbol == MusicDecorationSymbol.STRONG_ACCENT_UP)
 				{
 					articulations.Add(new Decoration(symbol, placement));
 				}
 				else
 						if (symbol == MusicDecorationSymbol.MORDENT ||
-							symbol == MusicDecorationSymbol.TREMBLEMENT ||
+							symbol == MusicDecorationSymbol.TRILL_MARK ||
 							symbol == MusicDecorationSymbol.INVERTED_MORDENT ||
 							symbol == MusicDecorationSymbol.INVERTED_TURN ||
 							symbol == MusicDecorationSymbol.TURN)
@@ -230,7 +230,7 @@ namespace com.gardetix.edk.dotNET.music
 				}
 				else
 							if (symbol == MusicDecorationSymbol.UP_BOW ||
-								symbol == MusicDecorationSymbol.STOPPED_INS ||
+								symbol == MusicDecorationSymbol.STOPPED ||
 								symbol == MusicDecorationSymbol.DOWN_BOW)
 				{
 					technicals.Add(new Decoration(symbol, placement));
@@ -337,7 +337,7 @@ namespace com.gardetix.edk.dotNET.music
 					// below.
 					state.Append(types[(int)fermata.placement]);
 					state.Append("\">");
-					state.Append(shapes[(int)fermata.symbol - (int)MusicDecorationSymbol.CROWN_M]);
+					state.Append(shapes[(int)fermata.symbol - (int)MusicDecorationSymbol.NORMAL_FERMATA]);
 					state.Append("</fermata>\n");
 				}
 			}
@@ -355,7 +355,7 @@ namespace com.gardetix.edk.dotNET.music
 			// taken as the opening barline of the current measure. It is written on the left and
 			// does not close the measure; every other bar closes it. The flag must be read before
 			// FormatAttributes clears attributes.
-			bool left = state.attributes && style == MusicBarStyle.MUSIC_BAR_STYLE_HEAVY_LIGHT && direction == MusicBarRepeatDirection.MUSIC_BAR_REPEAT_DIRECTION_FORWARD;
+			bool left = state.attributes && style == MusicBarStyle.HEAVY_LIGHT && direction == MusicBarRepeatDirection.FORWARD;
 			if (state.attributes)
 			{
 				state.FormatAttributes();
@@ -373,7 +373,7 @@ namespace com.gardetix.edk.dotNET.music
 			state.Append("<bar-style>");
 			state.Append(styles[(int)style]);
 			state.Append("</bar-style>\n");
-			if (direction != MusicBarRepeatDirection.MUSIC_BAR_REPEAT_DIRECTION_NONE)
+			if (direction != MusicBarRepeatDirection.NONE)
 			{
 				state.Append("<repeat direction=\"");
 				state.Append(directions[(int)direction]);
@@ -449,7 +449,7 @@ namespace com.gardetix.edk.dotNET.music
 			MusicTimeSignatureType type = signature.Type;
 			// Common and cut time write fixed beats: 4/4 and 2/2. The numeric form copies the top
 			// and bottom labels as text. A type outside these three writes only a closing tag.
-			if (type == MusicTimeSignatureType.MUSIC_TIME_SIGNATURE_TYPE_COMMON)
+			if (type == MusicTimeSignatureType.COMMON)
 			{
 				state.StartElement("<time symbol=\"");
 				state.Append(symbols[(int)type]);
@@ -458,7 +458,7 @@ namespace com.gardetix.edk.dotNET.music
 				state.Append("<beat-type>4</beat-type>\n");
 			}
 			else
-				if (type == MusicTimeSignatureType.MUSIC_TIME_SIGNATURE_TYPE_CUT)
+				if (type == MusicTimeSignatureType.ALLA_BREVE)
 			{
 				state.StartElement("<time symbol=\"");
 				state.Append(symbols[(int)type]);
@@ -467,7 +467,7 @@ namespace com.gardetix.edk.dotNET.music
 				state.Append("<beat-type>2</beat-type>\n");
 			}
 			else
-					if (type == MusicTimeSignatureType.MUSIC_TIME_SIGNATURE_TYPE_SYMBOL)
+					if (type == MusicTimeSignatureType.NORMAL)
 			{
 				state.StartElement("<time>\n");
 				MusicAnnotation annotation = signature.Top;
@@ -653,7 +653,7 @@ namespace com.gardetix.edk.dotNET.music
 				state.Append("</normal-notes>\n");
 				// The normal type and its dots are omitted when the type is unknown, leaving only
 				// the actual and normal counts.
-				if (timeModification.Value.type != MusicTimeModificationType.MUSIC_TIME_MODIFICATION_TYPE_UNKNOWN)
+				if (timeModification.Value.type != MusicTimeModificationType.UNKNOWN)
 				{
 					state.Append("<normal-type>");
 					state.Append(types[(int)timeModification.Value.type]);
@@ -720,7 +720,7 @@ namespace com.gardetix.edk.dotNET.music
 				state.Append("<chord/>\n");
 			}
 			MusicPitchData pitch = note.Pitch;
-			if (pitch.step != MusicPitchStep.MUSIC_PITCH_STEP_REST)
+			if (pitch.step != MusicPitchStep.UNKNOWN)
 			{
 				state.StartElement("<pitch>\n");
 				state.Append("<step>");
@@ -922,16 +922,16 @@ namespace com.gardetix.edk.dotNET.music
 			{
 				switch (arpeggiate.Type)
 				{
-					case MusicArpeggiateType.MUSIC_ARPEGGIATE_TYPE_NORMAL:
+					case MusicArpeggiateType.NORMAL:
 						state.Append("<arpeggiate/>\n");
 						break;
-					case MusicArpeggiateType.MUSIC_ARPEGGIATE_TYPE_UP:
+					case MusicArpeggiateType.UP:
 						state.Append("<arpeggiate direction=\"up\"/>\n");
 						break;
-					case MusicArpeggiateType.MUSIC_ARPEGGIATE_TYPE_DOWN:
+					case MusicArpeggiateType.DOWN:
 						state.Append("<arpeggiate direction=\"down\"/>\n");
 						break;
-					case MusicArpeggiateType.MUSIC_ARPEGGIATE_TYPE_NONE:
+					case MusicArpeggiateType.NON_ARPEGGIATE:
 						state.Append("<non-arpeggiate/>\n");
 						break;
 				}

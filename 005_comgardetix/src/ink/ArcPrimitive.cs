@@ -37,7 +37,7 @@ namespace com.gardetix.ink
     /// @category: support
     ///
 	/// </summary>
-    public sealed class ArcPrimitive : InkStroke
+    public sealed unsafe class ArcPrimitive : InkStroke
     {
         // ----- CONSTRUCTORS
 

@@ -21,7 +21,7 @@ namespace com.gardetix.ink
     /// @category: support
     ///
 	/// </summary>
-    public sealed class Glyph : InkStroke
+    public sealed unsafe class Glyph : InkStroke
     {
         // ----- CONSTRUCTORS
 

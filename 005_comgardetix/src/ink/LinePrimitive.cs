@@ -22,7 +22,7 @@ namespace com.gardetix.ink
     /// @category: support
     /// 
     /// </summary>
-    public sealed class LinePrimitive : InkStroke
+    public sealed unsafe class LinePrimitive : InkStroke
     {
         // ----- CONSTRUCTORS
 

@@ -162,27 +162,27 @@ namespace com.gardetix.keyboard
                 byte value;
                 // The size argument 1 must match the one-byte local, since the native side writes
                 // through that pointer.
-                Library.GetProperty(this.Engine.NativeReference, this.NativeReference, ((uint) VO_KEYBOARDINPUT_PROP.VO_ENSURE_RAW_CANDIDATE), &value, 1u);
+                Library.GetProperty(this.Engine.NativeReference, this.NativeReference, ((int) VO_KEYBOARDINPUT_PROP.VO_ENSURE_RAW_CANDIDATE), &value, 1u);
                 return (value != 0);
             }
             set
             {
                 // Always writes exactly 0 or 1.
                 byte val = ((byte) (value ? 1 : 0));
-                Library.SetProperty(this.Engine.NativeReference, this.NativeReference, ((uint) VO_KEYBOARDINPUT_PROP.VO_ENSURE_RAW_CANDIDATE), &val, 1u);
+                Library.SetProperty(this.Engine.NativeReference, this.NativeReference, ((int) VO_KEYBOARDINPUT_PROP.VO_ENSURE_RAW_CANDIDATE), &val, 1u);
             }
         }
         
         public unsafe void ResetEnsureRawCandidate()
         {
             // Passes a null value pointer with size 1 instead of a byte, unlike the setter.
-            Library.SetProperty(this.Engine.NativeReference, this.NativeReference, ((uint) VO_KEYBOARDINPUT_PROP.VO_ENSURE_RAW_CANDIDATE), null, 1u);
+            Library.SetProperty(this.Engine.NativeReference, this.NativeReference, ((int) VO_KEYBOARDINPUT_PROP.VO_ENSURE_RAW_CANDIDATE), null, 1u);
         }
         static KeyboardInput()
         {
             // Built before ServiceInitializer runs, so invoker calls never see a null field.
             iKeyboardInputInvoker = new IKeyboardInputInvoker();
-            ServiceInitializer.Initialize();
+            impl.keyboard.ServiceInitializer.Initialize();
         }
     }
 }

@@ -85,7 +85,7 @@ namespace com.gardetix.keyboard
         static KeyboardLayout()
         {
             iKeyboardLayoutInvoker = new IKeyboardLayoutInvoker();
-            ServiceInitializer.Initialize();
+            impl.keyboard.ServiceInitializer.Initialize();
         }
     }
 }

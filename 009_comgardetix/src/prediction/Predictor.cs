@@ -16,7 +16,7 @@ namespace com.gardetix.prediction
     /// </summary>
     static Predictor()
     {
-      ServiceInitializer.Initialize();
+      impl.prediction.ServiceInitializer.Initialize();
     }
 
     internal unsafe Predictor(Engine engine, void* reference)

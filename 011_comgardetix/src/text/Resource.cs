@@ -141,7 +141,7 @@ namespace com.gardetix.text
 		{
 			// Runs once before the first use of any Resource member, so the native services are
 			// ready before the first Create or property call.
-			ServiceInitializer.Initialize();
+			impl.text.ServiceInitializer.Initialize();
 		}
 
 	// Class members ends here.

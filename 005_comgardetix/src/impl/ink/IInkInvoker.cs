@@ -466,6 +466,67 @@ namespace com.gardetix.impl.ink
 				return new InkTagIterator(engine, result);
 			}
 		}
+
+		/// <summary>
+		/// Returns the id that names stroke in the target's ink across edits.
+		/// </summary>
+		public InkStrokeId GetStrokeId(EngineObject target, EngineObject stroke)
+		{
+			if (target == null)
+				throw new NullReferenceException("invalid target: null is not allowed");
+			if (stroke == null)
+				throw new NullReferenceException("invalid stroke: null is not allowed");
+
+			unsafe
+			{
+				var nativeEngine = target.Engine.NativeReference;
+				var nativeTarget = target.NativeReference;
+
+				var f = Library.GetDelegateForInterfaceFunction<GetStrokeIdD>(nativeEngine, nativeTarget, IFACE, GET_STROKE_ID);
+				voInkStrokeId id = new voInkStrokeId();
+				if (!f(nativeEngine, nativeTarget, stroke.NativeReference, &id))
+				{
+					Library.GetError(nativeEngine);
+				}
+				byte[] data = new byte[10];
+				for (int i = 0; i < data.Length; i++)
+				{
+					data[i] = id.data[i];
+				}
+				return new InkStrokeId(data);
+			}
+		}
+
+		/// <summary>
+		/// Returns the stroke of the target's ink that id names, wrapped in its own class.
+		/// </summary>
+		public InkStroke GetStrokeFromId(EngineObject target, InkStrokeId id)
+		{
+			if (target == null)
+				throw new NullReferenceException("invalid target: null is not allowed");
+			if (id == null)
+				throw new NullReferenceException("invalid id: null is not allowed");
+
+			unsafe
+			{
+				var engine = target.Engine;
+				var nativeEngine = engine.NativeReference;
+				var nativeTarget = target.NativeReference;
+
+				var f = Library.GetDelegateForInterfaceFunction<GetStrokeFromIdD>(nativeEngine, nativeTarget, IFACE, GET_STROKE_FROM_ID);
+				voInkStrokeId nativeId = new voInkStrokeId();
+				for (int i = 0; i < id.data.Length; i++)
+				{
+					nativeId.data[i] = id.data[i];
+				}
+				var result = f(nativeEngine, nativeTarget, &nativeId);
+				if (result == null)
+				{
+					Library.GetError(nativeEngine);
+				}
+				return (InkStroke)EngineObjectFactory.Create(engine, result);
+			}
+		}
         #region Native Bindings Interaction Declarations
 
 		/// <summary>
@@ -521,6 +582,7 @@ namespace com.gardetix.impl.ink
 		[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
 		unsafe private delegate void* TagLookupD(void* engine, void* target, voInkTagQuery* query);
 		[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
+		[return:MarshalAs(UnmanagedType.U1)]
 		unsafe private delegate bool GetStrokeIdD(void* engine, void* target, void* stroke, voInkStrokeId* ptr_id);
 		[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
 		unsafe private delegate void* GetStrokeFromIdD(void* engine, void* target, voInkStrokeId* ptr_id);

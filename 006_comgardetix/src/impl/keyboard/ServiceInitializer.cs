@@ -2,6 +2,7 @@ namespace com.gardetix.impl.keyboard
 {
 	using com.gardetix.engine;
 	using com.gardetix.impl.engine;
+	using com.gardetix.keyboard;
 
 
     /// <summary>
@@ -17,10 +18,12 @@ namespace com.gardetix.impl.keyboard
         }
 
         /// <summary>
-        /// An empty static constructor stops the runtime from running type initialization early.
+        /// Registers the keyboard object types, so the engine's keyboard objects are wrapped in their classes.
         /// </summary>
         static ServiceInitializer()
         {
+            EngineObjectFactory.Register((int) VO_KEYBOARD_T.VO_KeyboardInput, typeof(KeyboardInput));
+            EngineObjectFactory.Register((int) VO_KEYBOARD_T.VO_KeyboardLayout, typeof(KeyboardLayout));
         }
 
         /// <summary>
