@@ -219,19 +219,6 @@ namespace SymeRo.CustomCommand
 		YesNo
 	}
 
-	/// <summary>
-	/// The numbers are the same as MsgBoxButtons, but OK is 0 here and 1 in
-	/// SymeRo.MsgBoxDialogResult, so don't cast between the two.
-	/// </summary>
-	[ComVisible(true)]
-	public enum MsgBoxDialogResult
-	{
-		OK,
-		OKCancel,
-		YesNoCancel = 3,
-		YesNo
-	}
-
 	public enum EnumMessageBoxTwoType
 	{
 		Save,

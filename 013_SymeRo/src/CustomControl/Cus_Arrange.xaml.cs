@@ -4,7 +4,6 @@ using System.Windows.Controls.Primitives;
 using DrawView_UIResource;
 using SymeRo;
 using SymeRo.TeachingModel;
-using DrawView_CommonLib.DrawViewShape;
 using DrawView_CommonLib;
 using System.Linq.Expressions;
 

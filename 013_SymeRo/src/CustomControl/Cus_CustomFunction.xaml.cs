@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using DrawView_UIResource;
 using SymeRo.DrawViewMedia;
-using DrawView_CommonLib.DrawViewShape;
 
 namespace SymeRo.CustomControl
 {

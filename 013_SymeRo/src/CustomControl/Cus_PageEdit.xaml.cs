@@ -1,6 +1,7 @@
 using System.Windows.Controls;
 using System.Windows.Input;
 using SymeRo.DrawViewPage;
+using SymeRo.DrawViewShape;
 using System.Runtime.CompilerServices;
 
 namespace SymeRo.CustomControl

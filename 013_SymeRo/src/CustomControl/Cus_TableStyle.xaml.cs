@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using static SymeRo.FormatIboardToXml;
 
 namespace SymeRo.CustomControl
 {

@@ -7,7 +7,6 @@ using DrawView_UIResource;
 using System.Diagnostics.CodeAnalysis;
 using Microsoft.Win32;
 using DrawView_CommonLib;
-using DrawView_CommonLib.ExportWholeFile;
 using NPOI.SS.UserModel;
 using System.Windows.Media.Animation;
 

@@ -1,7 +1,4 @@
 using DrawView_CommonLib;
-using DrawView_CommonLib.CommonData;
-using DrawView_CommonLib.IboardProject.NetWorkUpdate;
-using DrawView_CommonLib.IboardProject.ProjectPackage;
 using DrawView_UIResource;
 using SymeRo.DrawViewPage;
 using Newtonsoft.Json;

@@ -17,6 +17,13 @@ namespace SymeRo.CustomControl
     /// </remarks>
     public partial class StandardColors : UserControl
     {
+        /// <summary>The 24 standard colours, by the names the style panels give their swatches.</summary>
+        public enum CusColorEnum
+        {
+            Black, DarkBlue, Indigo, DarkRed, OrangeRed, Olive, Green, Teal, Blue, SlateGray, Gray, Red,
+            Orange, YellowGreen, Aqua, LightBlue, Violet, Yellow, Lime, Turquoise, SkyBlue, LightGray, Tan, White
+        }
+
         #region 字段
         /// <summary>
         /// Subscribers receive the brush chosen from the grid, "no colour" or the custom picker.

@@ -1,5 +1,6 @@
 using SymeRo.CustomCommand;
 using SymeRo.DrawViewPage;
+using SymeRo.DrawViewShape;
 using SymeRo.MathFormulas;
 using SymeRo.TeachingModel;
 using System;

@@ -12,19 +12,13 @@ using System.Windows.Markup;
 using System.Windows.Media.Animation;
 using System.Runtime.Serialization.Formatters.Binary;
 
-using com.gardetix.Utilities;
 using System.Windows.Input.StylusPlugIns;
-using com.gardetix.content;
-using com.gardetix.atk.sltw;
-using com.gardetix.atk.math;
 using SymeRo.CustomCommand;
 using SymeRo.DrawViewPage;
 
 using DrawView_UIResource;
 using DrawView_CommonLib;
 
-using com.gardetix.snt.core.math;
-using com.gardetix.snt.core;
 using System.Runtime.Serialization.Formatters;
 
 

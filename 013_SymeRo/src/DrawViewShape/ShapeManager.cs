@@ -845,5 +845,7 @@ namespace SymeRo.DrawViewShape
         public EnumState state;
         public Point point;
         public Shape shap;
+        public PageNode pageNode;
+        public int id;
     }
 }

@@ -251,6 +251,19 @@ namespace SymeRo.SaveOpen
         }
         #endregion     
 
+        /// <summary>
+        /// Writes the pages now open as a new courseware document at the given path (its folder is
+        /// made when missing), whatever the file's extension.
+        /// </summary>
+        public void AddIwbDocument(string path)
+        {
+            string folder = Path.GetDirectoryName(path);
+            if (!string.IsNullOrEmpty(folder) && !Directory.Exists(folder))
+                Directory.CreateDirectory(folder);
+            SaveIwbFile save = new SaveIwbFile();
+            save.SaveFile<PageNode>(PageManager.GetInstance().GetPages(), path, false);
+        }
+
         #region 保存课件
         /// <summary>
         /// Uploads the file, moves or copies it into the temp area, then registers it as courseware

@@ -1448,27 +1448,27 @@ namespace SymeRo.SaveOpen
                             string strNode = node.Attributes["page"].Value;
                             if (id == strNode)
                             {
-                                if (strptah == EnumDrawShapeType.DiamondNode.ToString())
+                                if (strptah == CustomCommand.EnumElements.DiamondNode.ToString())
                                 {
                                     ReadDiamondNode(node);
                                 }
-                                else if (strptah == EnumDrawShapeType.ParallelogramNode.ToString())
+                                else if (strptah == CustomCommand.EnumElements.ParallelogramNode.ToString())
                                 {
                                     ReadParallelogramNode(node);
                                 }
-                                else if (strptah == EnumDrawShapeType.TriangleNode.ToString())
+                                else if (strptah == CustomCommand.EnumElements.TriangleNode.ToString())
                                 {
                                     ReadTriangleNode(node);
                                 }
-                                else if (strptah == EnumDrawShapeType.TrapezoidNode.ToString())
+                                else if (strptah == CustomCommand.EnumElements.TrapezoidNode.ToString())
                                 {
                                     ReadTrapeziaNode(node);
                                 }
-                                else if ((type == open_pagetype.draw) && (strptah == EnumDrawShapeType.CubeNode.ToString()))
+                                else if ((type == open_pagetype.draw) && (strptah == CustomCommand.EnumElements.CubeNode.ToString()))
                                 {
                                     ReadCubeNode(node);
                                 }
-                                else if ((type == open_pagetype.draw) && (strptah == EnumDrawShapeType.CuboidNode.ToString()))
+                                else if ((type == open_pagetype.draw) && (strptah == CustomCommand.EnumElements.CuboidNode.ToString()))
                                 {
                                     ReadCuboidNode(node);
                                 }

@@ -12,7 +12,6 @@ using System.Windows.Media;
 using System.Windows.Media.Effects;
 using System.Windows.Media.Imaging;
 using System.Xml.Linq;
-using SymeRo.C_SQLite;
 using SymeRo.CustomCommand;
 using SymeRo.DrawViewMedia;
 using SymeRo.DrawViewPage;

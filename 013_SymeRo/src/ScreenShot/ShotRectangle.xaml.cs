@@ -40,14 +40,4 @@ namespace SymeRo.ScreenShot
             ShotCompletdAction?.Invoke(EnumEventType.Ok);
         }
     }
-
-    /// <summary>
-    /// Pen is handled by the shot window but never raised by this control.
-    /// </summary>
-    public enum EnumEventType
-    {
-        Ok,
-        Cancle,
-        Pen
-    }
 }

@@ -13,10 +13,11 @@ namespace SymeRo.TextNode
 	}
 
 	/// <summary>
-	/// Numbering starts at 0, so SymbolTypeN has the value N − 1.
+	/// SymbolType0, the default, is no list symbol; SymbolTypeN has the value N.
 	/// </summary>
 	public enum EnumTextSymbol
 	{
+		SymbolType0,
 		SymbolType1,
 		SymbolType2,
 		SymbolType3,

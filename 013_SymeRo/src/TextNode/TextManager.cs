@@ -8,6 +8,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Xml;
 using SymeRo.CustomControl;
+using SymeRo.DrawViewShape;
 
 namespace SymeRo.TextNode
 {
