@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
 
 namespace DrawView_UIResource
 {
@@ -24,6 +25,15 @@ namespace DrawView_UIResource
     /// <summary>Tab of the courseware and resource browsers; screens give it their own template.</summary>
     public class TabItemStyle : TabItem
     {
+        // TabItem raises Selector.Selected when it becomes the selected tab but, unlike ListBoxItem,
+        // offers no Selected event of its own; the screens handle it as Selected="...".
+        public static readonly RoutedEvent SelectedEvent = Selector.SelectedEvent.AddOwner(typeof(TabItemStyle));
+
+        public event RoutedEventHandler Selected
+        {
+            add { AddHandler(SelectedEvent, value); }
+            remove { RemoveHandler(SelectedEvent, value); }
+        }
     }
 
     /// <summary>Text box of the login and search screens; screens give it their own template.</summary>

@@ -13,7 +13,6 @@ using DrawView_CommonLib;
 
 using static DrawView_CommonLib.CommonMethod;
 using static DrawView_CommonLib.CommonVariable;
-using static DrawView_CommonLib.XmlIO;
 
 using System.IO;
 namespace SymeRo

@@ -239,7 +239,7 @@ namespace SymeRo
                             DrawView.GetInstance().Count_TeachingLessons++;//授课次数 
                             DrawView.GetInstance().m_StartTeachingLessons = System.DateTime.Now;
                             DrawView.GetInstance().m_EndPrepareLessons = System.DateTime.Now;
-                            DrawView.GetInstance().TimeMilliseconds();
+                            DrawView.GetInstance().TimeMilliseconds(true);
                             CourseManager.GetInstance().Preparing();
                             CourseManager.GetInstance().m_isActivate = false;
                             SiderMenuCommand.GetInstance().LoginUser(); 

@@ -478,7 +478,7 @@ namespace SymeRo
                         // InkCanvas attached positions.
                         if (fw is SymeRo.DrawViewShape.ShapeBase)
                         {
-                            ((fw as SymeRo.DrawViewShape.ShapeBase).SetPathContainerLocation(point.X, point.Y));
+                            (fw as SymeRo.DrawViewShape.ShapeBase).SetPathContainerLocation(point.X, point.Y);
                         }
                         else
                         {

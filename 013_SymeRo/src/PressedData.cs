@@ -1,3 +1,4 @@
+using SymeRo.DrawViewShape;
 using SymeRo.TeachingModel;
 using System.Windows;
 using System.Windows.Media;

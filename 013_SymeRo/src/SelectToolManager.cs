@@ -419,7 +419,7 @@ namespace SymeRo
                         {
                             element.Width = element.Width - offsetX;
                             double x = 0;
-                            CommonMethod.GetLeftPosition(element, ref x);
+                            CommonMethod.GetLeftPosition(element, out x);
                             CommonMethod.SetLeftPosition(element, x + offsetX);
                         }
                         break;
@@ -436,7 +436,7 @@ namespace SymeRo
                         {
                             element.Height = element.Height - offsetY;
                             double y = 0;
-                            CommonMethod.GetTopPosition(element, ref y);
+                            CommonMethod.GetTopPosition(element, out y);
                             CommonMethod.SetTopPosition(element, y + offsetY);
                         }
                         break;
@@ -453,7 +453,7 @@ namespace SymeRo
                 // The node's content is rescaled from the final position and size after both axes
                 // are applied.
                 double left = 0, top = 0;
-                CommonMethod.GetPosition(element, ref left, ref top);
+                CommonMethod.GetPosition(element, out left, out top);
                 Rect parms = new Rect(left, top, element.Width, element.Height);
 
                 if (item is ImageNode)
@@ -1231,7 +1231,7 @@ namespace SymeRo
             {
 
                 FrameworkElement element = item.Key;
-                CommonMethod.GetPosition(element, ref x, ref y);
+                CommonMethod.GetPosition(element, out x, out y);
                 if (element is Path)
                 {
                     // A Path takes its size from its parent shape. Its position was already read
@@ -1368,7 +1368,7 @@ namespace SymeRo
             for (int i = 0; i < currentNoSelectElements.Count; ++i)
             {
                 FrameworkElement element = currentNoSelectElements[i];
-                CommonMethod.GetPosition(element, ref element_X, ref element_Y);
+                CommonMethod.GetPosition(element, out element_X, out element_Y);
                 candidate_right = element_X + element.Width;
 
                 // Matches only when the selection's top is 0 to 5 units below a candidate's top,
@@ -1446,7 +1446,7 @@ namespace SymeRo
             for (int i = 0; i < currentNoSelectElements.Count; ++i)
             {
                 FrameworkElement element = currentNoSelectElements[i];
-                CommonMethod.GetPosition(element, ref element_X, ref element_Y);
+                CommonMethod.GetPosition(element, out element_X, out element_Y);
                 candidate_right = element_X + element.Width;
                 candidate_bottom = element_Y + element.Height;
 
@@ -1521,7 +1521,7 @@ namespace SymeRo
             for (int i = 0; i < currentNoSelectElements.Count; ++i)
             {
                 FrameworkElement element = currentNoSelectElements[i];
-                CommonMethod.GetPosition(element, ref element_X, ref element_Y);
+                CommonMethod.GetPosition(element, out element_X, out element_Y);
                 candidate_right = element_X + element.Width;
                 candidate_bottom = element_Y + element.Height;
 
@@ -1596,7 +1596,7 @@ namespace SymeRo
             for (int i = 0; i < currentNoSelectElements.Count; ++i)
             {
                 FrameworkElement element = currentNoSelectElements[i];
-                CommonMethod.GetPosition(element, ref element_X, ref element_Y);
+                CommonMethod.GetPosition(element, out element_X, out element_Y);
                 candidate_right = element_X + element.Width;
                 candidate_bottom = element_Y + element.Height;
 
@@ -1670,7 +1670,7 @@ namespace SymeRo
             for (int i = 0; i < currentNoSelectElements.Count; ++i)
             {
                 FrameworkElement element = currentNoSelectElements[i];
-                CommonMethod.GetPosition(element, ref element_X, ref element_Y);
+                CommonMethod.GetPosition(element, out element_X, out element_Y);
                 candidate_right = element_X + element.Width;
                 candidate_bottom = element_Y + element.Height;
 
@@ -1744,7 +1744,7 @@ namespace SymeRo
             for (int i = 0; i < currentNoSelectElements.Count; ++i)
             {
                 FrameworkElement element = currentNoSelectElements[i];
-                CommonMethod.GetPosition(element, ref element_X, ref element_Y);
+                CommonMethod.GetPosition(element, out element_X, out element_Y);
                 candidate_right = element_X + element.Width;
                 candidate_bottom = element_Y + element.Height;
 
@@ -1817,7 +1817,7 @@ namespace SymeRo
             for (int i = 0; i < currentNoSelectElements.Count; ++i)
             {
                 FrameworkElement element = currentNoSelectElements[i];
-                CommonMethod.GetPosition(element, ref element_X, ref element_Y);
+                CommonMethod.GetPosition(element, out element_X, out element_Y);
                 candidate_right = element_X + element.Width;
                 candidate_bottom = element_Y + element.Height;
 
@@ -1891,7 +1891,7 @@ namespace SymeRo
             for (int i = 0; i < currentNoSelectElements.Count; ++i)
             {
                 FrameworkElement element = currentNoSelectElements[i];
-                CommonMethod.GetPosition(element, ref element_X, ref element_Y);
+                CommonMethod.GetPosition(element, out element_X, out element_Y);
                 candidate_right = element_X + element.Width;
                 candidate_bottom = element_Y + element.Height;
 
@@ -1966,7 +1966,7 @@ namespace SymeRo
             for (int i = 0; i < currentNoSelectElements.Count; ++i)
             {
                 FrameworkElement element = currentNoSelectElements[i];
-                CommonMethod.GetPosition(element, ref element_X, ref element_Y);
+                CommonMethod.GetPosition(element, out element_X, out element_Y);
                 candidate_right = element_X + element.Width;
                 candidate_bottom = element_Y + element.Height;
                 candidate_middle = element_Y + element.Height / 2;
@@ -2040,7 +2040,7 @@ namespace SymeRo
             for (int i = 0; i < currentNoSelectElements.Count; ++i)
             {
                 FrameworkElement element = currentNoSelectElements[i];
-                CommonMethod.GetPosition(element, ref element_X, ref element_Y);
+                CommonMethod.GetPosition(element, out element_X, out element_Y);
                 candidate_right = element_X + element.Width;
                 candidate_bottom = element_Y + element.Height;
                 candidate_center = element_X + element.Width / 2;
@@ -2277,7 +2277,7 @@ namespace SymeRo
             for (int i = 0; i < items.Count; i++)
             {
                 FrameworkElement item = items[i];
-                CommonMethod.GetPosition(item, ref x, ref y);
+                CommonMethod.GetPosition(item, out x, out y);
                 // Each selected item is shifted by the current snap offset.
                 CommonMethod.SetPosition(item, x + Xoffset, y + Yoffset);
             }

@@ -29,6 +29,13 @@ namespace SymeRo
 
         private List<string> customShortCutList;
 
+        /// <summary>One section of ShortCut.json: which list it holds, and the list.</summary>
+        private class JsonData
+        {
+            public EnumJsonDataType type { get; set; }
+            public object data { get; set; }
+        }
+
         private ShortCutCommand()
         {
             tAccessUSB = new AccessUSB();
@@ -902,5 +909,25 @@ namespace SymeRo
             }
         }
    
+    }
+
+    /// <summary>
+    /// A button of the board and the key values it sends (ShortCut.json, section ShortCutValue).
+    /// </summary>
+    public class ShortCutValueInfo
+    {
+        public EnumShortCutName shortCutName { get; set; }
+        public ArrayList shortCutValues { get; set; }
+    }
+
+    /// <summary>
+    /// A button of the board, the commands it may take and the one in effect (ShortCut.json,
+    /// section ShortCut).
+    /// </summary>
+    public class ShortCut
+    {
+        public EnumShortCutName shortCutName { get; set; }
+        public List<EnumShortCutCommand> shortCurCommand { get; set; }
+        public EnumShortCutCommand curCommand { get; set; }
     }
 }

@@ -1,5 +1,7 @@
 // Stand-in for Office's PowerPoint interop assembly (Microsoft.Office.Interop.PowerPoint): the
-// running slide shows and the pointer of a show's view, as HidService sets them.
+// running slide shows, their pointer and navigation, and how a show is started.
+using Microsoft.Office.Core;
+
 namespace Microsoft.Office.Interop.PowerPoint
 {
     public interface SlideShowWindows
@@ -11,6 +13,8 @@ namespace Microsoft.Office.Interop.PowerPoint
     public interface SlideShowWindow
     {
         SlideShowView View { get; }
+
+        int HWND { get; }
     }
 
     public interface SlideShowView
@@ -18,6 +22,23 @@ namespace Microsoft.Office.Interop.PowerPoint
         PpSlideShowPointerType PointerType { get; set; }
 
         ColorFormat PointerColor { get; }
+
+        Slide Slide { get; }
+
+        void Next();
+
+        void Previous();
+
+        void GotoSlide(int Index, MsoTriState ResetSlide);
+    }
+
+    public interface SlideShowSettings
+    {
+        PpSlideShowAdvanceMode AdvanceMode { get; set; }
+
+        PpSlideShowType ShowType { get; set; }
+
+        SlideShowWindow Run();
     }
 
     public enum PpSlideShowPointerType
