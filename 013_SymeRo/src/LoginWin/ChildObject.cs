@@ -4,7 +4,7 @@ using System.Windows.Media;
 
 namespace SymeRo.LoginWin
 {
-    public class ChildObject
+    public static class ChildObject
     {
         /// <summary>
         /// 获取指定对象的指定名称的子对象<br></br>
@@ -15,7 +15,7 @@ namespace SymeRo.LoginWin
         /// <param name="obj">开始查找的对象</param>
         /// <param name="name">指定查找的元素名称,传入""则不区分名称查找</param>
         /// <returns>返回查找到的第一个元素匹配的结果</returns>
-        public static T GetChildObject<T>(DependencyObject obj, string name) where T : FrameworkElement
+        public static T GetChildObject<T>(this DependencyObject obj, string name) where T : FrameworkElement
         {
            try { 
             DependencyObject child = null;

@@ -187,7 +187,7 @@ namespace SymeRo.LoginWin
                                             url = item.url,
                                             Collection = item.Collection
                                         };
-                                        CollectListView sender = new CollectListView(item2);
+                                        CollectListView sender = new CollectListView(item2, false);
                                         // MouseDown, MouseMove and MouseUp together drive the
                                         // click-versus-drag test built on m_IsMove.
                                         sender.MouseDown += View_MouseDown;
@@ -271,7 +271,7 @@ namespace SymeRo.LoginWin
                                             url = item.url,
                                             Collection = item.Collection
                                         };
-                                        CollectListView sender = new CollectListView(item2);
+                                        CollectListView sender = new CollectListView(item2, false);
                                         sender.MouseDown += View_MouseDown;
                                         sender.MouseMove += View_MouseMove;
                                         sender.MouseUp += View_MouseUp;
@@ -345,7 +345,7 @@ namespace SymeRo.LoginWin
                                             url = item.url
                                         };
                                         // isBook marks the card as a textbook card.
-                                        CollectListView sender = new CollectListView(item2, isBook: true);
+                                        CollectListView sender = new CollectListView(item2, true);
                                         sender.MouseDown += View_MouseDown;
                                         sender.MouseMove += View_MouseMove;
                                         sender.MouseUp += View_MouseUp;
@@ -418,7 +418,7 @@ namespace SymeRo.LoginWin
         {
             try
             {
-                Thread thread = new Thread(delegate
+                Thread thread = new Thread(delegate ()
                 {
                     // m_IsMove is read when the thread runs, not when the button was released, so
                     // a later mouse move can still cancel the click.

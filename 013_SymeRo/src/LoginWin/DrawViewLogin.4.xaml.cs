@@ -17,17 +17,13 @@ namespace SymeRo.LoginWin
     /// </summary>
     public partial class DrawViewLogin : Window
     {
-        public ObservableCollection<User> Users { get; set; }
-        public ObservableCollection<Region> Regions { get; set; }
-        public ObservableCollection<Region> souRegion;
-
         /// <summary>
         /// 获取验证码
         /// </summary>
         private void ForgetVerification_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             // The request runs on a new thread so the UI thread is not blocked while it waits.
-            Thread th = new Thread(new ThreadStart(CallForgetAPI));
+            Thread th = new Thread(new ThreadStart(apr));
             th.Start();
         }
 
@@ -37,7 +33,7 @@ namespace SymeRo.LoginWin
         private void RegisterVerification_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             // The request runs on a separate thread, as for the forgot-password code.
-            Thread th = new Thread(new ThreadStart(CallRegisterAPI));
+            Thread th = new Thread(new ThreadStart(getVerification));
             th.Start();
         }
 
@@ -321,23 +317,23 @@ namespace SymeRo.LoginWin
                 //排序
                 souRegion = new ObservableCollection<Region>(souRegion.OrderByDescending(p => p.Record).ToList());
                 // Defaults to the login phone panel when the type matches none of the names below.
-                StackPanel stackPanel = ChildObject.GetChildObject<StackPanel>(importphone, "LoginRegions_DL");
+                StackPanel stackPanel = ChildObject.GetChildObject<StackPanel>(importphone, "ListRegions_DL");
 
                 if (type.Contains("ListRegions_DL"))
                 {
-                    stackPanel = ChildObject.GetChildObject<StackPanel>(importphone, "LoginRegions_DL");
+                    stackPanel = ChildObject.GetChildObject<StackPanel>(importphone, "ListRegions_DL");
                 }
                 else if (type.Contains("ListRegions_ZH"))
                 {
-                    stackPanel = ChildObject.GetChildObject<StackPanel>(LoginImportId, "LoginRegions_ZH");
+                    stackPanel = ChildObject.GetChildObject<StackPanel>(LoginImportId, "ListRegions_ZH");
                 }
                 else if (type.Contains("ListRegions_ZC"))
                 {
-                    stackPanel = ChildObject.GetChildObject<StackPanel>(Registerphone, "RegistererRegions_ZC");
+                    stackPanel = ChildObject.GetChildObject<StackPanel>(Registerphone, "ListRegions_ZC");
                 }
                 else if (type.Contains("ListRegions_MM"))
                 {
-                    stackPanel = ChildObject.GetChildObject<StackPanel>(Forgetphone, "ForgeterRegions_MM");
+                    stackPanel = ChildObject.GetChildObject<StackPanel>(Forgetphone, "ListRegions_MM");
                 }
 
                 // After a pick the list is closed, so the up button is shown and the down button
@@ -424,22 +420,22 @@ namespace SymeRo.LoginWin
         /// </summary>
         private void RegionsDispose(string type)
         {
-            StackPanel stackPanel = ChildObject.GetChildObject<StackPanel>(importphone, "LoginRegions_DL");
+            StackPanel stackPanel = ChildObject.GetChildObject<StackPanel>(importphone, "ListRegions_DL");
             if (type.Contains("ListRegions_DL"))
             {
-                stackPanel = ChildObject.GetChildObject<StackPanel>(importphone, "LoginRegions_DL");
+                stackPanel = ChildObject.GetChildObject<StackPanel>(importphone, "ListRegions_DL");
             }
             else if (type.Contains("ListRegions_ZH"))
             {
-                stackPanel = ChildObject.GetChildObject<StackPanel>(LoginImportId, "LoginRegions_ZH");
+                stackPanel = ChildObject.GetChildObject<StackPanel>(LoginImportId, "ListRegions_ZH");
             }
             else if (type.Contains("ListRegions_ZC"))
             {
-                stackPanel = ChildObject.GetChildObject<StackPanel>(Registerphone, "RegistererRegions_ZC");
+                stackPanel = ChildObject.GetChildObject<StackPanel>(Registerphone, "ListRegions_ZC");
             }
             else if (type.Contains("ListRegions_MM"))
             {
-                stackPanel = ChildObject.GetChildObject<StackPanel>(Forgetphone, "ForgeterRegions_MM");
+                stackPanel = ChildObject.GetChildObject<StackPanel>(Forgetphone, "ListRegions_MM");
             }
             foreach (Object childObject in stackPanel.Children)
             {

@@ -1,4 +1,3 @@
-using DrawView_CommonLib.Utility;
 using DrawView_UIResource;
 using System;
 using System.Windows;

@@ -102,7 +102,7 @@ namespace SymeRo.LoginWin
         {
             GetUsersOfHistory();
             GetRegions();
-            string MACID = CommonMethod.GetMacID();
+            CommonMethod.GetMacID();
             if(NetCore.IsConnectedInternet())
                 DrawView.GetInstance().GetIP();
         }

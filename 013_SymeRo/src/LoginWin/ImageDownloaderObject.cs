@@ -127,4 +127,13 @@ namespace SymeRo.LoginWin
             }), this, picBytes);
         }
     }
+
+    /// <summary>
+    /// 图片下载方式（ImageDownloaderObject.DownloadType）: PNG keeps the raw bytes.
+    /// </summary>
+    public enum EnumImgDownloadType
+    {
+        Default,
+        PNG
+    }
 }

@@ -350,9 +350,8 @@ namespace SymeRo.LoginWin
 
         private void TextBox_TextChanged(object sender, TextChangedEventArgs e)
         {
-            // Filters are case-insensitive substring matches on the name, its pinyin, or its
-            // pinyin initials. For example, typing "bj" matches a region whose PinYinFirst is
-            // "BJ". An empty box matches every region, so the full list comes back.
+            // Filters are case-insensitive substring matches on the Chinese name, the country name
+            // or the dialling code. An empty box matches every region, so the full list comes back.
             string soure = (e.OriginalSource as TextBox).Text.ToLower();
             // With no source list loaded, typing leaves every region list unchanged.
             if (souRegion == null) return;
@@ -360,26 +359,25 @@ namespace SymeRo.LoginWin
             // rebound to it.
             Regions = new ObservableCollection<Region>
                 (souRegion.Where(x =>
-                x.Name.ToLower().Contains(soure) ||
-                x.PinYin.ToLower().Contains(soure) ||
-                x.PinYinFirst.ToLower().Contains(soure)).ToList());
+                x.Country_CN.ToLower().Contains(soure) ||
+                x.Country.ToLower().Contains(soure) ||
+                x.Code.ToLower().Contains(soure)).ToList());
 
-            // The target list is picked by the TextBox name. Order matters, because the first
-            // match wins. A box whose name holds both "Register" and "Forget" would go to the
-            // first list.
-            if ((e.OriginalSource as TextBox).Name.Contains("Register"))
+            // The target list is picked by the search box's name (search_DL filters ListRegions_DL,
+            // and so on).
+            if ((e.OriginalSource as TextBox).Name.Contains("_DL"))
             {
                 ListRegions_DL.ItemsSource = Regions;
             }
-            else if ((e.OriginalSource as TextBox).Name.Contains("Forget"))
+            else if ((e.OriginalSource as TextBox).Name.Contains("_ZH"))
             {
                 ListRegions_ZH.ItemsSource = Regions;
             }
-            else if ((e.OriginalSource as TextBox).Name.Contains("pwdRegions"))
+            else if ((e.OriginalSource as TextBox).Name.Contains("_ZC"))
             {
                 ListRegions_ZC.ItemsSource = Regions;
             }
-            else if ((e.OriginalSource as TextBox).Name.Contains("Nwe"))
+            else if ((e.OriginalSource as TextBox).Name.Contains("_MM"))
             {
                 ListRegions_MM.ItemsSource = Regions;
             }

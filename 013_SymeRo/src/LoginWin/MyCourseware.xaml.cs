@@ -15,6 +15,7 @@ using SymeRo.SaveOpen;
 using SymeRo.DrawViewPage;
 using Newtonsoft.Json;
 using DrawView_CommonLib;
+using DrawView_UIResource;
 using Newtonsoft.Json.Linq;
 using SymeRo.CourseMana;
 using System.ComponentModel;
