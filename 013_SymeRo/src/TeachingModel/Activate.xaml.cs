@@ -12,8 +12,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Xml.Linq;
-using static DrawView_CommonLib.CommonEnumeration;
-using static LRSS.frmCopyResource;
 
 namespace SymeRo.TeachingModel
 {

@@ -27,7 +27,7 @@ namespace SymeRo.TeachingModel
             int height = 90;
             using (DrawingContext dc = drawingVisual.RenderOpen())
             {
-                dc.PushOpacityMask(new ImageBrush(new BitmapImage(new Uri(AppDomain.CurrentDomain.BaseDirectory + DrawView6_CommonLib.LRResource.ChinesebrushAA, UriKind.Relative))));
+                dc.PushOpacityMask(new ImageBrush(new BitmapImage(new Uri(AppDomain.CurrentDomain.BaseDirectory + DrawView6_CommonLib.LRResource.ChinesebrushAA, UriKind.Absolute))));
                 // This reads DrawingAttributes.Color while the constructor runs, so the stamp
                 // keeps the colour the stroke had when it was created.
                 dc.DrawRectangle(new SolidColorBrush(this.DrawingAttributes.Color), null, new Rect(0, 0, height, height));

@@ -181,7 +181,7 @@ namespace SymeRo.TeachingModel {
             }
 
             JsonData jsonData = new JsonData();
-            string[] paras = new string[] { DrawView.GetInstance().m_userId, "0", DrawView.GetInstance().m_businessexcode, ImportText.Text };
+            string[] paras = new string[] { DrawView.GetInstance().m_UserID, "0", DrawView.GetInstance().m_businessexcode, ImportText.Text };
             jsonData = CommonHttpWebRequest.InvokeWebGetPost(EnumApiMethod.GetCourseware, EnumApiType.ZALDARIOCloudClassroom, paras);
 
 
@@ -452,7 +452,7 @@ namespace SymeRo.TeachingModel {
                     }
                 }
                 JsonData jsonData = new JsonData();
-                string[] paras = new string[] { DrawView.GetInstance().m_userId, CoursewareId };
+                string[] paras = new string[] { DrawView.GetInstance().m_UserID, CoursewareId };
                 jsonData = CommonHttpWebRequest.InvokeWebGetPost(EnumApiMethod.DelCourseware, EnumApiType.ZALDARIOCloudClassroom, paras);
 
 
@@ -509,7 +509,7 @@ namespace SymeRo.TeachingModel {
             }
 
             JsonData jsonData = new JsonData();
-            string[] paras = new string[] { DrawView.GetInstance().m_userId, GroupID, DrawView.GetInstance().m_businessexcode, "新建文本文档.txt" };
+            string[] paras = new string[] { DrawView.GetInstance().m_UserID, GroupID, DrawView.GetInstance().m_businessexcode, "新建文本文档.txt" };
             jsonData = CommonHttpWebRequest.InvokeWebGetPost(EnumApiMethod.CreateCoursewareGroup, EnumApiType.ZALDARIOCloudClassroom, paras);
             if (jsonData == null) {
                 Application.Current.Dispatcher.Invoke(() => {
@@ -743,7 +743,7 @@ namespace SymeRo.TeachingModel {
                 return;
             }
             JsonData jsonData = new JsonData();
-            string[] paras = new string[] { DrawView.GetInstance().m_userId, BatchDeletion };
+            string[] paras = new string[] { DrawView.GetInstance().m_UserID, BatchDeletion };
             jsonData = CommonHttpWebRequest.InvokeWebGetPost(EnumApiMethod.DelCourseware, EnumApiType.ZALDARIOCloudClassroom, paras);
 
             if (jsonData == null) {
@@ -956,7 +956,7 @@ namespace SymeRo.TeachingModel {
             if (string.IsNullOrEmpty(GroupId)) {
                 GroupId = "0";
             }
-            string[] paras = new string[] { DrawView.GetInstance().m_userId, GroupId, DrawView.GetInstance().m_businessexcode, "新建文本文档.txt" };
+            string[] paras = new string[] { DrawView.GetInstance().m_UserID, GroupId, DrawView.GetInstance().m_businessexcode, "新建文本文档.txt" };
             jsonData = CommonHttpWebRequest.InvokeWebGetPost(EnumApiMethod.CreateCoursewareGroup, EnumApiType.ZALDARIOCloudClassroom, paras);
             if (jsonData == null) {
                 Application.Current.Dispatcher.Invoke(() => {
@@ -1038,7 +1038,7 @@ namespace SymeRo.TeachingModel {
                 // the rows stay in the list.
                 if (IsCopy == true) {
                     JsonData jsonData = new JsonData();
-                    string[] paras = new string[] { DrawView.GetInstance().m_userId, pendingSelection, DrawView.GetInstance().m_businessexcode, SelectGroupid };
+                    string[] paras = new string[] { DrawView.GetInstance().m_UserID, pendingSelection, DrawView.GetInstance().m_businessexcode, SelectGroupid };
                     jsonData = CommonHttpWebRequest.InvokeWebGetPost(EnumApiMethod.BatchCopyCourseware, EnumApiType.ZALDARIOCloudClassroom, paras);
                     break;
                 }
@@ -1053,7 +1053,7 @@ namespace SymeRo.TeachingModel {
                     }
 
                     JsonData jsonData = new JsonData();
-                    string[] paras = new string[] { DrawView.GetInstance().m_userId, pendingSelection, DrawView.GetInstance().m_businessexcode, SelectGroupid };
+                    string[] paras = new string[] { DrawView.GetInstance().m_UserID, pendingSelection, DrawView.GetInstance().m_businessexcode, SelectGroupid };
                     jsonData = CommonHttpWebRequest.InvokeWebGetPost(EnumApiMethod.BatchMoveCourseware, EnumApiType.ZALDARIOCloudClassroom, paras);
                     DrawViewLog.WriteLog("移动课件集ID： " + pendingSelection + "-----移动课件组ID---" + SelectGroupid);
                     if (jsonData == null) {
@@ -1355,9 +1355,9 @@ namespace SymeRo.TeachingModel {
                 SelectFileSize = SelectFileSize.Substring(0, SelectFileSize.Length - 2);
                 // The size text loses its final two characters before it is sent. An empty value
                 // returns before this point.
-                string[] parametersUser = new string[] { DrawView.GetInstance().m_businessexcode, SelectSystemName, text.Text, SelectFileSize, DrawView.GetInstance().m_userId, SelectFileMd5 };
+                string[] parametersUser = new string[] { DrawView.GetInstance().m_businessexcode, SelectSystemName, text.Text, SelectFileSize, DrawView.GetInstance().m_UserID, SelectFileMd5 };
                 CommonHttpWebRequest.SaveCourseware = StrByParamsHelper.ReturnStrByParams(parametersUser);
-                string[] paras = new string[] { DrawView.GetInstance().m_userId, SelectGroupID, DrawView.GetInstance().m_businessexcode, text.Text, "", "" };
+                string[] paras = new string[] { DrawView.GetInstance().m_UserID, SelectGroupID, DrawView.GetInstance().m_businessexcode, text.Text, "", "" };
                 jsonData = CommonHttpWebRequest.InvokeWebGetPost(EnumApiMethod.SaveCourseware, EnumApiType.ZALDARIOCloudClassroom, paras);
 
                 if (jsonData == null) {
@@ -1376,7 +1376,7 @@ namespace SymeRo.TeachingModel {
                 }
             }
             else {
-                string[] paras = new string[] { DrawView.GetInstance().m_userId, SelectGroupID, DrawView.GetInstance().m_businessexcode, text.Text };
+                string[] paras = new string[] { DrawView.GetInstance().m_UserID, SelectGroupID, DrawView.GetInstance().m_businessexcode, text.Text };
                 jsonData = CommonHttpWebRequest.InvokeWebGetPost(EnumApiMethod.UpdateCoursewareGroup, EnumApiType.ZALDARIOCloudClassroom, paras);
 
                 if (jsonData == null) {
@@ -1413,7 +1413,7 @@ namespace SymeRo.TeachingModel {
                 }
                 else {
                     JsonData jsonData = new JsonData();
-                    string[] paras = new string[] { DrawView.GetInstance().m_userId, SelectMoveGroupID, DrawView.GetInstance().m_businessexcode, text.Text };
+                    string[] paras = new string[] { DrawView.GetInstance().m_UserID, SelectMoveGroupID, DrawView.GetInstance().m_businessexcode, text.Text };
                     jsonData = CommonHttpWebRequest.InvokeWebGetPost(EnumApiMethod.UpdateCoursewareGroup, EnumApiType.ZALDARIOCloudClassroom, paras);
 
                     if (jsonData == null) {
@@ -1511,7 +1511,7 @@ namespace SymeRo.TeachingModel {
             string index = null;
             Thread thread = new Thread(delegate () {
                 JsonData jsonData = new JsonData();
-                string[] paras = new string[] { DrawView.GetInstance().m_userId, group };
+                string[] paras = new string[] { DrawView.GetInstance().m_UserID, group };
                 jsonData = CommonHttpWebRequest.InvokeWebGetPost(EnumApiMethod.GetCoursewareByGroup, EnumApiType.ZALDARIOCloudClassroom, paras);
 
 
@@ -1680,7 +1680,7 @@ namespace SymeRo.TeachingModel {
                 return;
             }
             JsonData jsonData = new JsonData();
-            string[] paras = new string[] { DrawView.GetInstance().m_userId, group };
+            string[] paras = new string[] { DrawView.GetInstance().m_UserID, group };
             jsonData = CommonHttpWebRequest.InvokeWebGetPost(EnumApiMethod.GetCoursewareGroup, EnumApiType.ZALDARIOCloudClassroom, paras);
 
 

@@ -46,7 +46,7 @@ namespace SymeRo.TeachingModel
         {
             string LanguagefileName = "TeachingModelWebResourceConfig.json";
             // The language id selects which resource config is fetched.
-            if (CommonVariable.s_languageId != 0x1712) LanguagefileName = "TeachingModelWebResourceConfig.Mi.json";
+            if (CommonVariable.s_languageId != 0x1712.ToString()) LanguagefileName = "TeachingModelWebResourceConfig.Mi.json";
             gameclass = CommonHttpWebRequest.GetWebResourceList(LanguagefileName);
         }
         private void Worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
@@ -62,7 +62,7 @@ namespace SymeRo.TeachingModel
                     btn.Height = 80;
                     // Every web button gets the same name, so handlers can tell them apart only by
                     // Tag.
-                    btn.Name = "BtnWebGame";
+                    btn.Name = "Cmd_PageWebGame";
                     btn.FontFamily = (FontFamily)this.FindResource("fzFont");
                     // The font size resource must parse as an int, or this throws.
                     btn.FontSize = int.Parse(this.FindResource("teachAssist_fontsize").ToString());
@@ -70,7 +70,7 @@ namespace SymeRo.TeachingModel
                     btn.rectHeight = 40;
                     btn.rectWidth = 40;
                     btn.Tag = item.address + (item.address.Contains("://")?"/":"?");
-                    if (CommonVariable.s_languageId != 0x1712) btn.Tag = item.address + (item.address.Contains("://") ? "/" : "?");
+                    if (CommonVariable.s_languageId != 0x1712.ToString()) btn.Tag = item.address + (item.address.Contains("://") ? "/" : "?");
                     btn.Content = item.name;
                     var source = new BitmapImage();
                     source.BeginInit();

@@ -628,6 +628,14 @@ namespace SymeRo.TeachingModel
                 return false;
             }
         }
+
+        // The fuzzy system's output terms and the branches below that draw each shape.
+        private static readonly Dictionary<string, string> FuzzyTermBranches = new Dictionary<string, string>
+        {
+            { "Rectangle", "Square" }, { "Circles", "Circle" }, { "FoldLine", "Polyline" }, { "Curve", "Wave" },
+            { "Arc", "Curve" }, { "LineArrow", "Arrow" }, { "ArcArrow", "Arrow2" },
+        };
+
         /// <summary>
         /// 对输入模式进行相应的处理
         /// </summary>
@@ -641,7 +649,11 @@ namespace SymeRo.TeachingModel
             // layer and records the addition for undo. Unknown names return before anything is
             // added.
             SmartPen _SmartPen = null;//智能笔类
-            switch (myResults[0].sharpName)
+            // The fuzzy system names its shapes by its own terms; each is led to the branch that
+            // draws it (a name without an entry is used as it is).
+            string sharpName;
+            if (!FuzzyTermBranches.TryGetValue(myResults[0].sharpName, out sharpName)) sharpName = myResults[0].sharpName;
+            switch (sharpName)
             {
                 case "Line":
                     //只有一条线段  直线
@@ -782,7 +794,7 @@ namespace SymeRo.TeachingModel
                         arr.Add(new Point(x_cen, y_cen));
                         // Passes the start point, end point and centre together with the arc size
                         // flag, sweep direction and angle from the fit.
-                        _SmartPen = new SmartPen(CapacityFigureType.Curve, arr
+                        _SmartPen = new SmartPen(CapacityFigureType.Arc, arr
                             , _isLargeArc,
                             _SweepDirection, a_ar);
                     }
@@ -973,7 +985,7 @@ namespace SymeRo.TeachingModel
                         // gives this list five entries instead of the three used for "Curve".
                         arr.Add(GetClosestPoint);
                         arr.Add(GetClosestPoint1);
-                        _SmartPen = new SmartPen(CapacityFigureType.Curve, arr
+                        _SmartPen = new SmartPen(CapacityFigureType.ArcArrow, arr
                              , _isLargeArc,
                             _SweepDirection, a_ar);
                     }

@@ -6,6 +6,7 @@ using SymeRo.DrawViewPage;
 using SymeRo.DrawViewShape;
 using SymeRo.DrawViewTable;
 using SymeRo.TextNode;
+using DrawView_UIResource;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -14,7 +15,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Ink;
 using System.Windows.Media;
-using static SymeRo.MenuToolEnum;
+using static SymeRo.TeachingModel.MenuToolEnum;
 
 #endregion
 
@@ -201,7 +202,7 @@ namespace SymeRo.TeachingModel
                             // Language id 2 selects Baidu, any other id selects Google. The
                             // selected text is escaped with Uri.EscapeDataString before being
                             // appended to the query.
-                            if (DrawView_CommonLib.CommonVariable.s_languageId == 2)
+                            if (DrawView_CommonLib.CommonVariable.s_languageId == "2")
                                 url = string.Format("https://www.baidu.com/s?ie=utf-8&wd=" + System.Uri.EscapeDataString(this.SelectText));
                             else
                                 url = string.Format("https://www.google.com/search?q=" + System.Uri.EscapeDataString(this.SelectText));

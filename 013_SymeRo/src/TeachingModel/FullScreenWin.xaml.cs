@@ -345,7 +345,7 @@ namespace SymeRo.TeachingModel
                             // used for several codes below.
                             if (DeskTopCommand.GetInstance().fullScreenWin.Visibility == System.Windows.Visibility.Hidden)
                             {
-                                DeskTopCommand.GetInstance().deskTopHoverMenu.btnclick("whiteboardEraserBtn");
+                                DeskTopCommand.GetInstance().deskTopHoverMenu.btnclick(EnumButtonName.Eraser);
                                 DeskTopCommand.GetInstance().DeskTopHoverMenuEvent(HoverMenuCommand.GetInstance().whiteboardHoverMenu.hoverColor.Visibility, EnumHoverOperation.Eraser);
                                 DeskTopCommand.GetInstance().HoverMenuOpertion(EnumHoverOperation.Eraser, string.Empty);
                             }
@@ -436,7 +436,7 @@ namespace SymeRo.TeachingModel
                             if (DeskTopCommand.GetInstance().fullScreenWin.Visibility == System.Windows.Visibility.Hidden
                                 || DeskTopCommand.GetInstance().fullScreenWin.WindowState == WindowState.Minimized)
                             {
-                                DeskTopCommand.GetInstance().deskTopHoverMenu.btnclick("whiteboardSelectBtn");
+                                DeskTopCommand.GetInstance().deskTopHoverMenu.btnclick(EnumButtonName.Mouse);
                                 DeskTopCommand.GetInstance().HoverMenuOpertion(EnumHoverOperation.Select, string.Empty);
                                 DeskTopCommand.GetInstance().DeskTopHoverMenuEvent(HoverMenuCommand.GetInstance().whiteboardHoverMenu.hoverColor.Visibility, EnumHoverOperation.Select);
                             }

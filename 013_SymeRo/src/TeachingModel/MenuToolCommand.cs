@@ -34,6 +34,11 @@ namespace SymeRo.TeachingModel {
     using ZXing.QrCode;
 
     public class MenuToolCommand : TeachingCommand {
+        /// <summary>
+        /// Root address that QR sharing sends first, before the uploaded pages' addresses, when
+        /// it asks the share service for the page the QR code points at.
+        /// </summary>
+        public static string JointPathInterface = CommonHttpWebRequest.m_serviceAddress;
         private static MenuToolCommand instance;
         private static object _lock;
         private MenuTool m_menuTool;
@@ -685,8 +690,8 @@ namespace SymeRo.TeachingModel {
             }
             private void InsertType()
             {
-                CommonMethod.POINT pointMouse;
-                CommonMethod.GetMousePosition(out pointMouse);
+                CommonMethod.POINT pointMouse = new CommonMethod.POINT();
+                CommonMethod.GetMousePosition(ref pointMouse);
                 double xOff = pointMouse.X - FullScreenManager.GetInstance().m_fullSreenWin.teachingTool.PopInsert.Width;
                 FullScreenManager.GetInstance().m_fullSreenWin.teachingTool.PopInsert.HorizontalOffset = -120;
                 FullScreenManager.GetInstance().m_fullSreenWin.teachingTool.PopInsert.IsOpen = true;

@@ -269,7 +269,7 @@ namespace SymeRo.TeachingModel
             // Starts a stroke only when no eraser contact is active. With a normal pen, the rule
             // is that no other touch is already down. With the multi-point pen, every contact
             // draws its own stroke.
-            if (eraseOrPen.Count == 0 && (!((penType == EnumTeachingType.none || FullScreenManager.GetInstance().touchDown == true || penType == EnumTeachingType.multiPointPencilPen) && penType != EnumTeachingType.none) || penType == EnumTeachingType.multiPointPencilPen))
+            if (eraseOrPen.Count == 0 && (!((penType == EnumTeachingType.None || FullScreenManager.GetInstance().touchDown == true || penType == EnumTeachingType.multiPointPencilPen) && penType != EnumTeachingType.None) || penType == EnumTeachingType.multiPointPencilPen))
             {
                 m_curId = e.TouchDevice.Id;
                 DrawingStroke(EnumState.Down, position, e.TouchDevice.Id);
@@ -338,7 +338,7 @@ namespace SymeRo.TeachingModel
                 FullScreenManager.GetInstance().state = EnumTeachingType.GuestureEraser; 
                 FullScreenManager.GetInstance().teachingPageNode.TeachingModelDown(mdata);
             }
-            else if (eraseOrPen.Count == 0 && (!((penType == EnumTeachingType.none || m_curId != e.TouchDevice.Id || penType == EnumTeachingType.multiPointPencilPen) && penType != EnumTeachingType.none) || penType == EnumTeachingType.multiPointPencilPen))
+            else if (eraseOrPen.Count == 0 && (!((penType == EnumTeachingType.None || m_curId != e.TouchDevice.Id || penType == EnumTeachingType.multiPointPencilPen) && penType != EnumTeachingType.None) || penType == EnumTeachingType.multiPointPencilPen))
             {
                 DrawingStroke(EnumState.Move, position, e.TouchDevice.Id);
                 if (penType == EnumTeachingType.FountainPen)
@@ -367,7 +367,7 @@ namespace SymeRo.TeachingModel
                 eraseOrPen.Remove(e.TouchDevice.Id);
                 drawingDatas.Clear();
             }
-            else if (!((penType == EnumTeachingType.none || m_curId != e.TouchDevice.Id || penType == EnumTeachingType.multiPointPencilPen) && penType != EnumTeachingType.none) || penType== EnumTeachingType.multiPointPencilPen)
+            else if (!((penType == EnumTeachingType.None || m_curId != e.TouchDevice.Id || penType == EnumTeachingType.multiPointPencilPen) && penType != EnumTeachingType.None) || penType== EnumTeachingType.multiPointPencilPen)
             {
                 DrawingStroke(EnumState.Up, point, e.TouchDevice.Id);
                 if (penType == EnumTeachingType.FountainPen)

@@ -61,13 +61,13 @@ namespace SymeRo.TeachingModel
                 // check; otherwise the message shows, the popup closes and no app starts.
                 if (!DrawView.GetInstance().m_Islogin)
                 {
-                    MessageBoxEx.TimeShow(LanguageHelper.GetValue("teach1"));
+                    MessageBoxEx.TimeShow(DrawView_UIResource.KeyResources.GetKeyValue("teach1"));
                     MenuToolCommand.GetInstance().PopResoure.IsOpen = false;
                     return;
                 }
                 if (!LoginWin.RegexHelper.IsPhone(phoneID))
                 {
-                    MessageBoxEx.TimeShow(LanguageHelper.GetValue("teach2"));
+                    MessageBoxEx.TimeShow(DrawView_UIResource.KeyResources.GetKeyValue("teach2"));
                     MenuToolCommand.GetInstance().PopResoure.IsOpen = false;
                     return;
                 }

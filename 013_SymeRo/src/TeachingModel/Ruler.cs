@@ -621,7 +621,7 @@ namespace SymeRo.TeachingModel
                     strokeColor = FullScreenManager.GetInstance().pageDrawing.penColor,
                     fillColor = FullScreenManager.GetInstance().pageDrawing.penColor
                 };         
-                var node = new LineNode(sp);
+                var node = new SymeRo.DrawViewShape.LineNode(sp);
                 //加到 画笔层 上画出来
                 FullScreenManager.GetInstance().teachingPageNode.curPageNode.cacheLayer.Children.Add(node);
                 node.DrawShape(end);

@@ -134,7 +134,7 @@ namespace SymeRo.TeachingModel
                                 // Only the first Image inside the "Surface" template grid gets the
                                 // portrait; GetBitmapImageByPath is given Portrait, which is a
                                 // local path once readjson1 has downloaded it.
-                                img.Source = students.Portrait.GetBitmapImageByPath();
+                                img.Source = CommonMethod.GetBitmapImageByPath(students.Portrait);
                                 break;
                             }
                         }

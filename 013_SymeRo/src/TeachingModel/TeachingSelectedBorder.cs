@@ -73,7 +73,7 @@ namespace SymeRo.TeachingModel
             mouseDown = true;
             startPoint = e.GetPosition(container);
 
-            if (SelectedBorderAction != null) SelectedBorderAction(SymeRo.RecoderAction.EnumState.Down);
+            if (SelectedBorderAction != null) SelectedBorderAction(SymeRo.EnumState.Down);
 
             // The drag total starts over on each press so that release records only this drag.
             m_offsetX = 0;
@@ -107,7 +107,7 @@ namespace SymeRo.TeachingModel
             if (touchDown) return;
             mouseDown = false;
 
-            if (SelectedBorderAction != null) SelectedBorderAction(SymeRo.RecoderAction.EnumState.Up);
+            if (SelectedBorderAction != null) SelectedBorderAction(SymeRo.EnumState.Up);
 
             // A click with no movement adds nothing to the undo history.
             if (m_offsetX != 0 || m_offsetY != 0)
@@ -128,14 +128,14 @@ namespace SymeRo.TeachingModel
         private void SelectedBorder_TouchDown(object sender, System.Windows.Input.TouchEventArgs e)
         {
             touchDown = true;
-            if (SelectedBorderAction != null) SelectedBorderAction(SymeRo.RecoderAction.EnumState.Down);
+            if (SelectedBorderAction != null) SelectedBorderAction(SymeRo.EnumState.Down);
         }
 
         private void SelectedBorder_TouchUp(object sender, System.Windows.Input.TouchEventArgs e)
         {
             touchDown = false;
 
-            if (SelectedBorderAction != null) SelectedBorderAction(SymeRo.RecoderAction.EnumState.Up);
+            if (SelectedBorderAction != null) SelectedBorderAction(SymeRo.EnumState.Up);
 
             e.Handled = true;
         }
@@ -224,7 +224,7 @@ namespace SymeRo.TeachingModel
                 }
             }
             TeachingToolCommand.GetInstance().
-            RecorderCollection(listElement, EnumElementActionType.ScaleCompleted, new ArrayList { m_offsetX, m_offsetY, m_HorizontalAlignment, m_VerticalAlignment }, selectedStrokes);
+            RecorderCollection(listElement, EnumElementActionType.ScaleTranform, new ArrayList { m_offsetX, m_offsetY, m_HorizontalAlignment, m_VerticalAlignment }, selectedStrokes);
 
             RecalculateSelectedRect();
             m_selectedBorder.Opacity = 1.0;
@@ -324,7 +324,7 @@ namespace SymeRo.TeachingModel
                 else
                     listElement.Add(element);
             }
-            TeachingToolCommand.GetInstance().RecorderCollection(listElement, EnumElementActionType.TranslateCompleted, new ArrayList { m_offsetX, m_offsetY }, selectedStrokes);
+            TeachingToolCommand.GetInstance().RecorderCollection(listElement, EnumElementActionType.TranslateTransform, new ArrayList { m_offsetX, m_offsetY }, selectedStrokes);
 
             RecalculateSelectedRect();
 

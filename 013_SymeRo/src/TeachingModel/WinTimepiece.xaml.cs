@@ -57,7 +57,7 @@ namespace SymeRo.TeachingModel
         private void BtnClose_Click(object sender, RoutedEventArgs e)
         {
             // Reset runs before Close so that the timers are stopped and the digits cleared.
-            MenuToolCommand.GetInstance().CloseWindow(false, Brush.MenuToolEnum.ResourcesUserControl.Clock);
+            MenuToolCommand.GetInstance().CloseWindow(false, MenuToolEnum.ResourcesUserControl.Clock);
 
             BtnReset_Click(null, null);
             this.Close();
