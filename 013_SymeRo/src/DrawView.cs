@@ -47,6 +47,11 @@ namespace SymeRo
 
         private static object RootDirectoryTemp = CommonVariable.s_TempFilePath + "TempFolder";
 
+        /// <summary>
+        /// Extension of a courseware file.
+        /// </summary>
+        public static string _FileExtension = ".iwb";
+
         private WaitLoading waitLoading;
 
         public bool IsReturnWin;
@@ -237,6 +242,11 @@ namespace SymeRo
         public string m_DeviceType = "1";
 
         public string m_UserID = "";
+
+        /// <summary>
+        /// Business code that CloudWin sends with its cloud-classroom requests (empty unless set).
+        /// </summary>
+        public string m_businessexcode = "";
 
         public string m_UserIP = "";
 

@@ -282,7 +282,7 @@ namespace SymeRo
 
             // The undo entry holds the total handle movement and the handle alignment, so the same
             // resize can be repeated or reversed.
-            ExcuteMenuCommand.GetInstance().RecorderCollection(list, EnumElementActionType.mlt_scale
+            ExcuteMenuCommand.GetInstance().RecorderCollection(list, EnumElementActionType.ScaleTranform
                 ,new ArrayList() {m_offsetX,m_offsetY,m_HorizontalAlignment,m_VerticalAlignment}
                 );
             // The page thumbnail is refreshed only once per resize, when the drag ends.
@@ -626,7 +626,7 @@ namespace SymeRo
 
             // A move is recorded as one undo entry for all selected items, holding the total x and
             // y movement.
-            ExcuteMenuCommand.GetInstance().RecorderCollection(list, EnumElementActionType.mlt_move
+            ExcuteMenuCommand.GetInstance().RecorderCollection(list, EnumElementActionType.TranslateTransform
                 ,new ArrayList() { m_offsetX,m_offsetY}
                 );
             PageManager.GetInstance().UpdatePageThumb();
@@ -752,8 +752,8 @@ namespace SymeRo
         /// 设置已选择的图形项
         /// </summary>
         /// <param name="list">所有选中的对象列表</param>
-        /// <param name="rect">所有选中的对象的大小信息</param>
-        public void SetSelectedElements(List<FrameworkElement> list, Rect rect)
+        /// <param name="rect">所有选中的对象的大小信息 (read only when more than one is selected)</param>
+        public void SetSelectedElements(List<FrameworkElement> list, Rect rect = default(Rect))
         {
             // Each call replaces the whole selection and every child of the tool canvas, including
             // an earlier group frame or right-click menu.

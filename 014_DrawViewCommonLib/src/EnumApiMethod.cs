@@ -175,7 +175,9 @@ namespace DrawView_CommonLib
         BookIndex,
         BatchMoveCourseware,
         BatchCopyCourseware,
-        Api_Micrsoft365_login_callback
+        Api_Micrsoft365_login_callback,
+        統計webindex,
+        資源類型
 
 
     }

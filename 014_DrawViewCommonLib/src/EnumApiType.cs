@@ -50,6 +50,7 @@ namespace DrawView_CommonLib
         Current,
         BookIndex,
         BasicMethod,
-        ApiLink
+        ApiLink,
+        統計webindex
     }
 }
