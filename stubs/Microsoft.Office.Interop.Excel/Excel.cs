@@ -7,15 +7,20 @@ namespace Microsoft.Office.Interop.Excel
     {
         bool Visible { get; set; }
 
+        Workbooks Workbooks { get; }
+
         void Quit();
     }
 
     public interface Workbooks
     {
+        _Workbook Add(object Template);
     }
 
     public interface _Workbook
     {
+        Sheets Worksheets { get; }
+
         void SaveAs(object Filename, object FileFormat, object Password, object WriteResPassword,
             object ReadOnlyRecommended, object CreateBackup, XlSaveAsAccessMode AccessMode,
             object ConflictResolution, object AddToMru, object TextCodepage, object TextVisualLayout,
@@ -24,15 +29,25 @@ namespace Microsoft.Office.Interop.Excel
 
     public interface Sheets
     {
+        object this[object Index] { get; }
     }
 
     public interface _Worksheet
     {
+        Range get_Range(object Cell1, object Cell2);
     }
 
     public interface Range
     {
         Font Font { get; }
+
+        Range Columns { get; }
+
+        object Value2 { get; set; }
+
+        Range get_Resize(object RowSize, object ColumnSize);
+
+        object AutoFit();
     }
 
     public interface Font

@@ -43,9 +43,13 @@ namespace SymeRo.DrawVote
         /// </summary>
         public void SetNameAndHead(string name, string filePath)
         {
-            txtName.Text = name;
-            if (File.Exists(filePath))
-                imgHead.Source = new BitmapImage(new Uri(filePath, UriKind.Absolute));
+            // Called from the keypad SDK's callback thread, so the controls are set on their own.
+            Dispatcher.Invoke(new Action(() =>
+            {
+                txtName.Text = name;
+                if (File.Exists(filePath))
+                    imgHead.Source = new BitmapImage(new Uri(filePath, UriKind.Absolute));
+            }));
         }
     }
 }

@@ -74,6 +74,21 @@ namespace SymeRo.DrawVote
             }
         }
 
+        /// <summary>
+        /// Runs SQL whose values are bound as @p0, @p1, ... in the order given.
+        /// </summary>
+        public static int ExecuteSQL(string sSQL, params object[] values)
+        {
+            using (SQLiteConnection conn = new SQLiteConnection(DbPath))
+            {
+                SQLiteCommand command = new SQLiteCommand(sSQL, conn);
+                for (int i = 0; i < values.Length; i++)
+                    command.Parameters.AddWithValue("@p" + i, values[i]);
+                conn.Open();
+                return command.ExecuteNonQuery();
+            }
+        }
+
         #endregion
     }
 

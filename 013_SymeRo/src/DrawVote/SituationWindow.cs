@@ -282,7 +282,7 @@ namespace SymeRo.DrawVote
         }
         private void BtnPaper_Click(object sender, RoutedEventArgs e)
         {
-            string str = string.Format("select filepath,ansertext,itemnum,type from t_olanswer where idcontent={0} and idcourse={1}", VoteManger.GetInstance().votewindow.courseID, curQuestionID);
+            string str = string.Format("select filepath,ansertext,itemnum,type from t_olanswer where idcontent={0} and idcourse={1}", curQuestionID, VoteManger.GetInstance().votewindow.courseID);
             DataTable dt = ReadSqlData.GetDataTable(str);
             DataRowCollection drc=dt.Rows;
             // With no answer row, the view does not change.
@@ -434,7 +434,7 @@ namespace SymeRo.DrawVote
                 curQuestionID--;
                 // Clearing the points makes StackedChart build a new chart for this question.
                 dataSeries2.DataPoints.Clear();
-                string str = string.Format(@"select type,right_percent,filepath,itemnum,ansertext,iscorrect from t_olquestion a join t_olanswer b on a.idcontent=b.idcontent and a.idcourse=b.idcourse where a.idcontent={0} and a.idcourse={1}", curQuestionID, VoteManger.GetInstance().votewindow.courseID);
+                string str = string.Format(@"select a.type,right_percent,filepath,itemnum,ansertext,iscorrect from t_olquestion a join t_olanswer b on a.idcontent=b.idcontent and a.idcourse=b.idcourse where a.idcontent={0} and a.idcourse={1}", curQuestionID, VoteManger.GetInstance().votewindow.courseID);
                 DataTable dt = ReadSqlData.GetDataTable(str);
                 DataRowCollection drc = dt.Rows;
                 SetCanvasInfo(drc[0][0].ToString());
@@ -484,7 +484,7 @@ namespace SymeRo.DrawVote
                 
                 curQuestionID++;
                 dataSeries2.DataPoints.Clear();
-                string str = string.Format(@"select type,right_percent,filepath,itemnum,ansertext,iscorrect from t_olquestion a join t_olanswer b on a.idcontent=b.idcontent and a.idcourse=b.idcourse where a.idcontent={0} and a.idcourse={1}", curQuestionID, VoteManger.GetInstance().votewindow.courseID);
+                string str = string.Format(@"select a.type,right_percent,filepath,itemnum,ansertext,iscorrect from t_olquestion a join t_olanswer b on a.idcontent=b.idcontent and a.idcourse=b.idcourse where a.idcontent={0} and a.idcourse={1}", curQuestionID, VoteManger.GetInstance().votewindow.courseID);
                 DataTable dt = ReadSqlData.GetDataTable(str);
                 DataRowCollection drc = dt.Rows;
                 SetCanvasInfo(drc[0][0].ToString());

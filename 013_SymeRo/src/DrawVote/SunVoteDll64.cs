@@ -59,6 +59,9 @@ namespace SymeRo.DrawVote
 		[DllImport("SunVoteSDK_x64.dll", CallingConvention = CallingConvention.Cdecl)]
 		private static extern void SetKeyEventCallBack(KeyEventCallbackDelegate KeyEventCallback);
 
+		[DllImport("SunVoteSDK_x64.dll", CallingConvention = CallingConvention.Cdecl)]
+		private static extern void SetLogEventCallBack(LogEventCallbackDelegate LogEventCallback);
+
 		/// <summary>
 		/// Callers pick this class or a sibling through the SunVoteDll base, so these signatures
 		/// must match the base class exactly.
@@ -135,6 +138,11 @@ namespace SymeRo.DrawVote
 		public override void SetKeyEventCallBackA(KeyEventCallbackDelegate KeyEventCallback)
 		{
 			SetKeyEventCallBack(KeyEventCallback);
+		}
+
+		public override void SetLogEventCallBackA(LogEventCallbackDelegate LogEventCallback)
+		{
+			SetLogEventCallBack(LogEventCallback);
 		}
 	}
 }

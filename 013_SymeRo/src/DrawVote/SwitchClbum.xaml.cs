@@ -483,6 +483,36 @@ namespace SymeRo.DrawVote
         }
 
         /// <summary>
+        /// 启动Excel并新建一个工作簿，取第一个工作表
+        /// </summary>
+        private void CreateExcelRef()
+        {
+            _excelApp = (Microsoft.Office.Interop.Excel.Application)Activator.CreateInstance(Type.GetTypeFromProgID("Excel.Application", true));
+            _books = _excelApp.Workbooks;
+            _book = (Microsoft.Office.Interop.Excel._Workbook)_books.Add(_optionalValue);
+            _sheets = _book.Worksheets;
+            _sheet = (Microsoft.Office.Interop.Excel._Worksheet)_sheets[1];
+        }
+
+        /// <summary>
+        /// 从startRange起写入rowCount行、colCount列的数据，_range指向写入的区域
+        /// </summary>
+        private void AddExcelRows(string startRange, int rowCount, int colCount, object values)
+        {
+            _range = _sheet.get_Range(startRange, _optionalValue).get_Resize(rowCount, colCount);
+            _range.Value2 = values;
+        }
+
+        /// <summary>
+        /// 从startRange起rowCount行、colCount列的列宽自适应
+        /// </summary>
+        private void AutoFitColumns(string startRange, int rowCount, int colCount)
+        {
+            _range = _sheet.get_Range(startRange, _optionalValue).get_Resize(rowCount, colCount);
+            _range.Columns.AutoFit();
+        }
+
+        /// <summary>
         /// 写入数据
         /// </summary>
         /// <param name="dataTable"></param>

@@ -145,6 +145,8 @@ namespace SymeRo.DrawVote
                 sql = string.Format("insert into [student-result](questionID,studyCode,isRight,keyInfo,courseID,[无效]) values({0},'{1}',{2},'{3}','{4}',{5})", votewindow.questionID, SqlText(keySN),
                     dt.Rows[0][0].ToString(), SqlText(sInfo), votewindow.courseID, "0");
                 ReadSqlData.ExecuteSQL(sql);
+                // The result window reads each question's answers from t_student_<questionID>.
+                ReadSqlData.ExecuteSQL(string.Format("insert into [t_student_{0}](keyid,useranswer) values(@p0,@p1)", votewindow.questionID), keySN, sInfo);
 
                 if (votewindow.situatWin != null)
                 {
@@ -178,10 +180,10 @@ namespace SymeRo.DrawVote
 
                                 catchphraseSucceed.SetNameAndHead(kv.Value.studentName, kv.Value.filePath);
                                 // Placeholders are out of order on purpose to map the values: {4}
-                                // questionID, {0} key serial, {1} student name into isRight, {3}
-                                // the literal "ks" into keyInfo, {2} courseID.
-                                string sql = string.Format("insert into [student-result](questionID,studyCode,isRight,keyInfo,courseID,[无效]) values({4},'{0}',{1},'{3}','{2}',0)", SqlText(keySN),
-                                    kv.Value.studentName, votewindow.courseID, "ks", catchphraseSucceed.questionID);
+                                // questionID, {0} key serial, {1} student name (quoted text) into
+                                // isRight, {3} the literal "ks" into keyInfo, {2} courseID.
+                                string sql = string.Format("insert into [student-result](questionID,studyCode,isRight,keyInfo,courseID,[无效]) values({4},'{0}','{1}','{3}','{2}',0)", SqlText(keySN),
+                                    SqlText(kv.Value.studentName), votewindow.courseID, "ks", catchphraseSucceed.questionID);
                                 ReadSqlData.ExecuteSQL(sql);
                                 DrawView.GetInstance().count_VoteQD++;
                             }

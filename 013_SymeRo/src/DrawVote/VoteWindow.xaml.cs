@@ -125,6 +125,19 @@ namespace SymeRo.DrawVote
                         courseID, questionID, _QuestionPath.Replace("'", "''"), ((ComboBoxItem)comboBox.SelectedValue).Content, DateTime.Now.ToString(), questionNum.ToString(), type);
                     //保存到数据库
                     ReadSqlData.ExecuteSQL(sqlInsert);
+                    // SituationWindow reads this question's answers from t_student_<id>, its
+                    // option count from the rows of t_student_<number>_<course>, and its type,
+                    // correct answer and picture from t_olquestion and t_olanswer.
+                    int options = int.Parse(((ComboBoxItem)comboBox.SelectedValue).Content.ToString());
+                    string single = type == 0 ? "1" : "0";
+                    ReadSqlData.ExecuteSQL(string.Format("create table if not exists [t_student_{0}](keyid text, useranswer text)", questionID));
+                    ReadSqlData.ExecuteSQL(string.Format("create table if not exists [t_student_{0}_{1}](item text)", questionNum, courseID));
+                    for (int i = 0; i < options; i++)
+                        ReadSqlData.ExecuteSQL(string.Format("insert into [t_student_{0}_{1}](item) values(@p0)", questionNum, courseID), ((char)('A' + i)).ToString());
+                    ReadSqlData.ExecuteSQL("insert into t_olquestion(idcontent,idcourse,type,iscorrect,right_percent,useranswer,correctanswer) values(@p0,@p1,@p2,@p3,0,'','')",
+                        questionNum, courseID, questionID, single);
+                    ReadSqlData.ExecuteSQL("insert into t_olanswer(idcontent,idcourse,filepath,ansertext,itemnum,type) values(@p0,@p1,@p2,@p3,@p4,@p5)",
+                        questionNum, courseID, _QuestionPath, questionNum, options, single);
                     gridStartWork.Visibility = Visibility.Visible;
                     break;
                 case "BtnPasue":
