@@ -3,7 +3,7 @@ using System.Windows.Input;
 namespace SymeRo.CustomCommand
 {
     /// <summary>
-    /// Ctrl+Shift+O is registered here, separate from Ctrl+O open; Execute does nothing.
+    /// Ctrl+Shift+O opens courseware management, separate from Ctrl+O open.
     /// </summary>
     public class CoursewareManageCommand : RoutedCommand
     {
@@ -14,6 +14,7 @@ namespace SymeRo.CustomCommand
 
         public void Execute(object sender, ExecutedRoutedEventArgs e)
         {
+            ExcuteCommonCommand.GetInstance().ExcuteCommand(EnumCommonCmdType.CourseManaCommand.ToString());
         }
 
         public void CanExecute(object sender, CanExecuteRoutedEventArgs e)

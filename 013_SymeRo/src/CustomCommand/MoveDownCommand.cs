@@ -3,7 +3,7 @@ using System.Windows.Input;
 namespace SymeRo.CustomCommand
 {
     /// <summary>
-    /// Ctrl+Oem6 (the right-bracket key on US layouts) is registered, but Execute is empty.
+    /// Ctrl+Oem6 (the right-bracket key on US layouts) moves the selection one layer down.
     /// </summary>
     public class MoveDownCommand : RoutedCommand
     {
@@ -14,6 +14,7 @@ namespace SymeRo.CustomCommand
 
         public void Execute(object sender, ExecutedRoutedEventArgs e)
         {
+            ExcuteAttribuateCommand.GetInstance().Hierarchy_MoveDown();
         }
 
         public void CanExecute(object sender, CanExecuteRoutedEventArgs e)

@@ -3,7 +3,7 @@ using System.Windows.Input;
 namespace SymeRo.CustomCommand
 {
     /// <summary>
-    /// Ctrl+Oem4 (the left-bracket key on US layouts) is registered, but Execute is empty.
+    /// Ctrl+Oem4 (the left-bracket key on US layouts) moves the selection one layer up.
     /// </summary>
     public class MoveUpCommand : RoutedCommand
     {
@@ -14,6 +14,7 @@ namespace SymeRo.CustomCommand
 
         public void Execute(object sender, ExecutedRoutedEventArgs e)
         {
+            ExcuteAttribuateCommand.GetInstance().Hierarchy_MoveUp();
         }
 
         public void CanExecute(object sender, CanExecuteRoutedEventArgs e)

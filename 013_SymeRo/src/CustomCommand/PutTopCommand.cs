@@ -14,6 +14,7 @@ namespace SymeRo.CustomCommand
 
         public void Execute(object sender, ExecutedRoutedEventArgs e)
         {
+            ExcuteAttribuateCommand.GetInstance().Hierarchy_BringFront();
         }
 
         public void CanExecute(object sender, CanExecuteRoutedEventArgs e)

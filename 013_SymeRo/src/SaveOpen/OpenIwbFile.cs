@@ -98,6 +98,7 @@ namespace SymeRo.SaveOpen
                 fileType = type;
                 m_tempFiles = CommonVariable.s_TempFilePath + @"\" + DrawView.GetInstance().OpenTime + @"\";
                 ZipFile.ExtractToDirectory(fileName, m_tempFiles);
+                FormatIboardToXml.Convert(m_tempFiles);
                 string sPath = Path.Combine(m_tempFiles, "document.xml");
                 m_doc = new XmlDocument();
                 m_doc.XmlResolver = null;
@@ -1228,7 +1229,7 @@ namespace SymeRo.SaveOpen
             TextTableNode textBoxNode = new TextTableNode();
             textBoxNode.Height = Double.Parse(textAtt["height"].Value);
             textBoxNode.Width = Double.Parse(textAtt["width"].Value);
-            textBoxNode.cmdTableAdd(Int32.Parse(textAtt["rows"].Value), Int32.Parse(textAtt["cols"].Value), new Thickness(1), new SolidColorBrush(Colors.Black), new SolidColorBrush(Colors.White));
+            textBoxNode.cmdTableAdd(Int32.Parse(textAtt["cols"].Value), Int32.Parse(textAtt["rows"].Value), new Thickness(1), new SolidColorBrush(Colors.Black), new SolidColorBrush(Colors.White));
 
             curPage.cacheLayer.Children.Add(textBoxNode);
             InkCanvas.SetTop(textBoxNode, Double.Parse(textAtt["y"].Value));

@@ -923,7 +923,7 @@ namespace SymeRo.SaveOpen
 
             try
             {
-                string strBgColor = "#FFFFFF";
+                string strBgColor = "#FFFFFFFF";
                 string strBgImage = "";
 
                 m_newPageFile = string.Format(FileAddressPath + "Pages\\");
@@ -1600,6 +1600,7 @@ namespace SymeRo.SaveOpen
                 element.Add(new XAttribute("fill", "#" + shapeBase.fillColor.ToString().Substring(3, 6)));
             }
             element.Add(new XAttribute("id", id));
+            element.Add(new XAttribute("pathclass", shapeBase.GetType().Name));
             element.Add(new XAttribute("stroke", "#" + shapeBase.strokeColor.ToString().Substring(3, 6)));
             // Integer division: the alpha byte (0..255) divided by 255 gives 0 for any alpha below
             // 255 and 1 only for fully opaque, so stroke-opacity is written as 0 or 1. Example:
@@ -1618,7 +1619,7 @@ namespace SymeRo.SaveOpen
                 }
                 else if (shapeBase.path.Fill != null)
                 {
-                    element.Add(new XAttribute("fill", "#" + shapeBase.path.Fill.ToString().Substring(3, 6)));
+                    element.SetAttributeValue("fill", "#" + shapeBase.path.Fill.ToString().Substring(3, 6));
                     // Same integer division as the stroke opacity, so fill-opacity is 0 unless the
                     // brush alpha is 0xFF.
                     element.Add(new XAttribute("fill-opacity", Convert.ToInt32(shapeBase.path.Fill.ToString().Substring(1, 2), 16) / 255));
