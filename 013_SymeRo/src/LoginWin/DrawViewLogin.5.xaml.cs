@@ -387,9 +387,9 @@ namespace SymeRo.LoginWin
                 //遍历读取U盘目录下文件/文件夹
                 foreach (FileSystemInfo fi in fileinfo)
                 {
-                    // The match is against sourcePath, not the types argument, and only the root
+                    // The file is matched by the name the caller hands in (types); only the root
                     // folder of the drive is searched.
-                    if (fi.Name == sourcePath)
+                    if (fi.Name == types)
                     {
 
                         StreamReader file = new StreamReader(fi.FullName.ToString(), Encoding.Default);//读取U盘里文件 

@@ -1131,9 +1131,9 @@ namespace SymeRo.LoginWin
                         Data.Add(deletecourseon);
                         ListData.Remove(deletecourseon);
                     }
-                    if (File.Exists(DrawView_CommonLib.CommonVariable.s_TempFilePath + "课件\\GroupInformation.txt"))
+                    if (File.Exists(DrawView_CommonLib.CommonVariable.s_TempFilePath + "OnlineClassware.json"))
                     {
-                        string AboutJson = File.ReadAllText(DrawView_CommonLib.CommonVariable.s_TempFilePath + "课件\\GroupInformation.txt");
+                        string AboutJson = File.ReadAllText(DrawView_CommonLib.CommonVariable.s_TempFilePath + "OnlineClassware.json");
                         if (string.IsNullOrEmpty(AboutJson))
                         {
                             CoursewareList.Items.Refresh();
@@ -2135,7 +2135,7 @@ namespace SymeRo.LoginWin
                         case "ok":
                             {
                                 // ReadJson is given the sorted list before ConvertLocal runs, and
-                                // ConvertLocal reads GroupInformation.txt, so this order decides
+                                // ConvertLocal reads the OnlineClassware.json it writes, so this order decides
                                 // what the list shows.
                                 DrawView.GetInstance().ReadJson(Localcourseware);
                                 Index = ConvertLocal();
@@ -2184,14 +2184,14 @@ namespace SymeRo.LoginWin
             int index = 0;
             List<Courseware> courseware = new List<Courseware>();
             string AboutJson = "";
-            // ReadAllText throws if GroupInformation.txt is missing; when called from the polling
+            // ReadAllText throws if OnlineClassware.json is missing; when called from the polling
             // thread the exception is not caught here.
-            AboutJson = File.ReadAllText(DrawView_CommonLib.CommonVariable.s_TempFilePath + "课件\\GroupInformation.txt");
+            AboutJson = File.ReadAllText(DrawView_CommonLib.CommonVariable.s_TempFilePath + "OnlineClassware.json");
             if (string.IsNullOrEmpty(AboutJson))
             {
                 // An empty cache file is deleted so the next read does not see stale empty
                 // content; the list is left unchanged in that case.
-                File.Delete(DrawView_CommonLib.CommonVariable.s_TempFilePath + "课件\\GroupInformation.txt");
+                File.Delete(DrawView_CommonLib.CommonVariable.s_TempFilePath + "OnlineClassware.json");
                 return 0;
             }
             List<SystemCourseware> systemCourseware = JsonConvert.DeserializeObject<List<SystemCourseware>>(AboutJson);
@@ -2235,13 +2235,13 @@ namespace SymeRo.LoginWin
         /// </summary>
         private void DeleteDir()
         {
-            if (File.Exists(DrawView_CommonLib.CommonVariable.s_TempFilePath + "课件\\" + "GroupInformation.txt"))
+            if (File.Exists(DrawView_CommonLib.CommonVariable.s_TempFilePath + "OnlineClassware.json"))
             {
-                File.Delete(DrawView_CommonLib.CommonVariable.s_TempFilePath + "课件\\" + "GroupInformation.txt");
+                File.Delete(DrawView_CommonLib.CommonVariable.s_TempFilePath + "OnlineClassware.json");
             }
-            if (File.Exists(DrawView_CommonLib.CommonVariable.s_TempFilePath + "课件\\" + "Size.txt"))
+            if (File.Exists(DrawView_CommonLib.CommonVariable.s_TempFilePath + "CurClassID.json"))
             {
-                File.Delete(DrawView_CommonLib.CommonVariable.s_TempFilePath + "课件\\" + "Size.txt");
+                File.Delete(DrawView_CommonLib.CommonVariable.s_TempFilePath + "CurClassID.json");
             }
         }
         /// <summary>
@@ -2431,9 +2431,9 @@ namespace SymeRo.LoginWin
                 return;
             }
             List<SystemCourseware> Localcourseware = new List<SystemCourseware>();
-            // A cached Size.txt is used without a request; DeleteDir removes it to force a
+            // A cached CurClassID.json (ReadJson's space list) is used without a request; DeleteDir removes it to force a
             // refresh.
-            if (File.Exists(DrawView_CommonLib.CommonVariable.s_TempFilePath + "课件\\Size.txt"))
+            if (File.Exists(DrawView_CommonLib.CommonVariable.s_TempFilePath + "CurClassID.json"))
             {
                 Size();
             }
@@ -2476,7 +2476,7 @@ namespace SymeRo.LoginWin
                     ClusterSize.Add(UsedSpace);
                     ClusterSize.Add(TotalSpace);
                     // ReadJson is called with a list of two strings, used then total, and Size
-                    // reads them back from Size.txt in that order.
+                    // reads them back from CurClassID.json in that order.
                     DrawView.GetInstance().ReadJson(ClusterSize);
                     Size();
                 }
@@ -2487,10 +2487,10 @@ namespace SymeRo.LoginWin
         private void Size()
         {
             string AboutJson = "";
-            AboutJson = File.ReadAllText(DrawView_CommonLib.CommonVariable.s_TempFilePath + "课件\\Size.txt");
+            AboutJson = File.ReadAllText(DrawView_CommonLib.CommonVariable.s_TempFilePath + "CurClassID.json");
             if (string.IsNullOrEmpty(AboutJson))
             {
-                File.Delete(DrawView_CommonLib.CommonVariable.s_TempFilePath + "课件\\Size.txt");
+                File.Delete(DrawView_CommonLib.CommonVariable.s_TempFilePath + "CurClassID.json");
             }
             else
             {
