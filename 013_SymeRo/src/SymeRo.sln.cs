@@ -990,9 +990,9 @@ namespace SymeRo
                     if (tempElement is Path)
                         tempElement = tempElement.Parent as FrameworkElement;
 
-                    // Only elements whose parent is of type PageNode are reordered. Path elements
+                    // Only elements that sit in the page's InkCanvas are reordered. Path elements
                     // are handled through their parent ShapeBase.
-                    if (tempElement.Parent.GetType().Name == "PageNode")
+                    if (tempElement.Parent.GetType().Name == "InkCanvas")
                     {
                         currentPage.cacheLayer.Children.Remove(tempElement);
                         // A WPF panel draws its children in collection order. Removing the element
@@ -1014,7 +1014,7 @@ namespace SymeRo
                     if (tempElement is Path)
                         tempElement = tempElement.Parent as FrameworkElement;
 
-                    if (tempElement.Parent.GetType().Name == "PageNode")
+                    if (tempElement.Parent.GetType().Name == "InkCanvas")
                     {
                         currentPage.cacheLayer.Children.Remove(tempElement);
                         // Inserting at position 0 draws the element beneath all its siblings.
@@ -1034,7 +1034,7 @@ namespace SymeRo
                     if (tempElement is Path)
                         tempElement = tempElement.Parent as FrameworkElement;
                     int index = 0;
-                    if (tempElement.Parent.GetType().Name == "PageNode")
+                    if (tempElement.Parent.GetType().Name == "InkCanvas")
                     {
                         index = currentPage.cacheLayer.Children.IndexOf(tempElement);
                         // If an element is already at the bottom, the whole loop stops. Any later
@@ -1061,7 +1061,7 @@ namespace SymeRo
                     if (tempElement is Path)
                         tempElement = tempElement.Parent as FrameworkElement;
                     int index = 0;
-                    if (tempElement.Parent.GetType().Name == "PageNode")
+                    if (tempElement.Parent.GetType().Name == "InkCanvas")
                     {
                         index = currentPage.cacheLayer.Children.IndexOf(tempElement);
                         if (index == currentPage.cacheLayer.Children.Count - 1)

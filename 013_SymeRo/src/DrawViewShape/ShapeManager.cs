@@ -99,7 +99,7 @@ namespace SymeRo.DrawViewShape
                 {
                     ImageButton shape = btn as ImageButton;
 
-                    WrapPanel panel = m_grid.FindName("grid_recentShape") as WrapPanel;
+                    WrapPanel panel = m_grid.FindName("wrapRecently") as WrapPanel;
                     if (panel != null)
                     {
                         // 查找图形的Name
@@ -178,8 +178,10 @@ namespace SymeRo.DrawViewShape
         // 从Xml文件读取图形，并按分组放入对应的面板
         private void LoadShapeFromXml()
         {
-            // If the file does not exist, no buttons are created and the recent list starts empty.
+            // The file shipped in data\ beside the program is copied to the temp folder once.
             string xmlPath = CommonVariable.s_TempFilePath + "ShapeName.xml";
+            if (!File.Exists(xmlPath) && File.Exists(AppDomain.CurrentDomain.BaseDirectory + "data\\ShapeName.xml"))
+                File.Copy(AppDomain.CurrentDomain.BaseDirectory + "data\\ShapeName.xml", xmlPath);
 
             if (File.Exists(xmlPath))
             {
@@ -189,7 +191,7 @@ namespace SymeRo.DrawViewShape
                 XmlNode xmlnode = doc.SelectSingleNode("Shape");
                 XmlNodeList nodeList = xmlnode.ChildNodes;
                 // 每个分组对应的面板名称
-                string[] panelNames = new string[] { "grid_recentShape", "grid_polygonShape", "grid_starShape", "grid_2D3D" };
+                string[] panelNames = new string[] { "wrapRecently", "wrapLine", "wrapBaseShap", "wrapModel" };
                 for (int i = 0; i < panelNames.Length; i++)
                 {
                     foreach (XmlNode node in nodeList[i])
@@ -227,7 +229,7 @@ namespace SymeRo.DrawViewShape
             panel.Children.Add(btn);
             // Buttons loaded into the recent row also seed m_listButton, so the first click
             // updates a list that already holds them.
-            if (panel.Name == "grid_recentShape")
+            if (panel.Name == "wrapRecently")
             {
                 // This copy has no overSource, unlike copies made on click.
                 m_listButton.Add(new ImageButton()

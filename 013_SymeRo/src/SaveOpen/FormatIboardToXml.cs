@@ -96,8 +96,8 @@ namespace SymeRo
                 case "shape-ellipse":
                     return Copy(e, "ellipse", shape, effect, new[] { "cx", "cy", "rx", "ry" });
                 case "defs":
-                    // The opener reads a rectangle's size and its line width both from "width"; the size wins.
-                    return Copy(e, "rect", new[] { "x", "y", "width", "height" }, shape, effect);
+                    // A rectangle's size stands in "width", so its line width keeps its saved name.
+                    return Copy(e, "rect", new[] { "x", "y", "width", "height", "stroke-Width" }, shape, effect);
                 case "shape-path":
                     // The path's points go over in their order, as the opener picks them by index.
                     string pathClass = (string)e.Attribute("pathclass");

@@ -692,7 +692,7 @@ namespace SymeRo.SaveOpen
                 endPoint = new Point(Double.Parse(rectAtt["x"].Value) * ratio_width + Double.Parse(rectAtt["width"].Value) * ratio_width,
                                     Double.Parse(rectAtt["y"].Value) * ratio_height + Double.Parse(rectAtt["height"].Value) * ratio_height),
                 strokeColor = new SolidColorBrush((Color)ColorConverter.ConvertFromString(m_shapeStroke != string.Empty ? m_shapeStroke : m_defaultColors)),
-                strokeWidth = Double.Parse(m_width != string.Empty ? m_width : m_defaultWidth),
+                strokeWidth = Double.Parse(rectAtt["stroke-Width"] != null ? rectAtt["stroke-Width"].Value : m_width != string.Empty ? m_width : m_defaultWidth),
                 fillColor = m_shapeFill
 
             });

@@ -673,6 +673,7 @@ namespace SymeRo.SaveOpen
 
                         string MediaElemt = (video.FindName("myVideo") as MediaElement).Source.OriginalString;
                         string fileName = Path.GetFileName(MediaElemt);
+                        Pack(video.filePath, "Media\\");
 
                         element.Add(new XAttribute("id", "video" + m_count));
                         element.Add(new XAttribute(m_xlink + "href", "Media\\" + fileName));
@@ -1111,6 +1112,7 @@ namespace SymeRo.SaveOpen
         private void SaveImageNode(UIElement element)
         {
             ImageNode image = element as ImageNode;
+            Pack(image.sourcePath, "Images\\");
             XElement eleImage = new XElement(m_svg + "image",
                 new XAttribute("id", "image" + m_count),
                 new XAttribute(m_xlink + "href", "Images\\" + Path.GetFileName(image.sourcePath)),
@@ -1135,6 +1137,7 @@ namespace SymeRo.SaveOpen
         private void SaveOfficeNode(UIElement element)
         {
             OfficefileNode image = element as OfficefileNode;
+            Pack(image.sourcePath, "Images\\");
             XElement officeel = new XElement(m_svg + "document",
                 new XAttribute("id", "document" + m_count),
                 new XAttribute(m_xlink + "href", "Images\\" + Path.GetFileName(image.sourcePath)),
@@ -1499,8 +1502,8 @@ namespace SymeRo.SaveOpen
             string MediaElemt = (video.FindName("myVideo") as MediaElement).Source.OriginalString;
             string fileName = Path.GetFileName(MediaElemt);
 
-            // Video, audio and flash entries are only written when the file already exists in the
-            // temporary Media folder. Copying media there is done elsewhere.
+            // Video, audio and flash entries are written when their file is in the packed Media folder.
+            Pack(video.filePath, "Media\\");
             if (!File.Exists(FileAddressPath + "Media\\" + fileName))
             {
                 return;
@@ -1528,6 +1531,17 @@ namespace SymeRo.SaveOpen
 
         }
 
+        /// <summary>
+        /// Copies the file a node shows into the folder that is packed, under the name its entry
+        /// gives; a file that is missing or already there is left.
+        /// </summary>
+        private void Pack(string source, string folder)
+        {
+            Directory.CreateDirectory(FileAddressPath + folder);
+            if (File.Exists(source) && !File.Exists(FileAddressPath + folder + Path.GetFileName(source)))
+                File.Copy(source, FileAddressPath + folder + Path.GetFileName(source));
+        }
+
         private void SaveAudioNode(UIElement element)
         {
             AudioNode audio = element as AudioNode;
@@ -1536,6 +1550,7 @@ namespace SymeRo.SaveOpen
             // The audio control's MediaElement is also looked up by the name "myVideo".
             string AudioSource = (audio.FindName("myVideo") as MediaElement).Source.OriginalString;
             string fileName = Path.GetFileName(AudioSource);
+            Pack(audio.filePath, "Media\\");
 
             if (!File.Exists(FileAddressPath + "Media\\" + fileName))
             {
@@ -1561,6 +1576,7 @@ namespace SymeRo.SaveOpen
             string fileName = Path.GetFileName(flash.CloudAddress);
 
             m_newFlashFile = string.Format(FileAddressPath + "Media\\");
+            Pack(flash.CloudAddress, "Media\\");
 
             if (!File.Exists(FileAddressPath + "Media\\" + fileName))
             {

@@ -16,7 +16,7 @@ namespace DrawView.Tests.SymeRoEditing
     public class SaveOpenRoundTripTests
     {
         // Two pages as SaveIwbFile writes them: a preset-image page with a stroke, a diamond, a
-        // table and an image, and a colour page with a text box.
+        // table, a rectangle and an image, and a colour page with a text box.
         private const string Saved =
 @"<?xml version='1.0' encoding='utf-8' standalone='yes'?>
 <iwb_series xmlns='http://www.imwb.net' xmlns:svg='http://www.w3.org/2000/svg' xmlns:xlink='http://www.w3.org/1999/xlink' version='1.0'>
@@ -29,6 +29,7 @@ namespace DrawView.Tests.SymeRoEditing
     <svg:text-table id='text-table3' x='5' y='6' width='300' height='63' row='2' col='3' background='#FFFFFFFF' borderbrush='#FF000000' headcolor='' linecolor='' innerClolor1='' innerClolor2='' TextIndex=''>
       <svg:tspan id='1,2' Text='x' alignment='Center'>x</svg:tspan>
     </svg:text-table>
+    <svg:defs id='defs8' x='1' y='2' width='300' height='200' fill='#FFFFFF' stroke='#000000' stroke-opacity='1' stroke-Width='4' />
     <svg:image id='image4' xlink:href='Images\a.png' x='7' y='8' width='9' height='10' borderType='None' borderColor='' borderWidth='0' opacity='1' />
   </svg:svg>
   <item source='defs1' document_identify='' href='Pages\Page_0.png' />
@@ -96,6 +97,10 @@ namespace DrawView.Tests.SymeRoEditing
                 Assert.Equal(new[] { "2", "3", "" }, new[] { table.Attributes["rows"].Value, table.Attributes["cols"].Value, table.Attributes["strstyle"].Value });
                 XmlAttributeCollection cell = table.FirstChild.Attributes;
                 Assert.Equal(new[] { "1,2", "x", "Center" }, new[] { cell["pos"].Value, cell["strings"].Value, cell["spalign"].Value });
+
+                // ReadRectNode takes the size from width and the line width from stroke-Width.
+                XmlNode rect = first.ChildNodes.Cast<XmlNode>().Single(n => n.Name == "rect");
+                Assert.Equal(new[] { "300", "4" }, new[] { rect.Attributes["width"].Value, rect.Attributes["stroke-Width"].Value });
 
                 XmlNode image = first.ChildNodes.Cast<XmlNode>().Single(n => n.Name == "image");
                 Assert.Equal(@"Images\a.png", image.Attributes["xlink:href"].Value);
