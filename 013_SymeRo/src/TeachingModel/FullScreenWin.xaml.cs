@@ -501,51 +501,53 @@ namespace SymeRo.TeachingModel
                             {
                                 sTitle = SetWindow.trueSetting.FileName;
                             }
-                            // The command comes from the FileName of the saved setting. An empty
-                            // or unknown name does nothing.
+                            // The command comes from the FileName of the saved setting: the tool
+                            // code that SetWindow stores for a dragged tool (S1..T3), or the path
+                            // of the program chosen there, which is started.
                             switch (sTitle)
                             {
                                 case "":
                                     break;
-                                case "老师专属":
+                                case "S1":
                                     MenuToolCommand.GetInstance().ExcuteCommand(EnumTeachingCommand.ProjectorLampCommand);
                                     break;
-                                case "教室专属":
+                                case "S2":
                                     MenuToolCommand.GetInstance().ExcuteCommand(EnumTeachingCommand.ShadeCommand);
                                     break;
-                                case "早读时钟":
+                                case "S3":
                                     MenuToolCommand.GetInstance().ExcuteCommand(EnumTeachingCommand.ClockCommand);
                                     break;
-                                case "屏幕截取":
+                                case "S4":
                                     MenuToolCommand.GetInstance().ExcuteCommand(EnumTeachingCommand.ScreenshotCommand);
                                     break;
-                                case "线条尺":
+                                case "S5":
                                     MenuToolCommand.GetInstance().ExcuteCommand(EnumTeachingCommand.RulerCommand);
                                     break;
-                                case "便签":
+                                case "S6":
                                     MenuToolCommand.GetInstance().ExcuteCommand(EnumTeachingCommand.NoteCommand);
                                     break;
-                                case "方量卡子":
+                                case "S7":
                                     MenuToolCommand.GetInstance().ExcuteCommand(EnumTeachingCommand.SetSquareCommand);
                                     break;
-                                case "计数方块":
+                                case "S8":
                                     MenuToolCommand.GetInstance().ExcuteCommand(EnumTeachingCommand.AmountSquareCommand);
                                     break;
-                                case "随机骰子":
+                                case "S9":
                                     MenuToolCommand.GetInstance().ExcuteCommand(EnumTeachingCommand.RandomCommand);
                                     break;
-                                case "圆规//三更":
+                                case "T1":
                                     MenuToolCommand.GetInstance().ExcuteCommand(EnumTeachingCommand.CompassesCommand);
                                     break;
-                                case "信.阅":
+                                case "T2":
                                     MenuToolCommand.GetInstance().ExcuteCommand(EnumTeachingCommand.TwoSplitScreenCommand);
                                     break;
                                
-                                case "快速投票":
+                                case "T3":
                                     MenuToolCommand.GetInstance().ExcuteCommand(EnumTeachingCommand.QuickVoteCommand);
                                     break;
                          
                                 default:
+                                    Process.Start(sTitle);
                                     break;
                             }
                         }

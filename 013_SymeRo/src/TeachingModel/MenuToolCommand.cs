@@ -554,6 +554,9 @@ namespace SymeRo.TeachingModel {
                         }
                         DrawView.GetInstance().count_Tool[((int)cmd)]++;
                         break;
+                    case EnumTeachingCommand.TwoSplitScreenCommand: // 2分屏, from the board key that SetWindow binds
+                        new SplitScreen(true).ShowDialog();
+                        break;
                     case EnumTeachingCommand.ScreenTranscribeCommand:
                         var Marker = string.Empty;
                         // The recorder gets "-horizontal" unless the "rbtnvertical" setting is
