@@ -415,13 +415,13 @@ namespace SymeRo.SaveOpen
             {
                 ExcuteMenuCommand.GetInstance(null).mainMenu.btnSave.IsEnabled = true;
             }));
-            // File.json is rewritten in memory as reversed entries, state 2 first, then state 1,
+            // OnlineClassware.json is rewritten in memory as reversed entries, state 2 first, then state 1,
             // then the new courseware last. Entries with any other state are dropped. An empty
             // file skips this and also skips the failure message below.
-            if (File.Exists(CommonVariable.s_TempFilePath + "\\File\\File.json"))
+            if (File.Exists(CommonVariable.s_TempFilePath + "OnlineClassware.json"))
             {
                 string jsonList = "";
-                jsonList = File.ReadAllText(CommonVariable.s_TempFilePath + "\\File\\File.json");
+                jsonList = File.ReadAllText(CommonVariable.s_TempFilePath + "OnlineClassware.json");
                 if (string.IsNullOrEmpty(jsonList))
                 {
                     return;

@@ -773,8 +773,8 @@ namespace SymeRo.TeachingModel {
                     DelCoursewares.Add(course);
                     courseware.Remove(course);
                 }
-                if (File.Exists(CommonVariable.s_TempFilePath + "temp\\" + DrawView.GetInstance().m_Islogin)) {
-                    string fs = File.ReadAllText(CommonVariable.s_TempFilePath + "temp\\" + DrawView.GetInstance().m_Islogin);
+                if (File.Exists(CommonVariable.s_TempFilePath + "OnlineClassware.json")) {
+                    string fs = File.ReadAllText(CommonVariable.s_TempFilePath + "OnlineClassware.json");
                     if (String.IsNullOrEmpty(fs)) {
                         CoursewareList.Items.Refresh();
                         if (CoursewareList.Items.Count == 0) {
@@ -1431,8 +1431,8 @@ namespace SymeRo.TeachingModel {
                         });
                     }
                     UpdateCoursewareGroup = false;
-                    if (File.Exists(CommonVariable.s_TempFilePath + "temp\\" + DrawView.GetInstance().m_Islogin)) {
-                        File.Delete(CommonVariable.s_TempFilePath + "temp\\" + DrawView.GetInstance().m_Islogin);
+                    if (File.Exists(CommonVariable.s_TempFilePath + "OnlineClassware.json")) {
+                        File.Delete(CommonVariable.s_TempFilePath + "OnlineClassware.json");
                     }
                     GetGroup("0");
                 }
@@ -1627,9 +1627,9 @@ namespace SymeRo.TeachingModel {
             int index = 0;
             List<SymeRo.LoginWin.Courseware> courseware = new List<SymeRo.LoginWin.Courseware>();
             string fs = "";
-            fs = File.ReadAllText(CommonVariable.s_TempFilePath + "temp\\" + DrawView.GetInstance().m_Islogin);
+            fs = File.ReadAllText(CommonVariable.s_TempFilePath + "OnlineClassware.json");
             if (String.IsNullOrEmpty(fs)) {
-                File.Delete(CommonVariable.s_TempFilePath + "temp\\" + DrawView.GetInstance().m_Islogin);
+                File.Delete(CommonVariable.s_TempFilePath + "OnlineClassware.json");
                 return 0;
             }
             List<SystemCourseware> coursewarelist = JsonConvert.DeserializeObject<List<SystemCourseware>>(fs);
@@ -1664,11 +1664,11 @@ namespace SymeRo.TeachingModel {
         private void DeleteDir() {
             // Removes both cached files, the listing and the storage figures, so the next GetGroup
             // or storage query reads them fresh. Every navigation calls this before GetGroup.
-            if (File.Exists(CommonVariable.s_TempFilePath + "temp\\" + DrawView.GetInstance().m_Islogin)) {
-                File.Delete(CommonVariable.s_TempFilePath + "temp\\" + DrawView.GetInstance().m_Islogin);
+            if (File.Exists(CommonVariable.s_TempFilePath + "OnlineClassware.json")) {
+                File.Delete(CommonVariable.s_TempFilePath + "OnlineClassware.json");
             }
-            if (File.Exists(CommonVariable.s_TempFilePath + "temp\\" + DrawView.GetInstance().m_businessexcode)) {
-                File.Delete(CommonVariable.s_TempFilePath + "temp\\" + DrawView.GetInstance().m_businessexcode);
+            if (File.Exists(CommonVariable.s_TempFilePath + "CurClassID.json")) {
+                File.Delete(CommonVariable.s_TempFilePath + "CurClassID.json");
             }
         }
         /// <summary>
@@ -1783,7 +1783,7 @@ namespace SymeRo.TeachingModel {
             }
             List<SystemCourseware> Localcourseware = new List<SystemCourseware>();
             // If figures are already cached in the temp folder, the server is not asked.
-            if (File.Exists(CommonVariable.s_TempFilePath + "temp\\" + DrawView.GetInstance().m_businessexcode)) {
+            if (File.Exists(CommonVariable.s_TempFilePath + "CurClassID.json")) {
                 Size();
             }
             else {
@@ -1827,9 +1827,9 @@ namespace SymeRo.TeachingModel {
         /// </summary>
         private void Size() {
             string content = "";
-            content = File.ReadAllText(CommonVariable.s_TempFilePath + "temp\\" + DrawView.GetInstance().m_businessexcode);
+            content = File.ReadAllText(CommonVariable.s_TempFilePath + "CurClassID.json");
             if (String.IsNullOrEmpty(content)) {
-                File.Delete(CommonVariable.s_TempFilePath + "temp\\" + DrawView.GetInstance().m_businessexcode);
+                File.Delete(CommonVariable.s_TempFilePath + "CurClassID.json");
             }
             else {
                 List<string> Language = JsonConvert.DeserializeObject<List<string>>(content);

@@ -1408,11 +1408,11 @@ namespace SymeRo.TeachingModel
                 // Only the file name is read for a FlashNode; no file is deleted for it here.
                 var myName = Path.GetFileName(website.CloudAddress);
             }
-            // Only an element whose direct parent is a plain Canvas is removed from the page's
-            // cache layer; anything nested inside another node is not removed itself, and the
-            // method recurses on its parent until it reaches a Canvas-parented container, so
-            // deleting a child removes the whole container.
-            if (item.Parent.GetType().Name == "Canvas")//删除自身，本身不需要呈选中状态，直接移除
+            // Only an element whose direct parent is the page's InkCanvas is removed from the
+            // page's cache layer; anything nested inside another node is not removed itself, and
+            // the method recurses on its parent until it reaches an InkCanvas-parented container,
+            // so deleting a child removes the whole container.
+            if (item.Parent.GetType().Name == "InkCanvas")//删除自身，本身不需要呈选中状态，直接移除
             {
                 TeachingToolCommand.GetInstance().curPageNode.cacheLayer.Children.Remove(item);
             }
@@ -1438,9 +1438,9 @@ namespace SymeRo.TeachingModel
                     if (frameworkElement is System.Windows.Shapes.Path)
                         frameworkElement = frameworkElement.Parent as FrameworkElement;               
                     int index = 0;
-                    // Only Canvas-parented elements are reordered; the type name is compared as a
-                    // string, so subclasses of Canvas do not match.
-                    if (frameworkElement.Parent.GetType().Name == "Canvas")
+                    // Only elements in the page's InkCanvas are reordered; the type name is compared
+                    // as a string, so subclasses of InkCanvas do not match.
+                    if (frameworkElement.Parent.GetType().Name == "InkCanvas")
                     {
                         index = tPageNode.cacheLayer.Children.IndexOf(frameworkElement);
                         // Returning here ends the whole method, so when one selected element is
@@ -1491,7 +1491,7 @@ namespace SymeRo.TeachingModel
                     if (frameworkElement is System.Windows.Shapes.Path)
                         frameworkElement = frameworkElement.Parent as FrameworkElement;
                     int index = 0;
-                    if (frameworkElement.Parent.GetType().Name == "Canvas")
+                    if (frameworkElement.Parent.GetType().Name == "InkCanvas")
                     {
                         index = tPageNode.cacheLayer.Children.IndexOf(frameworkElement);
                         // Returning here ends the whole method when an element is already on top,
@@ -1537,7 +1537,7 @@ namespace SymeRo.TeachingModel
                     FrameworkElement frameworkElement = element;
                     if (frameworkElement is System.Windows.Shapes.Path)
                         frameworkElement = frameworkElement.Parent as FrameworkElement;
-                    if (frameworkElement.Parent.GetType().Name == "Canvas")
+                    if (frameworkElement.Parent.GetType().Name == "InkCanvas")
                     {
                         // Remove followed by Add puts the element last in Children, which WPF
                         // draws on top.
@@ -1570,7 +1570,7 @@ namespace SymeRo.TeachingModel
                     FrameworkElement frameworkElement = element;
                     if (frameworkElement is System.Windows.Shapes.Path)
                         frameworkElement = frameworkElement.Parent as FrameworkElement;
-                    if (frameworkElement.Parent.GetType().Name == "Canvas")
+                    if (frameworkElement.Parent.GetType().Name == "InkCanvas")
                     {
                         // Each element is inserted at index 0 in turn, so with several selected
                         // elements the last one processed ends up lowest.
