@@ -19,12 +19,6 @@ namespace DrawView_UIResource.CustomCtrl
         public string IsOperationType { get { return (string)GetValue(IsOperationTypeProperty); } set { SetValue(IsOperationTypeProperty, value); } }
         public string IsOperationId { get { return (string)GetValue(IsOperationIdProperty); } set { SetValue(IsOperationIdProperty, value); } }
 
-        public new event RoutedEventHandler MouseDown
-        {
-            add { AddHandler(MouseDownEvent, value); }
-            remove { RemoveHandler(MouseDownEvent, value); }
-        }
-
         protected override void OnPreviewMouseLeftButtonDown(MouseButtonEventArgs e)
         {
             RaiseEvent(new RoutedEventArgs(MouseDownEvent, this));

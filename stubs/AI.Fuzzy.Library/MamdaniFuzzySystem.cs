@@ -74,16 +74,13 @@ namespace AI.Fuzzy.Library
     /// <summary>"if condition then output is term".</summary>
     public class MamdaniFuzzyRule
     {
-        public MamdaniFuzzyRule(FuzzyCondition condition, FuzzyVariable output, FuzzyTerm conclusion)
+        public MamdaniFuzzyRule(FuzzyCondition condition, FuzzyTerm conclusion)
         {
             Condition = condition;
-            Output = output;
             Conclusion = conclusion;
         }
 
         public FuzzyCondition Condition { get; }
-
-        public FuzzyVariable Output { get; }
 
         public FuzzyTerm Conclusion { get; }
     }
@@ -131,7 +128,7 @@ namespace AI.Fuzzy.Library
             FuzzyTerm term = output.GetTermByName(Next(tokens, ref pos));
             if (pos != tokens.Count)
                 throw new FormatException("Unexpected '" + tokens[pos] + "' after the conclusion.");
-            return new MamdaniFuzzyRule(condition, output, term);
+            return new MamdaniFuzzyRule(condition, term);
         }
 
         private FuzzyCondition ParseOr(List<string> tokens, ref int pos)

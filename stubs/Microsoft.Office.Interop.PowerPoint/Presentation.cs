@@ -50,8 +50,6 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         ShapeRange Background { get; }
 
-        SlideShowTransition SlideShowTransition { get; }
-
         void Select();
 
         void Copy();
@@ -160,40 +158,27 @@ namespace Microsoft.Office.Interop.PowerPoint
     // Office's numbers.
     public enum PpMediaType
     {
-        ppMediaTypeMixed = -2,
-        ppMediaTypeOther = 1,
         ppMediaTypeSound = 2,
         ppMediaTypeMovie = 3,
     }
 
     public enum PpSaveAsFileType
     {
-        ppSaveAsPresentation = 1,
-        ppSaveAsJPG = 17,
-        ppSaveAsPNG = 18,
         ppSaveAsDefault = 11,
-        ppSaveAsOpenXMLPresentation = 24,
     }
 
     public enum PpSlideLayout
     {
-        ppLayoutTitle = 1,
-        ppLayoutText = 2,
-        ppLayoutTitleOnly = 11,
         ppLayoutBlank = 12,
     }
 
     public enum PpSlideShowAdvanceMode
     {
         ppSlideShowManualAdvance = 1,
-        ppSlideShowUseSlideTimings = 2,
-        ppSlideShowRehearseNewTimings = 3,
     }
 
     public enum PpSlideShowType
     {
         ppShowTypeSpeaker = 1,
-        ppShowTypeWindow = 2,
-        ppShowTypeKiosk = 3,
     }
 }

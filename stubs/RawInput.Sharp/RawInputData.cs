@@ -9,8 +9,6 @@ namespace Linearstar.Windows.RawInput
 {
     public enum RawInputDeviceType
     {
-        Mouse = 0,
-        Keyboard = 1,
         Hid = 2,
     }
 

@@ -23,7 +23,6 @@ namespace Linearstar.Windows.RawInput
     [Flags]
     public enum RawInputDeviceFlags
     {
-        None = 0,
         // RIDEV_INPUTSINK: reports reach the target window even when it is not in the foreground.
         InputSink = 0x100,
     }

@@ -14,11 +14,11 @@ using System.Windows.Media;
 
 namespace Visifire.Charts
 {
-    public enum RenderAs { Column, StackedColumn }
+    public enum RenderAs { StackedColumn }
 
-    public enum IntervalTypes { Auto, Number }
+    public enum IntervalTypes { Number }
 
-    public enum LineStyles { Solid, Dashed, Dotted }
+    public enum LineStyles { Dotted }
 
     public class Chart : Border
     {

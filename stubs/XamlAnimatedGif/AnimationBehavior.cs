@@ -14,11 +14,6 @@ namespace XamlAnimatedGif
             DependencyProperty.RegisterAttached("SourceUri", typeof(Uri), typeof(AnimationBehavior),
                 new PropertyMetadata(null, OnSourceUriChanged));
 
-        public static Uri GetSourceUri(Image image)
-        {
-            return (Uri)image.GetValue(SourceUriProperty);
-        }
-
         public static void SetSourceUri(Image image, Uri value)
         {
             image.SetValue(SourceUriProperty, value);
