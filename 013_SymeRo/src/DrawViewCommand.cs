@@ -110,6 +110,7 @@ namespace SymeRo
             m_IsAdaptive = true;
             pageManage = new CustomControl.Cus_PageManament();
             pageManage.splPageMana.AddHandler(Button.ClickEvent, new RoutedEventHandler(PageManageHandler));
+            pageManage.wrpnlpageThumb.MouseDown += new MouseButtonEventHandler(WrpnlpageThumb_MouseDown);
             mainWindow = window;
             mainWindow.gridPageMana.Children.Add(pageManage);
 

@@ -71,6 +71,7 @@ namespace SymeRo
             ShapeManager.GetInstance().InitShape(m_commonFun.gridShape);
 
             mainWindow.MouseDown += new MouseButtonEventHandler(MainWindow_MouseDown);
+            cusFunction.MouseDoubleClick += new MouseButtonEventHandler(CusFunction_MouseDoubleClick);
         }
         private void CusFunction_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {

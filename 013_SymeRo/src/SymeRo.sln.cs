@@ -143,6 +143,7 @@ namespace SymeRo
             m_pageAnimation.page.Visibility = Visibility.Visible;
             attribuates.gridStyle.Children.Add(m_pageStyle);
             attribuates.gridAnimation.Children.Add(m_pageAnimation);
+            m_pageAnimation.page.AddHandler(Button.ClickEvent, new RoutedEventHandler(PageAnimationHandler));
             m_pageAnimation.shape.AddHandler(Button.ClickEvent, new RoutedEventHandler(ElementAnimationHandler));
             m_pageAnimation.shape.shapeAnimationAction += new Action<object>(ChangeAnimationStyle);
 

@@ -53,6 +53,8 @@ namespace SymeRo.CustomControl
 			this.InitializeComponent();
 			// 给GridMenu注册事件
 			gridMenu.AddHandler(ButtonBase.ClickEvent, new RoutedEventHandler(Button_Click));
+			// handledEventsToo, because the button marks its left press as handled itself.
+			btnCustom.AddHandler(UIElement.MouseLeftButtonDownEvent, new MouseButtonEventHandler(btnCustom_MouseLeftButtonDown), true);
 			this.MouseLeftButtonDown += GridMenu_MouseLeftButtonDown;
 		}
 		/// <summary>

@@ -69,6 +69,10 @@ namespace SymeRo.TeachingModel
             IsDown = false;
             InitializeComponent();
             mTouchDownNum = new List<int>();
+            guestesTimer = new DispatcherTimer();
+            guestesTimer.Interval = new TimeSpan(0, 0, 0, 0, 500);
+            guestesTimer.Tick += guestesTimer_Tick;
+            guestesTimer.Start();
             Loaded += MainWindow_Loaded;
             CommonMethod.IsActivate();
             gridTool.TouchUp += GridTool_TouchUp;

@@ -59,7 +59,9 @@ namespace SymeRo.TeachingModel
             this.hoverWindow.IsVisibleChanged += HoverWindow_IsVisibleChanged;
 
             #region 悬浮菜单栏控制
+            this.hoverWindow.hoverExpand.btnHoverExpand.MouseDown += BtnHoverExpand_MouseDown;
             this.hoverWindow.hoverExpand.btnHoverExpand.MouseMove += BtnHoverExpand_MouseMove;
+            this.hoverWindow.hoverExpand.btnHoverExpand.MouseUp += BtnHoverExpand_MouseUp;
             // The window starts with the toolbar collapsed, showing only the handle.
             this.hoverWindow.hoverExpand.Visibility = Visibility.Collapsed;
             this.hoverWindow.hoverUp.MouseLeftButtonDown += HoverUp_MouseLeftButtonDown;
@@ -398,8 +400,7 @@ namespace SymeRo.TeachingModel
             this.hoverWindow.hoverUp.timer.Start();
         }
         /// <summary>
-        /// mouseDown and mouseMove tell a tap on the expand button from a drag of it; only
-        /// BtnHoverExpand_MouseMove is subscribed in the constructor.
+        /// mouseDown and mouseMove tell a tap on the expand button from a drag of it.
         /// </summary>
         bool mouseDown = false;
         bool mouseMove = false;
