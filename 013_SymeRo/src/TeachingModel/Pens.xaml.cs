@@ -172,6 +172,10 @@ namespace SymeRo.TeachingModel
                     MarkerPen.RaiseEvent(MBEA);
                     MarkerPen.IsChecked = true;
                     break;
+                case EnumTeachingType.SmartPen://智能笔
+                    SmartPen.RaiseEvent(MBEA);
+                    SmartPen.IsChecked = true;
+                    break;
                 // For an unactivated product ButtonClick rolls the check back, but this line
                 // checks the PressurePen button again afterwards.
                 case EnumTeachingType.PressurePen://压感笔

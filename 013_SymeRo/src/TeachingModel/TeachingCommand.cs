@@ -183,8 +183,7 @@ namespace SymeRo.TeachingModel
                     case EnumTeachingCommand.PenCommand:
                     //橡皮按钮
                     case EnumTeachingCommand.EraserCommand:
-                        // Pen and eraser buttons carry the drawing type in their Tag. A missing
-                        // Tag throws here and ends up in the catch below.
+                        // Pen and eraser buttons carry the drawing type in their Tag.
                         strCommand = GetElementTag(e).ToString();
                         EnumTeachingType state = StringToEnum<EnumTeachingType>(strCommand);
                         TeachingToolCommand.GetInstance().ExcuteCommand(enumCommand, state);
