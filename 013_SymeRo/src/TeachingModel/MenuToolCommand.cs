@@ -1521,7 +1521,7 @@ namespace SymeRo.TeachingModel {
             {
                 // Every page is written as a PNG to a fixed temp folder, and then ShareAction is
                 // run to upload and share it.
-                string tempFilePath = CommonVariable.s_TempFilePath + "\\img";
+                string tempFilePath = CommonVariable.s_TempFilePath + "Share";
                 this.SaveImg(tempFilePath, ".png");
                 ShareAction?.Invoke();
             }

@@ -558,13 +558,15 @@ namespace SymeRo.TeachingModel
             if (dialog.ShowDialog() == true)
             {
                 String imgPath = dialog.FileName;
-                // As with the IWB save, fname starts with the backslash. SaveImg receives the
-                // folder and the name separately, for example "C:\a" and "\b.png".
-                int loc = imgPath.LastIndexOf("\\");
-                String dirName = imgPath.Substring(0, loc);
-                String fname = imgPath.Substring(loc, imgPath.Length - loc);
+                // The pages are rendered into a work folder of their own, then page 1 is copied to
+                // the chosen file and further pages beside it, numbered (b.png, b1.png, b2.png ...).
+                String pngPath = CommonVariable.s_TempFilePath + "TempPng\\";
+                String ext = System.IO.Path.GetExtension(imgPath);
                 //根据选择的路径名保存，png image
-                MenuToolCommand.GetInstance().SaveImg(dirName, fname);
+                MenuToolCommand.GetInstance().SaveImg(pngPath, ext);
+                for (int i = 0; i < TeachingCommand.TeachingPages.Count; i++)
+                    if (File.Exists(pngPath + i + ext))
+                        File.Copy(pngPath + i + ext, i == 0 ? imgPath : System.IO.Path.ChangeExtension(imgPath, null) + i + ext, true);
 
                 MenuToolCommand.GetInstance().ClosePopup(EnumTeachingCommand.DeskTopCommand);
                 string str = System.Windows.Application.Current.FindResource("Save").ToString();
