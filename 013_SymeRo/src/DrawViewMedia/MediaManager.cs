@@ -695,10 +695,9 @@ namespace SymeRo.DrawViewMedia
                     "(*.dib)|*.dib|" +
                     "(*.svg)|*.svg";
             }
-            // FilterIndex is 1-based, so replaceType None (assuming value 0) opens on the first
-            // entry; the other values pick the entry at their enum position plus one in the list
-            // above.
-            dialog.FilterIndex = (int)replaceType + 1;
+            // FilterIndex is 1-based; each replaceType (None, Image, Audio, Video, Flash, Office)
+            // opens on its own entry in the list above, Office on the first office type (*.pdf).
+            dialog.FilterIndex = new[] { 1, 1, 11, 12, 13, 14 }[(int)replaceType];
             dialog.Multiselect = false;
             if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {

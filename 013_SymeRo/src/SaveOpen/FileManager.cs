@@ -55,11 +55,11 @@ namespace SymeRo.SaveOpen
         public string SaveDialog(ref string FileName,string name)
         {
 
-            // FilterIndex is 1-based, so 2 preselects *.ppt.
+            // FilterIndex is 1-based, so 10 preselects *.iwb.
             SaveFileDialog saveFileDialog = new SaveFileDialog
             {
                 Filter = "(*.xls)|*.xls|(*.ppt)|*.ppt|(*.xlsx)|*.xlsx|(*.pptx)|*.pptx|(*.doc)|*.doc|(*.docx)|*.docx|(*.pdf)|*.pdf|(*.jpg)|*.jpg|(*.png)|*.png|(*.iwb)|*.iwb|(*.svg)|*.svg",
-                FilterIndex = 2,
+                FilterIndex = 10,
                 FileName = name
             };
             if (saveFileDialog.ShowDialog() == true)
