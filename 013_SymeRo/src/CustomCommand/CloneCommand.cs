@@ -3,8 +3,7 @@ using System.Windows.Input;
 namespace   SymeRo.CustomCommand
 {
     /// <summary>
-    /// Ctrl+D is claimed by this command, but Execute does nothing, so the key is consumed
-    /// silently.
+    /// Ctrl+D clones the selection: it is copied and pasted again through the shared menu handler.
     /// </summary>
     public class CloneCommand : RoutedCommand
     {
@@ -14,6 +13,8 @@ namespace   SymeRo.CustomCommand
         }
         public void Execute(object sender, ExecutedRoutedEventArgs e)
         {
+            ExcuteMenuCommand.GetInstance().ExcuteCommand(EnumMenuCmdType.CopyCommand.ToString());
+            ExcuteMenuCommand.GetInstance().ExcuteCommand(EnumMenuCmdType.PasteCommand.ToString());
         }
         public void CanExecute(object sender, CanExecuteRoutedEventArgs e)
         {

@@ -3,7 +3,7 @@ using System.Windows.Input;
 namespace SymeRo.CustomCommand
 {
     /// <summary>
-    /// Ctrl+1 is registered, but Execute is empty, so the key does nothing.
+    /// Ctrl+1 sets the zoom back to 100, the page's full size (Ctrl+0 fits it to the window).
     /// </summary>
     public class CompleteZoomCommand :RoutedCommand
     {
@@ -13,7 +13,7 @@ namespace SymeRo.CustomCommand
         }
         public void Execute(object sender, ExecutedRoutedEventArgs e)
         {
-            
+            ExcutePageManageCommand.GetInstance().SetRatioSlider(100);
         }
         public void CanExecute(object sender, CanExecuteRoutedEventArgs e)
         {

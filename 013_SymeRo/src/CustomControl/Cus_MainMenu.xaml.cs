@@ -17,6 +17,7 @@ namespace SymeRo.CustomControl
 	{
 		// 页码管理、设置窗口
 		private SetWindow setWin;
+		private ShortcutWin shortcutWin;
 		/// <summary>
 		/// Set to true just before the settings dialog opens; while it is true, a further request
 		/// activates the existing window instead of creating a second one.
@@ -163,6 +164,17 @@ namespace SymeRo.CustomControl
 		private void Btnshortcut_Click(object sender, RoutedEventArgs e)
 		{
 			this.popupCustom.IsOpen = this.popupCustom.IsOpen ? false : true;
+			// One shortcut toolbar at a time, as in UCGPPS; once it is closed the next click builds a new one.
+			if (shortcutWin == null)
+			{
+				shortcutWin = new ShortcutWin();
+				shortcutWin.Closed += (s, args) => shortcutWin = null;
+				shortcutWin.Show();
+			}
+			else
+			{
+				shortcutWin.Activate();
+			}
 			e.Handled = true;
 		}
 
