@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows;
 using System.Windows.Media;
 
@@ -18,6 +19,9 @@ namespace SymeRo.LoginWin
         public static T GetChildObject<T>(this DependencyObject obj, string name) where T : FrameworkElement
         {
            try { 
+            // 元素名不能全为数字（隐藏字符串替身返回的编号），这样的名称按 "" 查找
+            if (!string.IsNullOrEmpty(name) && name.All(char.IsDigit))
+                name = "";
             DependencyObject child = null;
             T grandChild = null;
 
