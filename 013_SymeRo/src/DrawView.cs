@@ -614,6 +614,12 @@ namespace SymeRo
             {
                 Directory.CreateDirectory(CommonVariable.s_TempFilePath + "IwbTempPic");
             }
+            // CommonMethod.GetConfigValue and SetConfigValue keep the settings in this empty file's
+            // configuration; the installer puts it there, so a machine without it gets it here.
+            if (!File.Exists(CommonVariable.s_TempFilePath + "/xxxUninstaller.exe"))
+            {
+                File.Create(CommonVariable.s_TempFilePath + "/xxxUninstaller.exe").Dispose();
+            }
             CommonVariable.s_languageId = drawViewConfig.curLanguage.languageId;
 
             // Culture is fixed to zh-CN whatever language was chosen above, so date and number
