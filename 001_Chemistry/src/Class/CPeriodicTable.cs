@@ -41,6 +41,12 @@ namespace Chemistry.Class
                 Symbol = element.Content.Sign,
                 Ordinal = element.Content.Number,
                 Quality = element.Content.Mess,
+                PY = element.Content.PY,
+                Melting = element.Content.Melting,
+                Boiling = element.Content.Boiling,
+                Density = element.Content.Density,
+                Particulars = Program.index == 0 ? element.Content.ChineseDescription : element.Content.Description,
+                Formula = element.Content.Formula,
                 Image = element.Content.Number
             };
             win.Show();

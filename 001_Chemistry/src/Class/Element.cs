@@ -39,7 +39,14 @@ namespace Chemistry.Class
                         Mess = content.GetAttribute("Mess"),
                         Sign = content.GetAttribute("Sign"),
                         Name = content.GetAttribute("Name"),
-                        ChineseName = content.GetAttribute("ChineseName")
+                        ChineseName = content.GetAttribute("ChineseName"),
+                        PY = content.GetAttribute("PY"),
+                        Melting = content.GetAttribute("Melting"),
+                        Boiling = content.GetAttribute("Boiling"),
+                        Density = content.GetAttribute("Density"),
+                        Description = content.GetAttribute("Description"),
+                        ChineseDescription = content.GetAttribute("ChineseDescription"),
+                        Formula = content.GetAttribute("Formula")
                     }
                 });
             }
@@ -48,7 +55,9 @@ namespace Chemistry.Class
     }
 
     /// <summary>
-    /// The texts of a tile: atomic number, atomic mass, symbol, English and Chinese name.
+    /// The texts of a tile: atomic number, atomic mass, symbol, English and Chinese name; and those
+    /// of its WinDetails page: pinyin, melting and boiling point and density (units in the text),
+    /// English and Chinese description, a typical equation.
     /// </summary>
     public class ElementContent
     {
@@ -57,5 +66,12 @@ namespace Chemistry.Class
         public string Sign { get; set; }
         public string Name { get; set; }
         public string ChineseName { get; set; }
+        public string PY { get; set; }
+        public string Melting { get; set; }
+        public string Boiling { get; set; }
+        public string Density { get; set; }
+        public string Description { get; set; }
+        public string ChineseDescription { get; set; }
+        public string Formula { get; set; }
     }
 }

@@ -30,6 +30,12 @@ namespace DrawView.Tests.ChemistryData
             var h = list[0];
             Assert.Equal(new[] { "1", "1", "1", "1.008", "H", "Hydrogen", "氢", "#A8F0A8" },
                 new[] { h.Row, h.Column, h.Content.Number, h.Content.Mess, h.Content.Sign, h.Content.Name, h.Content.ChineseName, h.BackgroundColor });
+            // What CPeriodicTable hands WinDetails for its pinyin, melting, boiling and density lines
+            // and for the description / equation panes.
+            Assert.Equal(new[] { "qīng", "-259.16 ℃", "-252.87 ℃", "0.0899 g/L", "2H₂ + O₂ = 2H₂O" },
+                new[] { h.Content.PY, h.Content.Melting, h.Content.Boiling, h.Content.Density, h.Content.Formula });
+            Assert.StartsWith("The lightest element", h.Content.Description);
+            Assert.StartsWith("最轻的元素", h.Content.ChineseDescription);
         }
 
         [Fact]
