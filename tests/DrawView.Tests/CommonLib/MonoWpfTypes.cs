@@ -2,6 +2,11 @@ using System;
 using System.Reflection;
 using System.Reflection.Emit;
 
+// Mono loads an assembly twice when two test classes reach it first at the same moment: SymeRo.exe
+// is shadow-copied again over the mapped copy ("Method has zero rva"), and a second resolve of
+// SymeRo's PresentationCore to the assembly made below aborts the test host. So one test at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace DrawView.Tests.CommonLib
 {
     /// <summary>
