@@ -354,7 +354,7 @@ namespace Chemistry.Class
             // symbol, unlike ChineseChiElement, where the top-right block shows the symbol.
             _txRightUp.Text = _stmess;
             _txMid.Text = _stsign;
-            _txBottom.Text = _stname;
+            _txBottom.Text = _stchinesename;
             _txBottom1.Text = _stname;
 
             #endregion
