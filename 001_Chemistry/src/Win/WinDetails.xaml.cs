@@ -79,7 +79,11 @@ namespace Chemistry.Win
       GetBitmapImageByPath(string filePath)
         {
             System.Windows.Media.Imaging.BitmapImage bitmapImage = new System.Windows.Media.Imaging.BitmapImage();
-            // When the file is missing, the returned BitmapImage was never initialised.
+            // When the file is missing, no image is returned.
+            if (!File.Exists(filePath))
+            {
+                return null;
+            }
             if (File.Exists(filePath))
             {
                 bitmapImage.BeginInit();
