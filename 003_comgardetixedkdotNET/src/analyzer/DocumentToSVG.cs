@@ -1,5 +1,8 @@
 using System;
+using System.Globalization;
+using System.Security;
 using System.Text;
+using System.Threading;
 
 using com.gardetix.analyzer;
 using com.gardetix.engine;
@@ -185,12 +188,20 @@ namespace com.gardetix.edk.dotNET.analyzer
     public static string Format(AnalyzerDocument document, DocumentConfig config)
     {
       OutputState state = new OutputState();
-
-      // The acquired document is released when the using block ends. All rendering happens inside
-      // it, and only the finished text is read afterwards.
-      using (AnalyzerDocument target = document.Acquire())
+      CultureInfo previousCulture = Thread.CurrentThread.CurrentCulture;
+      Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
+      try
       {
-        Format_(target, state, config);
+        // The acquired document is released when the using block ends. All rendering happens inside
+        // it, and only the finished text is read afterwards.
+        using (AnalyzerDocument target = document.Acquire())
+        {
+          Format_(target, state, config);
+        }
+      }
+      finally
+      {
+        Thread.CurrentThread.CurrentCulture = previousCulture;
       }
       return state.ToString();
     }
@@ -299,6 +310,7 @@ namespace com.gardetix.edk.dotNET.analyzer
     private static void renderShapes(AnalyzerDocument document, OutputState state, DocumentConfig config, float decorationLength)
     {
       uint segmentCount = document.ShapeCount;
+      int markerCounter = 0;
       for (uint i = 0; i < segmentCount; i++)
       {
         AnalyzerShape analyzerShape = document.GetShapeAt(i);
@@ -327,10 +339,10 @@ namespace com.gardetix.edk.dotNET.analyzer
           for (uint primitiveIndex = 0; primitiveIndex < primitiveCount; primitiveIndex++)
           {
             ShapePrimitive primitive = shapeRecognized.GetPrimitiveAt(primitiveIndex);
-            // This builds the unique part of the marker ids for this primitive. For example, with
-            // segmentCount 3, segment i = 1 and primitive 2 it gives 1*3+2 = 5, so the ids are
-            // arrowStart5 and arrowEnd5.
-            int markerIndex = (int) (i * segmentCount + primitiveIndex);
+            // This builds the unique part of the marker ids for this primitive. It counts every
+            // recognized primitive across all segments, so for example the sixth one gets 5, and
+            // the ids are arrowStart5 and arrowEnd5.
+            int markerIndex = markerCounter++;
             if (primitive is ShapeLine)
             {
               ShapeLineData sl = ((ShapeLine) primitive).Data;
@@ -529,7 +541,7 @@ namespace com.gardetix.edk.dotNET.analyzer
     {
       state.SvgStartElement("<text x=\"" + left + "\" y=\"" + baseline + "\" textLength=\"" + width + "\" "
           + "font-size=\"" + textHeight * config.textHeightFactor + "\" fill=\"" + config.strokeColor + "\" stroke-width=\"1\">");
-      state.SvgAppend(label);
+      state.SvgAppend(SecurityElement.Escape(label));
       state.SvgEndElement("</text>\n");
     }
 
@@ -551,7 +563,7 @@ namespace com.gardetix.edk.dotNET.analyzer
       if (nonEmptySize > 0)
       {
         state.SvgStartElement("<tspan>");
-        state.SvgAppend(label.Substring(0, nonEmptySize));
+        state.SvgAppend(SecurityElement.Escape(label.Substring(0, nonEmptySize)));
         state.SvgEndElement("</tspan>\n");
       }
 
@@ -562,7 +574,7 @@ namespace com.gardetix.edk.dotNET.analyzer
         if (i <= 0 || underlines[i].firstCharacter != underlines[i - 1].firstCharacter || underlines[i].lastCharacter != underlines[i - 1].lastCharacter)
         {
           state.SvgStartElement("<tspan text-decoration=\"underline\">");
-          state.SvgAppend(label.Substring((int) underlines[i].firstCharacter, (int)(underlines[i].lastCharacter - underlines[i].firstCharacter) + 1));
+          state.SvgAppend(SecurityElement.Escape(label.Substring((int) underlines[i].firstCharacter, (int)(underlines[i].lastCharacter - underlines[i].firstCharacter) + 1)));
           state.SvgEndElement("</tspan>\n");
 
           // The plain run after this underline ends where the next underline starts, or at the end
@@ -572,7 +584,7 @@ namespace com.gardetix.edk.dotNET.analyzer
           if (nonEmptySize > 0)
           {
             state.SvgStartElement("<tspan>");
-            state.SvgAppend(label.Substring((int) underlines[i].lastCharacter + 1, nonEmptySize));
+            state.SvgAppend(SecurityElement.Escape(label.Substring((int) underlines[i].lastCharacter + 1, nonEmptySize)));
             state.SvgEndElement("</tspan>\n");
           }
         }
