@@ -57,6 +57,7 @@ namespace com.gardetix.edk.dotNET.music
 				state.Append(Convert.ToString(i + 1));
 				state.Append("\">\n");
 				MusicPart part = score.GetPartAt(i);
+				state.measureNumber = 0;
 				FormatPart(part, state);
 				part.Dispose();
 				state.EndElement("</part>\n");
@@ -688,7 +689,7 @@ namespace com.gardetix.edk.dotNET.music
 			MusicAnnotation annotation = element.Number;
 			// Shows both numbers when the tuplet label contains a ratio colon, e.g. "3:2";
 			// otherwise only the actual count.
-			if (annotation.GetLabel().IndexOf(":") != -1)
+			if (annotation != null && annotation.GetLabel().IndexOf(":") != -1)
 			{
 				state.Append("show-number=\"both\"");
 			}
@@ -1044,8 +1045,7 @@ namespace com.gardetix.edk.dotNET.music
 		/// <summary>
 		/// Carries all mutable output state for one Format call: the text buffer, indent depth, the
 		/// open measure, pending attributes, the chord being written and the open slurs. Its fields
-		/// persist across parts, so measure numbers keep counting from one part into the next
-		/// rather than restarting at 1.
+		/// persist across parts, except the measure number, which restarts at 1 for each part.
 		/// </summary>
 		sealed class OutputState
 		{
