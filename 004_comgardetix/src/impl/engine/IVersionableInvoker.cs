@@ -23,15 +23,16 @@ namespace com.gardetix.impl.engine
                 void* target
         );
         /// <summary>
-        /// Unlike the other delegates, LockD and UnlockD carry no U1 return marshaling, so the bool
-        /// uses the default 4-byte marshaling.
+        /// LockD and UnlockD carry U1 return marshaling, so the bool is read as a single byte.
         /// </summary>
         [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
+        [return: MarshalAs(UnmanagedType.U1)]
         unsafe private delegate bool LockD(
                 void* engine,
                 void* target
         );
         [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
+        [return: MarshalAs(UnmanagedType.U1)]
         unsafe private delegate bool UnlockD(
                 void* engine,
                 void* target
