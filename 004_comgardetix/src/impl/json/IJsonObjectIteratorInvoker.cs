@@ -89,9 +89,9 @@ namespace com.gardetix.impl.json
             var pEngine = engine.NativeReference;
             var reference = target.NativeReference;
 
-            // This lookup passes no target reference, unlike GetKey, so the function is resolved
-            // from the engine and interface id alone.
-            var f = impl.engine.Library.GetDelegateForInterfaceFunction<GetValueD>(pEngine, IFACE, GET_VALUE);
+            // Like GetKey, this lookup passes the target reference so the function is resolved
+            // for the target object.
+            var f = impl.engine.Library.GetDelegateForInterfaceFunction<GetValueD>(pEngine, reference, IFACE, GET_VALUE);
             var value = f(pEngine, reference);
             // A null pointer from the engine marks failure; the returned handle is wrapped as a
             // Json bound to the target's engine.
