@@ -83,23 +83,29 @@ namespace com.gardetix.impl.ink
 
 				AddSampleXY addSampleD = Library.GetDelegateForInterfaceFunction<AddSampleXY>(engineNativeReference, targetNativeReference, IInkStrokeBuilderInvoker.IFACE, IInkStrokeBuilderInvoker.ADD_SAMPLE_XY);
 
-				// The typed overloads ignore their bool result, so their failures are never
+				// The typed overloads check their bool result, so their failures are
 				// reported through GetError.
-				addSampleD(engineNativeReference, targetNativeReference, (float) (values[0]), (float) (values[1]));
+				bool success = addSampleD(engineNativeReference, targetNativeReference, (float) (values[0]), (float) (values[1]));
+				if (!success)
+					Library.GetError(engineNativeReference);
 			} else if (s.Equals("FFJ")) {
 				void* engineNativeReference = target.Engine.NativeReference;
 				void* targetNativeReference = target.NativeReference;
 
 				AddSampleXYT addSampleD = Library.GetDelegateForInterfaceFunction<AddSampleXYT>(engineNativeReference, targetNativeReference, IInkStrokeBuilderInvoker.IFACE, IInkStrokeBuilderInvoker.ADD_SAMPLE_XYT);
 
-				addSampleD(engineNativeReference, targetNativeReference, (float) (values[0]), (float) (values[1]), (long) (values[2]));
+				bool success = addSampleD(engineNativeReference, targetNativeReference, (float) (values[0]), (float) (values[1]), (long) (values[2]));
+				if (!success)
+					Library.GetError(engineNativeReference);
 			} else if (s.Equals("FFFJ")) {
 				void* engineNativeReference = target.Engine.NativeReference;
 				void* targetNativeReference = target.NativeReference;
 
 				AddSampleXYFT addSampleD = Library.GetDelegateForInterfaceFunction<AddSampleXYFT>(engineNativeReference, targetNativeReference, IInkStrokeBuilderInvoker.IFACE, IInkStrokeBuilderInvoker.ADD_SAMPLE_XYFT);
 
-				addSampleD(engineNativeReference, targetNativeReference, (float) (values[0]), (float) (values[1]), (float) (values[2]), (long) (values[3]));
+				bool success = addSampleD(engineNativeReference, targetNativeReference, (float) (values[0]), (float) (values[1]), (float) (values[2]), (long) (values[3]));
+				if (!success)
+					Library.GetError(engineNativeReference);
 			} else {
 				void* engineNativeReference = target.Engine.NativeReference;
 				void* targetNativeReference = target.NativeReference;
