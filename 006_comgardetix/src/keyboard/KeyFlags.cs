@@ -25,6 +25,6 @@ namespace com.gardetix.keyboard
 		/// <summary>
 		/// \brief Disable related alternates.
 		/// </summary>
-		DISABLE_RELATED_ALTERNATES = 1*2+1,
+		DISABLE_RELATED_ALTERNATES = 1*2*2,
 	}
 }
