@@ -178,13 +178,14 @@ namespace SymeRo
                     break;
                 case EnumAnimationMode.change_fadeout:
                     newStoryboard = new Storyboard();
-                    // Both animations target Opacity over the same span, and the later child takes
-                    // precedence, so the element shows only the 0-to-1 fade.
+                    // Both animations target Opacity; the second begins when the first ends, so the
+                    // element fades out and then back in.
                     DoubleAnimation a = new DoubleAnimation(1, 0, new Duration(TimeSpan.FromSeconds(this.time)));
                     a.FillBehavior = System.Windows.Media.Animation.FillBehavior.Stop;
                     Storyboard.SetTargetProperty(a, new PropertyPath(UIElement.OpacityProperty));
                     newStoryboard.Children.Add(a);
                     DoubleAnimation b = new DoubleAnimation(0, 1, new Duration(TimeSpan.FromSeconds(this.time)));
+                    b.BeginTime = TimeSpan.FromSeconds(this.time);
                     b.FillBehavior = System.Windows.Media.Animation.FillBehavior.Stop;
                     Storyboard.SetTargetProperty(b, new PropertyPath(UIElement.OpacityProperty));
                     newStoryboard.Children.Add(b);
@@ -275,22 +276,22 @@ namespace SymeRo
                     this.OpacityMask = b;
 
                     newStoryboard = new Storyboard();
-                    DoubleAnimation doubleAnimation2 = new DoubleAnimation();
-                    doubleAnimation2.From = 0.0;
-                    doubleAnimation2.To = 1;
+                    PointAnimation doubleAnimation2 = new PointAnimation();
+                    doubleAnimation2.From = new Point(0.0, 0.0);
+                    doubleAnimation2.To = new Point(1, 1);
                     doubleAnimation2.Duration = new System.Windows.Duration(System.TimeSpan.FromSeconds(this.time));
                     doubleAnimation2.FillBehavior = System.Windows.Media.Animation.FillBehavior.Stop;
-                    // These paths name brush properties but are resolved against this canvas,
-                    // which has no such properties.
-                    Storyboard.SetTargetProperty(doubleAnimation2, new PropertyPath(LinearGradientBrush.EndPointProperty.ToString() + ".X"));
+                    // These paths reach the brush through this canvas's OpacityMask; EndPoint is a
+                    // Point, so it is animated as a whole.
+                    Storyboard.SetTargetProperty(doubleAnimation2, new PropertyPath(UIElement.OpacityMaskProperty + "." + LinearGradientBrush.EndPointProperty.ToString()));
                     newStoryboard.Children.Add(doubleAnimation2);
 
-                    DoubleAnimation doubleAnimation3 = new DoubleAnimation();
-                    doubleAnimation3.From = 0.0;
-                    doubleAnimation3.To = 1;
+                    PointAnimation doubleAnimation3 = new PointAnimation();
+                    doubleAnimation3.From = new Point(0.0, 0.0);
+                    doubleAnimation3.To = new Point(1, 1);
                     doubleAnimation3.Duration = new System.Windows.Duration(System.TimeSpan.FromSeconds(this.time));
                     doubleAnimation3.FillBehavior = System.Windows.Media.Animation.FillBehavior.Stop;
-                    Storyboard.SetTargetProperty(doubleAnimation3, new PropertyPath(LinearGradientBrush.EndPointProperty.ToString() + ".Y"));
+                    Storyboard.SetTargetProperty(doubleAnimation3, new PropertyPath(UIElement.OpacityMaskProperty + "." + LinearGradientBrush.EndPointProperty.ToString()));
                     newStoryboard.Children.Add(doubleAnimation3);
 
                     ColorAnimation colorAnimation1 = new ColorAnimation();
@@ -298,7 +299,7 @@ namespace SymeRo
                     colorAnimation1.To = (Color)ColorConverter.ConvertFromString("#FFFFFFFF");
                     colorAnimation1.Duration = new System.Windows.Duration(System.TimeSpan.FromSeconds(this.time));
                     colorAnimation1.FillBehavior = System.Windows.Media.Animation.FillBehavior.Stop;
-                    Storyboard.SetTargetProperty(colorAnimation1, new PropertyPath(LinearGradientBrush.GradientStopsProperty.ToString() + "[0]." + GradientStop.ColorProperty));
+                    Storyboard.SetTargetProperty(colorAnimation1, new PropertyPath(UIElement.OpacityMaskProperty + "." + LinearGradientBrush.GradientStopsProperty.ToString() + "[0]." + GradientStop.ColorProperty));
                     newStoryboard.Children.Add(colorAnimation1);
 
                     ColorAnimation colorAnimation2 = new ColorAnimation();
@@ -308,7 +309,7 @@ namespace SymeRo
                     // FillBehavior.Stop restores its colour right away.
                     colorAnimation2.Duration = new System.Windows.Duration(System.TimeSpan.FromSeconds(0.0));
                     colorAnimation2.FillBehavior = System.Windows.Media.Animation.FillBehavior.Stop;
-                    Storyboard.SetTargetProperty(colorAnimation2, new PropertyPath(LinearGradientBrush.GradientStopsProperty.ToString() + "[1]." + GradientStop.ColorProperty));
+                    Storyboard.SetTargetProperty(colorAnimation2, new PropertyPath(UIElement.OpacityMaskProperty + "." + LinearGradientBrush.GradientStopsProperty.ToString() + "[1]." + GradientStop.ColorProperty));
                     newStoryboard.Children.Add(colorAnimation2);
                     break;
                 case EnumAnimationMode.in_fly:
@@ -620,8 +621,9 @@ namespace SymeRo
                     this.BeginStoryboard(newStoryboard);
                     break;
                 case EnumAnimationMode.out_fade:
-                    // This case adds to the existing storyboard rather than a new one, so children
-                    // left from the previous effect run along with the fade.
+                    // This case builds a fresh storyboard, so nothing from the previous effect
+                    // runs along with the fade.
+                    newStoryboard = new Storyboard();
                     DoubleAnimation animation = new DoubleAnimation(1, 0, new Duration(TimeSpan.FromSeconds(this.time)));
                     animation.FillBehavior = System.Windows.Media.Animation.FillBehavior.Stop;
                     Storyboard.SetTargetProperty(animation, new PropertyPath(UIElement.OpacityProperty));
@@ -657,20 +659,20 @@ namespace SymeRo
                     this.OpacityMask = b;
 
                     newStoryboard = new Storyboard();
-                    DoubleAnimation doubleAnimation2 = new DoubleAnimation();
-                    doubleAnimation2.From = 0.0;
-                    doubleAnimation2.To = 1;
+                    PointAnimation doubleAnimation2 = new PointAnimation();
+                    doubleAnimation2.From = new Point(0.0, 0.0);
+                    doubleAnimation2.To = new Point(1, 1);
                     doubleAnimation2.Duration = new System.Windows.Duration(System.TimeSpan.FromSeconds(this.time));
                     doubleAnimation2.FillBehavior = System.Windows.Media.Animation.FillBehavior.Stop;
-                    Storyboard.SetTargetProperty(doubleAnimation2, new PropertyPath(LinearGradientBrush.EndPointProperty.ToString() + ".X"));
+                    Storyboard.SetTargetProperty(doubleAnimation2, new PropertyPath(UIElement.OpacityMaskProperty + "." + LinearGradientBrush.EndPointProperty.ToString()));
                     newStoryboard.Children.Add(doubleAnimation2);
 
-                    DoubleAnimation doubleAnimation3 = new DoubleAnimation();
-                    doubleAnimation3.From = 0.0;
-                    doubleAnimation3.To = 1;
+                    PointAnimation doubleAnimation3 = new PointAnimation();
+                    doubleAnimation3.From = new Point(0.0, 0.0);
+                    doubleAnimation3.To = new Point(1, 1);
                     doubleAnimation3.Duration = new System.Windows.Duration(System.TimeSpan.FromSeconds(this.time));
                     doubleAnimation3.FillBehavior = System.Windows.Media.Animation.FillBehavior.Stop;
-                    Storyboard.SetTargetProperty(doubleAnimation3, new PropertyPath(LinearGradientBrush.EndPointProperty.ToString() + ".Y"));
+                    Storyboard.SetTargetProperty(doubleAnimation3, new PropertyPath(UIElement.OpacityMaskProperty + "." + LinearGradientBrush.EndPointProperty.ToString()));
                     newStoryboard.Children.Add(doubleAnimation3);
 
                     ColorAnimation colorAnimation1 = new ColorAnimation();
@@ -679,7 +681,7 @@ namespace SymeRo
                     colorAnimation1.To = (Color)ColorConverter.ConvertFromString("#00FFFFFF");
                     colorAnimation1.Duration = new System.Windows.Duration(System.TimeSpan.FromSeconds(0.0));
                     colorAnimation1.FillBehavior = System.Windows.Media.Animation.FillBehavior.Stop;
-                    Storyboard.SetTargetProperty(colorAnimation1, new PropertyPath(LinearGradientBrush.GradientStopsProperty.ToString() + "[0]." + GradientStop.ColorProperty));
+                    Storyboard.SetTargetProperty(colorAnimation1, new PropertyPath(UIElement.OpacityMaskProperty + "." + LinearGradientBrush.GradientStopsProperty.ToString() + "[0]." + GradientStop.ColorProperty));
                     newStoryboard.Children.Add(colorAnimation1);
 
                     ColorAnimation colorAnimation2 = new ColorAnimation();
@@ -687,7 +689,7 @@ namespace SymeRo
                     colorAnimation2.To = (Color)ColorConverter.ConvertFromString("#FFFFFFFF");
                     colorAnimation2.Duration = new System.Windows.Duration(System.TimeSpan.FromSeconds(this.time));
                     colorAnimation2.FillBehavior = System.Windows.Media.Animation.FillBehavior.Stop;
-                    Storyboard.SetTargetProperty(colorAnimation2, new PropertyPath(LinearGradientBrush.GradientStopsProperty.ToString() + "[1]." + GradientStop.ColorProperty));
+                    Storyboard.SetTargetProperty(colorAnimation2, new PropertyPath(UIElement.OpacityMaskProperty + "." + LinearGradientBrush.GradientStopsProperty.ToString() + "[1]." + GradientStop.ColorProperty));
                     newStoryboard.Children.Add(colorAnimation2);
                     break;
                 case EnumAnimationMode.out_fly:
