@@ -405,7 +405,6 @@ namespace SymeRo.CourseMana
                             if (((TextBoxNode) eleObj).richTextBox.CanUndo == true)
                             {
                                 isRichBoxChanged = true;
-                                ((TextBoxNode) eleObj).richTextBox.UndoLimit = 0;
                             }
                         }
                     }
@@ -424,6 +423,15 @@ namespace SymeRo.CourseMana
                     if (resultDialog == MsgBoxDialogResult.Cancel)
                     {
                         return;
+                    }
+
+                    foreach (PageNode item in PageManager.GetInstance().pageList)
+                    {
+                        foreach (var eleObj in item.cacheLayer.Children)
+                        {
+                            if (eleObj is TextBoxNode && ((TextBoxNode) eleObj).richTextBox.CanUndo == true)
+                                ((TextBoxNode) eleObj).richTextBox.UndoLimit = 0;
+                        }
                     }
 
                     if (String.IsNullOrEmpty(DrawView.GetInstance().m_openFileNameLoaclAddress))
