@@ -15,6 +15,7 @@ namespace SymeRo.CustomControl
         /// </summary>
         public bool playing { get; set; }
         public DispatcherTimer timer;
+        private bool updatingFromTimer;
 
         /// <summary>
         /// Playback starts at once; playing is set true so the first press of the play button
@@ -47,7 +48,9 @@ namespace SymeRo.CustomControl
         /// </summary>
         private void timer_Tick(object sender, EventArgs e)
         {
+            updatingFromTimer = true;
             this.audioPlayPos.Value = this.mediaElement.Position.TotalSeconds;
+            updatingFromTimer = false;
             this.audioCurTime.Content = string.Format("{0:00}:{1:00}:{2:00}", this.mediaElement.Position.Hours, this.mediaElement.Position.Minutes, this.mediaElement.Position.Seconds);
         }
 
@@ -127,11 +130,13 @@ namespace SymeRo.CustomControl
         #endregion
 
         /// <summary>
-        /// Fires on user drags and on every timer tick alike; each writes the position back to the
-        /// media.
+        /// Fires on user drags and on every timer tick alike; only changes not made by the timer
+        /// write the position back to the media.
         /// </summary>
         private void audioPlayPos_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
         {
+            if (updatingFromTimer)
+                return;
             mediaElement.Position = TimeSpan.FromSeconds(audioPlayPos.Value);
         }
     }
