@@ -55,7 +55,7 @@ namespace SymeRo.CustomControl
             cbBorderColors.borderPath.Tag = "ShapeAttribuateStrokeBorder";
             // Registered with AddHandler on MouseDownEvent, so this runs even though
             // grid_MouseDown marks the event handled.
-            this.grid.AddHandler(UIElement.MouseDownEvent, new RoutedEventHandler(UIElementMouseDown));
+            this.grid.AddHandler(UIElement.MouseDownEvent, new RoutedEventHandler(UIElementMouseDown), true);
         }
 
         /// <summary>
@@ -64,6 +64,10 @@ namespace SymeRo.CustomControl
         /// </summary>
         private void UIElementMouseDown(object sender, RoutedEventArgs e)
         {
+            // A press that a popup's own button or slider has taken is left to it, as it would
+            // lose its click if the popup closed now.
+            if (e.Handled && e.OriginalSource is Visual v && !this.grid.IsAncestorOf(v))
+                return;
             // The open state is read before everything is closed, so a click on the item that owns
             // an open popup can reopen it and keep it showing.
             bool isPopFill = this.cbFillColors.popup.IsOpen;
