@@ -96,9 +96,9 @@ namespace SymeRo.CustomControl
             lbl.Tag = "Cell";
             lbl.Width = 40;
             lbl.Height = 40;
-            // The colour key becomes the Label name, so every key must also be a valid element
-            // name.
-            lbl.Name = colorName;
+            // The colour key, without any ideographic comma, becomes the Label name, so it must
+            // also be a valid element name.
+            lbl.Name = colorName.Replace("、", "");
             lbl.Background = new SolidColorBrush(color);
             lbl.BorderBrush = new SolidColorBrush(Colors.Gray);
             lbl.BorderThickness = new Thickness(1);
@@ -121,7 +121,7 @@ namespace SymeRo.CustomControl
             lbl.Tag = "LineBorder";
             lbl.Width = 40;
             lbl.Height = 40;
-            lbl.Name = colorName;
+            lbl.Name = colorName.Replace("、", "");
             lbl.Background = new SolidColorBrush(color);
             lbl.BorderBrush = new SolidColorBrush(Colors.Gray);
             lbl.BorderThickness = new Thickness(1);
