@@ -585,16 +585,15 @@ namespace SymeRo.CustomControl
             else
             {
                 double changeFontSize = sele.fontSize;
-                // The size is cast to int, which drops any fraction. This keeps the text parseable
-                // by the plus and minus buttons, which use int.Parse.
+                // The size is cast to int, which drops any fraction. The plus and minus buttons
+                // parse the text as a number.
                 textQuickStyle.cbFontSize.Text = ((int)changeFontSize).ToString();
             }
 
             #region 行间距                       
-            // Both operands are cast to int before dividing, so the ratio is truncated. For
-            // example, a LineHeight of 36 with a font size of 24 gives 1, not 1.5. A font size
-            // below 1 makes the divisor zero, which throws.
-            cbSpacing.DataContext = (int)sele.richTextBox.Document.LineHeight / (int)sele.fontSize; 
+            // The ratio is computed in floating point. For example, a LineHeight of 36 with a
+            // font size of 24 gives 1.5. An unset LineHeight gives NaN.
+            cbSpacing.DataContext = sele.richTextBox.Document.LineHeight / sele.fontSize; 
             #endregion
 
             #region 阴影
@@ -638,15 +637,15 @@ namespace SymeRo.CustomControl
             // The plus and minus buttons share this handler and are told apart by their Name.
             if ("btnPlus" == btn.Name)
             {
-                // int.Parse throws if the size text is not a whole number, for example "10.5" or
-                // an empty string.
-                textQuickStyle.cbFontSize.Text = (int.Parse(textQuickStyle.cbFontSize.Text) + 1).ToString();
+                // double.Parse throws if the size text is not a number, for example an empty
+                // string.
+                textQuickStyle.cbFontSize.Text = (double.Parse(textQuickStyle.cbFontSize.Text) + 1).ToString();
             }
             if ("btnMinus" == btn.Name)
             {
                 // The minus button never takes the size below 2. At 2 or less, it does nothing.
-                if (2 < int.Parse(textQuickStyle.cbFontSize.Text))
-                    textQuickStyle.cbFontSize.Text = (int.Parse(textQuickStyle.cbFontSize.Text) - 1).ToString();
+                if (2 < double.Parse(textQuickStyle.cbFontSize.Text))
+                    textQuickStyle.cbFontSize.Text = (double.Parse(textQuickStyle.cbFontSize.Text) - 1).ToString();
             }
             // Unlike the size list, which reports its selected item, this reports the size as
             // text.
