@@ -22,6 +22,7 @@ namespace SymeRo.CustomControl
         /// </summary>
         public DispatcherTimer timer;
         public bool playing { get; set; }
+        private bool updatingFromTimer;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public Cus_Video(string uri)
@@ -79,15 +80,25 @@ namespace SymeRo.CustomControl
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void SliderForward(object sender, EventArgs e)
         {
-            // This runs on every slider ValueChanged, including the timer's own updates, so each
-            // tick also writes the position back to the media element.
+            // This runs on every slider ValueChanged; the timer's own updates are skipped so only
+            // user changes write the position back to the media element.
+            if (this.updatingFromTimer)
+                return;
             this.mediaElement.Position = TimeSpan.FromSeconds(this.videoMenu.videoPlayPos.Value);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void timer_Tick(object sender, EventArgs e)
         {
-            this.videoMenu.videoPlayPos.Value = this.mediaElement.Position.TotalSeconds;
+            this.updatingFromTimer = true;
+            try
+            {
+                this.videoMenu.videoPlayPos.Value = this.mediaElement.Position.TotalSeconds;
+            }
+            finally
+            {
+                this.updatingFromTimer = false;
+            }
             this.videoMenu.videoCurTime.Content = string.Format("{0}:{1}:{2}",
                 this.mediaElement.Position.Hours, this.mediaElement.Position.Minutes, this.mediaElement.Position.Seconds);
         }
