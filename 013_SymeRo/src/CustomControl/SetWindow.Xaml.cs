@@ -38,6 +38,7 @@ namespace SymeRo.CustomControl
                 setting = new Setting();
                 trueSetting = new Setting();
             }
+            setting = trueSetting.ShallowCopy();
             // FileName holds either a two-character tool code from a drag or a full program path
             // from the file dialog; the length decides which display is restored.
             if (trueSetting.FileName != string.Empty)
@@ -400,16 +401,28 @@ namespace SymeRo.CustomControl
                 string dragContent = (string)e.Data.GetData(System.Windows.DataFormats.StringFormat);
                 // The last two characters of the dragged string are the tool code (for example
                 // "S1" or "T3") appended by the button handlers; the rest is the image URI. A
-                // string shorter than two characters makes Substring throw.
+                // string of two characters or fewer is ignored.
+                if (dragContent == null || dragContent.Length <= 2)
+                {
+                    return;
+                }
                 string hotCmdKey = dragContent.Substring(dragContent.Length - 2);
-                // A two-character FileName is how the constructor tells a dragged tool apart from
-                // a program path, which is always longer than two characters.
-                setting.FileName = hotCmdKey;
                 dragContent = dragContent.Substring(0, dragContent.Length - 2);
                 System.Windows.Media.ImageSourceConverter converter = new System.Windows.Media.ImageSourceConverter();
                 // The remaining URI is the button's normalSource text, so the drop area shows the
                 // same image as the tool button.
-                System.Windows.Media.ImageSource imgSource = (System.Windows.Media.ImageSource)converter.ConvertFrom(dragContent);
+                System.Windows.Media.ImageSource imgSource;
+                try
+                {
+                    imgSource = (System.Windows.Media.ImageSource)converter.ConvertFrom(dragContent);
+                }
+                catch (Exception)
+                {
+                    return;
+                }
+                // A two-character FileName is how the constructor tells a dragged tool apart from
+                // a program path, which is always longer than two characters.
+                setting.FileName = hotCmdKey;
 
                 //图片加载到矩形镂空
                 System.Windows.Media.ImageBrush brush = new System.Windows.Media.ImageBrush();
