@@ -92,8 +92,8 @@ namespace SymeRo.CustomControl
 
         private void BtnDown_Click(object sender, RoutedEventArgs e)
         {
-            // Collapses to a fixed 93-pixel strip and moves it to a fixed Top of 800, whatever the
-            // screen size.
+            // Collapses to a fixed 93-pixel strip and moves it to a Top of 800, or higher if needed
+            // to keep the strip on the primary screen.
             this.Height = 93;
             BorderName.Visibility = Visibility.Collapsed;
             BtnDown.Visibility = Visibility.Collapsed;
@@ -101,7 +101,7 @@ namespace SymeRo.CustomControl
             BtnDefault.Visibility = Visibility.Collapsed;
             BtnTransparent.Visibility = Visibility.Collapsed;
             BtnReplace.Visibility = Visibility.Collapsed;
-            Top = 800;
+            Top = Math.Min(800, ScreenHeight - this.Height);
         }
 
         private void BtnUp_Click(object sender, RoutedEventArgs e)
