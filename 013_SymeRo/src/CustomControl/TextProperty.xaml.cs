@@ -34,6 +34,7 @@ namespace SymeRo.CustomControl
         private void SetcbFonts()
         {
             int index = 0;
+            Dictionary<string, int> fontIndex = new Dictionary<string, int>();
             ArrayList Chinesefonts = new ArrayList();
             ArrayList nonChinesefonts = new ArrayList();
             foreach (FontFamily fontFamily in Fonts.SystemFontFamilies)
@@ -50,6 +51,7 @@ namespace SymeRo.CustomControl
                     string fontName = null;
                     if (name.TryGetValue(System.Windows.Markup.XmlLanguage.GetLanguage("zh-CN"), out fontName))
                     {
+                        fontIndex[fontName] = index - 1;
                         if (HasChinese(fontName))
                             Chinesefonts.Add(fontName);
                         else
@@ -61,6 +63,7 @@ namespace SymeRo.CustomControl
                     string fontName = null;
                     if (name.TryGetValue(System.Windows.Markup.XmlLanguage.GetLanguage("en-us"), out fontName))
                     {
+                        fontIndex[fontName] = index - 1;
                         nonChinesefonts.Add(fontName);
                     }
                 }
@@ -74,6 +77,7 @@ namespace SymeRo.CustomControl
                 ComboBoxItem cmbFontItem = new ComboBoxItem();
                 cmbFontItem.FontFamily = new FontFamily(Chinesefonts[i].ToString());
                 cmbFontItem.Content = Chinesefonts[i];
+                cmbFontItem.Tag = fontIndex[Chinesefonts[i].ToString()];
                 cbFonts.Items.Add(cmbFontItem);
             }
             for (int i = 0; i < nonChinesefonts.Count; i++)
@@ -81,6 +85,7 @@ namespace SymeRo.CustomControl
                 ComboBoxItem cmbFontItem = new ComboBoxItem();
                 cmbFontItem.FontFamily = new FontFamily(nonChinesefonts[i].ToString());
                 cmbFontItem.Content = nonChinesefonts[i];
+                cmbFontItem.Tag = fontIndex[nonChinesefonts[i].ToString()];
                 cbFonts.Items.Add(cmbFontItem);
             }
             if (cbFonts.Items.Count > 0)
@@ -129,10 +134,9 @@ namespace SymeRo.CustomControl
         public void SetFontWeight()
         {
             cbFontWeight.Items.Clear();
-            // Looks up the typefaces by the combo's selected index, which only lines up with the
-            // family enumeration when both orders agree; an empty combo gives index -1 and the
-            // lookup throws.
-            foreach(FamilyTypeface f in mFontFamily[cbFonts.SelectedIndex])
+            // Looks up the typefaces by the enumeration position stored in the selected item's
+            // Tag; an empty combo leaves no selection and the lookup throws.
+            foreach(FamilyTypeface f in mFontFamily[(int)((ComboBoxItem)cbFonts.SelectedItem).Tag])
             {
                 // Weights are compared by their string form so each appears once.
                 if (cbFontWeight.Items.Contains(f.Weight.ToString()))
