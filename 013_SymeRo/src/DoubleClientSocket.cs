@@ -83,8 +83,8 @@ namespace SymeRo
 
         public void Connection()
         {
-            // Only the first call connects. A failed Connect still leaves socketClient set, so
-            // later calls return here without retrying.
+            // Only one connection is kept. A failed Connect or a lost connection clears
+            // socketClient, so a later call connects again.
             if (socketClient != null) return;
             
             socketClient = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
@@ -96,9 +96,12 @@ namespace SymeRo
             }
             catch (Exception)
             {
-                // A connection failure is only written to the console. The receive thread is still
-                // started, and its first Receive throws, which makes the loop exit at once.
+                // A connection failure is written to the console and the socket is cleared, so no
+                // receive thread is started and a later call can connect again.
                 Console.WriteLine("连接出现问题");
+                socketClient.Close();
+                socketClient = null;
+                return;
             }
             //开启线程用来监听有没有数据传递过来
             threadClient = new Thread(recv);
@@ -111,32 +114,42 @@ namespace SymeRo
 
         int socketmun = 0;
 
+        string pendingData = string.Empty;
+        Queue<string> pendingMessages = new Queue<string>();
+
         public void recv()
         {
             while (true)
             {
                 try
                 {
-                    // Every call allocates a fresh 1 MiB buffer. One logical message is taken to
-                    // be all bytes read until a Receive returns fewer than 1048576 bytes. A
-                    // message of exactly 1048576 bytes therefore blocks on one more Receive before
-                    // it is processed.
+                    // Every call allocates a fresh 1 MiB buffer. Received bytes are collected
+                    // until the sender's "\0&END&" terminator is seen, and each complete message
+                    // is queued and processed on its own. Incomplete text waits for more data.
                     byte[] buffer = new byte[1048576];
                     int length = 0;
                     string receiveStr = string.Empty;
-                    do
+                    while (pendingMessages.Count == 0)
                     {
                         length = socketClient.Receive(buffer, 1048576, SocketFlags.None);
+                        if (length == 0)
+                            throw new SocketException((int)SocketError.ConnectionReset);
                         // Bytes are decoded as ASCII, so any non-ASCII character in colours, keys
                         // or point data arrives as '?'. Outgoing messages use UTF-8, so the two
                         // directions do not share an encoding.
-                        receiveStr += Encoding.ASCII.GetString(buffer, 0, length);
+                        pendingData += Encoding.ASCII.GetString(buffer, 0, length);
+                        string[] parts = pendingData.Split(new string[] { "\0&END&" }, StringSplitOptions.None);
+                        for (int i = 0; i < parts.Length - 1; i++)
+                        {
+                            if (parts[i].Length > 0)
+                                pendingMessages.Enqueue(parts[i]);
+                        }
+                        pendingData = parts[parts.Length - 1];
                     }
-                    while (length == 1048576);
+                    receiveStr = pendingMessages.Dequeue();
 
-                    // The sender's "\0&END&" terminator is removed before parsing. If it occurs
-                    // more than once in one read, every occurrence is removed and the joined text
-                    // is parsed as a single message.
+                    // Each message has already been cut at the sender's "\0&END&" terminator;
+                    // any leftover terminator text is removed before parsing.
                     receiveStr = receiveStr.Replace("\0&END&", "");
                     // A '%' followed by '{' marks a preview payload. Anything else is treated as a
                     // JSON array of touch points.
@@ -210,9 +223,9 @@ namespace SymeRo
                         catch (Exception ex)
                         {
                             DrawViewLog.WriteLog("jsonstring2list出现错误:" + ex.Message.ToString());
-                            // A malformed touch list ends the receive thread for good, unlike the
-                            // preview branch. After this, nothing more is read from the socket.
-                            return;
+                            // A malformed touch list is logged and skipped, like the preview
+                            // branch, and the loop keeps receiving.
+                            continue;
                         }
 
                         Application.Current.Dispatcher.Invoke(() =>
@@ -221,7 +234,7 @@ namespace SymeRo
                             // Only the first element decides between a menu command and stroke
                             // data. The TouchOperate values on the other elements are ignored. An
                             // empty list throws here on the dispatcher, and that exception reaches
-                            // the outer catch and stops the loop.
+                            // the outer catch, which logs it and skips the message.
                             if (info[0].TouchOperate != EnumOperate.None)//如果是菜单操作
                             {
                                 switch (info[0].TouchOperate)
@@ -444,12 +457,26 @@ namespace SymeRo
                     }
 
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
-                    // Any exception, including a closed or failed socket or an error thrown inside
-                    // a dispatcher callback, ends the receive thread with no retry. Connection
-                    // will not start a new one because socketClient is no longer null.
-                    break;
+                    // Errors are logged. A closed or failed socket ends the receive thread and
+                    // clears socketClient so Connection can connect again; any other error only
+                    // skips the current message.
+                    DrawViewLog.WriteLog("recv出现错误:" + ex.Message.ToString());
+                    if (ex is SocketException || ex is ObjectDisposedException)
+                    {
+                        try
+                        {
+                            socketClient.Close();
+                        }
+                        catch (Exception)
+                        {
+                        }
+                        socketClient = null;
+                        pendingData = string.Empty;
+                        pendingMessages.Clear();
+                        break;
+                    }
                 }
             }
         }
@@ -610,9 +637,8 @@ namespace SymeRo
                                 {
                                     Stroke stroke = pagenode.cacheLayer.Strokes[j];
                                     // Ink whose integer-truncated width and height are both 3 is
-                                    // taken to be earlier preview ink. New DrawingAttributes
-                                    // default to about 2 by 2, so these new strokes survive this
-                                    // filter on the next update and are never replaced.
+                                    // taken to be earlier preview ink. Preview strokes are added
+                                    // below with a 3 by 3 size, so the next update replaces them.
                                     if ((int)stroke.DrawingAttributes.Width == 3 && (int)stroke.DrawingAttributes.Height == 3)
                                     {
                                         pagenode.cacheLayer.Strokes.Remove(stroke);
@@ -658,7 +684,9 @@ namespace SymeRo
                             string sColor = item["Color"].ToString();
                             DrawingAttributes dra = new DrawingAttributes()
                             {
-                                Color = (Color)ColorConverter.ConvertFromString(sColor)
+                                Color = (Color)ColorConverter.ConvertFromString(sColor),
+                                Width = 3,
+                                Height = 3
                             };
                             JArray spArray = JArray.Parse(item["Points"].ToString());
                             foreach (JObject item2 in spArray)
