@@ -164,7 +164,8 @@ namespace SymeRo.DrawViewFormulas
             top = InkCanvas.GetTop(formulas);
             InkCanvas.SetLeft(this, left);
             InkCanvas.SetTop(this, top);
-            // This constructor does not add the ScrollViewer to Children or set its content.
+            this.scroll.Content = this.editor;
+            this.Children.Add(this.scroll);
             this.editor.AdjustView();
 
         }
@@ -274,7 +275,7 @@ namespace SymeRo.DrawViewFormulas
                           this.Width += offsetX; 
                           break;
                   case System.Windows.HorizontalAlignment.Left: 
-                      Canvas.SetLeft(this, Canvas.GetLeft(this) + offsetX);
+                      this.TranslateTransform(offsetX, 0);
                       // Uses Math.Abs, so a negative offset larger than the width is refused even
                       // though it would widen the node.
                       if (this.Width > Math.Abs(offsetX))
@@ -284,7 +285,7 @@ namespace SymeRo.DrawViewFormulas
               switch (ver)
               {
                   case System.Windows.VerticalAlignment.Top:
-                      Canvas.SetTop(this, Canvas.GetTop(this) + offsetY);
+                      this.TranslateTransform(0, offsetY);
                       if (this.Height - offsetY > 0)
                           this.Height -= offsetY;
                           break;
@@ -310,7 +311,7 @@ namespace SymeRo.DrawViewFormulas
                         this.Width += x;
                     break;
                 case System.Windows.HorizontalAlignment.Left:
-                    Canvas.SetLeft(this, Canvas.GetLeft(this) + x);
+                    this.TranslateTransform(x, 0);
                     if (this.Width > Math.Abs(x))
                         this.Width -= x;
                     break;
@@ -318,7 +319,7 @@ namespace SymeRo.DrawViewFormulas
             switch (ver)
             {
                 case System.Windows.VerticalAlignment.Top:
-                    Canvas.SetTop(this, Canvas.GetTop(this) + y);
+                    this.TranslateTransform(0, y);
                     if (this.Height - y > 0)
                         this.Height -= y;
                     break;
