@@ -134,9 +134,11 @@ namespace SymeRo.DrawViewMedia
                 if (!issave)
                 {
                     // The copy runs on a worker thread so that large files do not block the UI.
-                    // Exceptions thrown inside the thread are not caught by the surrounding try.
+                    // Exceptions inside the thread are caught and logged there.
                     System.Threading.Thread m_theardMD5 = new System.Threading.Thread(delegate()
                     {
+                        try
+                        {
                         string savePath = m_tempFiles + @"AudioHead\";
                         // If a cached file of the same name already exists, nothing is copied and
                         // no hash entry is added.
@@ -152,6 +154,12 @@ namespace SymeRo.DrawViewMedia
                         // Dictionary.Add throws if the same hash key is already present.
                         audioPath.Add(StrByParamsHelper.GetFileMD5Hash(m_tempFiles + @"AudioHead\" + audioName), audioName);
                         System.GC.Collect();
+                        }
+                        catch (Exception copyEx)
+                        {
+                            IsOkCopy = false;
+                            DrawViewLog.WriteLog(EnumlogType.Debug, copyEx.Message);
+                        }
                     }); m_theardMD5.Start();
                 }
             }
@@ -167,6 +175,8 @@ namespace SymeRo.DrawViewMedia
         /// <param name="audio"></param>
         public AudioNode(AudioNode audio)
         {
+            InitializeComponent();
+            this.filePath = audio.filePath;
             // Freezable.Clone gives independent transforms, so moving or scaling the copy leaves
             // the source unchanged.
             translateTransform = audio.translateTransform.Clone();
@@ -312,7 +322,7 @@ namespace SymeRo.DrawViewMedia
                 // instead of by element reference.
                 if (PageManager.GetInstance().curPageNode.curPageMode == EnumPageMode.FullScreen)
                 {
-                    Point point = Mouse.GetPosition(TeachingToolCommand.GetInstance().curPageNode.cacheLayer);
+                    Point point = ((TouchEventArgs)e).GetTouchPoint(TeachingToolCommand.GetInstance().curPageNode.cacheLayer).Position;
                     FullScreenManager.GetInstance().teachingPageNode.SelectElement(point);
                 }
                 else
@@ -438,6 +448,7 @@ namespace SymeRo.DrawViewMedia
                 mediaElement.Stop();
                 ibtnPlay.ToolTip = this.FindResource("play").ToString();
                 ibtnPlay.IsChecked = false;
+                m_IsVolue = true;
             }
         }
 
