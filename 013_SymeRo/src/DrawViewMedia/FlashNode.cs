@@ -381,11 +381,11 @@ namespace SymeRo.DrawViewMedia
 			{
 				this.Height = 100.0;
 			}
-			// Divides the restored width by the scale again to get back the shifted size.
-			// Restoring 100 to 200 gives 200 / 0.5 × 0.5 / 2 = 100, which is not the 25 added by
+			// Multiplies the restored width by the scale to get back the shifted size.
+			// Restoring 100 to 200 gives 200 × 0.5 × 0.5 / 2 = 25, the amount added by
 			// the gesture.
-			double offsetX = this.Width / scaleX * (1.0 - scaleX) / 2.0;
-			double offsetY = this.Height / scaleY * (1.0 - scaleY) / 2.0;
+			double offsetX = this.Width * scaleX * (1.0 - scaleX) / 2.0;
+			double offsetY = this.Height * scaleY * (1.0 - scaleY) / 2.0;
 			if (base.Parent.GetType().Name == btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(3382))
 			{
 				double inkLeft = InkCanvas.GetLeft(this) - offsetX;
