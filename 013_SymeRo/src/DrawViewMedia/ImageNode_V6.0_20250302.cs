@@ -234,9 +234,9 @@ namespace SymeRo.DrawViewMedia
                 else
                 {
                     // When the two ratios are equal, both sides are halved together until neither
-                    // exceeds the page height. Example: 3840x2160 on a 1920x1080 page goes to
+                    // exceeds the page size. Example: 3840x2160 on a 1920x1080 page goes to
                     // 1920x1080 after one halving.
-                    while (imgwidth > height || imgheight > height)
+                    while (imgwidth > width || imgheight > height)
                     {
                         imgwidth /= 2;
                         imgheight /= 2;
@@ -377,6 +377,20 @@ namespace SymeRo.DrawViewMedia
 
             // m_image is null for SVG sources, so the SVG viewbox becomes the border's child.
             SetDefaultAttribuates(m_image, Image.Width, Image.Height);
+            translateTransform = tempTransformGroup.Children[0] as TranslateTransform;
+            scaleTransform = tempTransformGroup.Children[1] as ScaleTransform;
+            rotateTransform = tempTransformGroup.Children[2] as RotateTransform;
+            this.RenderTransform = tempTransformGroup;
+            this.borderLineStyle = Image.borderLineStyle;
+            if (Image.borderBrushColor != null)
+            {
+                // The border is bound to borderBrushColor, so the style is copied there; the
+                // saved file and the style panel read it from there too.
+                this.borderBrushColor.strokeBorderType = Image.borderBrushColor.strokeBorderType;
+                this.borderBrushColor.strokeWidth = Image.borderBrushColor.strokeWidth;
+                this.borderBrushColor.strokeCornerRadius = Image.borderBrushColor.strokeCornerRadius;
+                this.borderBrushColor.colorBrush = Image.borderBrushColor.colorBrush;
+            }
 
             double left = 0.0;
             double top = 0.0;
@@ -685,12 +699,19 @@ namespace SymeRo.DrawViewMedia
             }
             catch (Exception)
             {
+                IsImageRrror = true;
+                return;
             }
             bt.Dispose();
 
             sourcePath = filePath;
 
             BitmapImage image = DrawView_CommonLib.CommonMethod.GetBitmapImageByPath(filePath);
+            if (image == null)
+            {
+                IsImageRrror = true;
+                return;
+            }
 
             SavaLocal(filePath);
 
@@ -749,18 +770,26 @@ namespace SymeRo.DrawViewMedia
                     Thread t = new Thread(delegate ()
                     {
                         string tempFiles = m_tempFiles + "images\\";
-                        // An already cached file with the same name is never overwritten. It is
-                        // also not added to the hash map.
-                        if (!File.Exists(tempFiles + ImageName))
+                        try
                         {
-                            // IsOkCopy is true only while the copy is in progress on the worker
-                            // thread.
-                            this.IsOkCopy = true;
-                            //复制图片到本地缓存
-                            File.Copy(sourcePath, tempFiles + ImageName, true);
+                            // An already cached file with the same name is never overwritten. It is
+                            // also not added to the hash map.
+                            if (!File.Exists(tempFiles + ImageName))
+                            {
+                                // IsOkCopy is true only while the copy is in progress on the worker
+                                // thread.
+                                this.IsOkCopy = true;
+                                //复制图片到本地缓存
+                                File.Copy(sourcePath, tempFiles + ImageName, true);
+                                this.IsOkCopy = false;
+                                ImagePath.Add(StrByParamsHelper.GetFileMD5Hash(m_tempFiles + "images\\" + ImageName), ImageName);
+                                GC.Collect();
+                            }
+                        }
+                        catch (Exception ex)
+                        {
                             this.IsOkCopy = false;
-                            ImagePath.Add(StrByParamsHelper.GetFileMD5Hash(m_tempFiles + "images\\" + ImageName), ImageName);
-                            GC.Collect();
+                            DrawView_CommonLib.DrawViewLog.WriteLog(EnumlogType.ERROR, ex.Message);
                         }
                     });
                     t.Start();
@@ -905,6 +934,7 @@ namespace SymeRo.DrawViewMedia
             // side.
             double borderx = tempImageClass.point.X;
             double bordery = tempImageClass.point.Y;
+            this.border = new Border();
             BorderClone(tempImageClass);
 
             if (flag == EnumMirrorStyle.LeftStyle)
@@ -963,7 +993,7 @@ namespace SymeRo.DrawViewMedia
             img.Source = selectedImageSource;
             this.border.Child = img;
 
-            this.Children.Add(border);
+            this.Children.Add(this.border);
         }
 
         /// <summary>
@@ -1107,12 +1137,12 @@ namespace SymeRo.DrawViewMedia
 
             // A flag of 0 multiplies the position by the factors, and any other value divides by
             // them. The Canvas values are replaced below when the parent is an InkCanvas.
-            double top = flag == 0 ? Canvas.GetTop(this) * scaleX : Canvas.GetTop(this) / scaleX;
-            double left = flag == 0 ? Canvas.GetLeft(this) * scaleY : Canvas.GetLeft(this) / scaleY;
+            double top = flag == 0 ? Canvas.GetTop(this) * scaleY : Canvas.GetTop(this) / scaleY;
+            double left = flag == 0 ? Canvas.GetLeft(this) * scaleX : Canvas.GetLeft(this) / scaleX;
             if (this.Parent.GetType().Name == nameof(InkCanvas))
             {
-                top = flag == 0 ? InkCanvas.GetTop(this) * scaleX : InkCanvas.GetTop(this) / scaleX;
-                left = flag == 0 ? InkCanvas.GetLeft(this) * scaleY : InkCanvas.GetLeft(this) / scaleY;
+                top = flag == 0 ? InkCanvas.GetTop(this) * scaleY : InkCanvas.GetTop(this) / scaleY;
+                left = flag == 0 ? InkCanvas.GetLeft(this) * scaleX : InkCanvas.GetLeft(this) / scaleX;
                 _bound = new Rect { X = left, Y = top, Width = _bound.Width * scaleX, Height = _bound.Height * scaleY };
                 InkCanvas.SetTop(this, top);
                 InkCanvas.SetLeft(this, left);
@@ -1152,8 +1182,8 @@ namespace SymeRo.DrawViewMedia
                 }
                 else if (this.Parent.GetType().Name == nameof(Canvas))
                 {
-                    double left = InkCanvas.GetLeft(this) + offsetX;
-                    double top = InkCanvas.GetTop(this) + offsetY;
+                    double left = Canvas.GetLeft(this) + (center.X - Canvas.GetLeft(this)) * (1 - scaleX);
+                    double top = Canvas.GetTop(this) + (center.Y - Canvas.GetTop(this)) * (1 - scaleY);
                     _bound = new Rect { X = left, Y = top, Width = _bound.Width * scaleX, Height = _bound.Height * scaleY };
                     Canvas.SetTop(this, top);
                     Canvas.SetLeft(this, left);
