@@ -191,8 +191,8 @@ namespace SymeRo.DrawViewMedia
                         case EnumOpenStyle.InsertMedia:
                 case EnumOpenStyle.TeachingInsertMedia:
                         FrameworkElement node = null;
-                        // Only image, audio and video files make a node here; any other file
-                        // leaves node null.
+                        // Only image, audio, video and office files make a node here; any other
+                        // file leaves node null.
                         if (IsImage(this.m_curSelectFile.fileinfo.Extension))
                         {
                             node = new ImageNode(this.m_curSelectFile.fileinfo.FullName,false);
@@ -204,6 +204,10 @@ namespace SymeRo.DrawViewMedia
                         else if (IsVideo(m_curSelectFile.fileinfo.Extension))
                         {
                             node = new VideoNode(m_curSelectFile.fileinfo.FullName);
+                        }
+                        else if (IsOffice(m_curSelectFile.fileinfo.Extension))
+                        {
+                            node = new OfficefileNode(m_curSelectFile.fileinfo.FullName, true);
                         }
                         if (m_curOpenStyle == EnumOpenStyle.TeachingInsertMedia)
                         {
@@ -276,7 +280,9 @@ namespace SymeRo.DrawViewMedia
             // m_curSelectFile holds the current folder's button after a double-click into it,
             // which is what lets the parent be found here.
             DirectoryInfo directoryInfo = m_curSelectFile.fileinfo as DirectoryInfo;
-            if (directoryInfo.Parent != null)
+            if (directoryInfo == null && m_curSelectFile.fileinfo is FileInfo)
+                directoryInfo = (m_curSelectFile.fileinfo as FileInfo).Directory;
+            if (directoryInfo != null && directoryInfo.Parent != null)
             {
                 // A temporary button for the parent goes through the double-click path, so the
                 // parent is shown the same way as a folder the user opened; the null event is
@@ -910,7 +916,7 @@ namespace SymeRo.DrawViewMedia
             RadioButton documentBtn = m_grid.FindName("radioBtn_document") as RadioButton;
             documentBtn.AddHandler(System.Windows.Controls.Primitives.ButtonBase.ClickEvent, new System.Windows.RoutedEventHandler(this.Back_Desktop));
 
-            RadioButton radioBtn_InsertMultiMediaFile = m_grid.FindName("radioBtn_InsertMultiMediaFile") as RadioButton;
+            RadioButton radioBtn_InsertMultiMediaFile = m_grid.FindName("multiMedia") as RadioButton;
             radioBtn_InsertMultiMediaFile.AddHandler(System.Windows.Controls.Primitives.ButtonBase.ClickEvent, new System.Windows.RoutedEventHandler(this.Btn_Multimedia));
             RadioButton image = m_grid.FindName("image") as RadioButton;
             image.AddHandler(System.Windows.Controls.Primitives.ButtonBase.ClickEvent, new System.Windows.RoutedEventHandler(this.Btn_Multimedia));
