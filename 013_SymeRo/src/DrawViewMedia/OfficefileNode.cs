@@ -422,6 +422,8 @@ namespace SymeRo.DrawViewMedia
                 // completes.
                 Thread thread = new Thread(() =>
                 {
+                    try
+                    {
                     m_path = m_tempFiles + "\\" + "officeFile" + "\\" + ImageName;
                     // If a file with that name is already in the folder, nothing is copied and
                     // sourcePath stays at the original location.
@@ -430,12 +432,18 @@ namespace SymeRo.DrawViewMedia
                         return;
                     }
                     // IsOkCopy is true only while File.Copy runs. If the copy throws, the
-                    // exception stays on this thread and the flag is left true.
+                    // error is logged and the flag is cleared.
                     IsOkCopy = true;
                     File.Copy(this.sourcePath, m_path, true);
                     IsOkCopy = false;
                     this.sourcePath = m_path;
                     GC.Collect();
+                    }
+                    catch (Exception ex)
+                    {
+                        IsOkCopy = false;
+                        DrawView_CommonLib.DrawViewLog.WriteLog(DrawView_CommonLib.EnumlogType.Error, ex.Message);
+                    }
 
                 });
                 thread.Start();
@@ -453,10 +461,10 @@ namespace SymeRo.DrawViewMedia
         }
         public void ChangeSource(string filePath)
         {
-            // The file at the current sourcePath is deleted before switching. After a completed
-            // SavaLocal that is the temporary copy, but before the copy ends it is still the file
-            // the user picked.
-            if (this.sourcePath.Length > 0)
+            // The file at the current sourcePath is deleted before switching only when it lies in
+            // the temporary folder. Before the copy ends it is still the file the user picked,
+            // which is kept.
+            if (this.sourcePath.Length > 0 && this.sourcePath.StartsWith(DrawView_CommonLib.CommonVariable.s_TempFilePath, StringComparison.OrdinalIgnoreCase))
                 File.Delete(this.sourcePath);
             this.sourcePath = filePath;
             string suffix = string.Empty;
@@ -464,7 +472,8 @@ namespace SymeRo.DrawViewMedia
             {
                 suffix = filePath.Substring(filePath.LastIndexOf('.') + 1, filePath.Length - filePath.LastIndexOf('.') - 1);
                 this.filename = filePath.Substring(filePath.LastIndexOf('\\') + 1, filePath.Length - filePath.LastIndexOf('\\') - 1);
-                this.block.Text = this.filename;
+                if (this.block != null)
+                    this.block.Text = this.filename;
             }
 
             GetNormal(suffix);
