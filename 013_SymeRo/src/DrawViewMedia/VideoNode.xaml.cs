@@ -215,13 +215,24 @@ namespace SymeRo.DrawViewMedia
                         string to = m_tempFiles + @"\";
                         // An existing file with the same name is never overwritten, and in that
                         // case its hash is not added to VideoPath.
-                        if (!File.Exists(to + videoName))
+                        try
                         {
-                            IsOkCopy = true;
-                            File.Copy(this.filePath, to + videoName, true);
+                            if (!File.Exists(to + videoName))
+                            {
+                                IsOkCopy = true;
+                                File.Copy(this.filePath, to + videoName, true);
+                                IsOkCopy = false;
+                                VideoPath.Add(StrByParamsHelper.GetFileMD5Hash(m_tempFiles + @"\" + videoName), videoName);
+                                GC.Collect();
+                            }
+                        }
+                        catch (Exception copyEx)
+                        {
+                            DrawViewLog.WriteLog(EnumlogType.ErrorLog, copyEx.Message);
+                        }
+                        finally
+                        {
                             IsOkCopy = false;
-                            VideoPath.Add(StrByParamsHelper.GetFileMD5Hash(m_tempFiles + @"\" + videoName), videoName);
-                            GC.Collect();
                         }
                     });
                     t1.Start();
@@ -242,6 +253,11 @@ namespace SymeRo.DrawViewMedia
         {
             if (e.Key == Key.Escape)
             {
+                if (m_IsFullScreen)
+                {
+                    ibtnScalMin_Click(this, null);
+                    return;
+                }
                 this.Width = Win_width;
                 this.Height = Win_hight;
                 mediaElement.Width = mediaElement_Width;
@@ -388,6 +404,8 @@ namespace SymeRo.DrawViewMedia
                     }
                 }
                 this.mediaElement.Pause();
+                this.play = false;
+                m_IsPlay = false;
                 this.ibtnPlay.IsChecked = false;
                 this.ibtnPlay.ToolTip = FindResource("strVideoTips2").ToString();
                 this.ibtnPlay.IsChecked = false;
@@ -530,10 +548,9 @@ namespace SymeRo.DrawViewMedia
         {
             this.ibtnScalMax.Visibility = Visibility.Visible;
             this.ibtnScalMin.Visibility = Visibility.Hidden;
-            // The size is restored from the values captured in the constructor, not from windWidth
-            // and windHeight. Only the position comes from the values saved on enlarge.
-            this.Width = Win_width;
-            this.Height = Win_hight;
+            // The size and the position are restored from the values saved on enlarge.
+            this.Width = windWidth;
+            this.Height = windHeight;
             mediaElement.Width = mediaElement_Width;
             mediaElement.Height = mediaElement_Height;
             if (PageManager.GetInstance().curPageNode.curPageMode == EnumPageMode.FullScreen)
@@ -591,12 +608,13 @@ namespace SymeRo.DrawViewMedia
         /// <param name="e"></param>
         private void ProgressSlider_DragStarted(object sender, RoutedEventArgs e)
         {
-            // The play button is set back to its play picture, but the play flag is not flipped.
+            // The play button is set back to its play picture and the play flag is cleared.
             // m_IsPlay is set to true here.
             mediaElement.LoadedBehavior = MediaState.Manual;
 
             this.ibtnPlay.IsChecked = false;
             this.mediaElement.Pause();
+            this.play = false;
 
             //Suspend timer
             timer.Stop();
@@ -765,12 +783,12 @@ namespace SymeRo.DrawViewMedia
             }
             // With flag 0 the position is multiplied by the scale, and with any other flag it is
             // divided by it. The size is always multiplied.
-            double windTop = flag == 0 ? Canvas.GetTop(this) * scaleX : Canvas.GetTop(this) / scaleX;
-            double windLeft = flag == 0 ? Canvas.GetLeft(this) * scaleY : Canvas.GetLeft(this) / scaleY;
+            double windTop = flag == 0 ? Canvas.GetTop(this) * scaleY : Canvas.GetTop(this) / scaleY;
+            double windLeft = flag == 0 ? Canvas.GetLeft(this) * scaleX : Canvas.GetLeft(this) / scaleX;
             if (this.Parent.GetType().Name == "InkCanvas")
             {
-                windTop = flag == 0 ? InkCanvas.GetTop(this) * scaleX : InkCanvas.GetTop(this) / scaleX;
-                windLeft = flag == 0 ? InkCanvas.GetLeft(this) * scaleY : InkCanvas.GetLeft(this) / scaleY;
+                windTop = flag == 0 ? InkCanvas.GetTop(this) * scaleY : InkCanvas.GetTop(this) / scaleY;
+                windLeft = flag == 0 ? InkCanvas.GetLeft(this) * scaleX : InkCanvas.GetLeft(this) / scaleX;
                 this._bound = new Rect(windLeft, windTop, this._bound.Width * scaleX, this._bound.Height * scaleY);
                 InkCanvas.SetTop(this, windTop);
                 InkCanvas.SetLeft(this, windLeft);
@@ -797,8 +815,8 @@ namespace SymeRo.DrawViewMedia
             }
             // Only the position is read from and written to the video argument. The size and the
             // stored bound belong to this instance.
-            double windTop = flag == 0 ? InkCanvas.GetTop(video) * scaleX : InkCanvas.GetTop(video) / scaleX;
-            double windLeft = flag == 0 ? InkCanvas.GetLeft(video) * scaleY : InkCanvas.GetLeft(video) / scaleY;
+            double windTop = flag == 0 ? InkCanvas.GetTop(video) * scaleY : InkCanvas.GetTop(video) / scaleY;
+            double windLeft = flag == 0 ? InkCanvas.GetLeft(video) * scaleX : InkCanvas.GetLeft(video) / scaleX;
             this._bound = new Rect(windLeft, windTop, this._bound.Width * scaleX, this._bound.Height * scaleY);
             InkCanvas.SetTop(video, windTop);
             InkCanvas.SetLeft(video, windLeft);
@@ -868,10 +886,10 @@ namespace SymeRo.DrawViewMedia
                 {
                     this.Height = 100;
                 }
-                // The offset uses the width after scaling and clamping. For example, 200 scaled by
-                // 1.5 gives 300, and the offset is 300 × -0.5 / 2 = -75.
-                double offsetX = this.Width * (1 - scaleX) / 2;
-                double offsetY = this.Height * (1 - scaleY) / 2;
+                // The offset uses the width before scaling. For example, 200 scaled by 1.5 gives
+                // 300, and the offset is 200 × -0.5 / 2 = -50.
+                double offsetX = (this.Width / scaleX) * (1 - scaleX) / 2;
+                double offsetY = (this.Height / scaleY) * (1 - scaleY) / 2;
                 if (this.Parent.GetType().Name == "InkCanvas")
                 {
                     double windLeft = InkCanvas.GetLeft(this) + offsetX;
@@ -904,8 +922,8 @@ namespace SymeRo.DrawViewMedia
             {
                 this.Height = 100;
             }
-            double offsetX = (this.Width / scaleX) * (1 - scaleX) / 2;
-            double offsetY = (this.Height / scaleY) * (1 - scaleY) / 2;
+            double offsetX = this.Width * (1 - scaleX) / 2;
+            double offsetY = this.Height * (1 - scaleY) / 2;
             if (this.Parent.GetType().Name == "InkCanvas")
             {
                 double windLeft = InkCanvas.GetLeft(this) - offsetX;
