@@ -1101,6 +1101,7 @@ namespace SymeRo.DrawViewPage
                     Directory.CreateDirectory(CommonVariable.s_TempFilePath + @"dyw\");
                 }
                 string path = null;
+                bool isDownloadEnd = false;
                 string[] str = null;
                 string[] strhttp = null;
                 // One thread downloads while a second polls until path is set. The drop handler
@@ -1135,13 +1136,14 @@ namespace SymeRo.DrawViewPage
                             loading.Close();
                         }));
                     }
+                    isDownloadEnd = true;
                 }
                 Thread thread1 = new Thread(getelement);
                 thread1.Start();
                 void getelement()
                 {
                     bool IsGetFile = true;
-                    // This loop spins without sleeping until the download sets path. When path is
+                    // This loop spins without sleeping until the download sets path or ends without one. When path is
                     // set, the extension picks the node type, and the node is built on the UI
                     // thread because it is a WPF element.
                     while (IsGetFile)
@@ -1187,6 +1189,8 @@ namespace SymeRo.DrawViewPage
                             IsGetFile = false;
                             break;
                         }
+                        if (isDownloadEnd && path == null)
+                            break;
                         continue;
                     }
                 }
@@ -1555,6 +1559,7 @@ namespace SymeRo.DrawViewPage
                     if (FullScreenManager.GetInstance().state == EnumTeachingType.SelectDrag) break;
                     if (FullScreenManager.GetInstance().state == EnumTeachingType.MultiGuestureEraser && drawingDatas.ContainsKey(e.TouchDevice.Id))
                     {
+                        drawingDatas[e.TouchDevice.Id] = e.GetTouchPoint(this).Position;
                         // The box starts from the moving finger's last stored point, so Min and
                         // Max begin as a real finger position and never as the origin.
                         Point MinPoint = drawingDatas[e.TouchDevice.Id];
@@ -1719,9 +1724,9 @@ namespace SymeRo.DrawViewPage
                     }
                     break;
             }
-            // This is cleared on every touch up. The mouse handlers ignore input while it is set,
+            // This is cleared on a touch up once no tracked finger remains. The mouse handlers ignore input while it is set,
             // which keeps the mouse events promoted from touch from being handled a second time.
-            m_touchDown = false;
+            m_touchDown = curPageMode == EnumPageMode.FullScreen && drawingDatas.Count != 0;
         }
 
         #region 操作，实现钢笔单选功能
@@ -1949,7 +1954,9 @@ namespace SymeRo.DrawViewPage
                 {
                     path = frameworkElement as Path;
                     MatrixTransform pathMatrixtransform = (MatrixTransform)path.RenderTransform;
-                    pathMatrixtransform.Matrix.ScaleAt(scaleX, scaleY, pageWidth / 2, pageHeight / 2);
+                    Matrix pathMatrix = pathMatrixtransform.Matrix;
+                    pathMatrix.ScaleAt(scaleX, scaleY, pageWidth / 2, pageHeight / 2);
+                    path.RenderTransform = new MatrixTransform(pathMatrix);
                     return;
                 }
                 shapeBase.GestureTransform(scaleX, scaleY, false);
@@ -2003,7 +2010,9 @@ namespace SymeRo.DrawViewPage
                 {
                     path = frameworkElement as Path;
                     MatrixTransform pathMatrixtransform = (MatrixTransform)path.RenderTransform;
-                    pathMatrixtransform.Matrix.ScaleAt(scaleX, scaleY, pageWidth / 2, pageHeight / 2);
+                    Matrix pathMatrix = pathMatrixtransform.Matrix;
+                    pathMatrix.ScaleAt(scaleX, scaleY, pageWidth / 2, pageHeight / 2);
+                    path.RenderTransform = new MatrixTransform(pathMatrix);
                     return;
                 }
                 shapeBase.GestureTransform(scaleX, scaleY, point, false);
