@@ -143,9 +143,9 @@ namespace SymeRo.DrawViewShape
             double b = arct + arrowAngle;
 
             // Atan only covers −π/2..π/2, so the head points are flipped back toward the start
-            // point when the arrow runs right. For example, a horizontal arrow running right gives
+            // point when the arrow runs right or straight up or down. For example, a horizontal arrow running right gives
             // d=−1, and its head points fall to the left of endPoint.
-            int d = (endPoint.X > startPoint.X ? -1 : 1);
+            int d = (endPoint.X >= startPoint.X ? -1 : 1);
 
             // The head sides lie arrowLength away from the tip at ±arrowAngle from the line. For
             // example, angle 0.4 and length 10 put them about 9.2 back and 3.9 to each side for a
@@ -182,8 +182,8 @@ namespace SymeRo.DrawViewShape
             Point tempPoint8 = new Point((endPoint.X - startPoint.X) + d * arrowLength * Math.Cos(b), (endPoint.Y - startPoint.Y) + d * arrowLength * Math.Sin(b));
 
             // One branch per quadrant shifts every point by the negative offsets. The X>0, Y>0
-            // case needs no shift, and a zero component matches no branch.
-            if (tempPoint6.X > 0 && tempPoint6.Y < 0)
+            // case needs no shift, and a zero component joins the branch that shifts the other one.
+            if (tempPoint6.X >= 0 && tempPoint6.Y < 0)
             {
                 tempPoint5 = new Point(0, -tempPoint6.Y);
                 tempPoint6 = new Point(tempPoint6.X, 0);
@@ -199,7 +199,7 @@ namespace SymeRo.DrawViewShape
                 tempPoint8 = new Point(d * arrowLength * Math.Cos(b), d * arrowLength * Math.Sin(b));
             }
 
-            if (tempPoint6.X < 0 && tempPoint6.Y > 0)
+            if (tempPoint6.X < 0 && tempPoint6.Y >= 0)
             {
                 tempPoint5 = new Point(-tempPoint6.X, 0);
                 tempPoint6 = new Point(0, tempPoint6.Y);
