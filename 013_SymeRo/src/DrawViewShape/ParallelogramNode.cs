@@ -162,13 +162,14 @@ namespace SymeRo.DrawViewShape
             double width = Math.Abs(point2.X - point1.X);//要画的平行四边形两横线的宽度
             double height = Math.Abs(point3.Y - point1.Y);//两横线的的垂直距离
 
-            // The top edge is offset right by the horizontal gap between point1 and point3, and
-            // the bottom edge starts at local x=0. For example, point1.X=30, point3.X=10 and
-            // width=50 give a top edge from 20 to 70 and a bottom edge from 0 to 50.
-            Point tempPoint1 = new Point(Math.Abs(point1.X - point3.X), 0);
-            Point tempPoint2 = new Point(Math.Abs(point1.X - point3.X) + width, 0);
-            Point tempPoint3 = new Point(0, height);
-            Point tempPoint4 = new Point(width, height);
+            // The edge whose left point lies further right is offset right by the horizontal gap
+            // between point1 and point3, and the other edge starts at local x=0. For example,
+            // point1.X=30, point3.X=10 and width=50 give a top edge from 20 to 70 and a bottom
+            // edge from 0 to 50.
+            Point tempPoint1 = new Point(Math.Max(point1.X - point3.X, 0), 0);
+            Point tempPoint2 = new Point(Math.Max(point1.X - point3.X, 0) + width, 0);
+            Point tempPoint3 = new Point(Math.Max(point3.X - point1.X, 0), height);
+            Point tempPoint4 = new Point(Math.Max(point3.X - point1.X, 0) + width, height);
 
             PathGeometry myPathGeometry = new PathGeometry();
             PathFigure myPathFigure = new PathFigure();
