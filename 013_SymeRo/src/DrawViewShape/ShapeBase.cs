@@ -540,7 +540,7 @@ namespace SymeRo.DrawViewShape
 
             _top = flag == 0 ? InkCanvas.GetTop(this) * scaleX : InkCanvas.GetTop(this) / scaleX;
             _left = flag == 0 ? InkCanvas.GetLeft(this) * scaleY : InkCanvas.GetLeft(this) / scaleY;
-            if (this.Parent.GetType().Name == typeof(Canvas).ToString())
+            if (this.Parent.GetType().Name == nameof(InkCanvas))
             {
                 _top = flag == 0 ? InkCanvas.GetTop(this) * scaleX : InkCanvas.GetTop(this) / scaleX;
                 _left = flag == 0 ? InkCanvas.GetLeft(this) * scaleY : InkCanvas.GetLeft(this) / scaleY;
@@ -589,7 +589,7 @@ namespace SymeRo.DrawViewShape
                 _left = (center.X - InkCanvas.GetLeft(this)) * (1 - scaleX);
                 _top = (center.Y - InkCanvas.GetTop(this)) * (1 - scaleY);
 
-                if (this.Parent.GetType().Name == typeof(Canvas).ToString())
+                if (this.Parent.GetType().Name == nameof(InkCanvas))
                 {
                     double left = InkCanvas.GetLeft(this) + _left;
                     double top = InkCanvas.GetTop(this) + _top;
@@ -638,7 +638,7 @@ namespace SymeRo.DrawViewShape
                 _left = (_bound.Width * (1 - scaleX)) / 2;
                 _top = (_bound.Height * (1 - scaleY)) / 2;
 
-                if (this.Parent.GetType().Name == typeof(Canvas).ToString())
+                if (this.Parent.GetType().Name == nameof(InkCanvas))
                 {
                     double left = InkCanvas.GetLeft(this) + _left;
                     double top = InkCanvas.GetTop(this) + _top;
@@ -677,7 +677,7 @@ namespace SymeRo.DrawViewShape
             double _left = (_bound.Width / scaleX) * (1 - scaleX) / 2;
             double _top = (_bound.Height / scaleY) * (1 - scaleY) / 2;
 
-            if (this.Parent.GetType().Name == typeof(Canvas).ToString())
+            if (this.Parent.GetType().Name == nameof(InkCanvas))
             {
                 double left = InkCanvas.GetLeft(this) - _left;
                 double top = InkCanvas.GetTop(this) - _top;
@@ -902,8 +902,8 @@ namespace SymeRo.DrawViewShape
             double _top = (InkCanvas.GetTop(this)- centerY) * scaleY+ centerY;
 
             _bound = new Rect { X = _left, Y = _top, Width = _bound.Width * scaleX, Height = _bound.Height * scaleY };
-            Width /= scaleX;
-            Height /= scaleY;
+            Width *= scaleX;
+            Height *= scaleY;
             InkCanvas.SetTop(this, _top);
             InkCanvas.SetLeft(this, _left);
 
