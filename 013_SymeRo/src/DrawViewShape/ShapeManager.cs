@@ -705,7 +705,7 @@ namespace SymeRo.DrawViewShape
         {
             // The reflection is kept as the first child of the ShapeBase, below the shape. Index 0
             // is cleared before a new one is inserted.
-            if ((path.Parent as ShapeBase).Children[0].GetType().Name != "Rectangle")
+            if ((path.Parent as ShapeBase).Children[0].GetType().Name == "Rectangle")
                 (path.Parent as ShapeBase).Children.RemoveAt(0);
             Rectangle InvertedImage = new Rectangle();
             InvertedImage.Name = "InvertedImage";
@@ -743,7 +743,7 @@ namespace SymeRo.DrawViewShape
             // example, 40 gives 0.6.
             double opacity = double.Parse(obj.ToString());
             //图形存在倒影时
-            if ((path.Parent as ShapeBase).Children[0].GetType().Name != "Rectangle")
+            if ((path.Parent as ShapeBase).Children[0].GetType().Name == "Rectangle")
             {
                 Rectangle Reflection = ((path.Parent as ShapeBase).Children[0] as Rectangle);
                 Reflection.Opacity = Math.Abs(opacity - 100) / 100.00;
@@ -753,7 +753,7 @@ namespace SymeRo.DrawViewShape
         public void ChangeShapeReflectionOpacity(double opacity, ShapeBase shapeBase)
         {
             //图形存在倒影时
-            if (shapeBase.Children[0].GetType().Name == "InvertedImage")
+            if (shapeBase.Children[0].GetType().Name == "Rectangle")
             {
                 Rectangle Reflection = shapeBase.Children[0] as Rectangle;
                 // Unlike the other opacity setters, this value is applied as given, with no
