@@ -107,7 +107,7 @@ namespace SymeRo.DrawViewShape
             //梯形短的那条边的左上点
             this.point3 = new Point(startPoint.X, endPoint.Y);
             //梯形短的那条边的左上点
-            this.point4 = startPoint;
+            this.point4 = endPoint;
 
             // Local geometry uses absolute sizes, so a drag in any direction draws the same
             // outline and the container is moved to the top-left corner instead.
