@@ -114,9 +114,8 @@ namespace SymeRo.DrawViewShape
         }
 
         /// <summary>
-        /// Redraws from three explicit canvas points instead of a drag. The local shape assumes
-        /// point2 is the lower-left base corner, so width is measured from point2 to point3 and the
-        /// apex x is taken relative to point2.
+        /// Redraws from three explicit canvas points instead of a drag. Each point is placed
+        /// relative to the smallest x and y over all three points.
         /// </summary>
         public void DrawShape(Point point1, Point point2, Point point3)
         {
@@ -138,9 +137,11 @@ namespace SymeRo.DrawViewShape
             // c=(100,80).
             double tempWidth = Math.Abs(point3.X - point2.X);
             double tempHeight = Math.Abs(point2.Y - point1.Y);
-            Point a = new Point(point1.X - point2.X, 0);
-            Point b = new Point(0, tempHeight);
-            Point c = new Point(tempWidth, tempHeight);
+            double minX = Math.Min(Math.Min(point1.X, point2.X), point3.X);
+            double minY = Math.Min(Math.Min(point1.Y, point2.Y), point3.Y);
+            Point a = new Point(point1.X - minX, point1.Y - minY);
+            Point b = new Point(point2.X - minX, point2.Y - minY);
+            Point c = new Point(point3.X - minX, point3.Y - minY);
 
             PathGeometry pathGeometry = new PathGeometry();
 
@@ -156,8 +157,7 @@ namespace SymeRo.DrawViewShape
             path.Data = pathGeometry;
             this.bound = pathGeometry.Bounds;
 
-            // Offset is the minimum over all three points, which only agrees with the local origin
-            // when point2 is leftmost and point1 is topmost.
+            // Offset is the minimum over all three points, which matches the local origin.
             this.SetPathContainerLocation(Math.Min(Math.Min(point1.X, point2.X), point3.X), Math.Min(Math.Min(point1.Y, point2.Y), point3.Y));
         }
     }
