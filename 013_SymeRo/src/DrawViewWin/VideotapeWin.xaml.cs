@@ -29,7 +29,7 @@ namespace SymeRo.DrawViewWin
         public VideotapeWin(string mediasource)
         {
             InitializeComponent();
-            media.Source = new Uri("", UriKind.Relative);
+            media.Source = new Uri(mediasource, UriKind.RelativeOrAbsolute);
             spnl.AddHandler(ButtonBase.ClickEvent, new RoutedEventHandler(Button_Click));
         }
 
