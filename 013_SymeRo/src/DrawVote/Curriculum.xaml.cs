@@ -98,9 +98,12 @@ namespace SymeRo.DrawVote
 
 		private void BtnContinue_Click(object sender, RoutedEventArgs e)
 		{
-			// SelectedItem may be null if no row is selected, and then the unboxing cast throws.
-			GrourpValue grourpValue = (GrourpValue)DataGridCurriculum.SelectedItem;
-			EnterVoteWin(grourpValue.GroupNumber);
+			// SelectedItem is null when no row is selected, and then nothing is opened.
+			if (DataGridCurriculum.SelectedItem != null)
+			{
+				GrourpValue grourpValue = (GrourpValue)DataGridCurriculum.SelectedItem;
+				EnterVoteWin(grourpValue.GroupNumber);
+			}
 		}
 
 		private void BtnReMove_Click(object sender, RoutedEventArgs e)
