@@ -88,9 +88,9 @@ namespace SymeRo.DrawVote
                     ShowscoreList.Remove(score);
                 }
             }
-            // Also ascending, so the list shows the lowest remaining score first and the numbers
+            // Descending, so the list shows the highest remaining score first and the numbers
             // from curNum rise as scores fall.
-            ShowscoreList = ShowscoreList.OrderBy(s => s.SourceScore).ToList();
+            ShowscoreList = ShowscoreList.OrderByDescending(s => s.SourceScore).ToList();
             foreach (var index in ShowscoreList)
             {
                 ScoreList list = new ScoreList(index);
