@@ -122,9 +122,8 @@ namespace SymeRo.DrawVote
                 ReadSqlData.ExecuteSQL(sqlClassSign1);
             }
 
-            // The delete uses signIndex, but the inserts below write each row's own Class_ID,
-            // which can differ from signIndex, so the deleted and re-inserted rows are not
-            // guaranteed to be the same set.
+            // The delete and the inserts below both use signIndex, so the deleted and
+            // re-inserted rows are the same set.
             sqlDelete = string.Format(@"DELETE FROM Student_Data WHERE CLASS_ID='{0}'", SqlText(signIndex));
             ReadSqlData.ExecuteSQL(sqlDelete);
 
@@ -132,7 +131,7 @@ namespace SymeRo.DrawVote
                 personalInfo p = itm;
                 string sql = string.Format(@"INSERT INTO Student_Data (CLASS_ID,STUDENT_NAME,keypad_id,FilePath,
                        STUDENT_ID,STUDENT_NUM,STUDENT_SALE,CLASS_NAME,Class_NUMber,DormitoryName,DormitoryNumber)
-                VALUES('{0}','{1}','{2}','{3}','{4}','{5}','{6}','{7}','{8}','{9}','{10}')", SqlText(p.Class_ID), SqlText(p.Student_Name),
+                VALUES('{0}','{1}','{2}','{3}','{4}','{5}','{6}','{7}','{8}','{9}','{10}')", SqlText(signIndex), SqlText(p.Student_Name),
                       SqlText(p.Keypad_ID), SqlText(p.FilePath), SqlText(p.Student_ID), SqlText(p.StudentNum), SqlText(p.StudentSale),
                       SqlText(p.ClassName), SqlText(p.ClassNum), SqlText(p.DormitoryName), SqlText(p.DormitoryNum));
                 ReadSqlData.ExecuteSQL(sql);
@@ -265,8 +264,8 @@ namespace SymeRo.DrawVote
 
             for (int i = 0; i < CSRow.Count; i++)
             {
-                // SelectedValue is null when nothing is selected, which throws here.
-                if (CSRow[i][0].ToString() == cbFonts.SelectedValue.ToString())
+                // SelectedValue is null when nothing is selected; the stored class id is then kept.
+                if (cbFonts.SelectedValue != null && CSRow[i][0].ToString() == cbFonts.SelectedValue.ToString())
                 {
                     DrawView.GetInstance().m_CurClassID = CSRow[i][1].ToString();
                 }
@@ -350,6 +349,8 @@ namespace SymeRo.DrawVote
         public void WriteDataBase(DataSet OleDsExcle)
         {
             DataRowCollection dataRowCollection = OleDsExcle.Tables[0].Rows; //"Sheet1"大小写都可以
+            if (dataRowCollection.Count == 0)
+                return;
             string sqlClassSign = "SELECT class_name,class_sign_ID from Class_Sign";
             DataTable dataClassSign = ReadSqlData.GetDataTable(sqlClassSign);
             DataRowCollection CSRow = dataClassSign.Rows;
@@ -358,7 +359,7 @@ namespace SymeRo.DrawVote
             for (int i = 0; i < CSRow.Count; i++)
             {
                 // The class name is taken from column index 4 of the first data row only, so every
-                // row is filed under that one class. An empty sheet has no row 0 and throws here.
+                // row is filed under that one class. An empty sheet returns before this loop.
                 if (CSRow[i][0].ToString() == dataRowCollection[0][4].ToString())
                 {
                     isFind = true;
@@ -646,13 +647,14 @@ namespace SymeRo.DrawVote
 					ReleaseCOM(_book);
 					ReleaseCOM(_books);
 					ReleaseCOM(_excelApp);
+					_excelApp = null;
 				}
 				// An edited working spreadsheet is reimported; Excel is shut down first so the
 				// file is not locked while it is read.
 				DataSet oleDsExcle = LoadDataFromExcel(filePath);//加载数据
 				if (oleDsExcle == null)
 				{
-					DeleteExcel();
+					MessageBox.Show("excel文件读取失败");
 					return;
 				}
 				WriteDataBase(oleDsExcle);//数据入库就可以
