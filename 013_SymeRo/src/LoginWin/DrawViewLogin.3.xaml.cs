@@ -122,7 +122,7 @@ namespace SymeRo.LoginWin
                 {
                     #region MyRegion 检查登陆输入的用户是否存在
 
-                    HttpWebRequest request = (HttpWebRequest)System.Net.WebRequest.Create(string.Format(DrawView_GeneralLanguageItem.staticLoginurl, LoginImportId.Text, LoginImportPwd.Password));
+                    HttpWebRequest request = (HttpWebRequest)System.Net.WebRequest.Create(string.Format(DrawView_GeneralLanguageItem.staticLoginurl, Uri.EscapeDataString(LoginImportId.Text), Uri.EscapeDataString(LoginImportPwd.Password)));
 
                     request.Timeout = 2000;
                     request.Method = "GET";
