@@ -396,6 +396,7 @@ namespace SymeRo.LoginWin
 
 
                         string line; //逐行读取文件 
+                        stringList.Clear();
                         while ((line = file.ReadLine()) != null)
                         {
                             stringList.Add(line.ToString());
@@ -403,9 +404,8 @@ namespace SymeRo.LoginWin
 
                         // Only the first two lines of the file are used: line one is the login
                         // name, with tabs turned into spaces and the ends trimmed, and line two is
-                        // the Base64 text of the encrypted password. Lines are appended to
-                        // stringList, which is never cleared here, so on a second matching insert
-                        // stringList[0] and stringList[1] are still the lines read the first time.
+                        // the Base64 text of the encrypted password. stringList is cleared before
+                        // each read, so stringList[0] and stringList[1] are the lines of this file.
                         // A file with fewer than two lines throws, and the outer catch logs the
                         // error.
                         string str = stringList[0].ToString().Replace('\t', ' ').Trim();//用户名
