@@ -464,8 +464,16 @@ namespace SymeRo.LoginWin
                 return;
             }
             // This uses the same one-object-to-array parse as the URL step. Here a missing key or
-            // bad JSON is not caught and will throw.
-            string UserId = JArray.Parse("[" + jsonData_m.data.ToString() + "]").First[DrawView_CommonLib.Properties.Resources.S_47].ToString();
+            // bad JSON ends sign-in quietly.
+            string UserId;
+            try
+            {
+                UserId = JArray.Parse("[" + jsonData_m.data.ToString() + "]").First[DrawView_CommonLib.Properties.Resources.S_47].ToString();
+            }
+            catch
+            {
+                return;
+            }
 
             string[] Value_p = {
                 "userid",
