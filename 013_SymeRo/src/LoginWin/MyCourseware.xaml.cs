@@ -642,7 +642,7 @@ namespace SymeRo.LoginWin
                     if (!IsFile)
                     {
                         // When no lesson is open, the cached file is deleted only if it exists;
-                        // otherwise File.Delete is called for the open lesson's file name, which
+                        // otherwise File.Delete is called for the deleted lesson's file name, which
                         // does not throw if the file is missing.
                         if (string.IsNullOrEmpty(DrawView.GetInstance().m_openSystemFileName))
                         {
@@ -650,7 +650,7 @@ namespace SymeRo.LoginWin
                                 File.Delete(DrawView_CommonLib.CommonVariable.s_TempFilePath + "课件\\" + systemname);
                         }
                         else
-                            File.Delete(DrawView_CommonLib.CommonVariable.s_TempFilePath + "课件\\" + DrawView.GetInstance().m_openSystemFileName);
+                            File.Delete(DrawView_CommonLib.CommonVariable.s_TempFilePath + "课件\\" + systemname);
                     }
                 }
                 else
@@ -800,7 +800,7 @@ namespace SymeRo.LoginWin
             string SaveGroupId = string.Empty;
             // At the top level or one level down, going up returns to the root and clears the
             // path.
-            if (MoveDoubleClick.Count <= 1)
+            if (MoveDoubleClick == null || MoveDoubleClick.Count <= 1)
             {
                 SaveGroupId = "/";
                 MoveDoubleClick = new List<string>();
@@ -1834,8 +1834,8 @@ namespace SymeRo.LoginWin
                     }
                     // Drops the last two characters of the size text, which holds a short unit
                     // suffix.
-                    SelectFileSize = SelectFileSize.Substring(0, SelectFileSize.Length - 2);
-                    string[] asd = { "Name", SelectSystemName, "CreateDate", SelectFileSize, "IsActived", SelectFileMd5 };
+                    string fileSize = SelectFileSize.Substring(0, SelectFileSize.Length - 2);
+                    string[] asd = { "Name", SelectSystemName, "CreateDate", fileSize, "IsActived", SelectFileMd5 };
                     // The file metadata goes in a static field of the request helper, read by the
                     // CoursewareSave call below, so these two lines must stay in this order.
                     CommonHttpWebRequest.SaveCourseware = StrByParamsHelper.ReturnStrByParams(asd);
