@@ -11,6 +11,7 @@ namespace SymeRo.LoginWin
         private string _total;
         [JsonProperty("rows")]
         private List<CollectOperation> _rows;
+        [JsonIgnore]
         public string total
         {
             get { return _total; }
@@ -26,7 +27,12 @@ namespace SymeRo.LoginWin
                 }
             }
         }
-        public List<CollectOperation> rows { get; set; }
+        [JsonIgnore]
+        public List<CollectOperation> rows
+        {
+            get { return _rows; }
+            set { _rows = value; }
+        }
     }
    
 }
