@@ -594,10 +594,10 @@ namespace SymeRo.LoginWin
                                 {
                                     collect.Resouces.wplFolder.Children.Clear();
                                 }));
-                                // Newtonsoft deserialises the favourites list. A null or empty
-                                // data string leaves the list null, and the foreach then throws on
-                                // this worker thread outside any try block.
-                                List<CollectOperation> myDeserializedObjList = JsonConvert.DeserializeObject<List<CollectOperation>>(jsondata.data);
+                                // Newtonsoft deserialises the favourites list. With null or empty
+                                // data nothing is added.
+                                List<CollectOperation> myDeserializedObjList = string.IsNullOrEmpty(jsondata.data) ? null : JsonConvert.DeserializeObject<List<CollectOperation>>(jsondata.data);
+                                if (myDeserializedObjList == null) { return; }
                                 foreach (CollectOperation item in myDeserializedObjList)
                                 {
                                     Application.Current.Dispatcher.BeginInvoke(new Action(() =>
@@ -1455,8 +1455,8 @@ namespace SymeRo.LoginWin
                     if (JsonDataNumberTeaching.data == null) { return; }
                     JavaScriptSerializer JavaScript = new JavaScriptSerializer();
                     NewJsonFormat list = JavaScript.Deserialize<NewJsonFormat>(JsonDataNumberTeaching.data);
-                    // Here the result is used without a null check, unlike subjectPage and
-                    // SelectOnline.
+                    // A null result or missing rows returns early.
+                    if (list == null || list.rows == null) { return; }
                     List<CollectOperation> myDeserializedObjList = list.rows;
                     foreach (CollectOperation item in myDeserializedObjList)
                     {
@@ -1563,6 +1563,7 @@ namespace SymeRo.LoginWin
                     if (JsonData.data == null) { return; }
                     JavaScriptSerializer JavaScript = new JavaScriptSerializer();
                     NewJsonFormat list = JavaScript.Deserialize<NewJsonFormat>(JsonData.data);
+                    if (list == null || list.rows == null) { return; }
                     List<CollectOperation> myDeserializedObjList = list.rows;
                     foreach (CollectOperation item in myDeserializedObjList)
                     {
@@ -1918,9 +1919,9 @@ namespace SymeRo.LoginWin
                 {
                     collect.courseware.wplFolder.Children.Clear();
                 }));
-                // If the data is null, the list deserialises to null and the foreach throws on
-                // this thread, which has no try block.
-                List<CollectOperation> myDeserializedObjList = JsonConvert.DeserializeObject<List<CollectOperation>>(jsondata.data);
+                // If the data is null or empty, nothing is added.
+                List<CollectOperation> myDeserializedObjList = string.IsNullOrEmpty(jsondata.data) ? null : JsonConvert.DeserializeObject<List<CollectOperation>>(jsondata.data);
+                if (myDeserializedObjList == null) { return; }
                 foreach (CollectOperation item in myDeserializedObjList)
                 {
                     Application.Current.Dispatcher.BeginInvoke(new Action(() =>
@@ -2016,11 +2017,11 @@ namespace SymeRo.LoginWin
                 Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                 {
                     // The server's total is a count of items, not pages. OnlinePageCount keeps
-                    // that item count, and OnlinePage divides it by 20. The index is set to 1 once
-                    // the first page (offset "0") has been requested, and the Next handler
-                    // increments it before fetching.
+                    // that item count, and OnlinePage divides it by 20. The index is set to 0 for
+                    // the first page (offset "0"), and the Next handler increments it before
+                    // fetching.
                     OnlinePageCount = int.Parse(list.total);
-                    OnlinePageIndex = 1;
+                    OnlinePageIndex = 0;
                     // The pager is shown only when the total reaches 20 items. With 19 items it
                     // stays hidden.
                     if (OnlinePageCount < 20)
