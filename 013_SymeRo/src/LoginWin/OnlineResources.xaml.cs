@@ -877,7 +877,16 @@ namespace SymeRo.LoginWin
                             "operation", helper.Id
                         };
                         JsonDataSubject = CommonHttpWebRequest.InvokeWebGetPost(EnumApiMethod.LookSource, EnumApiType.PartOneA, interMethodParametersURL);
-                        // JsonDataSubject is not checked for null before IsSucceed is read.
+                        // JsonDataSubject is checked for null before IsSucceed is read.
+                        if (JsonDataSubject == null)
+                        {
+                            Application.Current.Dispatcher.Invoke(() =>
+                            {
+                                var NetworkConnectionFailed = Application.Current.FindResource("NetworkConnectionFailed").ToString();
+                                MessageBoxEx.TimeShow(NetworkConnectionFailed);
+                            });
+                            return;
+                        }
                         bool IsSucceedURL = JsonDataSubject.IsSucceed;
                         if (!IsSucceedURL)
                         {
@@ -1084,11 +1093,11 @@ namespace SymeRo.LoginWin
                 // fetch fails.
                 if (!File.Exists(address))
                 {
-                    File.Create(address).Dispose();
                     if (DrawView.GetInstance().m_Islogin)
                     {
                         if (NetCore.IsConnectedInternet())
                         {
+                            File.Create(address).Dispose();
                             // The fetch runs on its own thread. MaterialClass below starts at the
                             // same time and does not wait for it.
                             var Loadthread = new System.Threading.Thread(GetSubjectHttpData);
@@ -1274,10 +1283,11 @@ namespace SymeRo.LoginWin
                             {
                                 "Rname",name,"Grade",Grade,"Subject",Subject,"Press",Press,"Types",MType,"showCount",String.Empty,"currentPage","20"
                             };
-                            // The current grade and subject are saved to CollectList before the
+                            // The current grade, subject and press are saved to CollectList before the
                             // request. A later materials search reuses them.
                             CollectList["Subject"] = SelectionList["Subject"];
                             CollectList["Grade"] = SelectionList["Grade"];
+                            CollectList["Press"] = SelectionList["Press"];
                             // For a fresh query "showCount" is empty, which requests the first
                             // page. The paging methods send an offset instead.
                             JsonDataSubject = CommonHttpWebRequest.InvokeWebGetPost(EnumApiMethod.MaterialResources, EnumApiType.PartOneA, interMethodParameters);
@@ -1289,6 +1299,7 @@ namespace SymeRo.LoginWin
                                 {
                                     MessageBoxEx.TimeShow(NetworkConnectionFailed);
                                 });
+                                SearchType();
                                 return;
                             }
 
@@ -1315,6 +1326,7 @@ namespace SymeRo.LoginWin
                                         }
                                     }
                                 }));
+                                SearchType();
                                 return;
                             }
                             Application.Current.Dispatcher.BeginInvoke(new Action(() =>
@@ -1339,9 +1351,9 @@ namespace SymeRo.LoginWin
                                 // inside a dispatcher callback, so the catch around the thread
                                 // does not see it.
                                 subjectPageCount = int.Parse(list.total);
-                                // Each new query resets the page index to 1 and the total used by
+                                // Each new query resets the page index to 0 and the total used by
                                 // subjectPage.
-                                subjectPageIndex = 1;
+                                subjectPageIndex = 0;
 
                                 // Fewer than 20 results fit on one page, so the pager is hidden.
                                 if (subjectPageCount < 20)
@@ -1374,8 +1386,8 @@ namespace SymeRo.LoginWin
                                 }));
                                 
                             }
-                            // SearchType runs only after a successful load. The error paths above
-                            // leave the search button disabled.
+                            // SearchType runs after a successful load and on the request error
+                            // paths above.
                             SearchType();
                         });
                         Loadthread.Start();
@@ -1645,7 +1657,7 @@ namespace SymeRo.LoginWin
                     {
                         // Sets the total and the page index that OnlinePage uses.
                         OnlinePageCount = int.Parse(list.total);
-                        OnlinePageIndex = 1;
+                        OnlinePageIndex = 0;
                         // Fewer than 20 results fit on one page, so the pager is hidden.
                         if (OnlinePageCount < 20)
                             onlinecourseware.SplPage.Visibility = Visibility.Hidden;
