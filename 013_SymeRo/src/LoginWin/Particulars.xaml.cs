@@ -77,9 +77,9 @@ namespace SymeRo.LoginWin
                 };
                 dataJson = CommonHttpWebRequest.InvokeWebGetPost(EnumApiMethod.Api_Excellent, EnumApiType.Builder, arrayPara);
 
-                // IsSucceed is read before the null check, so a null response throws here instead
-                // of reaching the network warning below.
-                bool jsonState = dataJson.IsSucceed;
+                // IsSucceed is read only when a response was returned; a null response reaches the
+                // network warning below.
+                bool jsonState = dataJson != null && dataJson.IsSucceed;
                 if (dataJson == null)
                 {
                     Application.Current.Dispatcher.Invoke(new Action(() =>
@@ -132,7 +132,7 @@ namespace SymeRo.LoginWin
                 // first entry followed by the file id.
                 dataJson = CommonHttpWebRequest.InvokeWebGetPost(EnumApiMethod.Api_UnCollection, EnumApiType.Builder, arrayPara);
 
-                bool jsonState = dataJson.IsSucceed;
+                bool jsonState = dataJson != null && dataJson.IsSucceed;
                 if (dataJson == null)
                 {
                     Application.Current.Dispatcher.Invoke(new Action(() =>
@@ -194,10 +194,10 @@ namespace SymeRo.LoginWin
         /// </summary>
         private void NextBtn_Click(object sender, RoutedEventArgs e)
         {
-            // Stepping forward stops when index reaches SlideImage.Count, so with 3 images index
-            // can reach 2 and the last image reached is SlideImage[1].
+            // Stepping forward stops once index passes SlideImage.Count, so with 3 images index
+            // can reach 3 and the last image reached is SlideImage[2].
             index++;
-            if (index >= SlideImage.Count)
+            if (index > SlideImage.Count)
             {
                 index--;
                 return;
@@ -268,7 +268,9 @@ namespace SymeRo.LoginWin
             }
             catch (Exception ex)
             {
-
+                DrawViewLog.WriteLog(ex.Message);
+                string warn = Application.Current.FindResource("Login_Warn3").ToString();
+                MessageBoxEx.TimeShow(warn);
             }
         }
 
@@ -335,17 +337,28 @@ namespace SymeRo.LoginWin
 
                     Thread thread1 = new Thread(() =>
                     {
+                        thread.Join();
+                        if (path == null)
+                        {
+                            Application.Current.Dispatcher.Invoke(new Action(() =>
+                            {
+                                BtnInsert.IsEnabled = true;
+                                string warn = Application.Current.FindResource("Login_Warn3").ToString();
+                                MessageBoxEx.TimeShow(warn);
+                            }));
+                            return;
+                        }
                         while (true)
                         {
                             // Polls until the download thread assigns path; the outer loop never
-                            // ends on its own, so the return below is its only exit, and it also
-                            // runs when no node type matches the extension.
+                            // ends on its own, so the return below is its exit once path is set,
+                            // and it also runs when no node type matches the extension.
                             while (path != null)
                             {
 
-                                // The extension is compared with exact case, so "JPG" or "flv"
-                                // fall to the default branch and nothing is inserted; in that case
-                                // BtnInsert also stays disabled.
+                                // The extension is compared with exact case, so "JPG" falls to
+                                // the default branch and nothing is inserted; in that case the
+                                // user is told and BtnInsert is re-enabled below.
                                 switch (str[str.Length - 1])
                                 {
                                     case "jpg":
@@ -395,6 +408,8 @@ namespace SymeRo.LoginWin
                                         }
                                     case "FLV":
                                     case "Swf":
+                                    case "flv":
+                                    case "swf":
                                         {
                                             if (!string.IsNullOrEmpty(path))
                                                 Application.Current.Dispatcher.Invoke(new Action(() =>
@@ -409,8 +424,8 @@ namespace SymeRo.LoginWin
                                         }
                                 }
 
-                                // If no node was built, the insert button is never re-enabled and
-                                // nothing is reported.
+                                // If no node was built, the insert button is re-enabled and the
+                                // user is told.
                                 if (element != null)
                                 {
                                     Application.Current.Dispatcher.Invoke(new Action(() =>
@@ -425,6 +440,15 @@ namespace SymeRo.LoginWin
                                             string warn = Application.Current.FindResource("Particulars_Warn6").ToString();
                                             MessageBoxEx.CozyTimeShow(warn);
                                         }
+                                    }));
+                                }
+                                else
+                                {
+                                    Application.Current.Dispatcher.Invoke(new Action(() =>
+                                    {
+                                        BtnInsert.IsEnabled = true;
+                                        string warn = Application.Current.FindResource("Convert_Error").ToString();
+                                        MessageBoxEx.TimeShow(warn);
                                     }));
                                 }
 
@@ -564,10 +588,15 @@ namespace SymeRo.LoginWin
 
                                     // Conversion prints through the printer named
                                     // "ConvertPrinter", so it must be the system default first; if
-                                    // that fails, both loops stop without re-enabling BtnOpen or
-                                    // closing the loading window.
+                                    // that fails, BtnOpen is re-enabled, the loading window is
+                                    // closed and both loops stop.
                                     if (!ChangeDefaultPrinter("ConvertPrinter"))
                                     {
+                                        Application.Current.Dispatcher.Invoke(new Action(() =>
+                                        {
+                                            BtnOpen.IsEnabled = true;
+                                            loading?.Close();
+                                        }));
                                         isOk = false;
                                         path = "";
                                         return;
