@@ -178,6 +178,7 @@ namespace SymeRo.LoginWin
             {
                 UserName.Text = DrawView.GetInstance().user.TeacherName;
             }
+            if (CbSubject.ItemsSource != null)
             foreach (discipline tinfo in CbSubject.ItemsSource)
             {
                 if (DrawView.GetInstance().user.SubjectID == tinfo.IdentificationId)
@@ -187,6 +188,7 @@ namespace SymeRo.LoginWin
 
                 }
             }
+            if (CBGrade.ItemsSource != null)
             foreach (discipline tinfo in CBGrade.ItemsSource)
             {
                 if (DrawView.GetInstance().user.GradeID == tinfo.IdentificationId)
@@ -196,6 +198,7 @@ namespace SymeRo.LoginWin
                     CBGrade.Text = tinfo.Name;
                 }
             }
+            if (CbSchool.ItemsSource != null)
             foreach (SchoolList tinfo in CbSchool.ItemsSource)
             {
                 if (DrawView.GetInstance().user.SchoolName == tinfo.SchoolName)
@@ -451,7 +454,7 @@ namespace SymeRo.LoginWin
                 //学校
                 if (CbSchool.SelectedItem == null)
                 {
-                    SchoolCode2 = (CbSchool.Items[0] as SchoolList).SchoolId.ToString();
+                    SchoolCode2 = CbSchool.Items.Count > 0 ? (CbSchool.Items[0] as SchoolList).SchoolId.ToString() : "";
                 }
                 else
                 {
