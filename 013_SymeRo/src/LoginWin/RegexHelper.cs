@@ -28,29 +28,29 @@ public static bool IsPhone(string Number, string value)
                 case "中国移动(中国)":
                     // Prefix list for this carrier; each prefix is three digits followed by
                     // exactly 8 more, 11 digits in total.
-                    returnValue = new Regex(@"^(134|135|136|137|138|139|147|150|151|152|158|157|159|172|178|182|183|184|187|188)\d{8}$").IsMatch(Number + value);
+                    returnValue = new Regex(@"^(134|135|136|137|138|139|147|150|151|152|158|157|159|172|178|182|183|184|187|188)\d{8}$").IsMatch(value);
                     break;
                 case "中国联通(中国)":
-                    returnValue = new Regex(@"^(130|131|132|155|156|176|185|186|145)\d{8}$").IsMatch(Number + value);
+                    returnValue = new Regex(@"^(130|131|132|155|156|176|185|186|145)\d{8}$").IsMatch(value);
                     break;
                 case "中国电信(中国)":
-                    returnValue = new Regex(@"^(133|153|173|177|180|181|189)\d{8}$").IsMatch(Number + value);
+                    returnValue = new Regex(@"^(133|153|173|177|180|181|189)\d{8}$").IsMatch(value);
                     break;
                 case "中国(CHN +86)":
                     // This country entry checks only the length (11 digits), not the carrier
                     // prefix.
-                    returnValue = new Regex(@"^([\d]{11})$").IsMatch(Number + value);
+                    returnValue = new Regex(@"^([\d]{11})$").IsMatch(value);
                     break;
                 case "日本(JPN +81)":
                     // The same 10-digit length check as the USA entry below.
-                    returnValue = new Regex(@"^([\d]{10})$").IsMatch(Number + value);
+                    returnValue = new Regex(@"^([\d]{10})$").IsMatch(value);
                     break;
                 case "新加坡(SGP +65)":
                     // Eight digits exactly.
-                    returnValue = new Regex(@"^([\d]{8})$").IsMatch(Number + value);
+                    returnValue = new Regex(@"^([\d]{8})$").IsMatch(value);
                     break;
                 case "美国(USA +1)":
-                    returnValue = new Regex(@"^([\d]{10})$").IsMatch(Number + value);
+                    returnValue = new Regex(@"^([\d]{10})$").IsMatch(value);
                     break;
                 // Unknown labels are accepted without any check, so adding a region here tightens
                 // validation for it.
