@@ -234,12 +234,12 @@ namespace SymeRo.LoginWin
                         UBackground.Visibility = Visibility.Collapsed;
                         WrapName.Children.Add(rBtn1);
                         LabelName.Content = Application.Current.FindResource(StaticString.ChooseUDistributs).ToString();
-                        source.Add(disk.Name, 1);
+                        source.Add(disk.Name, 0);
                     }
-                    var j = 0;
+                    var j = source.Values.DefaultIfEmpty(-1).Max();
                     for (int i = 0; i < WrapName.Children.Count; i++)
                     {
-                        if (((ImageRadioButton)WrapName.Children[i]).Content.ToString() != disk.Name)
+                        if (!WrapName.Children.OfType<ImageRadioButton>().Any(b => b.Content.ToString() == disk.Name))
                         {
                             rBtn1 = new ImageRadioButton();
                             rBtn1.Width = 120; rBtn1.Height = 144;
@@ -260,7 +260,6 @@ namespace SymeRo.LoginWin
                         }
                         break;
                     }
-                    break;
                 }
             }
             App.DoEvents();
