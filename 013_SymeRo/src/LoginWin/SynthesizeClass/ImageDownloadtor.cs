@@ -110,9 +110,9 @@ namespace SymeRo.LoginWin.SynthesizeClass
             Stream stream = null;
             try
             {
-                // Only http, ftp and file schemes produce a stream. Any other scheme, https
-                // included, returns null, which makes new Bitmap(null) throw in DownAndSaveImage.
-                if ("http".Equals(uri.Scheme, StringComparison.CurrentCultureIgnoreCase) || "ftp".Equals(uri.Scheme, StringComparison.CurrentCultureIgnoreCase))
+                // Only http, https, ftp and file schemes produce a stream. Any other scheme
+                // returns null, which makes new Bitmap(null) throw in DownAndSaveImage.
+                if ("http".Equals(uri.Scheme, StringComparison.CurrentCultureIgnoreCase) || "https".Equals(uri.Scheme, StringComparison.CurrentCultureIgnoreCase) || "ftp".Equals(uri.Scheme, StringComparison.CurrentCultureIgnoreCase))
                 {
                     stream = new MemoryStream(new EWebClient().DownloadData(uri));
                 }
@@ -226,7 +226,7 @@ namespace SymeRo.LoginWin.SynthesizeClass
                 if (imageUrl.Length > 4 && (imageUrl.Substring(0, "http".Length).ToLower() == "http" || imageUrl.Substring(0, "ftp".Length).ToLower() == "ftp"))
                 {
                     var uri = new Uri(imageUrl);
-                    if ("http".Equals(uri.Scheme, StringComparison.CurrentCultureIgnoreCase) || "ftp".Equals(uri.Scheme, StringComparison.CurrentCultureIgnoreCase))
+                    if ("http".Equals(uri.Scheme, StringComparison.CurrentCultureIgnoreCase) || "https".Equals(uri.Scheme, StringComparison.CurrentCultureIgnoreCase) || "ftp".Equals(uri.Scheme, StringComparison.CurrentCultureIgnoreCase))
                     {
                         imageUrl = imageUrl
                                   .Replace("%3A", ":")
