@@ -91,6 +91,7 @@ namespace SymeRo.LoginWin
                 story.Begin(image, true);
                 if (image.Visibility == System.Windows.Visibility.Collapsed)
                     image.Visibility = System.Windows.Visibility.Visible;
+                this.Visibility = System.Windows.Visibility.Visible;
                 this.ErrorMessage = "";
             }));
         }
