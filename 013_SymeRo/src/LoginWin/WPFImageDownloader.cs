@@ -78,7 +78,8 @@ namespace SymeRo.LoginWin
         //添加任务
         public void Enqueue(ImageDownloaderObject imageDownloaderObject)
         {
-            SrcManagerQueue.Enqueue(imageDownloaderObject);
+            lock (SrcManagerQueue)
+                SrcManagerQueue.Enqueue(imageDownloaderObject);
             AutoEventByQueues.Set();
         }
         #endregion
@@ -92,6 +93,7 @@ namespace SymeRo.LoginWin
             // At most 30 incoming requests are moved per pass, so a burst cannot hold off
             // dispatching. Later requests for the same DownloaderId overwrite earlier ones, so
             // only the newest is kept.
+            lock (SrcManagerQueue)
             while (SrcManagerQueue.Count > 0 && index++ < 30)
             {
                 var data = SrcManagerQueue.Dequeue();
@@ -180,7 +182,9 @@ namespace SymeRo.LoginWin
                         {
                             case "svg":
                                 {
-                                    Svg.SvgDocument svgDocument = Svg.SvgDocument.Open(data.ImageUriPath);
+                                    Svg.SvgDocument svgDocument;
+                                    using (MemoryStream svgStream = new MemoryStream(new EWebClient().DownloadData(data.ImageUriPath)))
+                                        svgDocument = Svg.SvgDocument.Open<Svg.SvgDocument>(svgStream);
                                     // The SVG's declared size, rounded to whole pixels, becomes
                                     // the bitmap size. For example, a width of 120.6 gives 121.
                                     int svgWidth = Convert.ToInt32((float)svgDocument.Width);
@@ -362,10 +366,9 @@ namespace SymeRo.LoginWin
                         isReDown = false;
                         BeginDownloadImage(parameter);
                     }
-                    // This is reached whenever two attempts have been made, including when the
-                    // retry succeeded. It is also reached by the outer frame after the nested
-                    // retry has already run its own finally block.
-                    if (data.DownTimes >= 2)
+                    // This is reached only when the second attempt has also failed. The outer
+                    // frame has cleared isReDown before the retry, so it does not repeat it.
+                    if (isReDown && data.DownTimes >= 2)
                     {
                         var message = Application.Current.FindResource("DownloadFilelError").ToString();
                         data.WaitProgressShowErrorMessage(message);
