@@ -84,8 +84,9 @@ namespace SymeRo.LoginWin
         #region 拖动窗体
         private void Window_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            // Called on any button, unlike the check in WinFlashPlay.
-            this.DragMove();
+            // Called only for the left button, like the check in WinFlashPlay.
+            if (e.ChangedButton == MouseButton.Left && e.LeftButton == MouseButtonState.Pressed)
+                this.DragMove();
         }
         #endregion
     }
