@@ -9,18 +9,30 @@ namespace SymeRo.LoginWin
 
         public static void ObjectSerializeToXml<T>(string filePath, T obj)
         {
+            string tempPath = filePath + ".tmp";
             try
             {
-                // StreamWriter creates or overwrites the file; any failure, including a missing
-                // folder or an unserializable type, is silently ignored.
-                using (StreamWriter sw = new StreamWriter(filePath))
+                // The XML is written to a temporary file that then creates or replaces the file;
+                // any failure, including a missing folder or an unserializable type, is silently ignored.
+                using (StreamWriter sw = new StreamWriter(tempPath))
                 {
                     XmlSerializer xmlSer = new XmlSerializer(typeof(T));
                     xmlSer.Serialize(sw, obj);
                 }
+                if (File.Exists(filePath))
+                    File.Replace(tempPath, filePath, null);
+                else
+                    File.Move(tempPath, filePath);
             }
             catch (Exception)
             {
+                try
+                {
+                    File.Delete(tempPath);
+                }
+                catch (Exception)
+                {
+                }
             }
         }
 
