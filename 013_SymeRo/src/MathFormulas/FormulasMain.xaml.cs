@@ -820,8 +820,10 @@ namespace SymeRo.MathFormulas
                     case "LeftBracket":
                     case "nRoot":
                         {
+                            // The parts are kept as one array, which InitFormulas parses for the
+                            // two parts of a fraction or nth root.
                             string s_Content = GetJsonData(o, true);
-                            temp = temp + "{" + "\"Type\":" + "\"" + s_Type + "\"" + ",\"Content\":" + "\"" + s_Content + "\"" + "},";
+                            temp = temp + "{" + "\"Type\":" + "\"" + s_Type + "\"" + ",\"Content\":" + Newtonsoft.Json.JsonConvert.ToString("[" + s_Content + "]") + "},";
                         }
                         break;
                     case "TextEquation":
@@ -835,9 +837,9 @@ namespace SymeRo.MathFormulas
                     case "LeftRightBracket3":
                     case "LeftRightBracket4":
                         {
-                            s_Type = CommandType.LeftRightBracket3.ToString();
+                            if (s_Type == "LeftRightBracket4") s_Type = CommandType.LeftRightBracket3.ToString();
                             string s_Content = GetJsonData(o, true);
-                            temp = temp + "{" + "\"Type\":" + "\"" + s_Type + "\"" + ",\"Content\":" + "\"" + s_Content + "\"" + "},";
+                            temp = temp + "{" + "\"Type\":" + "\"" + s_Type + "\"" + ",\"Content\":" + Newtonsoft.Json.JsonConvert.ToString(s_Content) + "},";
                         }
                         break;
                     case "SignComposite":
