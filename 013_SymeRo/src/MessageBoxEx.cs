@@ -12,7 +12,7 @@ namespace SymeRo
     /// <summary>
     /// Keeps at most one pop-up open at a time through the shared dialogForm and IsActivate fields.
     /// A call made while a box is open rewrites that box's text and brings it forward instead of
-    /// opening a second one.
+    /// opening a second one, except that the three-argument Show replaces an open timed notice.
     /// </summary>
     public class MessageBoxEx
     {
@@ -31,6 +31,8 @@ namespace SymeRo
             // IsActivate is set only after the window is built and just before ShowDialog, because
             // ShowDialog blocks until the window closes. A call made while the box is modal (for
             // example from a handler inside it) therefore takes the else branch.
+            // A timed notice has no buttons to answer with, so it is closed before asking.
+            if (IsActivate && !dialogForm.ShowInTaskbar) dialogForm.Close();
             if (!IsActivate)
             {
                 dialogForm = new MsgBoxWin(text, caption, type);
@@ -174,6 +176,7 @@ namespace SymeRo
                     timer.Stop();
                 };
                 timer.Start();//开始计时
+                dialogForm.Closed += delegate { timer.Stop(); };
                 IsActivate = true;
                 dialogForm.ShowInTaskbar = false;
                 dialogForm.Topmost = true;
@@ -203,6 +206,7 @@ namespace SymeRo
                 dialogForm = new MsgBoxWin(text);
                 //调用计时器 
                 DispatcherTimer timer = new DispatcherTimer();
+                dialogForm.Closed += delegate { timer.Stop(); };
                 timer.Interval = TimeSpan.FromMilliseconds(2000);//时间设定
                 timer.Tick += delegate//计时器中断 设定执行动作
                 {
@@ -238,6 +242,7 @@ namespace SymeRo
                 dialogForm = new MsgBoxWin(text);
                 //调用计时器 
                 DispatcherTimer timer = new DispatcherTimer();
+                dialogForm.Closed += delegate { timer.Stop(); };
                 timer.Interval = TimeSpan.FromMilliseconds(2000);//时间设定
                 timer.Tick += delegate//计时器中断 设定执行动作
                 {
@@ -323,6 +328,7 @@ namespace SymeRo
                 }
                 //调用计时器 
                 DispatcherTimer timer = new DispatcherTimer();
+                dialogForm.Closed += delegate { timer.Stop(); };
                 timer.Interval = TimeSpan.FromMilliseconds(2000);//时间设定
                 timer.Tick += delegate//计时器中断 设定执行动作
                 {
