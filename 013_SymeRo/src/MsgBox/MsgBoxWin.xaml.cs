@@ -179,13 +179,14 @@ namespace SymeRo.MsgBox
         }
 
         /// <summary>
-        /// The window has no title bar (WindowStyle None), so pressing anywhere on it starts a
-        /// drag.
+        /// The window has no title bar (WindowStyle None), so pressing the left button anywhere on
+        /// it starts a drag.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void Window_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            DragMove(); // 窗体拖权移动 
+            if (e.ChangedButton == MouseButton.Left)
+                DragMove(); // 窗体拖权移动 
         }
     }
 }
