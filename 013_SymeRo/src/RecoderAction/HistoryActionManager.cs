@@ -455,19 +455,21 @@ namespace SymeRo.RecoderAction
                 if (scaleX != 1 || scaleY != 1)
                 {
                     if (IsUndo)
-                        m.ScaleAt(1 / scaleX, 1 / scaleY, scaleCenterX, scaleCenterY);
+                        m.ScaleAtPrepend(1 / scaleX, 1 / scaleY, scaleCenterX, scaleCenterY);
                     else
                         m.ScaleAt(scaleX, scaleY, scaleCenterX, scaleCenterY);
                 }
                 if (angle != 0)
                 {
-                    m.RotateAt(angle, scaleCenterX, scaleCenterY);
+                    if (IsUndo) m.RotateAtPrepend(angle, scaleCenterX, scaleCenterY);
+                    else m.RotateAt(angle, scaleCenterX, scaleCenterY);
                 }
-                // Order is scale, then rotate, then translate. Undo uses that same order rather
-                // than reversing it.
+                // Order is scale, then rotate, then translate. Undo prepends each step, so the
+                // steps run in reverse order.
                 if (offsetX != 0 || offserY != 0)
                 {
-                    m.Translate(offsetX, offserY);
+                    if (IsUndo) m.TranslatePrepend(offsetX, offserY);
+                    else m.Translate(offsetX, offserY);
                 }
                 stroke.Transform(m, false);
             }
@@ -549,9 +551,10 @@ namespace SymeRo.RecoderAction
                     x = stroke.GetBounds().X;
                     scaleX = 1 + scaleX;
                     break;
-                // With any other alignment, the ratio stays as offset divided by size, with no 1
-                // added or subtracted.
-                default: break;
+                // With any other alignment, that axis keeps its size.
+                default:
+                    scaleX = 1;
+                    break;
             }
             switch (verticalAlignment)
             {
@@ -563,7 +566,9 @@ namespace SymeRo.RecoderAction
                     y = stroke.GetBounds().Y;
                     scaleY = 1 + scaleY;
                     break;
-                default: break;
+                default:
+                    scaleY = 1;
+                    break;
             }
             matrix.ScaleAt(scaleX, scaleY, x, y);
             stroke.Transform(matrix, false);
