@@ -18,7 +18,7 @@ namespace SymeRo.SaveOpen
             Microsoft.Win32.RegistryKey software = hkml.OpenSubKey(btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(47132));
             if (software != null)
             {
-                string testWps = software.GetValue(btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(47218)).ToString();
+                string testWps = software.GetValue(btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(47218))?.ToString();
                 return true;
             }
             else
