@@ -224,14 +224,21 @@ namespace SymeRo.SaveOpen
                                         newName = FileManager.GetInstance().SaveDialog(ref fileName,
                                               $"{ Application.Current.FindResource("ExcuteMenuCommandsStr65")}{ DateTime.Now.ToString(("yyyyMMddhhmmss"))}.iwb");
                                         if (string.IsNullOrEmpty(fileName))
+                                        {
+                                            resetCourseName = false;
                                             return;
+                                        }
                                         SaveIwbFile s = new SaveIwbFile();
                                         s.SaveFile<PageNode>(PageManager.GetInstance().GetPages(), newName, false);
                                     }
                                 }
-                                catch (Exception)
+                                catch (Exception ex)
                                 {
                                     if (waitLoading != null) waitLoading.Close();
+                                    DrawViewLog.WriteLog(ex.ToString());
+                                    MessageBoxEx.TimeShow(Application.Current.FindResource("ExcuteFileCommandsStr39").ToString());
+                                    resetCourseName = false;
+                                    return;
                                 }
                                 ReadPageSet(pages);
                             }
@@ -1333,9 +1340,9 @@ namespace SymeRo.SaveOpen
         {
             m_curPage = PageManager.GetInstance().curPageNode;
             XmlAttributeCollection parentProperty = parentNode.Attributes;
-            m_strokeOpacity = parentProperty["stroke-opacity"] != null ? (Convert.ToInt32(parentProperty["stroke-opacity"].Value) * 255).ToString("X2") : m_strokeOpacity;
+            m_strokeOpacity = parentProperty["stroke-opacity"] != null ? ((int)Math.Round(Convert.ToDouble(parentProperty["stroke-opacity"].Value) * 255)).ToString("X2") : m_strokeOpacity;
             m_stroke = parentProperty["stroke"] != null ? parentProperty["stroke"].Value : m_stroke;
-            m_fillOpacity = parentProperty["fill-opacity"] != null ? (Convert.ToInt32(parentProperty["fill-opacity"].Value) * 255).ToString("X2") : m_fillOpacity;
+            m_fillOpacity = parentProperty["fill-opacity"] != null ? ((int)Math.Round(Convert.ToDouble(parentProperty["fill-opacity"].Value) * 255)).ToString("X2") : m_fillOpacity;
             m_fill = parentProperty["fill"] != null ? parentProperty["fill"].Value : m_fill;
             string tempFillColor = m_fill != string.Empty ? "#" + m_fillOpacity + m_fill.Substring(1, 6) : string.Empty;
             m_shapeFill = new SolidColorBrush((Color)ColorConverter.ConvertFromString(tempFillColor != string.Empty ? tempFillColor : m_defaultColors));
@@ -1376,6 +1383,7 @@ namespace SymeRo.SaveOpen
         {
             try
             {
+                m_width = m_dashArray = m_lineCap = m_lineJoin = m_trans = string.Empty;
                 if (node.Name == "g")//通过节点名称来区分类型
                 {
                     ReadGroup(node);
@@ -1537,7 +1545,10 @@ namespace SymeRo.SaveOpen
                                 ib.TileMode = TileMode.Tile;
                                 var length = 1.0 / text.Replace("\n", "").Length;
                                 ib.Viewport = new System.Windows.Rect(0, 0, length, 1);
-                                ib.ImageSource = new BitmapImage(new Uri(imageRef, UriKind.RelativeOrAbsolute));
+                                // The program's own style images are saved as pack URIs of its resources; any other
+                                // reference must lie in the extracted folder.
+                                ib.ImageSource = new BitmapImage(new Uri(imageRef.StartsWith("pack://application:", StringComparison.OrdinalIgnoreCase) ? imageRef
+                                    : GetTempFilePath(Path.Combine(m_tempFiles, imageRef)), UriKind.RelativeOrAbsolute));
                                 foreground = ib;
                             }
                             string fontFamily = childAttrs["fontFamily"] != null ? childAttrs["fontFamily"].Value : Application.Current.FindResource("FontBRKK").ToString();   //字体
