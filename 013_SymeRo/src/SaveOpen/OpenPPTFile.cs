@@ -46,6 +46,7 @@ namespace SymeRo.SaveOpen
 
         private int _CurIndex = 0;//解析进度
         private int _CancelIndex = 0;//记录取消转换位置
+        private bool _WinLoadClosed = false;
 
         private string _CurFileName = null;//当前打开文件的路径名称
 
@@ -67,6 +68,7 @@ namespace SymeRo.SaveOpen
             _CancelIndex = 0;
             winload = new LoadingWait.WinLoadingWait();
             winload._isClone += Winload__isClone;
+            winload.Closed += Winload_Closed;
         }
         public static OpenPPTFile sLoadFile
         {
@@ -128,8 +130,8 @@ namespace SymeRo.SaveOpen
                         case Microsoft.Office.Core.MsoShapeType.msoTextEffect://艺术字
                         case Microsoft.Office.Core.MsoShapeType.msoTextBox://文本框
                             // Text boxes receive the unscaled Left/Top because CreateTextNode
-                            // applies the fixed _sScaleFactor itself. Width and height are already
-                            // scaled.
+                            // applies the per-slide m_scaleX/m_scaleY itself. Width and height are
+                            // already scaled.
                             tUIElement = CreateTextNode(tShape.TextFrame, tShape.Left, tShape.Top, tWidth, tHeight, tShape.Type == Microsoft.Office.Core.MsoShapeType.msoPlaceholder);
                             break;
                         case Microsoft.Office.Core.MsoShapeType.msoAutoShape://形状
@@ -237,10 +239,9 @@ namespace SymeRo.SaveOpen
             TextBoxNode txtNode = new TextBoxNode();
             txtNode.richTextBox.Document = fl;
             SetTextNodeStyle(txtNode, tTextFrame);
-            // Position uses the fixed factor of 1.42 rather than the per-slide m_scaleX/m_scaleY.
-            // For example, a Left of 100 points lands at 142.
-            InkCanvas.SetLeft(txtNode, tLeft * _sScaleFactor);
-            InkCanvas.SetTop(txtNode, tTop * _sScaleFactor);
+            // Position uses the per-slide m_scaleX/m_scaleY, like the other shapes.
+            InkCanvas.SetLeft(txtNode, tLeft * m_scaleX);
+            InkCanvas.SetTop(txtNode, tTop * m_scaleY);
             txtNode.Width = tWidth;
             txtNode.Height = tHeight;
             return txtNode;
@@ -409,6 +410,7 @@ namespace SymeRo.SaveOpen
                     // Close the presentation before quitting PowerPoint so the application is not
                     // left holding the open file.
                     _PPTPresentation.Close();
+                    _IsClose = false;
                     IsOpenWinLoad(false);
                     _PPTApplication.Quit();
                     // Undo history is cleared after import so the imported pages cannot be removed
@@ -483,6 +485,13 @@ namespace SymeRo.SaveOpen
         {
             if (isOpen)
             {
+                if (_WinLoadClosed)
+                {
+                    winload = new LoadingWait.WinLoadingWait();
+                    winload._isClone += Winload__isClone;
+                    winload.Closed += Winload_Closed;
+                    _WinLoadClosed = false;
+                }
                 // The loading window covers the main window and then maximises over it.
                 winload.Width = ExcuteMenuCommand.GetInstance(null).mainWindow.Width;
                 winload.Height = ExcuteMenuCommand.GetInstance(null).mainWindow.Height;
@@ -497,14 +506,20 @@ namespace SymeRo.SaveOpen
             }
         }
 
+        private void Winload_Closed(object sender, EventArgs e)
+        {
+            _WinLoadClosed = true;
+        }
+
         private void Winload__isClone(object arg)
         {
             // Clearing this flag stops Operation_Completed from queuing further slides.
+            bool tWasRunning = _IsClose;
             _IsClose = false;
             try
             {
-                // Work is dispatched again only if the counters have diverged.
-                if (_CurIndex != _CancelIndex)
+                // PowerPoint is quit only if the import was still running.
+                if (tWasRunning)
                 {
                     _PPTApplication.Quit();
                     _CurDispatcherOperation = MainWindow.Current.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.SystemIdle, new ProcessModule(this.ProcessImage), _CancelIndex);
@@ -703,9 +718,9 @@ namespace SymeRo.SaveOpen
         {
             PageNode tPageNode = pagenode;
             string pointsStr = GetPointStr(tShape);
-            // Each point entry comes from splitting the coordinate string on the bracket tokens.
-            // Empty pieces are dropped.
-            points = pointsStr.Split(str, StringSplitOptions.RemoveEmptyEntries);
+            // Each point entry comes from splitting the coordinate string on the bracket tokens
+            // and the comma, colon and space separators. Empty pieces are dropped.
+            points = pointsStr.Split(str.Concat(new[] { ",", ":", " " }).ToArray(), StringSplitOptions.RemoveEmptyEntries);
             return new ShapeParameter()
             {
                 container = tPageNode.cacheLayer,
