@@ -187,11 +187,11 @@ namespace SymeRo.ScreenShot
 
             // The 5-unit margin starts the edge check just before the selection reaches the left
             // or top edge.
-            bool leftIsPast = oldLeft <= 5 && HorizontalChange < 0;
-            bool topIsPast = oldTop <= 5 && VerticalChange < 0;
+            bool leftIsPast = oldLeft + HorizontalChange <= 5 && HorizontalChange < 0;
+            bool topIsPast = oldTop + VerticalChange <= 5 && VerticalChange < 0;
 
-            bool rightIsPast = oldLeft + m_shotRectangle.Width >= CommonVariable.s_areaWidth && HorizontalChange > 0;
-            bool bottomIsPast = oldTop + m_shotRectangle.Height >= CommonVariable.s_areaHeight && VerticalChange > 0;
+            bool rightIsPast = oldLeft + HorizontalChange + m_shotRectangle.Width >= CommonVariable.s_areaWidth && HorizontalChange > 0;
+            bool bottomIsPast = oldTop + VerticalChange + m_shotRectangle.Height >= CommonVariable.s_areaHeight && VerticalChange > 0;
 
             newLeft = oldLeft + HorizontalChange;
             newTop = oldTop + VerticalChange;
@@ -199,29 +199,29 @@ namespace SymeRo.ScreenShot
             rect.X = (int)(oldLeft + HorizontalChange);
             rect.Y = (int)(oldTop + VerticalChange);
 
-            // Clamping applies only when already at or past an edge and moving further out;
-            // otherwise the raw delta is used.
+            // Clamping applies only when the move ends near or past an edge while moving
+            // outward; otherwise the raw delta is used.
             if (leftIsPast || rightIsPast || topIsPast || bottomIsPast)
             {
-                // An edge is pinned only when the old position is at or beyond it, so a position
+                // An edge is pinned only when the new position is at or beyond it, so a position
                 // between 0 and 5 still moves by the delta.
-                if (oldLeft <= 0)
+                if (newLeft <= 0)
                 {
                     newLeft = 0;
                     rect.X = 0;
                 }
-                else if (oldLeft + m_shotRectangle.Width >= CommonVariable.s_areaWidth)
+                else if (newLeft + m_shotRectangle.Width >= CommonVariable.s_areaWidth)
                 {
                     newLeft = CommonVariable.s_areaWidth - m_shotRectangle.Width;
                     rect.X = (int)newLeft;
                 }
 
-                if (oldTop <= 0)
+                if (newTop <= 0)
                 {
                     newTop = 0;
                     rect.Y = 0;
                 }
-                else if (oldTop + m_shotRectangle.Height >= CommonVariable.s_areaHeight)
+                else if (newTop + m_shotRectangle.Height >= CommonVariable.s_areaHeight)
                 {
                     newTop = CommonVariable.s_areaHeight - m_shotRectangle.Height;
                     rect.Y = (int)newTop;
