@@ -309,7 +309,7 @@ namespace SymeRo
             // The frame is placed by mapping the path's geometry origin into the parent's
             // coordinates.
             InkCanvas.SetLeft(tool, point.X - item.path.Data.Bounds.X);
-            InkCanvas.SetTop(tool, point.Y);
+            InkCanvas.SetTop(tool, point.Y - item.path.Data.Bounds.Y);
         }
 
         /// <summary>
