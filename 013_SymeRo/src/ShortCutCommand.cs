@@ -847,7 +847,7 @@ namespace SymeRo
                                 // Any other active pen type is replaced.
                                 TeachingToolCommand.GetInstance().Pen(EnumTeachingType.PencilPen);
                                 TeachingToolCommand.GetInstance().m_teachingTool.pens.PenButtonClick(EnumTeachingType.PencilPen);
-                                TeachingToolCommand.GetInstance().PenColorChanged(new SolidColorBrush((Color)ColorConverter.ConvertFromString("#6E815C")));
+                                TeachingToolCommand.GetInstance().PenColorChanged(new SolidColorBrush((Color)ColorConverter.ConvertFromString("#000000")));
                             }
                             break;
                         case EnumShortCutName.BlueColor:
