@@ -378,6 +378,8 @@ namespace SymeRo
                SelectToolManager.GetInstance().selectedElments)
             {
                 AnimationBase animation = select.Key as AnimationBase;
+                if (animation == null)
+                    continue;
 
                 // A null argument leaves that animation property unchanged. This lets one call
                 // update a single setting.
@@ -497,8 +499,11 @@ namespace SymeRo
             {
                 name = "PageNode";
             }
+            else
+            {
+                name = element.GetType().Name;
+            }
             m_selectedElement = element as FrameworkElement;
-            name = element.GetType().Name;
 
             attribuates.gridStyle.Children.Clear();
             attribuates.gridAnimation.Children.Clear();
@@ -607,7 +612,7 @@ namespace SymeRo
             ClearOldSelectedElementList();
             // The page itself is never put into the element list. Style edits then iterate only
             // over real elements.
-            if (currentCmdNode.GetType().Name != EnumSelectElements.PageNode.ToString())
+            if (currentCmdNode != null && currentCmdNode.GetType().Name != EnumSelectElements.PageNode.ToString())
             {
                 AddSelectedElement(currentCmdNode);
             }
@@ -741,7 +746,8 @@ namespace SymeRo
             {
                 case EnumSelectElements.Path:
                     //所有图形元素在添加时，采用的是Path的父类ShapeBase
-                    element = element.Parent as FrameworkElement;
+                    if (element is Path)
+                        element = element.Parent as FrameworkElement;
                     break;
                 case EnumSelectElements.TextBoxNode:
                     break;
@@ -970,11 +976,11 @@ namespace SymeRo
             {
                 var source = System.Windows.Data.CollectionViewSource.GetDefaultView(m_pageAnimation.shape.PageListBox.ItemsSource);
 
-                items = source.SourceCollection as List<AnimationList>;
+                List<AnimationList> sourceList = source.SourceCollection as List<AnimationList>;
 
                 foreach (AnimationList item in items)
                 {
-                    items.Insert(0, item);
+                    sourceList.Insert(0, item);
                 }
                 m_pageAnimation.shape.PageListBox.Items.Refresh();
             }
