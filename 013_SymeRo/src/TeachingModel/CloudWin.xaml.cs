@@ -103,6 +103,9 @@ namespace SymeRo.TeachingModel {
         /// calling thread, so DoEvents in SetProgressBar is what keeps the overlay repainting.
         /// </summary>
         private string DownloadCourseware(string FileName, string loacl) {
+            WebResponse myResp = null;
+            Stream stream = null;
+            Stream fileso = null;
             try {
 
                 this.gridded.Dispatcher.Invoke(ShowDownloadProgress);
@@ -111,7 +114,7 @@ namespace SymeRo.TeachingModel {
                 tempDir = Mytemp + loacl;
 
                 //创建WebResponse实例 
-                WebResponse myResp = null;
+                myResp = null;
                 //创建WebRequest实例 
                 WebRequest myReq = WebRequest.Create(FileName);
                 //赋值WebRequest实例的响应给WebResponse实例 
@@ -121,9 +124,9 @@ namespace SymeRo.TeachingModel {
                 // before the first chunk is read.
                 MaxSize = myResp.ContentLength;
                 //创建文件流 来读取WebResponse响应流 
-                Stream stream = myResp.GetResponseStream();
+                stream = myResp.GetResponseStream();
                 //创建FileStream流 给WebResponse流指定一个输出流源 
-                Stream fileso = new FileStream(tempDir, FileMode.Create);
+                fileso = new FileStream(tempDir, FileMode.Create);
                 //赋值以1KB为单位来读取的实际为1KB 
                 byte[] by = new byte[1024];
                 double s = 0;
@@ -147,6 +150,12 @@ namespace SymeRo.TeachingModel {
             catch (Exception ex) {
                 DrawViewLog.WriteLog(ex.Message);
                 return null;
+            }
+            finally {
+                if (stream != null) stream.Close();
+                if (fileso != null) fileso.Close();
+                if (myResp != null) myResp.Close();
+                this.gridded.Dispatcher.Invoke(HideDownloadProgress);
             }
 
         }
@@ -373,6 +382,8 @@ namespace SymeRo.TeachingModel {
                 }
                 CoursewareList.Items.Refresh();
                 DeleteDir();
+                GroupID = SelectCourse.CoursewareGroupId;
+                GroupId = GroupID;
                 GetGroup(SelectCourse.CoursewareGroupId);
             }
         }
@@ -439,10 +450,12 @@ namespace SymeRo.TeachingModel {
             this.Dispatcher.Invoke(() => {
 
                 string CoursewareId = "";
+                string DeletedFileName = "";
                 foreach (var item1 in CoursewareList.SelectedItems) {
                     SymeRo.LoginWin.Courseware course = item1 as SymeRo.LoginWin.Courseware;
                     CoursewareId = course.CoursewareGroupId;
                     string[] FileAddress = course.CourseFilePath.Split('/');
+                    DeletedFileName = FileAddress[FileAddress.Length - 1];
                     if (DrawView.GetInstance().m_openSystemFileName == FileAddress[FileAddress.Length - 1]) {
 
                         Application.Current.Dispatcher.Invoke(() => {
@@ -487,7 +500,7 @@ namespace SymeRo.TeachingModel {
 
                         MessageBoxEx.TimeShow(Delete_Success);
                     });
-                    File.Delete(CommonVariable.s_TempFilePath + "temp\\" + DrawView.GetInstance().m_openSystemFileName);
+                    File.Delete(CommonVariable.s_TempFilePath + "temp\\" + DeletedFileName);
                 }
                 System.Windows.Forms.Application.DoEvents();
 
@@ -1119,7 +1132,7 @@ namespace SymeRo.TeachingModel {
                     string remind = Application.Current.FindResource("KindTips").ToString();
                     MsgBoxDialogResult dialogResult = MessageBoxEx.Show(saveText, remind, MsgType.warn);
                     // Cancel leaves the current board untouched. Any other answer saves to the
-                    // currently opened local address and then continues opening.
+                    // currently opened local address and continues opening only if the save succeeds.
                     if (dialogResult == MsgBoxDialogResult.Cancel) { return; }
                     try {
                         waitLoading = new WaitLoading();
@@ -1135,6 +1148,7 @@ namespace SymeRo.TeachingModel {
                         if (waitLoading != null) {
                             waitLoading.Close();
                         }
+                        return;
                     }
                 }
 
