@@ -339,7 +339,8 @@ namespace SymeRo.TeachingModel
             switch (_curCompType)
             {
                 case CompType.rotate:
-                    AddArc();
+                    if (_ArcAngleEnd != _ArcAngleStart)
+                        AddArc();
                     break;
                 case CompType.exitComp:
                     // The loop breaks right after Remove, because changing the collection while a
