@@ -414,6 +414,7 @@ namespace SymeRo.TeachingModel
 
 
                 }
+                finishedCollection.Clear();
                 ClearPoint();
                 return;
             }
@@ -493,8 +494,8 @@ namespace SymeRo.TeachingModel
             try
             {
                 // The live segments are swapped for the single final stroke. mIsBack true would
-                // keep them. BeRecognitionShape returns false on every path, so for SmartPen the
-                // freehand ink is always removed.
+                // keep them. BeRecognitionShape returns false once a shape is added or recognition
+                // fails, so for SmartPen the freehand ink is then removed.
                 if (!mIsBack) curDrawingCanvas.Strokes.Remove(sc);
             }
             catch (Exception)
@@ -620,8 +621,8 @@ namespace SymeRo.TeachingModel
                         isBack = false;
                     }
                 }
-                // Returns false whether or not a shape was added. isBack is not read.
-                return false;
+                // Returns false when a shape was added and true otherwise, so unrecognised ink is kept.
+                return isBack;
             }
             catch (Exception)
             {
