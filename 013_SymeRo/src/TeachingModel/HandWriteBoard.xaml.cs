@@ -20,6 +20,8 @@ namespace SymeRo.TeachingModel
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private List<Point> _pointList;
 
+        private List<int> _strokeStartList = new List<int>();
+
         /// <summary>
         /// One timer is shared by every stroke. A press or a drag stops it and a release restarts
         /// it, so a tick only comes after the pen has been lifted.
@@ -103,6 +105,7 @@ namespace SymeRo.TeachingModel
         private void InkCanvas_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             _curDispatcherTimer.Stop();
+            _strokeStartList.Add(_listPoint.Count);
             _listPoint.Add(e.GetPosition(inkCanvas));
         }
 
@@ -133,6 +136,7 @@ namespace SymeRo.TeachingModel
             // clearing the list before recognition would leave nothing to recognize.
             RecontionText(_listPoint);
             _listPoint.Clear();
+            _strokeStartList.Clear();
             _curDispatcherTimer.Stop();
             inkCanvas.Strokes.Clear();
         }
@@ -185,16 +189,25 @@ namespace SymeRo.TeachingModel
             FloatStructuredInput val3 = FloatStructuredInput.Create(engine);
             HandwritingContext obj = val;
             obj.Source = (IInput)val3;
-            // All the points are passed as a single stroke, so pen lifts between strokes are not
-            // kept.
-            float[] array = new float[listPoint.Count];
-            float[] array2 = new float[listPoint.Count];
-            for (int i = 0; i < listPoint.Count; i++)
+            // The points are split at each recorded press, so pen lifts between strokes are kept.
+            int start = 0;
+            for (int s = 0; s <= _strokeStartList.Count; s++)
             {
-                array[i] = (float)listPoint[i].X;
-                array2[i] = (float)listPoint[i].Y;
+                int end = (s < _strokeStartList.Count) ? Math.Min(_strokeStartList[s], listPoint.Count) : listPoint.Count;
+                if (end <= start)
+                {
+                    continue;
+                }
+                float[] array = new float[end - start];
+                float[] array2 = new float[end - start];
+                for (int i = start; i < end; i++)
+                {
+                    array[i - start] = (float)listPoint[i].X;
+                    array2[i - start] = (float)listPoint[i].Y;
+                }
+                val3.AddStroke(array, array2);
+                start = end;
             }
-            val3.AddStroke(array, array2);
             ((Recognizer)val).Run();
             RecognitionResult result = ((Recognizer)val).GetResult();
             CandidateIterator candidates = result.Candidates;
