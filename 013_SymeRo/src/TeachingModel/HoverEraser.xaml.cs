@@ -39,12 +39,13 @@ namespace SymeRo.TeachingModel
         }
 
         /// <summary>
-        /// Each press builds a new timer and restarts progress from zero; a previous timer is not
-        /// stopped here.
+        /// Each press builds a new timer and restarts progress from zero; a previous timer is
+        /// stopped first.
         /// </summary>
         protected override void OnMouseDown(MouseButtonEventArgs e)
         {
             currentRate = 0;
+            if (timer != null) timer.Stop();
             timer = new DispatcherTimer();
             // Ticks every 3 ms, so 100 ticks fill the bar; actual speed depends on dispatcher
             // timer resolution.
