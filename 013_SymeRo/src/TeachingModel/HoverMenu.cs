@@ -236,7 +236,7 @@ namespace SymeRo.TeachingModel
                 this.ClsoeCut();
                 EnumHoverOperation operation = EnumHoverOperation.Eraser;
                 // Eraser toggles the same way: the second click leaves eraser mode and falls back
-                // to select mode, yet the Eraser operation below is still sent afterwards.
+                // to select mode, without sending the Eraser operation below.
                 if (!this.IsEraser)
                 {
                     this.IsEraser = true;
@@ -247,8 +247,10 @@ namespace SymeRo.TeachingModel
                     this.hoverExpandCtrl.btnHoverEraser.Template = (ControlTemplate)resourceButton.FindResource("syteRio_FunctionExpandButton2");
                     this.hoverExpandCtrl.btnHoverMouse.IsChecked = true;
                     this.IsEraser = false;
+                    this.eraserState = false;
                     this.hoverColor.Visibility = Visibility.Collapsed;
                     this.HoverMenuAction?.Invoke(this.hoverColor.Visibility, EnumHoverOperation.Select);
+                    return;
                 }
                 this.HoverMenuAction?.Invoke(strName, operation);
             }
