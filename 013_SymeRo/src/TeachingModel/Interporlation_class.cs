@@ -55,6 +55,7 @@ namespace SymeRo.TeachingModel
         private static ulong Calc_combination_number(int n, int k)
         {
             var buffer = new ulong[n + 1];
+            buffer[0] = 1;
             for (int i = 1; i <= n; i++)
             {
                 buffer[i] = 1;
