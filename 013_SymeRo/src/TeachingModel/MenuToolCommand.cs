@@ -298,11 +298,13 @@ namespace SymeRo.TeachingModel {
                         if (openFile.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                         {
                             string[] path = openFile.FileName.Split('.');
-                            string datatype = path[path.Length - 1];
+                            string datatype = path[path.Length - 1].ToLower();
                             switch (datatype)
                             {
                                 case "ppt":
                                 case "pptx":
+                                case "pps":
+                                case "wpt":
                                     TeachingCommand.IsPPTShow = true;
                                     PowerPointCommand.GetInstance().OpenPPTShow(openFile.FileName);
                                     break;
@@ -352,7 +354,7 @@ namespace SymeRo.TeachingModel {
                         MediaManager.GetInstance().OpenMedia(EnumOpenStyle.TeachingInsertMedia, EnumMediaReplaceType.None);
                         break;
                     case EnumTeachingCommand.ProjectorLampCommand: // 投光灯
-                        string filepath = AppDomain.CurrentDomain.BaseDirectory + @"\ProjectorTool\Projectortool.exe";
+                        string filepath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"ProjectorTool\Projectortool.exe");
                         if (File.Exists(filepath))
                         {
                             // The projector tool is started only if no process named Projectortool
@@ -832,8 +834,10 @@ namespace SymeRo.TeachingModel {
             private void OnlineResource()//在线资源初始化
             {
                 //在线资源   添加手写输入按钮事件
-                teachingResources.onLine.HandwritingInput.ImportText = (Action<string>)Delegate.Combine(teachingResources.onLine.HandwritingInput.ImportText, new Action<string>(this.ImportText));
+                teachingResources.onLine.HandwritingInput.ImportText = (Action<string>)Delegate.Combine(Delegate.Remove(teachingResources.onLine.HandwritingInput.ImportText, new Action<string>(this.ImportText)), new Action<string>(this.ImportText));
 
+                teachingResources.onLine.onlinePage.ActionbtnNext -= new Action<object>(this.OnlinePage_ActionbtnNext);
+                teachingResources.onLine.onlinePage.ActionbtnPrev -= new Action<object>(this.OnlinePage_ActionbtnPrev);
                 teachingResources.onLine.onlinePage.ActionbtnNext += new Action<object>(this.OnlinePage_ActionbtnNext);
                 teachingResources.onLine.onlinePage.ActionbtnPrev += new Action<object>(this.OnlinePage_ActionbtnPrev);
             }
@@ -1379,11 +1383,13 @@ namespace SymeRo.TeachingModel {
                 {
                     // Downloaderror is reset before each new page so the count reflects that
                     // page's results only.
+                    this.downLoadImage.Stop();
                     Downloaderror = 0;
                     this.teachingResources.onLine.wplFolder.Children.Clear();
-                    // This download runs on the calling thread, unlike the first-page searches,
-                    // which start their own thread.
-                    this.downLoadImage.DownProcess(this.OneImportText, index);
+                    // This download runs on its own thread, like the first-page searches.
+                    string text = this.OneImportText;
+                    Thread oThread = new Thread(() => { this.downLoadImage.DownProcess(text, index); });
+                    oThread.Start();
                 }
             }
             private void OnlinePage_ActionbtnNext(object obj)
@@ -1398,9 +1404,12 @@ namespace SymeRo.TeachingModel {
                 }
                 else
                 {
+                    this.downLoadImage.Stop();
                     Downloaderror = 0;
                     this.teachingResources.onLine.wplFolder.Children.Clear();
-                    this.downLoadImage.DownProcess(this.OneImportText, index);
+                    string text = this.OneImportText;
+                    Thread oThread = new Thread(() => { this.downLoadImage.DownProcess(text, index); });
+                    oThread.Start();
                 }
             }
             /// <summary>
