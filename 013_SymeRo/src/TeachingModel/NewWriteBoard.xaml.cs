@@ -101,6 +101,7 @@ namespace SymeRo.TeachingModel
                 inkCanvas.Strokes.Clear();
                 listList.Clear();
                 WrapName.Children.Clear();
+                OnlyString = null;
                 //清除数据
                 if (ClearText!=null)
                 {
