@@ -89,10 +89,9 @@ namespace SymeRo.TeachingModel
             int index = LsValue.FindIndex(x => x == TextValue);
             if (index >= 0)
             {
-                // Caps at 10 and compares the index, not the value, with MaxTextValue; an index of
-                // 10 is past the list end.
-                int temp = Math.Min(10, ++index);
-                if (temp > MaxTextValue)
+                // Caps at the last index and compares the value (index + 1) with MaxTextValue.
+                int temp = Math.Min(LsValue.Count - 1, ++index);
+                if (temp + 1 > MaxTextValue)
                     return;
                 TextValue = LsValue[temp];
             }
@@ -106,8 +105,8 @@ namespace SymeRo.TeachingModel
             if (index > 10)
                 return;
             int temp = Math.Max(0, --index);
-            // Compares the new index, one below the displayed value, against MinTextValue.
-            if (temp < MinTextValue)
+            // Compares the new value (index + 1) against MinTextValue.
+            if (temp + 1 < MinTextValue)
                 return;
             TextValue = LsValue[temp];
         }
