@@ -66,9 +66,12 @@ namespace SymeRo.TeachingModel
                         //限定模块上边距离窗口的距离，假如不加以限制将可能导致模块上边缘位于窗口外面
                         if (topPull < 0)
                         {
-                            // At the top of the canvas the drag is ignored and neither the
-                            // position nor the height changes.
+                            // At the top of the canvas the control is pinned to y = 0 and grows
+                            // so that the bottom edge stays fixed.
+                            this.Height = this.Height - e.VerticalChange + topPull;
                             topPull = 0;
+                            Canvas.SetTop(this, 0);
+                            App.DoEvents();
                             return;
                         }
                         else
