@@ -326,6 +326,7 @@ namespace SymeRo.TeachingModel
                 // the pen branch and releases capture rather than the eraser branch.
                 DrawingInkCanvas_TouchUp(sender, e);
                 eraseOrPen[e.TouchDevice.Id] = true;
+                drawingInkCanvas.CaptureTouch(e.TouchDevice);
                 FullScreenManager.GetInstance().teachingPageNode.eraserSize = Math.Max(size.Width, size.Height);
                 TouchPressedData mdata = new TouchPressedData()
                 {
