@@ -567,9 +567,9 @@ namespace SymeRo.TeachingModel
                         if ((PowerPointCommand.GetInstance().PPTNext())) return;
                     }
                     // Pages forward once every animation step has run. animationNo is one past the
-                    // last played step, so Count < animationNo means none are left. A null list
-                    // means the page has no animations.
-                    if (curPageNode.curElementsAnimation == null || curPageNode.curElementsAnimation.Count < curPageNode.animationNo)
+                    // last played step, so no entry numbered animationNo or higher means none are
+                    // left. A null list means the page has no animations.
+                    if (curPageNode.curElementsAnimation == null || !curPageNode.curElementsAnimation.Any(o => o.AnimationNo >= curPageNode.animationNo))
                         Paging(cmd);
                     else
                         NextAnimation();
