@@ -53,7 +53,7 @@ namespace SymeRo.TeachingModel
         {
             // A touch on a button raises the handler directly, without waiting for Click.
             ButtonBase bu = e.Source as ButtonBase;
-            if (ButtonEventHandler != null)
+            if (bu != null && ButtonEventHandler != null)
                 ButtonEventHandler(bu.CommandParameter, null);
             e.Handled = true;
         }
