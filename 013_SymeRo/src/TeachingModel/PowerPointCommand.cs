@@ -57,6 +57,8 @@ namespace SymeRo.TeachingModel
 
         int IndexCount = 0;
 
+        bool m_ThumbRetry = false;
+
         /// <summary>
         /// Set once Next runs past the final slide. While it is set, PPTNext does nothing until
         /// Prev or Goto clears it.
@@ -185,8 +187,8 @@ namespace SymeRo.TeachingModel
 
         /// <summary>
         /// Gets a slide image by copying the slide to the clipboard and reading it back as a
-        /// bitmap. i is zero-based, while Slides is one-based. On any exception it calls itself
-        /// again for the same slide.
+        /// bitmap. i is zero-based, while Slides is one-based. On an exception it calls itself
+        /// once more for the same slide.
         /// </summary>
         public void RefreshPreviewPageThumb(int i)
         {
@@ -206,7 +208,17 @@ namespace SymeRo.TeachingModel
             }
             catch(Exception)
             {
-                this.RefreshPreviewPageThumb(i);
+                if (m_ThumbRetry)
+                    return;
+                m_ThumbRetry = true;
+                try
+                {
+                    this.RefreshPreviewPageThumb(i);
+                }
+                finally
+                {
+                    m_ThumbRetry = false;
+                }
             }
             
         }
