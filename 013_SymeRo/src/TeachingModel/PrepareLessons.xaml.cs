@@ -65,6 +65,7 @@ namespace SymeRo.TeachingModel
                     MenuToolCommand.GetInstance().PopResoure.IsOpen = false;
                     return;
                 }
+                phoneID = string.IsNullOrEmpty(DrawView.GetInstance().m_UserID) ? "" : DrawView.GetInstance().m_UserID.Substring(1);
                 if (!LoginWin.RegexHelper.IsPhone(phoneID))
                 {
                     MessageBoxEx.TimeShow(DrawView_UIResource.KeyResources.GetKeyValue("teach2"));
