@@ -265,8 +265,10 @@ namespace SymeRo.TeachingModel
                     }
                 
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                DrawViewLog.WriteLog("分享失败：" + e.Message);
+                App.Current.Dispatcher.BeginInvoke(new Action(ShareFailConnectedInternet));
             }
         }
 
