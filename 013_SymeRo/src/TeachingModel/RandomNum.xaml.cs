@@ -96,6 +96,20 @@ namespace SymeRo.TeachingModel
         }
 
         /// <summary>
+        /// The close button and the end of teaching (TeachingCommand) both close the window, so the
+        /// running timer is stopped here.
+        /// </summary>
+        protected override void OnClosed(EventArgs e)
+        {
+            if (aTimer != null)
+            {
+                aTimer.Stop();
+                aTimer.Dispose();
+            }
+            base.OnClosed(e);
+        }
+
+        /// <summary>
         /// 窗口拖拽方法
         /// </summary>
         /// <param name="sender"></param>
