@@ -572,6 +572,7 @@ namespace SymeRo.TeachingModel
                         // The end point is projected onto the same ruler edge before conversion,
                         // so start and end lie on one edge line whatever the angle.
                         _lineEnd = _RulerCanvas.TranslatePoint(new Point(pt.X, _rtRuler.Top), this);
+                        _lineFist = _RulerCanvas.TranslatePoint(new Point(ptdown.X, _rtRuler.Top), this);
                         addline(_lineFist,_lineEnd);
 
                         break;
@@ -581,6 +582,7 @@ namespace SymeRo.TeachingModel
                     {
                         Point pt = this.TranslatePoint(tPoint, _RulerCanvas);
                         _lineEnd =_RulerCanvas.TranslatePoint(new Point(pt.X, _rtRuler.Bottom), this);
+                        _lineFist = _RulerCanvas.TranslatePoint(new Point(ptdown.X, _rtRuler.Bottom), this);
                         addline(_lineFist, _lineEnd);
 
                         break;
