@@ -56,7 +56,10 @@ namespace SymeRo.TeachingModel
             // The radio is checked on contact, so the chosen line or colour shows before the
             // handler acts.
             ButtonBase bu = e.Source as ButtonBase;
-            (e.Source as System.Windows.Controls.RadioButton).IsChecked = true;
+            System.Windows.Controls.RadioButton rb = e.Source as System.Windows.Controls.RadioButton;
+            if (rb == null)
+                return;
+            rb.IsChecked = true;
             if (ButtonEventHandler != null)
                 ButtonEventHandler(bu.Name, null);
             e.Handled = true;
