@@ -29,7 +29,7 @@ namespace SymeRo.TeachingModel
             fullScreenWin = TeachingCommand.fullScreenWin;
             double width = SystemParameters.PrimaryScreenWidth;
             double height = SystemParameters.PrimaryScreenHeight;
-            Top = width - TeachingCommand.fullScreenWin.ActualHeight + 45;
+            Top = height - TeachingCommand.fullScreenWin.ActualHeight + 45;
             Left = width / 2 - this.Width / 2;
         }
 
