@@ -217,8 +217,8 @@ namespace SymeRo.TeachingModel
                     break;
                 case EnumTeachingCommand.VoteCommand:
                     // With no current class, the class picker opens modally; switchclbun stays set
-                    // afterwards, so later votes try Activate on that dialog instead of opening
-                    // Curriculum.
+                    // afterwards, but later votes only Activate it while it is still shown;
+                    // otherwise they open Curriculum.
                     if (DrawView.GetInstance().m_CurClassID=="")
                     {
                         switchclbun = new SwitchClbum(true);
@@ -226,7 +226,7 @@ namespace SymeRo.TeachingModel
                     }
                     else
                     {
-                        if (switchclbun!=null)
+                        if (switchclbun!=null && switchclbun.IsVisible)
                         {
                             switchclbun.Activate();
                         }
@@ -470,14 +470,12 @@ namespace SymeRo.TeachingModel
                 // previous teacher's photo.
                 string Url = CommonVariable.s_TempFilePath + "Portrait.jpg";//保存路径
 
-                WebRequest wReq = WebRequest.Create(tUsesInfo.Portrait);
-
-
-                // If the download fails, the exception is swallowed, ReadJson is skipped and
-                // Portrait stays a URL, but the credentials are still stored and LoginUser still
-                // runs below.
+                // If the download fails, the exception is swallowed and Portrait falls back to the
+                // default head image; ReadJson, the stored credentials and LoginUser still run
+                // below.
                 try
                 {
+                    WebRequest wReq = WebRequest.Create(tUsesInfo.Portrait);
                     WebResponse wResp = wReq.GetResponse();
                     Stream s = wResp.GetResponseStream();
                     FileStream fs = new FileStream(Url, FileMode.Create, FileAccess.Write);
@@ -495,11 +493,12 @@ namespace SymeRo.TeachingModel
                     // Portrait is switched to the local path only after the file has been fully
                     // written and closed, so ReadJson and LoginUser read a finished file.
                     tUsesInfo.Portrait = Url;
-                    DrawView.GetInstance().ReadJson(tUsesInfo);
                 }
                 catch (Exception)
                 {
+                    tUsesInfo.Portrait = user_head;
                 }
+                DrawView.GetInstance().ReadJson(tUsesInfo);
 
 
                 // This reads the password and id from the login window opened by UserCommand, so
