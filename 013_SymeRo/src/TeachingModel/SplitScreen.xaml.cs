@@ -81,10 +81,10 @@ namespace SymeRo.TeachingModel
         {
             Point point = new Point(e.GetTouchPoint(inkcanvas).Position.X, e.GetTouchPoint(inkcanvas).Position.Y);
             TransPoint(ref point, e.TouchDevice.Id);
-            // The area must still be in erase mode; if the mode changed while the finger was down,
+            // The area must still be in erase mode or this touch must own its eraser; otherwise
             // the lift is sent to DrawingStroke, which does nothing when no stroke was started for
             // this id.
-            if (splitPoint.Keys.Contains(e.TouchDevice.Id) && isErasing.ContainsKey(splitPoint[e.TouchDevice.Id]) && splitScreenMenu[splitPoint[e.TouchDevice.Id]].isEraseMode)
+            if (splitPoint.Keys.Contains(e.TouchDevice.Id) && isErasing.ContainsKey(splitPoint[e.TouchDevice.Id]) && (splitScreenMenu[splitPoint[e.TouchDevice.Id]].isEraseMode || isErasing[splitPoint[e.TouchDevice.Id]] == e.TouchDevice.Id))
             {
                 // Only the touch that owns the area's eraser removes the rectangle and clears the
                 // ownership, so lifting a second finger leaves the first one erasing.
