@@ -49,6 +49,7 @@ namespace SymeRo.TeachingModel
     {
         private bool IsShare;
         private PrintDocument printDocument1;
+        private int printPageIndex;
 
         public TeachingMenu()
         {
@@ -59,6 +60,7 @@ namespace SymeRo.TeachingModel
             // inches. It is set after the document is created and before any Print call.
             printDocument1.DefaultPageSettings.PaperSize = new PaperSize("第十三格", 595, 842);
             printDocument1.PrintPage += new PrintPageEventHandler(printDocument1_PrintPage);
+            printDocument1.BeginPrint += (s, ev) => printPageIndex = 0;
 
         }
         #region material popup
@@ -147,9 +149,10 @@ namespace SymeRo.TeachingModel
             {
                 this.loading_icon.Visibility = System.Windows.Visibility.Visible;
                 this.imgshare.Visibility = System.Windows.Visibility.Hidden;
-                // The handler is added on every click made while no share is running, so repeated
-                // shares add it again. BuildQRCode is expected to raise ShareAction once the pages
+                // The handler is removed before it is added, so repeated shares keep a single
+                // subscription. BuildQRCode is expected to raise ShareAction once the pages
                 // are written to the Share folder.
+                MenuToolCommand.GetInstance().ShareAction -= Shareaction;
                 MenuToolCommand.GetInstance().ShareAction += Shareaction;
                 MenuToolCommand.GetInstance().BuildQRCode();
             }
@@ -171,9 +174,8 @@ namespace SymeRo.TeachingModel
                     {
                         this.IsShare = true;
                     }));
-                    // IsShare is set directly on this thread and again via the Dispatcher. Only
-                    // the success path at the end clears it. After a failure or an exception,
-                    // btnShare_Click returns early on every later click.
+                    // IsShare is set directly on this thread and again via the Dispatcher. The
+                    // success path, the failure paths and the catch below clear it.
                     this.IsShare = true;
                     //拿到要上传的文件路径
                     DirectoryInfo Folder = new DirectoryInfo(CommonVariable.s_TempFilePath + "Share\\");
@@ -204,6 +206,7 @@ namespace SymeRo.TeachingModel
                             {
                                 string NetworkConnectionFailed = System.Windows.Application.Current.FindResource("AdminNetworkConnectionFailed").ToString();
                                 MessageBoxEx.TimeShow(NetworkConnectionFailed);
+                                this.IsShare = false;
                             }));
                             return;
                         }
@@ -226,8 +229,8 @@ namespace SymeRo.TeachingModel
                         savepath += urls[i] + ';';
                     }
                     // With no files in the folder, savepath is empty and Substring(0, -1) throws.
-                    // The catch below then ends the thread silently, and the loading icon stays
-                    // visible.
+                    // The catch below then shows the failure message, hides the loading icon and
+                    // clears IsShare.
                     savepath = savepath.Substring(0, savepath.Length - 1);
 
                     //拿到路径之后进行第二次相对服务器请求保存，保存的是地址是文件的路径，
@@ -249,6 +252,7 @@ namespace SymeRo.TeachingModel
                             {
                                 string NetworkConnectionFailed = System.Windows.Application.Current.FindResource("AdminNetworkConnectionFailed").ToString();
                                 MessageBoxEx.TimeShow(NetworkConnectionFailed);
+                                this.IsShare = false;
                             }));
                             return;
                         }
@@ -267,6 +271,13 @@ namespace SymeRo.TeachingModel
                 }
                 catch (Exception ce)
                 {
+                    System.Windows.Application.Current.Dispatcher.BeginInvoke(new System.Action(() =>
+                    {
+                        string NetworkConnectionFailed = System.Windows.Application.Current.FindResource("AdminNetworkConnectionFailed").ToString();
+                        MessageBoxEx.TimeShow(NetworkConnectionFailed);
+                        this.loading_icon.Visibility = System.Windows.Visibility.Hidden;
+                        this.IsShare = false;
+                    }));
                 }
             }).Start();
         }
@@ -383,8 +394,8 @@ namespace SymeRo.TeachingModel
         private void printDocument1_PrintPage(object sender, PrintPageEventArgs e)
         {
             List<string> tempPicList = new List<string>();//读取图片绝对路径集合
-            // Every file in Temp1 is drawn on this single page. HasMorePages is never set, so the
-            // job always has exactly one page.
+            // Each file in Temp1 is printed on its own page, in creation order, and HasMorePages
+            // is set while files remain.
             DirectoryInfo Folder = new DirectoryInfo(CommonVariable.s_TempFilePath + "Temp1\\");
             FileSystemInfo[] fileInfo = Folder.GetFileSystemInfos();
             fileInfo = fileInfo.OrderBy(f => f.CreationTime).ToArray();
@@ -392,7 +403,7 @@ namespace SymeRo.TeachingModel
             float startY = 0;
             float startX = 0;
 
-            for (int i = 0; i < fileInfo.Length; i++)
+            for (int i = printPageIndex; i < fileInfo.Length; i++)
             {
                 // Image.FromFile keeps the file locked until Dispose, so a file cannot be
                 // rewritten by the next save while it is still held here.
@@ -425,6 +436,9 @@ namespace SymeRo.TeachingModel
                     e.Graphics.DrawImage(image, rectangle, 0 + (j * 820), 0 + (j * 1170), image.Width, image.Height, GraphicsUnit.Pixel);
                 }
                 image.Dispose();
+                printPageIndex = i + 1;
+                e.HasMorePages = printPageIndex < fileInfo.Length;
+                break;
             }
         }
         /// <summary>
