@@ -104,7 +104,7 @@ namespace SymeRo.TeachingModel
 
         private void SelectedBorder_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            if (touchDown) return;
+            if (touchDown || !mouseDown) return;
             mouseDown = false;
 
             if (SelectedBorderAction != null) SelectedBorderAction(SymeRo.EnumState.Up);
@@ -372,9 +372,12 @@ namespace SymeRo.TeachingModel
             {
                 foreach (FrameworkElement element in selectedElements)
                 {
-                    // ScaleElements resets its out rect on every call, so after the loop only the
-                    // last element's bound is kept, not a union of all of them.
-                    ScaleElements(element, out unionRectElements, scaleX, scaleY);
+                    // ScaleElements resets its out rect on every call, so each element's bound is
+                    // merged into the union here.
+                    Rect elementRect;
+                    ScaleElements(element, out elementRect, scaleX, scaleY);
+                    if (!elementRect.IsEmpty)
+                        unionRectElements = CommonMethod.GetUnionRect(unionRectElements, elementRect);
 
                 }
             }
@@ -437,10 +440,11 @@ namespace SymeRo.TeachingModel
                 else
                 {
                     path = frameworkElement as Path;
-                    // Matrix is a struct, so ScaleAt here changes a copy and the transform is left
-                    // unchanged; only the bound is reported.
+                    // Matrix is a struct, so the scaled copy is applied back as a new transform.
                     MatrixTransform transform = (MatrixTransform)path.RenderTransform;
-                    transform.Matrix.ScaleAt(scaleX, scaleY, center.X, center.Y);
+                    Matrix pathMatrix = transform.Matrix;
+                    pathMatrix.ScaleAt(scaleX, scaleY, center.X, center.Y);
+                    path.RenderTransform = new MatrixTransform(pathMatrix);
                     unioRect = CommonMethod.GetUnionRect(unioRect, path.Data.Bounds);
                     return;
                 }
@@ -511,7 +515,7 @@ namespace SymeRo.TeachingModel
             Canvas.SetLeft(m_selectedBorder, rect.X);
             Canvas.SetTop(m_selectedBorder, rect.Y);
 
-            if (container is System.Windows.Controls.InkCanvas)
+            if (this.container is System.Windows.Controls.InkCanvas)
             {
                 System.Windows.Controls.InkCanvas.SetLeft(m_selectedBorder, rect.X);
                 System.Windows.Controls.InkCanvas.SetTop(m_selectedBorder, rect.Y);
