@@ -669,7 +669,7 @@ namespace SymeRo.TeachingModel
                     }
                     else if (Math.Abs(_originalAngle % 90) - 90 > -5)
                     {
-                        angleOr -= Math.Abs(_originalAngle % 90) - 90;
+                        angleOr -= Math.Sign(_originalAngle % 90) * (Math.Abs(_originalAngle % 90) - 90);
                     }
                     else
                     {
@@ -692,12 +692,12 @@ namespace SymeRo.TeachingModel
                     // point is put back on the edge, as in the preview.
                     this._WriteCanvas.Children.Clear();
                     var pt = this.TranslatePoint(tPoint, _TriCanvas);
-                    this.addline(this._lineFist, this._TriCanvas.TranslatePoint(new Point(pt.X, this._RtTriangle.Top), this));
+                    this.addline(this._TriCanvas.TranslatePoint(new Point(ptdown.X, this._RtTriangle.Top), this), this._TriCanvas.TranslatePoint(new Point(pt.X, this._RtTriangle.Top), this));
                     break;
                 case CompType.Leftwrite:
                     this._WriteCanvas.Children.Clear();
                     var ptLeft = this.TranslatePoint(tPoint, _TriCanvas);
-                    this.addline(this._lineFist, this._TriCanvas.TranslatePoint(new Point(_RtTriangle.Left, ptLeft.Y), this));
+                    this.addline(this._TriCanvas.TranslatePoint(new Point(_RtTriangle.Left, ptdown.Y), this), this._TriCanvas.TranslatePoint(new Point(_RtTriangle.Left, ptLeft.Y), this));
                     break;
                 case CompType.Midwrite:
                     this._WriteCanvas.Children.Clear();
@@ -705,11 +705,11 @@ namespace SymeRo.TeachingModel
                     this.addline(this._lineFist, this._TriCanvas.TranslatePoint(new Point(ptMid.X, _RtTriangle.Bottom - (ptMid.X - _RtTriangle.Left) * Math.Tan(Math.PI / 180 * _typeangle)), this));
                     break;
                 case CompType.Close:
-                    // Same removal as the menu's Clear item: first Triangle in the layer, then
+                    // Removes this Triangle from the layer, then
                     // break to avoid changing the collection during enumeration.
                     foreach (var item in FullScreenManager.GetInstance().teachingPageNode.curPageNode.cacheLayer.Children)
                     {
-                        if (item is Triangle)
+                        if (item == this)
                         {
                             FullScreenManager.GetInstance().teachingPageNode.curPageNode.cacheLayer.Children.Remove((UIElement)item);
                             break;
