@@ -42,6 +42,11 @@ namespace SymeRo.TeachingModel
         /// </summary>
         private DispatcherTimer _curDispatcherTimer;
 
+        /// <summary>
+        /// 每一笔在Point列表中的起始位置
+        /// </summary>
+        private List<int> _strokeStarts = new List<int>();
+
         #region Props
         /// <summary>
         /// 记录Point列表
@@ -102,6 +107,7 @@ namespace SymeRo.TeachingModel
             // A new pen-down also stops the timer. Points keep adding to the same list, so the
             // words written before this pause are recognized together.
             _curDispatcherTimer.Stop();
+            _strokeStarts.Add(_listPoint.Count);
             _listPoint.Add(e.GetPosition(inkCanvas));
         }
 
@@ -130,12 +136,13 @@ namespace SymeRo.TeachingModel
             // tick.
             if (DateTime.Now.Ticks - _mouseUpTime < 5 * 1000 * 1000) return;
 
-            // All points since the last recognition are sent as one stroke, so several strokes
+            // All strokes since the last recognition are sent together, so several strokes
             // written before the pause are recognized together.
             RecontionText(this._listPoint);
             // The buffer and the ink are cleared only after recognition, so the next word starts
             // from an empty point list and an empty canvas.
             _listPoint.Clear();
+            _strokeStarts.Clear();
             _curDispatcherTimer.Stop();
             inkCanvas.Strokes.Clear();
         }
@@ -177,17 +184,25 @@ namespace SymeRo.TeachingModel
             com.gardetix.engine.FloatStructuredInput input = com.gardetix.engine.FloatStructuredInput.Create(engine);
             recognizer.Source = input;
 
-            // The x and y arrays are parallel and the same length. Index i of each is the same
-            // point, in the order it was captured.
-            float[] x = new float[listPoint.Count];
-            float[] y = new float[listPoint.Count];
-            for (int i = 0; i < listPoint.Count; i++)
+            // Each pen-down starts a new stroke. Within a stroke the x and y arrays are parallel
+            // and the same length, in the order the points were captured.
+            int start = 0;
+            for (int s = 0; s <= _strokeStarts.Count; s++)
             {
-                x[i] = (float)listPoint[i].X;
-                y[i] = (float)listPoint[i].Y;
+                int end = s < _strokeStarts.Count ? Math.Min(_strokeStarts[s], listPoint.Count) : listPoint.Count;
+                if (end > start)
+                {
+                    float[] x = new float[end - start];
+                    float[] y = new float[end - start];
+                    for (int i = start; i < end; i++)
+                    {
+                        x[i - start] = (float)listPoint[i].X;
+                        y[i - start] = (float)listPoint[i].Y;
+                    }
+                    input.AddStroke(x, y);
+                }
+                start = Math.Max(start, end);
             }
-            // This is one continuous stroke, including the jumps between separate pen-downs.
-            input.AddStroke(x, y);
             // Candidate settings are applied before Run, which is the step that uses them.
             ConfigureCandidateListProduction(recognizer);
             recognizer.Run();
