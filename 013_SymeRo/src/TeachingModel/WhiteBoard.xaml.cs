@@ -275,6 +275,8 @@ namespace SymeRo.TeachingModel
             if (canvas.Children.Contains(this.m_eraserShape))
                 canvas.Children.Remove(this.m_eraserShape);
             canvas.Children.Add(this.m_eraserShape);
+
+            canvas.Strokes.Erase(new Rect(point.X - Stackpanel.ActualWidth - eraserSize / 2, point.Y - eraserSize / 2, eraserSize, eraserSize));
         }
 
         private void ChangeEraserSize(Size size, Point point)
@@ -306,11 +308,10 @@ namespace SymeRo.TeachingModel
             m_eraserShape.Width = m_eraserShape.Height = eraserSize;
 
 
-            // This erases the square at the previous point, not the current one, and then advances
-            // m_startPoint. Each move clears the spot it just left, so the first move after a
-            // press erases the press point.
-            double x = (m_startPoint.X - Stackpanel.ActualWidth) - eraserSize / 2;
-            double y = m_startPoint.Y - eraserSize / 2;
+            // This erases the square at the current point and then advances m_startPoint. The
+            // press point itself is erased by GestureEraser.
+            double x = (point.X - Stackpanel.ActualWidth) - eraserSize / 2;
+            double y = point.Y - eraserSize / 2;
             canvas.Strokes.Erase(new Rect(x, y, eraserSize, eraserSize));
 
             m_startPoint = point;
