@@ -34,9 +34,8 @@ namespace SymeRo.TeachingModel
             // The whole screen is captured first, and then the area under this window is cut out
             // of that image.
             m_screenShotBmp = ShortScreen.GetAllScreen();
-            // Width and Height are scaled by the DPI factors to reach pixel units. Left is not
-            // scaled, so the X offset is correct only when the scale is 1.
-            var rect = new Rect(this.Left, 0 , this.Width * CommonVariable.s_dpiX, this.Height * CommonVariable.s_dpiY);
+            // Left, Width and Height are scaled by the DPI factors to reach pixel units.
+            var rect = new Rect(this.Left * CommonVariable.s_dpiX, 0 , this.Width * CommonVariable.s_dpiX, this.Height * CommonVariable.s_dpiY);
             DrawView.GetInstance().shaer++;
             ImageNode mImg = new ImageNode(ShortScreen.ShotPartFromBitmap(rect, m_screenShotBmp));
             PageManager.GetInstance().TeachingInsertMedia(mImg);
