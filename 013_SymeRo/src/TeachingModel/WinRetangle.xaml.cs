@@ -160,24 +160,24 @@ namespace SymeRo.TeachingModel
 
             if (IsLeftChange || IsWidthChange || IsTopChange || IsHightChange)
             {
-                // Clamping uses the position before the move, so the frame stops flush with the
+                // Clamping uses the position after the move, so the frame stops flush with the
                 // edge instead of passing it.
-                if (left <= 0)
+                if (curLeft <= 0)
                 {
                     curLeft = 0;
                     rect.X = 0;
                 }
-                else if (left + rectangleRegion.Width >= CommonVariable.s_boundWidth)
+                else if (curLeft + rectangleRegion.Width >= CommonVariable.s_boundWidth)
                 {
                     curLeft = CommonVariable.s_boundWidth - rectangleRegion.Width;
                     rect.X = (int)curLeft;
                 }
-                if (top <= 0)
+                if (curTop <= 0)
                 {
                     curTop = 0;
                     rect.Y = 0;
                 }
-                else if (top + rectangleRegion.Height >= CommonVariable.s_boundHeight)
+                else if (curTop + rectangleRegion.Height >= CommonVariable.s_boundHeight)
                 {
                     curTop = CommonVariable.s_boundHeight - rectangleRegion.Height;
                     rect.Y = (int)curTop;
