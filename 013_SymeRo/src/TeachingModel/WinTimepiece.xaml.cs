@@ -306,7 +306,7 @@ namespace SymeRo.TeachingModel
         public void CounDown()
         {
             // This is a digit-by-digit borrow. When the ones place of the right pair is 0, it
-            // becomes 59 and the borrow moves to NumSelect3. IsMinSecond marks that NumSelect3 was
+            // becomes 9 and the borrow moves to NumSelect3. IsMinSecond marks that NumSelect3 was
             // already 0, so the borrow continues into NumSelect2. IsMaxSecond then carries it on
             // to NumSelect1.
             if (int.Parse(NumSelect4.TextValue) == 0)
@@ -321,7 +321,7 @@ namespace SymeRo.TeachingModel
                     IsMinSecond = true;
 
                 }
-                NumSelect4.TextValue = "59";
+                NumSelect4.TextValue = "9";
             }
             else
             {
@@ -341,7 +341,7 @@ namespace SymeRo.TeachingModel
                         NumSelect2.TextValue = "0";
                         IsMaxSecond = true;
                     }
-                    NumSelect3.TextValue = "59";
+                    NumSelect3.TextValue = "5";
                 }
                 else
                 {
@@ -360,7 +360,7 @@ namespace SymeRo.TeachingModel
                     {
                         NumSelect1.TextValue = "0";
                     }
-                    NumSelect2.TextValue = "59";
+                    NumSelect2.TextValue = "9";
                 }
                 else if (int.Parse(NumSelect1.TextValue) != 0)
                 {
