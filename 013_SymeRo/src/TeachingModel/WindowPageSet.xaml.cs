@@ -377,7 +377,7 @@ namespace SymeRo.TeachingModel
             {
                 // The chosen file's extension, lowercased, is looked up in the filter text. For
                 // example "photo.JPG" gives ".jpg", which the filter contains, so it passes.
-                if (!fileDialog.Filter.Contains(fileDialog.SafeFileName.Substring(fileDialog.SafeFileName.LastIndexOf("."), fileDialog.SafeFileName.Length - fileDialog.SafeFileName.LastIndexOf(".")).ToLower()))
+                if (fileDialog.SafeFileName.LastIndexOf(".") < 0 || !fileDialog.Filter.Contains(fileDialog.SafeFileName.Substring(fileDialog.SafeFileName.LastIndexOf("."), fileDialog.SafeFileName.Length - fileDialog.SafeFileName.LastIndexOf(".")).ToLower()))
                 {
                     App.Current.Dispatcher.Invoke(new Action(delegate
                     {
