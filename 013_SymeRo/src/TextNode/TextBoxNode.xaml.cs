@@ -555,7 +555,7 @@ namespace SymeRo.TextNode
         }
         private void RichTextBox_KeyUp(object sender, KeyEventArgs e)
         {
-            // This runs on key up, after the new paragraph exists, so the new last block gets the
+            // This runs on key up, after the new paragraph exists, so the new paragraph can get the
             // prefix.
             if (e.Key == Key.Return && symbolType != EnumTextSymbol.SymbolType0)
             {
@@ -566,7 +566,8 @@ namespace SymeRo.TextNode
                     // A bullet prefix is the symbol plus five spaces. Removal later matches this
                     // exact text, so the two must stay the same.
                     Run run = new Run(symbolText.symbol + "     ");
-                    ((Paragraph)this.richTextBox.Document.Blocks.ElementAt(blockCount - 1)).Inlines.InsertBefore(((Paragraph)this.richTextBox.Document.Blocks.ElementAt(blockCount - 1)).Inlines.First(), run);
+                    Paragraph caretParagraph = this.richTextBox.CaretPosition.Paragraph ?? (Paragraph)this.richTextBox.Document.Blocks.ElementAt(blockCount - 1);
+                    caretParagraph.Inlines.InsertBefore(caretParagraph.Inlines.First(), run);
                 }
                 else
                 {
@@ -810,7 +811,8 @@ namespace SymeRo.TextNode
                     run.TextDecorations = parameter.textDecorations;
                     run.Background = parameter.background;
                     paragraph.Inlines.Add(run);
-                    richTextBox.Document.Blocks.Add(paragraph);
+                    if (paragraph.Parent == null)
+                        richTextBox.Document.Blocks.Add(paragraph);
                     fontSize = parameter.fontSize;
                     fontFamily = parameter.fontFamily;
                 }
@@ -1143,13 +1145,13 @@ namespace SymeRo.TextNode
             richTextBox.FontSize = (int)(richTextBox.FontSize * scaleX);
             double top = 0;
             double left = 0;
-            top = Canvas.GetTop(this) * scaleX;
-            left = Canvas.GetLeft(this) * scaleY;
+            top = Canvas.GetTop(this) * scaleY;
+            left = Canvas.GetLeft(this) * scaleX;
             if (this.Parent.GetType().Name == StyleConfig.inkCanvas)
             {
 
-                top = InkCanvas.GetTop(this) * scaleX;
-                left = InkCanvas.GetLeft(this) * scaleY;
+                top = InkCanvas.GetTop(this) * scaleY;
+                left = InkCanvas.GetLeft(this) * scaleX;
                 _bound = new Rect(left, top, _bound.Width * scaleX, _bound.Height * scaleY);
                 InkCanvas.SetTop(this, top);
                 InkCanvas.SetLeft(this, left);
