@@ -669,10 +669,10 @@ namespace com.gardetix.impl.music
 		private unsafe delegate void * GetStopTupletD(void * engine, void * target);
 
 		/// <summary>
-		/// Unlike GetPitchD, this boolean return has no U1 marshalling attribute, so the default
-		/// four-byte boolean marshalling applies.
+		/// Like GetPitchD, this boolean return is marshalled as the native one-byte boolean (U1).
 		/// </summary>
 		[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
+		[return: MarshalAs(UnmanagedType.U1)]
 		private unsafe delegate bool GetTimeModificationD(void * engine, void * target, ref MusicTimeModificationData data);
 
 	}
