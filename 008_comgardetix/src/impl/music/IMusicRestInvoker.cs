@@ -189,6 +189,7 @@ namespace com.gardetix.impl.music
 		private unsafe delegate void* GetObjectAtD(void* engine, void* target, int index);
 
 		[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
+		[return: MarshalAs(UnmanagedType.U1)]
 		private unsafe delegate bool GetTimeModificationD(void* engine, void* target, ref MusicTimeModificationData data);
 	}
 }
