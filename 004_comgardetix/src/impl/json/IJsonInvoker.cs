@@ -285,9 +285,7 @@ namespace com.gardetix.impl.json
 			var engine = target.Engine;
 			var eO1 = engine.NativeReference;
 			var eO2 = target.NativeReference;
-			// This lookup passes only the engine reference, unlike GetType, which also passes the
-			// target.
-			var d = Library.GetDelegateForInterfaceFunction<GetObjectEntriesD>(eO1, IFACE, GET_OBJECT_ENTRIES);
+			var d = Library.GetDelegateForInterfaceFunction<GetObjectEntriesD>(eO1, eO2, IFACE, GET_OBJECT_ENTRIES);
 			var returnedC = d(eO1, eO2);
 			if (returnedC == null) {
 				Library.GetError(eO1);
