@@ -49,7 +49,7 @@ namespace SymeRo.CustomControl
             popup_Shine.AddHandler(ButtonBase.ClickEvent, new RoutedEventHandler(ShineShape));
             // A mouse press anywhere in the panel goes through UIElementMouseDown to close the
             // open popups.
-            grid.AddHandler(UIElement.MouseDownEvent, new RoutedEventHandler(UIElementMouseDown));
+            grid.AddHandler(UIElement.MouseDownEvent, new RoutedEventHandler(UIElementMouseDown), true);
         }
         /// <summary>
         /// 点击界面布局，popup关闭
@@ -58,6 +58,10 @@ namespace SymeRo.CustomControl
         /// <param name="e"></param>
         void UIElementMouseDown(object sender, RoutedEventArgs e)
         {
+            // A press that a popup's own button or slider has taken is left to it, as it would
+            // lose its click if the popup closed now.
+            if (e.Handled && e.OriginalSource is Visual v && !grid.IsAncestorOf(v))
+                return;
             #region 调色版模拟Triger
             // The open state of every popup is read before all of them are closed. A click on the
             // trigger of a popup that was already open can then reopen just that popup, and a
