@@ -36,11 +36,15 @@ namespace SymeRo.CustomControl
             // Any mouse-down inside the panel first closes both popups. The popup is then reopened
             // only when the press lands on its own opener and that popup was already open, so that
             // opener's own toggle still sees the state from before the press.
-            grid.AddHandler(Border.MouseDownEvent, new RoutedEventHandler(UIElementMouseDown));
+            grid.AddHandler(Border.MouseDownEvent, new RoutedEventHandler(UIElementMouseDown), true);
         }
 
         private void UIElementMouseDown(object sender, RoutedEventArgs e)
         {
+            // A press that a popup's own button has taken is left to it, as it would lose its
+            // click if the popup closed now.
+            if (e.Handled && e.OriginalSource is Visual v && !grid.IsAncestorOf(v))
+                return;
             bool ret = cbBorderColors.popup.IsOpen;
             bool lineret = popup_line.IsOpen;
 
