@@ -584,8 +584,8 @@ namespace SymeRo.DrawViewMedia
 
             // Only the position is scaled here; the width, height and the size kept in _bound stay
             // the same.
-            double top = InkCanvas.GetTop(this) * scaleX;
-            double left = InkCanvas.GetLeft(this) * scaleY;
+            double top = InkCanvas.GetTop(this) * scaleY;
+            double left = InkCanvas.GetLeft(this) * scaleX;
             _bound = new Rect(left, top, _bound.Width, _bound.Height);
             InkCanvas.SetTop(this, top);
             InkCanvas.SetLeft(this, left);
