@@ -241,8 +241,8 @@ namespace SymeRo.DrawViewMedia
 			{
 				this.Height = 100.0;
 			}
-			double top = (flag == 0.0) ? (InkCanvas.GetTop(flash) * scaleX) : (InkCanvas.GetTop(flash) / scaleX);
-			double left = (flag == 0.0) ? (InkCanvas.GetLeft(flash) * scaleY) : (InkCanvas.GetLeft(flash) / scaleY);
+			double top = (flag == 0.0) ? (InkCanvas.GetTop(flash) * scaleY) : (InkCanvas.GetTop(flash) / scaleY);
+			double left = (flag == 0.0) ? (InkCanvas.GetLeft(flash) * scaleX) : (InkCanvas.GetLeft(flash) / scaleX);
 			this._bound = new Rect(left, top, this._bound.Width * scaleX, this._bound.Height * scaleY);
 			InkCanvas.SetTop(flash, top);
 			InkCanvas.SetLeft(flash, left);
@@ -309,12 +309,12 @@ namespace SymeRo.DrawViewMedia
 			}
 			// Canvas values are read first and replaced below when the parent is an InkCanvas; for
 			// any other parent type only the size changes.
-			double top = (flag == 0.0) ? (Canvas.GetTop(this) * scaleX) : (Canvas.GetTop(this) / scaleX);
-			double left = (flag == 0.0) ? (Canvas.GetLeft(this) * scaleY) : (Canvas.GetLeft(this) / scaleY);
+			double top = (flag == 0.0) ? (Canvas.GetTop(this) * scaleY) : (Canvas.GetTop(this) / scaleY);
+			double left = (flag == 0.0) ? (Canvas.GetLeft(this) * scaleX) : (Canvas.GetLeft(this) / scaleX);
 			if (base.Parent.GetType().Name == btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(3382))
 			{
-				top = ((flag == 0.0) ? (InkCanvas.GetTop(this) * scaleX) : (InkCanvas.GetTop(this) / scaleX));
-				left = ((flag == 0.0) ? (InkCanvas.GetLeft(this) * scaleY) : (InkCanvas.GetLeft(this) / scaleY));
+				top = ((flag == 0.0) ? (InkCanvas.GetTop(this) * scaleY) : (InkCanvas.GetTop(this) / scaleY));
+				left = ((flag == 0.0) ? (InkCanvas.GetLeft(this) * scaleX) : (InkCanvas.GetLeft(this) / scaleX));
 				this._bound = new Rect(left, top, this._bound.Width * scaleX, this._bound.Height * scaleY);
 				InkCanvas.SetTop(this, top);
 				InkCanvas.SetLeft(this, left);
