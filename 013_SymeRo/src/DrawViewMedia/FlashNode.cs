@@ -347,9 +347,9 @@ namespace SymeRo.DrawViewMedia
 				this.Height = 100.0;
 			}
 			// Shifting by half the lost size keeps the centre in place. Width 200 scaled by 0.5
-			// gives 100, so offsetX is 100 × 0.5 / 2 = 25.
-			double offsetX = this.Width * (1.0 - scaleX) / 2.0;
-			double offsetY = this.Height * (1.0 - scaleY) / 2.0;
+			// gives 100, so offsetX is 200 × 0.5 / 2 = 50.
+			double offsetX = this.Width / scaleX * (1.0 - scaleX) / 2.0;
+			double offsetY = this.Height / scaleY * (1.0 - scaleY) / 2.0;
 			if (base.Parent.GetType().Name == btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(3382))
 			{
 				double inkLeft = InkCanvas.GetLeft(this) + offsetX;
@@ -381,11 +381,10 @@ namespace SymeRo.DrawViewMedia
 			{
 				this.Height = 100.0;
 			}
-			// Multiplies the restored width by the scale to get back the shifted size.
-			// Restoring 100 to 200 gives 200 × 0.5 × 0.5 / 2 = 25, the amount added by
-			// the gesture.
-			double offsetX = this.Width * scaleX * (1.0 - scaleX) / 2.0;
-			double offsetY = this.Height * scaleY * (1.0 - scaleY) / 2.0;
+			// The restored width is the width before the gesture. Restoring 100 to 200 gives
+			// 200 × 0.5 / 2 = 50, the amount added by the gesture.
+			double offsetX = this.Width * (1.0 - scaleX) / 2.0;
+			double offsetY = this.Height * (1.0 - scaleY) / 2.0;
 			if (base.Parent.GetType().Name == btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(3382))
 			{
 				double inkLeft = InkCanvas.GetLeft(this) - offsetX;
