@@ -862,8 +862,8 @@ namespace SymeRo.DrawViewMedia
                 }
                 else if (this.Parent.GetType().Name == "Canvas")
                 {
-                    double windLeft = Canvas.GetLeft(this) + offsetX;
-                    double windTop = Canvas.GetTop(this) + offsetY;
+                    double windLeft = Canvas.GetLeft(this) + (center.X - Canvas.GetLeft(this)) * (1 - scaleX);
+                    double windTop = Canvas.GetTop(this) + (center.Y - Canvas.GetTop(this)) * (1 - scaleY);
                     this._bound = new Rect(windLeft, windTop, this._bound.Width * scaleX, this._bound.Height * scaleY);
                     Canvas.SetTop(this, windTop);
                     Canvas.SetLeft(this, windLeft);
