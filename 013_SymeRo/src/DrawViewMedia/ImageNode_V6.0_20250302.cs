@@ -1293,8 +1293,8 @@ namespace SymeRo.DrawViewMedia
             }
             else if (this.Parent.GetType().Name == nameof(Canvas))
             {
-                double left = Canvas.GetLeft(this) - offsetX;
-                double top = Canvas.GetTop(this) - offsetY;
+                double left = Canvas.GetLeft(this) - (center.X - Canvas.GetLeft(this)) / scaleX * (1 - scaleX);
+                double top = Canvas.GetTop(this) - (center.Y - Canvas.GetTop(this)) / scaleY * (1 - scaleY);
                 _bound = new Rect { X = left, Y = top, Width = _bound.Width / scaleX, Height = _bound.Height / scaleY };
                 Canvas.SetTop(this, top);
                 Canvas.SetLeft(this, left);
