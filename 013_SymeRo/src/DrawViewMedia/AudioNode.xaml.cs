@@ -359,6 +359,7 @@ namespace SymeRo.DrawViewMedia
         private bool m_IsVolue = true;
         //进度定时器
         private DispatcherTimer timer = null;
+        private bool updatingFromTimer;
         //播放按钮事件
         private void Button_Click(object sender, RoutedEventArgs e)
         {
@@ -428,9 +429,10 @@ namespace SymeRo.DrawViewMedia
         /// <param name="e"></param>
         private void timer_tick(object sender, EventArgs e)
         {
-            // Setting Value raises ValueChanged, which writes Position back, so every tick
-            // round-trips through a seek.
+            // Setting Value raises ValueChanged, which skips the seek for the timer's own update.
+            updatingFromTimer = true;
             ProgressSlider.Value = mediaElement.Position.TotalSeconds;
+            updatingFromTimer = false;
             // Anything within one second of the end counts as finished. For example, with a
             // maximum of 125.4 s, playback stops once Value is at least 124.4.
             if (ProgressSlider.Value >= ProgressSlider.Maximum - 1)
@@ -459,8 +461,10 @@ namespace SymeRo.DrawViewMedia
         /// <param name="e"></param>
         private void ProgressSlider_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
         {
-            // This fires both for timer updates and for user clicks or drags. IsMoveToPointEnabled
-            // makes a click jump straight to that point.
+            // This fires both for timer updates and for user clicks or drags; only the user's
+            // changes seek. IsMoveToPointEnabled makes a click jump straight to that point.
+            if (updatingFromTimer)
+                return;
             mediaElement.Position = TimeSpan.FromSeconds(ProgressSlider.Value);
         }
 
