@@ -304,7 +304,7 @@ namespace SymeRo.DrawViewMedia
                     // the cache layer. In other modes the node is selected directly.
                     if (PageManager.GetInstance().curPageNode.curPageMode == EnumPageMode.FullScreen)
                     {
-                        Point position = Mouse.GetPosition(TeachingToolCommand.GetInstance().curPageNode.cacheLayer);
+                        Point position = ((TouchEventArgs)e).GetTouchPoint(TeachingToolCommand.GetInstance().curPageNode.cacheLayer).Position;
                         FullScreenManager.GetInstance().teachingPageNode.SelectElement(position);
                     }
                     else
