@@ -1322,16 +1322,15 @@ namespace SymeRo.TeachingModel
             {
                 ImageNode image = (item as ImageNode);
                 string Name = System.IO.Path.GetFileName(image.sourcePath);
-                // The temp copy of the image is deleted on a separate thread that waits until
-                // image.IsOkCopy becomes true, so the deletion runs only after the node reports
-                // its copy is finished; the file deletion itself is marshalled back to the UI
-                // dispatcher.
+                // The temp copy of the image is deleted on a separate thread that waits while
+                // image.IsOkCopy is true, so the deletion runs only after the node's copy is
+                // finished; the file deletion itself is marshalled back to the UI dispatcher.
                 System.Threading.Thread thread = new System.Threading.Thread(delegate ()
                 {
                     bool flag = true;
                     while (flag)
                     {
-                        if (image.IsOkCopy)
+                        if (!image.IsOkCopy)
                         {
                             // Dispatcher.Invoke blocks this worker thread until the UI thread has
                             // run the File.Exists/File.Delete pair, so flag is cleared only after
@@ -1363,7 +1362,7 @@ namespace SymeRo.TeachingModel
                     bool flag = true;
                     while (flag)
                     {
-                        if (video.IsOkCopy)
+                        if (!video.IsOkCopy)
                         {
                             Application.Current.Dispatcher.Invoke(new Action(delegate
                             {
@@ -1387,7 +1386,7 @@ namespace SymeRo.TeachingModel
                     bool flag = true;
                     while (flag)
                     {
-                        if (audio.IsOkCopy)
+                        if (!audio.IsOkCopy)
                         {
                             Application.Current.Dispatcher.Invoke(new Action(delegate
                             {
