@@ -493,20 +493,17 @@ namespace DrawView_CommonLib
                     return null;
                 }
                 tempDir = CommonVariable.s_TempFilePath + @"\NetTemp.jpg";
-                WebResponse response = WebRequest.Create(filePath).GetResponse();
-                Stream stream = response.GetResponseStream();
-                FileStream fileStream = new FileStream(tempDir, FileMode.OpenOrCreate, FileAccess.Write);
-                byte[] buffer = new byte[512];
-                int c = 0;
-                while ((c = stream.Read(buffer, 0, buffer.Length)) > 0)
+                using (WebResponse response = WebRequest.Create(filePath).GetResponse())
+                using (Stream stream = response.GetResponseStream())
+                using (FileStream fileStream = new FileStream(tempDir, FileMode.OpenOrCreate, FileAccess.Write))
                 {
-                    fileStream.Write(buffer, 0, c);
+                    byte[] buffer = new byte[512];
+                    int c = 0;
+                    while ((c = stream.Read(buffer, 0, buffer.Length)) > 0)
+                    {
+                        fileStream.Write(buffer, 0, c);
+                    }
                 }
-                fileStream.Close();
-                fileStream.Dispose();
-                stream.Close();
-                stream.Dispose();
-                response.Close();
 
                 BitmapImage bitmapImage = GetBitmapImageByPath(tempDir);
                 return bitmapImage;
