@@ -26,6 +26,12 @@ namespace DrawView.Tests.Teaching
         }
 
         [Fact]
+        public void CurveOfOnePoint_IsThatPoint()
+        {
+            Assert.Equal(new[] { new Point(5, 7) }, MyBezier.Draw_bezier_curves(new[] { new Point(5, 7) }, 1, 0.5f));
+        }
+
+        [Fact]
         public void RulerMeasure_IsTheStraightDistanceBetweenTwoPoints()
         {
             Assert.Equal(5, Classes_2_point_distance.Distance(new Point(1, 1), new Point(4, 5)), 6);
