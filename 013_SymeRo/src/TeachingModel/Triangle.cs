@@ -702,7 +702,7 @@ namespace SymeRo.TeachingModel
                 case CompType.Midwrite:
                     this._WriteCanvas.Children.Clear();
                     var ptMid = this.TranslatePoint(tPoint, _TriCanvas);
-                    this.addline(this._lineFist, this._TriCanvas.TranslatePoint(new Point(ptMid.X, _RtTriangle.Bottom - (ptMid.X - _RtTriangle.Left) * Math.Tan(Math.PI / 180 * _typeangle)), this));
+                    this.addline(this._TriCanvas.TranslatePoint(ptdown, this), this._TriCanvas.TranslatePoint(new Point(ptMid.X, _RtTriangle.Bottom - (ptMid.X - _RtTriangle.Left) * Math.Tan(Math.PI / 180 * _typeangle)), this));
                     break;
                 case CompType.Close:
                     // Removes this Triangle from the layer, then
