@@ -523,8 +523,7 @@ namespace SymeRo.DrawViewShape
 
       
         /// <summary>
-        /// A flag of 0 multiplies the position by the factor and any other flag divides by it. Note
-        /// that top uses scaleX and left uses scaleY.
+        /// A flag of 0 multiplies the position by the factor and any other flag divides by it.
         /// </summary>
         public void ScaleTransform(double scaleX, double scaleY,  double flag)
         {
@@ -538,12 +537,12 @@ namespace SymeRo.DrawViewShape
             // scaleX is used, so non-uniform scaling thickens or thins the stroke along one axis.
             path.StrokeThickness /= scaleX;
 
-            _top = flag == 0 ? InkCanvas.GetTop(this) * scaleX : InkCanvas.GetTop(this) / scaleX;
-            _left = flag == 0 ? InkCanvas.GetLeft(this) * scaleY : InkCanvas.GetLeft(this) / scaleY;
+            _top = flag == 0 ? InkCanvas.GetTop(this) * scaleY : InkCanvas.GetTop(this) / scaleY;
+            _left = flag == 0 ? InkCanvas.GetLeft(this) * scaleX : InkCanvas.GetLeft(this) / scaleX;
             if (this.Parent.GetType().Name == nameof(InkCanvas))
             {
-                _top = flag == 0 ? InkCanvas.GetTop(this) * scaleX : InkCanvas.GetTop(this) / scaleX;
-                _left = flag == 0 ? InkCanvas.GetLeft(this) * scaleY : InkCanvas.GetLeft(this) / scaleY;
+                _top = flag == 0 ? InkCanvas.GetTop(this) * scaleY : InkCanvas.GetTop(this) / scaleY;
+                _left = flag == 0 ? InkCanvas.GetLeft(this) * scaleX : InkCanvas.GetLeft(this) / scaleX;
 
                 _bound = new Rect { X = _left, Y = _top, Width = _bound.Width * scaleX, Height = _bound.Height * scaleY };
                 Width *= scaleX;
