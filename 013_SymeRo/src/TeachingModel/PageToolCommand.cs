@@ -117,9 +117,9 @@ namespace SymeRo.TeachingModel
             openFileDialog.FilterIndex = 1;
             if (openFileDialog.ShowDialog() == true)
             {
-                // The extension, from the last dot and lowercased, must appear in the filter text.
-                // A file name with no dot makes LastIndexOf return -1 and Substring throw.
-                if (openFileDialog.Filter.Contains(openFileDialog.SafeFileName.Substring(openFileDialog.SafeFileName.LastIndexOf("."), openFileDialog.SafeFileName.Length - openFileDialog.SafeFileName.LastIndexOf(".")).ToLower()) == false)
+                // The extension, from the last dot and lowercased, must appear in the filter text;
+                // a file name with no dot is refused like any other format.
+                if (openFileDialog.SafeFileName.LastIndexOf(".") < 0 || openFileDialog.Filter.Contains(openFileDialog.SafeFileName.Substring(openFileDialog.SafeFileName.LastIndexOf("."), openFileDialog.SafeFileName.Length - openFileDialog.SafeFileName.LastIndexOf(".")).ToLower()) == false)
                 {
                     System.Windows.Application.Current.Dispatcher.Invoke(delegate
                     {
