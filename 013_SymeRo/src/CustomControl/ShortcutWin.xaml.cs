@@ -86,7 +86,8 @@ namespace SymeRo.CustomControl
 
         private void Window_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            this.DragMove();
+            if (e.ChangedButton == MouseButton.Left && e.ButtonState == MouseButtonState.Pressed)
+                this.DragMove();
             e.Handled = true;
         }
 
