@@ -1112,14 +1112,13 @@ namespace SymeRo.TeachingModel {
             try {
                 bool undoAction = false;
                 // Text boxes that can still undo hold edits that isNeedSave may not report.
-                // Finding one counts as unsaved work. Its UndoLimit is then set to 0, which clears
-                // that undo history.
+                // Finding one counts as unsaved work. Unless the prompt is cancelled, its UndoLimit
+                // is then set to 0, which clears that undo history.
                 foreach (PageNode pageNode in PageManager.GetInstance().pageList) {
                     foreach (var node in pageNode.cacheLayer.Children) {
                         if (node is TextBoxNode) {
                             if (((TextBoxNode)node).richTextBox.CanUndo) {
                                 undoAction = true;
-                                ((TextBoxNode)node).richTextBox.UndoLimit = 0;
                             }
 
                         }
@@ -1134,6 +1133,10 @@ namespace SymeRo.TeachingModel {
                     // Cancel leaves the current board untouched. Any other answer saves to the
                     // currently opened local address and continues opening only if the save succeeds.
                     if (dialogResult == MsgBoxDialogResult.Cancel) { return; }
+                    foreach (PageNode pageNode in PageManager.GetInstance().pageList)
+                        foreach (var node in pageNode.cacheLayer.Children)
+                            if (node is TextBoxNode && ((TextBoxNode)node).richTextBox.CanUndo)
+                                ((TextBoxNode)node).richTextBox.UndoLimit = 0;
                     try {
                         waitLoading = new WaitLoading();
                         waitLoading.Show();
