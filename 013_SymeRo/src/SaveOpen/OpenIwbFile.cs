@@ -191,7 +191,6 @@ namespace SymeRo.SaveOpen
                                     if (((TextBoxNode)child).richTextBox.CanUndo)
                                     {
                                         haveNote = true;
-                                        ((TextBoxNode)child).richTextBox.UndoLimit = 0;
                                     }
                                 }
                             }
@@ -200,6 +199,11 @@ namespace SymeRo.SaveOpen
                         if (isNeedNoteSaveFile || haveNote)
                         {
                             MsgBoxDialogResult saveResult = MessageBoxEx.Show(isSaveFile, "", MsgType.three);
+                            if (saveResult != MsgBoxDialogResult.Cancel)
+                                foreach (var item in PageManager.GetInstance().pageList)
+                                    foreach (var child in item.cacheLayer.Children)
+                                        if (child is TextBoxNode && ((TextBoxNode)child).richTextBox.CanUndo)
+                                            ((TextBoxNode)child).richTextBox.UndoLimit = 0;
 
                             if (saveResult == MsgBoxDialogResult.OK)
                             {
