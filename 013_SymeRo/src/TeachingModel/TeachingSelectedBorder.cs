@@ -273,6 +273,10 @@ namespace SymeRo.TeachingModel
                         ratioX = 1;
                     }
                     break;
+                // With any other alignment, that axis keeps its size.
+                default:
+                    ratioX = 1;
+                    break;
             }
             switch (verticalAlignment)
             {
@@ -300,6 +304,9 @@ namespace SymeRo.TeachingModel
                     {
                         ratioY = 1;
                     }
+                    break;
+                default:
+                    ratioY = 1;
                     break;
             }
 
