@@ -165,7 +165,7 @@ namespace SymeRo.LoginWin.SynthesizeClass
                 if (imageUrl.Length > 4 && (imageUrl.Substring(0, "http".Length).ToLower() == "http" || imageUrl.Substring(0, "ftp".Length).ToLower() == "ftp"))
                 {
                     var uri = new Uri(imageUrl);
-                    if ("http".Equals(uri.Scheme, StringComparison.CurrentCultureIgnoreCase) || "ftp".Equals(uri.Scheme, StringComparison.CurrentCultureIgnoreCase))
+                    if ("http".Equals(uri.Scheme, StringComparison.CurrentCultureIgnoreCase) || "https".Equals(uri.Scheme, StringComparison.CurrentCultureIgnoreCase) || "ftp".Equals(uri.Scheme, StringComparison.CurrentCultureIgnoreCase))
                     {
                         // Percent-encoded colon, slash and caret are decoded by hand before
                         // downloading. Any other escape sequence is left as it is.
@@ -373,7 +373,7 @@ namespace SymeRo.LoginWin.SynthesizeClass
                     // The Uri constructor throws on a malformed address before any download
                     // starts. That exception reaches the catch below and is rethrown.
                     var uri = new Uri(imageUrl);
-                    if ("http".Equals(uri.Scheme, StringComparison.CurrentCultureIgnoreCase) || "ftp".Equals(uri.Scheme, StringComparison.CurrentCultureIgnoreCase))
+                    if ("http".Equals(uri.Scheme, StringComparison.CurrentCultureIgnoreCase) || "https".Equals(uri.Scheme, StringComparison.CurrentCultureIgnoreCase) || "ftp".Equals(uri.Scheme, StringComparison.CurrentCultureIgnoreCase))
                     {
                         imageUrl = imageUrl
                             .Replace("%3A", ":")
