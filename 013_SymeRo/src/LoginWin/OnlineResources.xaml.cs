@@ -1343,6 +1343,7 @@ namespace SymeRo.LoginWin
 
                             var serializer = new JavaScriptSerializer();
                             var list = serializer.Deserialize<NewJsonFormat>(JsonDataSubject.data);
+                            if (list == null || list.rows == null) { return; }
                             var lists = list.rows;
 
                             Application.Current.Dispatcher.BeginInvoke(new Action(() =>
@@ -1440,6 +1441,7 @@ namespace SymeRo.LoginWin
                                     
                                     MessageBoxEx.TimeShow(NetworkConnectionFailed);
                                 });
+                                SearchType();
                                 return;
                             }
 
@@ -1466,6 +1468,7 @@ namespace SymeRo.LoginWin
                                         }
                                     }
                                 }));
+                                SearchType();
                                 return;
                             }
                             Application.Current.Dispatcher.BeginInvoke(new Action(() =>
@@ -1483,7 +1486,7 @@ namespace SymeRo.LoginWin
                             var list = serializer.Deserialize<NewJsonFormat>(JsonDataSubject.data);
                             // Deserialize returns null for a JSON "null" body. The list is then
                             // left cleared.
-                            if (list == null)
+                            if (list == null || list.rows == null)
                             {
                                 return;
                             }
@@ -1492,7 +1495,7 @@ namespace SymeRo.LoginWin
                             {
                                 // Sets the total that BookPage uses for its page count.
                                 TeachingPageCount = int.Parse(list.total);
-                                TeachingPageIndex = 1;
+                                TeachingPageIndex = 0;
 
                                 // Fewer than 20 results fit on one page, so the pager is hidden.
                                 if (TeachingPageCount < 20)
@@ -1601,6 +1604,7 @@ namespace SymeRo.LoginWin
                             
                             MessageBoxEx.TimeShow(NetworkConnectionFailed);
                         });
+                        SearchType();
                         return;
                     }
 
@@ -1627,6 +1631,7 @@ namespace SymeRo.LoginWin
                                 }
                             }
                         }));
+                        SearchType();
                         return;
                     }
                     Application.Current.Dispatcher.BeginInvoke(new Action(() =>
