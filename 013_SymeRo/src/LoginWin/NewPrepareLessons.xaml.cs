@@ -681,7 +681,8 @@ namespace SymeRo.LoginWin
                                 {
                                     collect.subiect.wplFolder.Children.Clear();
                                 }));
-                                List<CollectOperation> myDeserializedObjList = JsonConvert.DeserializeObject<List<CollectOperation>>(JsonDataNumberTeaching.data);
+                                List<CollectOperation> myDeserializedObjList = string.IsNullOrEmpty(JsonDataNumberTeaching.data) ? null : JsonConvert.DeserializeObject<List<CollectOperation>>(JsonDataNumberTeaching.data);
+                                if (myDeserializedObjList == null) { return; }
                                 foreach (CollectOperation item in myDeserializedObjList)
                                 {
                                     Application.Current.Dispatcher.BeginInvoke(new Action(() =>
@@ -1348,7 +1349,7 @@ namespace SymeRo.LoginWin
                     if (JsonData.data == null) { return; }
                     JavaScriptSerializer JavaScript = new JavaScriptSerializer();
                     NewJsonFormat list = JavaScript.Deserialize<NewJsonFormat>(JsonData.data);
-                    if (list == null)
+                    if (list == null || list.rows == null)
                     {
                         return;
                     }
@@ -2009,7 +2010,7 @@ namespace SymeRo.LoginWin
                 if (JsonData.data == null) { return; }
                 JavaScriptSerializer JavaScript = new JavaScriptSerializer();
                 NewJsonFormat list = JavaScript.Deserialize<NewJsonFormat>(JsonData.data);
-                if (list == null)
+                if (list == null || list.rows == null)
                 {
                     return;
                 }
