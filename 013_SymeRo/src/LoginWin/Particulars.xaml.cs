@@ -516,6 +516,17 @@ namespace SymeRo.LoginWin
 
                     Thread thread1 = new Thread(() =>
                     {
+                        thread.Join();
+                        if (path == null)
+                        {
+                            Application.Current.Dispatcher.Invoke(new Action(() =>
+                            {
+                                BtnOpen.IsEnabled = true;
+                                loading?.Close();
+                                MessageBoxEx.TimeShow(Application.Current.FindResource("Login_Warn3").ToString());
+                            }));
+                            return;
+                        }
                         bool flag = true;
 
                         while (flag)
@@ -574,9 +585,19 @@ namespace SymeRo.LoginWin
 
                         Thread thread1 = new Thread(() =>
                         {
-                            // This thread busy-waits until the download thread sets path; the
-                            // outer loop keeps spinning while path is null, and clearing path
-                            // together with isOk is what lets it exit.
+                            thread.Join();
+                            if (path == null)
+                            {
+                                Application.Current.Dispatcher.Invoke(new Action(() =>
+                                {
+                                    BtnOpen.IsEnabled = true;
+                                    loading?.Close();
+                                    MessageBoxEx.TimeShow(Application.Current.FindResource("Login_Warn3").ToString());
+                                }));
+                                return;
+                            }
+                            // The download thread has ended here, and a null path was reported
+                            // above; clearing path together with isOk is what lets the loops exit.
                             while (isOk)
                             {
                                 while (!string.IsNullOrEmpty(path))
