@@ -44,6 +44,34 @@ namespace DrawView.Tests.Login
         }
 
         [Fact]
+        public void SignInHistory_StaysWhenASaveFails()
+        {
+            string file = Path.GetTempFileName();
+            try
+            {
+                var history = new UsersOfHistory { Users = new List<User> { new User { Name = "teacher01", Number = "86", Code = "+86" } } };
+                XmlHelper.ObjectSerializeToXml(file, history);
+
+                // A save that fails (a type XmlSerializer cannot write) keeps the last saved list.
+                XmlHelper.ObjectSerializeToXml(file, new Dictionary<string, string>());
+                Assert.Equal("teacher01", XmlHelper.XmlDeserializeToObject<UsersOfHistory>(file).Users[0].Name);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void PhoneCheck_WithTheRegionOfTheSelector_AcceptsAValidNumber()
+        {
+            // DrawViewLogin: RegexHelper.IsPhone(<region label>, <number typed>)
+            Assert.True(RegexHelper.IsPhone("中国(CHN +86)", "13800138000"));
+            Assert.True(RegexHelper.IsPhone("美国(USA +1)", "2025550123"));
+            Assert.False(RegexHelper.IsPhone("中国(CHN +86)", "1380013800"));
+        }
+
+        [Fact]
         public void OnlineResourcePage_GivesTheRowsTheCardsShow()
         {
             // OnlineResources: serializer.Deserialize<NewJsonFormat>(JsonData.data).rows
