@@ -1502,8 +1502,9 @@ namespace SymeRo.LoginWin
 
                 foreach (PageNode pg in PageManager.GetInstance().pageList)
                 {
-                    // Text boxes with undo history count as unsaved changes; setting UndoLimit to
-                    // 0 clears that history, so the check does not fire again.
+                    // Text boxes with undo history count as unsaved changes; unless the prompt is
+                    // cancelled, setting UndoLimit to 0 clears that history, so the check does not
+                    // fire again.
                     foreach (var item in pg.cacheLayer.Children)
                     {
                         if (item is TextBoxNode)
@@ -1512,7 +1513,6 @@ namespace SymeRo.LoginWin
                             if ((item as TextBoxNode).richTextBox.CanUndo)
                             {
                                 UndoLimit = true;
-                                (item as TextBoxNode).richTextBox.UndoLimit = 0;
                             }
                         }
                     }
@@ -1531,6 +1531,10 @@ namespace SymeRo.LoginWin
                     {
                         return;
                     }
+                    foreach (PageNode pg in PageManager.GetInstance().pageList)
+                        foreach (var item in pg.cacheLayer.Children)
+                            if (item is TextBoxNode && (item as TextBoxNode).richTextBox.CanUndo)
+                                (item as TextBoxNode).richTextBox.UndoLimit = 0;
                     try
                     {
                         waitLoading = new WaitLoading();
