@@ -477,6 +477,14 @@ namespace SymeRo.LoginWin
         private void BtnOpen_Click(object sender, RoutedEventArgs e)
         {
             WinCurrencyLoading loading = null;
+            // A download that yields no path re-enables BtnOpen, closes the loading window and
+            // tells the user.
+            Action downloadFailed = () => Application.Current.Dispatcher.Invoke(new Action(() =>
+            {
+                BtnOpen.IsEnabled = true;
+                loading?.Close();
+                MessageBoxEx.TimeShow(Application.Current.FindResource("Login_Warn3").ToString());
+            }));
             if (string.IsNullOrEmpty(IwbUrl))
             {
             }
@@ -519,12 +527,7 @@ namespace SymeRo.LoginWin
                         thread.Join();
                         if (path == null)
                         {
-                            Application.Current.Dispatcher.Invoke(new Action(() =>
-                            {
-                                BtnOpen.IsEnabled = true;
-                                loading?.Close();
-                                MessageBoxEx.TimeShow(Application.Current.FindResource("Login_Warn3").ToString());
-                            }));
+                            downloadFailed();
                             return;
                         }
                         bool flag = true;
@@ -588,12 +591,7 @@ namespace SymeRo.LoginWin
                             thread.Join();
                             if (path == null)
                             {
-                                Application.Current.Dispatcher.Invoke(new Action(() =>
-                                {
-                                    BtnOpen.IsEnabled = true;
-                                    loading?.Close();
-                                    MessageBoxEx.TimeShow(Application.Current.FindResource("Login_Warn3").ToString());
-                                }));
+                                downloadFailed();
                                 return;
                             }
                             // The download thread has ended here, and a null path was reported
