@@ -298,6 +298,7 @@ namespace DrawView_CommonLib
                     body = Text2.StringLookup.GetString(1126) + body + Text2.StringLookup.GetString(1106);
                 }
                 string maskedToken = string.IsNullOrEmpty(Succes) ? "" : "***";
+                string maskedBody = string.IsNullOrEmpty(body) ? "" : "***";
                 try
                 {
                     using (StreamWriter writer = new StreamWriter(request.GetRequestStream()))
@@ -321,7 +322,7 @@ namespace DrawView_CommonLib
                     };
                     if (!result.IsSucceed || result == null || result.data == null)
                     {
-                        DrawViewLog.WriteLog(Text2.StringLookup.GetString(1160) + body + Text2.StringLookup.GetString(1224) + maskedToken + Text2.StringLookup.GetString(1280) + method.ToString() + Text2.StringLookup.GetString(1326) + apitype.ToString() + Text2.StringLookup.GetString(1390) + result.IsSucceed.ToString() + Text2.StringLookup.GetString(1462) + result.Message + Text2.StringLookup.GetString(1530) + result.data);
+                        DrawViewLog.WriteLog(Text2.StringLookup.GetString(1160) + maskedBody + Text2.StringLookup.GetString(1224) + maskedToken + Text2.StringLookup.GetString(1280) + method.ToString() + Text2.StringLookup.GetString(1326) + apitype.ToString() + Text2.StringLookup.GetString(1390) + result.IsSucceed.ToString() + Text2.StringLookup.GetString(1462) + result.Message + Text2.StringLookup.GetString(1530) + result.data);
                         if (result.Message == Text2.StringLookup.GetString(1662))
                         {
                             Succes = "";
@@ -331,7 +332,7 @@ namespace DrawView_CommonLib
                 catch (Exception ex)
                 {
                     result = new JsonData { IsSucceed = false, Message = ex.Message };
-                    DrawViewLog.WriteLog(Text2.StringLookup.GetString(1160) + body + Text2.StringLookup.GetString(1224) + maskedToken + Text2.StringLookup.GetString(1280) + method.ToString() + Text2.StringLookup.GetString(1326) + apitype.ToString() + Text2.StringLookup.GetString(1390) + result.IsSucceed.ToString() + Text2.StringLookup.GetString(1462) + result.Message + Text2.StringLookup.GetString(1530) + result.data);
+                    DrawViewLog.WriteLog(Text2.StringLookup.GetString(1160) + maskedBody + Text2.StringLookup.GetString(1224) + maskedToken + Text2.StringLookup.GetString(1280) + method.ToString() + Text2.StringLookup.GetString(1326) + apitype.ToString() + Text2.StringLookup.GetString(1390) + result.IsSucceed.ToString() + Text2.StringLookup.GetString(1462) + result.Message + Text2.StringLookup.GetString(1530) + result.data);
                 }
                 return result;
             }
@@ -412,7 +413,7 @@ namespace DrawView_CommonLib
                     }
                     else
                     {
-                        result = result + Text2.StringLookup.GetString(1946) + arr[i] + Text2.StringLookup.GetString(1946);
+                        result = result + Text2.StringLookup.GetString(1946) + EscapeJsonValue(arr[i]) + Text2.StringLookup.GetString(1946);
                     }
                     if (i % 2 == 0)
                     {
@@ -434,6 +435,16 @@ namespace DrawView_CommonLib
                 return result;
             }
             return null;
+        }
+
+        private static string EscapeJsonValue(string value)
+        {
+            if (value == null)
+            {
+                return null;
+            }
+            string quoted = JsonConvert.ToString(value);
+            return quoted.Substring(1, quoted.Length - 2);
         }
 
         /// <summary>
