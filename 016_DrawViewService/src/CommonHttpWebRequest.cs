@@ -79,8 +79,8 @@ namespace DrawViewService
                 if (!string.IsNullOrEmpty(Succes))
                     request.Headers.Add("Succes", Succes);
                 // The payload is sent as form field "model"; a null arr yields "model=" with an
-                // empty value. The JSON text is written without URL encoding.
-                arr = "model=" + arr;
+                // empty value. The JSON text is URL-encoded before it is written.
+                arr = "model=" + WebUtility.UrlEncode(arr);
                 try
                 {
                     using (StreamWriter dataStream = new StreamWriter(request.GetRequestStream()))
@@ -90,17 +90,22 @@ namespace DrawViewService
                     }
 
 
-                    HttpWebResponse response = (HttpWebResponse)request.GetResponse();
-                    string encoding = response.ContentEncoding;
-                    // An empty Content-Encoding header falls back to UTF-8 so Encoding.GetEncoding
-                    // always gets a name.
-                    if (encoding == null || encoding.Length < 1)
+                    string retString;
+                    using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
                     {
-                        encoding = "UTF-8";
-                    }
+                        string encoding = response.ContentEncoding;
+                        // An empty Content-Encoding header falls back to UTF-8 so Encoding.GetEncoding
+                        // always gets a name.
+                        if (encoding == null || encoding.Length < 1)
+                        {
+                            encoding = "UTF-8";
+                        }
 
-                    StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.GetEncoding(encoding));
-                    string retString = reader.ReadToEnd();
+                        using (StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.GetEncoding(encoding)))
+                        {
+                            retString = reader.ReadToEnd();
+                        }
+                    }
 
                     // The reply must be a JSON object with isSucceed, Message, StatusCode and
                     // data; a missing key or a non-object reply throws and is reported below as a
