@@ -71,11 +71,11 @@ namespace HidService
             InitializeComponent();
             try
             {
-                m_AccessUSB = new Calibration.AccessUSB();
                 // The hook is attached in SourceInitialized because the window handle does not
-                // exist before then. If creating AccessUSB throws, the event is never subscribed
-                // and no input is received.
+                // exist before then. The event is subscribed before AccessUSB is created, so input
+                // is still received if that creation throws.
                 SourceInitialized += new EventHandler(MainWindow_SourceInitialized);
+                m_AccessUSB = new Calibration.AccessUSB();
             }
             catch { }
         }
@@ -139,13 +139,17 @@ namespace HidService
                 // long. If either the folder or the file is missing, the previous settings object
                 // is kept.
                 if (Directory.Exists(DoubleBoardHelpher.setting_path.Remove(DoubleBoardHelpher.setting_path.Length - 12)) && File.Exists(DoubleBoardHelpher.setting_path))
-                    using (Stream fs = new FileStream(DoubleBoardHelpher.setting_path, FileMode.Open))
+                    try
                     {
-                        // Any exception thrown while deserializing is not caught here.
-                        DoubleBoardHelpher.setting = (Setting)xmlSerializer.Deserialize(fs);
-                        fs.Close();
-                        fs.Dispose();
+                        using (Stream fs = new FileStream(DoubleBoardHelpher.setting_path, FileMode.Open, FileAccess.Read))
+                        {
+                            // If the file cannot be opened or read, the previous settings object is kept.
+                            DoubleBoardHelpher.setting = (Setting)xmlSerializer.Deserialize(fs);
+                            fs.Close();
+                            fs.Dispose();
+                        }
                     }
+                    catch (Exception) { }
             }
             return IntPtr.Zero;
         }
