@@ -407,7 +407,7 @@ namespace ViedoShow
         public string[] OpenImgDialog()
         {
             OpenFileDialog dig = new OpenFileDialog();
-            dig.Filter = "Image files(*.jpg;*.jpeg;*.png;*.bmp;*.gif;*.svg)|*.jpg;*.jpeg;*.png;*.bmp;*.gif;*.svg";
+            dig.Filter = "Image files(*.jpg;*.jpeg;*.png;*.bmp;*.gif)|*.jpg;*.jpeg;*.png;*.bmp;*.gif";
             dig.Multiselect = true;// 打开多张图片      
             bool? result = dig.ShowDialog();
             if (result == true)
