@@ -46,7 +46,10 @@ namespace ViedoShow
             {
                 pathRight.Fill = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#999999"));           
             }
-            InitColors(1);
+            for (int i = 0; i < Math.Max(pageCount, 1); i++)
+            {
+                InitColors(1);
+            }
             m_pageCount = pageCount;
             m_curPageIndex = pageIndex;
             // pageIndex must index a page already in m_listFillSet. Each InitColors call appends
