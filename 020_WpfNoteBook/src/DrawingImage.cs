@@ -49,6 +49,8 @@ namespace WpfNoteBook
         public void DrawSubStroke(Image BackgroundImage, ref DrawBezierInfo ImageBezierInfo, float Px, float Py,
                                    int Width, System.Drawing.Color PColor, int LForce, DotType State)
         {
+            if (gboard != null)
+                gboard.Dispose();
             gboard = Graphics.FromImage(BackgroundImage);
             P.Color = PColor;
             int lwidth = Width;
