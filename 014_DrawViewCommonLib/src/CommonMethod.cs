@@ -495,7 +495,7 @@ namespace DrawView_CommonLib
                 tempDir = CommonVariable.s_TempFilePath + @"\NetTemp.jpg";
                 using (WebResponse response = WebRequest.Create(filePath).GetResponse())
                 using (Stream stream = response.GetResponseStream())
-                using (FileStream fileStream = new FileStream(tempDir, FileMode.OpenOrCreate, FileAccess.Write))
+                using (FileStream fileStream = new FileStream(tempDir, FileMode.Create, FileAccess.Write))
                 {
                     byte[] buffer = new byte[512];
                     int c = 0;
