@@ -379,7 +379,7 @@ namespace DrawView_CommonLib
 
             JpegBitmapEncoder encoder = new JpegBitmapEncoder();
             encoder.Frames.Add(BitmapFrame.Create(bmp));
-            using (FileStream file = File.OpenWrite(Details + @"\\" + PageCode.ToString() + @".jpg"))
+            using (FileStream file = File.Create(Details + @"\\" + PageCode.ToString() + @".jpg"))
             {
                 encoder.Save(file);
                 file.Dispose();
