@@ -145,6 +145,8 @@ namespace WpfNoteBook
             {
                 // A new Graphics is created on every call. It draws straight into the box
                 // background bitmap.
+                if (gboard != null)
+                    gboard.Dispose();
                 gboard = Graphics.FromImage(Box.BackgroundImage);
                 P.Color = PColor;
                 int lwidth = Width;
