@@ -7,6 +7,7 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Threading.Tasks;
 using DrawViewService;
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -26,18 +27,7 @@ namespace DrawView.Tests.Service
             listener.Prefixes.Add("http://localhost:" + port + "/");
             listener.Start();
             var posts = new List<string>();
-            var server = Task.Run(() =>
-            {
-                for (int i = 0; i < 2; i++)
-                {
-                    var ctx = listener.GetContext();
-                    using (var reader = new StreamReader(ctx.Request.InputStream))
-                        posts.Add(ctx.Request.HttpMethod + " " + ctx.Request.Url.AbsolutePath + " " + reader.ReadToEnd());
-                    byte[] reply = System.Text.Encoding.UTF8.GetBytes("{\"isSucceed\":true,\"Message\":\"ok\",\"StatusCode\":\"200\",\"data\":\"\"}");
-                    ctx.Response.OutputStream.Write(reply, 0, reply.Length);
-                    ctx.Response.Close();
-                }
-            });
+            var server = Registry(listener, posts, 2);
 
             string saved = CommonHttpWebRequest.m_serviceAddress;
             CommonHttpWebRequest.m_serviceAddress = "http://localhost:" + port;
@@ -60,12 +50,68 @@ namespace DrawView.Tests.Service
             Assert.Equal(2, posts.Count);
             for (int i = 0; i < 2; i++)
             {
-                Assert.StartsWith("POST /DatDeviceinfo/AddDeviceinfo model=", posts[i]);
-                JObject model = JObject.Parse(posts[i].Substring(posts[i].IndexOf("model=") + 6));
+                Assert.StartsWith("POST /DatDeviceinfo/AddDeviceinfo ", posts[i]);
+                JObject model = JObject.Parse(posts[i].Substring("POST /DatDeviceinfo/AddDeviceinfo ".Length));
                 Assert.Equal(1 - i, (int)model["State"]);
                 Assert.Equal(mac, (string)model["mac"]);
                 Assert.Equal("ZALTERIA", (string)model["DeviceType"]);
             }
+        }
+
+        [Fact]
+        public async Task Post_ModelWithPlusAndAmpersand_ArrivesUnchangedAsFormField()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+
+            var listener = new HttpListener();
+            listener.Prefixes.Add("http://localhost:" + port + "/");
+            listener.Start();
+            var posts = new List<string>();
+            var server = Registry(listener, posts, 1);
+            string message = JsonConvert.SerializeObject(new Deviceinfo { State = 1, BootTime = "2026-12-13T21:20:14+08:00", SchoolID = "R&D 100%" });
+
+            string saved = CommonHttpWebRequest.m_serviceAddress;
+            CommonHttpWebRequest.m_serviceAddress = "http://localhost:" + port;
+            try
+            {
+                var res = CommonHttpWebRequest.InvokWetPost(CommonHttpWebRequest.EnumApiMethod.AddDeviceinfo,
+                    CommonHttpWebRequest.EnumApiType.DatDeviceinfo, message);
+                Assert.Same(server, await Task.WhenAny(server, Task.Delay(10000)));
+                Assert.True(res.IsSucceed);
+            }
+            finally
+            {
+                CommonHttpWebRequest.m_serviceAddress = saved;
+                listener.Close();
+            }
+
+            Assert.Equal("POST /DatDeviceinfo/AddDeviceinfo " + message, Assert.Single(posts));
+        }
+
+        /// <summary>
+        /// Answers count POSTs as the device registry does, recording "METHOD path model" with the
+        /// form field "model" decoded as a form server decodes it.
+        /// </summary>
+        static Task Registry(HttpListener listener, List<string> posts, int count)
+        {
+            return Task.Run(() =>
+            {
+                for (int i = 0; i < count; i++)
+                {
+                    var ctx = listener.GetContext();
+                    string body;
+                    using (var reader = new StreamReader(ctx.Request.InputStream))
+                        body = reader.ReadToEnd();
+                    string model = body.Split('&').Where(f => f.StartsWith("model=")).Select(f => WebUtility.UrlDecode(f.Substring(6))).FirstOrDefault();
+                    posts.Add(ctx.Request.HttpMethod + " " + ctx.Request.Url.AbsolutePath + " " + model);
+                    byte[] reply = System.Text.Encoding.UTF8.GetBytes("{\"isSucceed\":true,\"Message\":\"ok\",\"StatusCode\":\"200\",\"data\":\"\"}");
+                    ctx.Response.OutputStream.Write(reply, 0, reply.Length);
+                    ctx.Response.Close();
+                }
+            });
         }
     }
 }
