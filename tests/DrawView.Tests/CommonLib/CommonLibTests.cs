@@ -74,16 +74,40 @@ namespace DrawView.Tests.CommonLib
             DrawViewLog.WriteLog(text);
             DrawViewLog.WriteLog(EnumlogType.ErrorLog, text + " as error");
 
-            FileAppender appender = LogManager.GetRepository(typeof(DrawViewLog).Assembly).GetAppenders().OfType<FileAppender>().Single();
-            string log;
-            using (FileStream stream = new FileStream(appender.File, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
-            using (StreamReader reader = new StreamReader(stream))
-            {
-                log = reader.ReadToEnd();
-            }
+            string log = ReadLog();
             Assert.Contains("INFO  logerror - " + text, log);
             Assert.Contains("ERROR logerror - Error", log);
             Assert.Contains(text + " as error", log);
+        }
+
+        private static string ReadLog()
+        {
+            FileAppender appender = LogManager.GetRepository(typeof(DrawViewLog).Assembly).GetAppenders().OfType<FileAppender>().Single();
+            using (FileStream stream = new FileStream(appender.File, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            using (StreamReader reader = new StreamReader(stream))
+            {
+                return reader.ReadToEnd();
+            }
+        }
+
+        [Fact]
+        public void InvokeWebGetPost_FailedSignInLogsTheCallButNotThePassword()
+        {
+            string password = "pw" + Guid.NewGuid().ToString("N");
+            string address = CommonHttpWebRequest.m_serviceAddress;
+            CommonHttpWebRequest.m_serviceAddress = "http://localhost:1/";
+            try
+            {
+                JsonData result = CommonHttpWebRequest.InvokeWebGetPost(EnumApiMethod.Login, EnumApiType.PartnerCenter, "Signin", "tom", "password", password);
+                Assert.False(result.IsSucceed);
+            }
+            finally
+            {
+                CommonHttpWebRequest.m_serviceAddress = address;
+            }
+            string log = ReadLog();
+            Assert.Contains(EnumApiMethod.Login + S.GetString(1326) + EnumApiType.PartnerCenter, log);
+            Assert.DoesNotContain(password, log);
         }
 
         [Fact]
@@ -97,6 +121,10 @@ namespace DrawView.Tests.CommonLib
             string nested = "a" + S.GetString(1916) + "b";
             string wrapped = CommonHttpWebRequest.ReturnStrByParams(new[] { "data", nested });
             Assert.Equal(S.GetString(1964) + q + "data" + q + S.GetString(1952) + nested + S.GetString(1106), wrapped);
+
+            // A typed value with a quote or backslash stays one JSON string.
+            string typed = CommonHttpWebRequest.ReturnStrByParams(new[] { "password", "a\"b\\c" });
+            Assert.Equal(S.GetString(1964) + q + "password" + q + S.GetString(1952) + q + "a\\\"b\\\\c" + q + S.GetString(1106), typed);
 
             Assert.Equal("", CommonHttpWebRequest.ReturnStrByParams(new string[0]));
             Assert.Null(CommonHttpWebRequest.ReturnStrByParams(null));
