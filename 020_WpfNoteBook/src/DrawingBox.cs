@@ -177,8 +177,8 @@ namespace WpfNoteBook
                             BoxBezierInfo.g_x0, BoxBezierInfo.g_y0,
                             (float)1.0, (float)1.0
                             );
-                    // t is a copy of the struct, so this increment does not change
-                    // BoxBezierInfo.DrawIndex.
+                    // DrawBezierInfo is a class, so t is BoxBezierInfo itself and this moves
+                    // the stroke on to its next stage.
                     DrawBezierInfo t = BoxBezierInfo;
                     t.DrawIndex++;
                     Box.Invalidate();

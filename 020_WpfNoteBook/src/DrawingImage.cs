@@ -78,8 +78,8 @@ namespace WpfNoteBook
                         ImageBezierInfo.g_x0, ImageBezierInfo.g_y0,
                         (float)1.0, (float)1.0
                         );
-                // This changes only the copy t; ImageBezierInfo.DrawIndex itself is not changed
-                // here.
+                // DrawBezierInfo is a class, so t is ImageBezierInfo itself and this moves the
+                // stroke on to its next stage.
                 DrawBezierInfo t = ImageBezierInfo;
                 t.DrawIndex++;
             }
