@@ -256,6 +256,7 @@ namespace DrawView_CommonLib
                         encoding = Text2.StringLookup.GetString(1112);
                     }
                     JObject json = (JObject)JsonConvert.DeserializeObject(new StreamReader(response.GetResponseStream(), Encoding.GetEncoding(encoding)).ReadToEnd());
+                    response.Close();
                     result = new JsonData
                     {
                         IsSucceed = (bool)json[Text2.StringLookup.GetString(228)],
@@ -313,6 +314,7 @@ namespace DrawView_CommonLib
                         encoding = Text2.StringLookup.GetString(1112);
                     }
                     JObject json = (JObject)JsonConvert.DeserializeObject(new StreamReader(response.GetResponseStream(), Encoding.GetEncoding(encoding)).ReadToEnd());
+                    response.Close();
                     result = new JsonData
                     {
                         IsSucceed = (bool)json[Text2.StringLookup.GetString(228)],
@@ -370,6 +372,7 @@ namespace DrawView_CommonLib
                         encoding = Text2.StringLookup.GetString(1112);
                     }
                     JObject json = (JObject)JsonConvert.DeserializeObject(new StreamReader(response.GetResponseStream(), Encoding.GetEncoding(encoding)).ReadToEnd());
+                    response.Close();
                     JsonData jsonData = new JsonData
                     {
                         IsSucceed = (bool)json[Text2.StringLookup.GetString(1860)],
