@@ -18,19 +18,9 @@ namespace DrawView.Tests.Service
         [Fact]
         public async Task StartAndStop_PostState1Then0WithThisDevicesInfo()
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-
-            var listener = new HttpListener();
-            listener.Prefixes.Add("http://localhost:" + port + "/");
-            listener.Start();
             var posts = new List<string>();
-            var server = Registry(listener, posts, 2);
-
             string saved = CommonHttpWebRequest.m_serviceAddress;
-            CommonHttpWebRequest.m_serviceAddress = "http://localhost:" + port;
+            var server = Registry(posts, 2, out HttpListener listener);
             try
             {
                 var service = new global::DrawViewService.DrawViewService();
@@ -61,20 +51,10 @@ namespace DrawView.Tests.Service
         [Fact]
         public async Task Post_ModelWithPlusAndAmpersand_ArrivesUnchangedAsFormField()
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-
-            var listener = new HttpListener();
-            listener.Prefixes.Add("http://localhost:" + port + "/");
-            listener.Start();
-            var posts = new List<string>();
-            var server = Registry(listener, posts, 1);
             string message = JsonConvert.SerializeObject(new Deviceinfo { State = 1, BootTime = "2026-12-13T21:20:14+08:00", SchoolID = "R&D 100%" });
-
+            var posts = new List<string>();
             string saved = CommonHttpWebRequest.m_serviceAddress;
-            CommonHttpWebRequest.m_serviceAddress = "http://localhost:" + port;
+            var server = Registry(posts, 1, out HttpListener listener);
             try
             {
                 var res = CommonHttpWebRequest.InvokWetPost(CommonHttpWebRequest.EnumApiMethod.AddDeviceinfo,
@@ -92,16 +72,27 @@ namespace DrawView.Tests.Service
         }
 
         /// <summary>
-        /// Answers count POSTs as the device registry does, recording "METHOD path model" with the
-        /// form field "model" decoded as a form server decodes it.
+        /// Starts the device registry on a free local port and points the service's address at it.
+        /// It answers count POSTs, recording "METHOD path model" with the form field "model" decoded
+        /// as a form server decodes it.
         /// </summary>
-        static Task Registry(HttpListener listener, List<string> posts, int count)
+        static Task Registry(List<string> posts, int count, out HttpListener listener)
         {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+
+            var registry = new HttpListener();
+            registry.Prefixes.Add("http://localhost:" + port + "/");
+            registry.Start();
+            listener = registry;
+            CommonHttpWebRequest.m_serviceAddress = "http://localhost:" + port;
             return Task.Run(() =>
             {
                 for (int i = 0; i < count; i++)
                 {
-                    var ctx = listener.GetContext();
+                    var ctx = registry.GetContext();
                     string body;
                     using (var reader = new StreamReader(ctx.Request.InputStream))
                         body = reader.ReadToEnd();
