@@ -159,7 +159,7 @@ namespace LRSS
 
                 // Triangle accepts either area ratio (Alt_Ach or Alt_Alq) through "or", which
                 // takes the larger of the two memberships.
-                var ruleAng1 = system.ParseRule("if (Her_Wer is not Line)and (StartIsNextEnd is Closing) and (Tl_Pch is not Unclose) and ((Alt_Ach is Triangle) or (Alt_Alq is Triangle)) and (Hollowness is not FoldLine) and (Hollowness is not Spiral) then Sharp is Triangle");
+                var ruleTriangle1 = system.ParseRule("if (Her_Wer is not Line)and (StartIsNextEnd is Closing) and (Tl_Pch is not Unclose) and ((Alt_Ach is Triangle) or (Alt_Alq is Triangle)) and (Hollowness is not FoldLine) and (Hollowness is not Spiral) then Sharp is Triangle");
                 // Rectangle needs both area ratios in the Rectangle band. The inner "and" takes
                 // the smaller membership, so the weaker ratio limits the rule.
                 var ruleRect1 = system.ParseRule("if (Her_Wer is not Line) and (StartIsNextEnd is Closing) and ((Ach_Aer is Rectangle) and (Alq_Aer is Rectangle)) and (Hollowness is not FoldLine) and (Hollowness is not Spiral) then Sharp is Rectangle");
@@ -180,9 +180,9 @@ namespace LRSS
                 // Delete is suppressed when Pch2_Ach4PI reads as a circle. ruleCHelic in turn
                 // excludes Tl_Pch Delete, so those two classes push against each other.
                 var ruleDel1 = system.ParseRule("if (Her_Wer is not Line) and (Tl_Pch is Delete) and (Pch2_Ach4PI is not Circles) then Sharp is Delete");
-                // Angle uses the same triangle test as ruleAng1 but requires an unclosed stroke
+                // Angle uses the same triangle test as ruleTriangle1 but requires an unclosed stroke
                 // (Tl_Pch is Unclose). An open triangular stroke therefore goes here instead.
-                var ruleAny1 = system.ParseRule("if (Her_Wer is not Line) and (Tl_Pch is Unclose) and (IsEndArrow is not EndArrow) and ((Alt_Ach is Triangle) or (Alt_Alq is Triangle)) and (Hollowness is not FoldLine) and (Hollowness is not Spiral) then Sharp is Angle");
+                var ruleAngle1 = system.ParseRule("if (Her_Wer is not Line) and (Tl_Pch is Unclose) and (IsEndArrow is not EndArrow) and ((Alt_Ach is Triangle) or (Alt_Alq is Triangle)) and (Hollowness is not FoldLine) and (Hollowness is not Spiral) then Sharp is Angle");
                 // Keep this rule paired with ruleLine1. Changing Her_Wer in one without the other
                 // lets a straight stroke fire neither rule or both.
                 var ruleArranLi1 = system.ParseRule("if (Her_Wer is Line) and (IsEndArrow is EndArrow) then Sharp is LineArrow");
@@ -195,11 +195,11 @@ namespace LRSS
                 // and the shape of the Sharp terms do.
                 system.Rules.Add(ruleLine1);
                 system.Rules.Add(ruleArranLi1);
-                system.Rules.Add(ruleAny1);
+                system.Rules.Add(ruleAngle1);
 
                 system.Rules.Add(ruleCircles1);
                 system.Rules.Add(ruleCHelic);
-                system.Rules.Add(ruleAng1);
+                system.Rules.Add(ruleTriangle1);
                 system.Rules.Add(ruleRect1);
                 system.Rules.Add(ruleDel1);
                 system.Rules.Add(rulePen1);
