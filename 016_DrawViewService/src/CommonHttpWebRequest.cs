@@ -110,14 +110,14 @@ namespace DrawViewService
                     // The reply must be a JSON object with isSucceed, Message, StatusCode and
                     // data; a missing key or a non-object reply throws and is reported below as a
                     // failed result.
-                    JObject temp = (JObject)JsonConvert.DeserializeObject(retString);
+                    JObject json = (JObject)JsonConvert.DeserializeObject(retString);
 
                     JsonData res = new JsonData()
                     {
-                        IsSucceed = (bool)temp["isSucceed"],
-                        Message = temp["Message"].ToString(),
-                        StatusCode = temp["StatusCode"].ToString(),
-                        data = temp["data"].ToString()
+                        IsSucceed = (bool)json["isSucceed"],
+                        Message = json["Message"].ToString(),
+                        StatusCode = json["StatusCode"].ToString(),
+                        data = json["data"].ToString()
                     };
                     return res;
                 }
