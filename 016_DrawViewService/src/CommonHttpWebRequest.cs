@@ -112,26 +112,23 @@ namespace DrawViewService
                     // failed result.
                     JObject json = (JObject)JsonConvert.DeserializeObject(retString);
 
-                    JsonData res = new JsonData()
+                    return new JsonData()
                     {
                         IsSucceed = (bool)json["isSucceed"],
                         Message = json["Message"].ToString(),
                         StatusCode = json["StatusCode"].ToString(),
                         data = json["data"].ToString()
                     };
-                    return res;
                 }
                 catch (Exception ex)
                 {
                     // Network, HTTP-status and parse errors all land here, returning IsSucceed
                     // false with the exception text and null StatusCode and data.
-                    JsonData res = new JsonData()
+                    return new JsonData()
                     {
                         IsSucceed = false,
                         Message = ex.Message
                     };
-
-                    return res;
                 }
             }
             catch (Exception)
