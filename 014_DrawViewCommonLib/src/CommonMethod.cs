@@ -593,14 +593,14 @@ namespace DrawView_CommonLib
             }
             try
             {
-                JpegBitmapEncoder pngBitmapEncoder = new JpegBitmapEncoder();
-                pngBitmapEncoder.Frames.Add(BitmapFrame.Create(source));
+                JpegBitmapEncoder jpegBitmapEncoder = new JpegBitmapEncoder();
+                jpegBitmapEncoder.Frames.Add(BitmapFrame.Create(source));
                 using (Stream stream = new FileStream(filePath, FileMode.Create))
                 {
-                    pngBitmapEncoder.Save(stream);
+                    jpegBitmapEncoder.Save(stream);
                     stream.Dispose();
                 }
-                pngBitmapEncoder = null;
+                jpegBitmapEncoder = null;
                 GC.Collect();
             }
             catch (Exception ex)
@@ -617,14 +617,14 @@ namespace DrawView_CommonLib
             }
             try
             {
-                JpegBitmapEncoder pngBitmapEncoder = new JpegBitmapEncoder();
-                pngBitmapEncoder.Frames.Add(BitmapFrame.Create(source));
+                JpegBitmapEncoder jpegBitmapEncoder = new JpegBitmapEncoder();
+                jpegBitmapEncoder.Frames.Add(BitmapFrame.Create(source));
                 using (Stream stream = new FileStream(filePath, FileMode.Create))
                 {
-                    pngBitmapEncoder.Save(stream);
+                    jpegBitmapEncoder.Save(stream);
                     stream.Dispose();
                 }
-                pngBitmapEncoder = null;
+                jpegBitmapEncoder = null;
                 GC.Collect();
             }
             catch (Exception ex)
