@@ -43,7 +43,7 @@ namespace DrawView_CommonLib
 
         private static object SoftKeyboard = AppDomain.CurrentDomain.BaseDirectory + @"Tools\BraledexTouchKeyboard.exe";
         private static object SoftCalibration = AppDomain.CurrentDomain.BaseDirectory + @"Tools\TpCalibration.exe";
-        private static string tempDir = string.Empty;
+        private static string tempImagePath = string.Empty;
         private static DispatcherTimer timer = null;
         private static Process pr = null;
         private static System.Configuration.Configuration config;
@@ -492,10 +492,10 @@ namespace DrawView_CommonLib
                 {
                     return null;
                 }
-                tempDir = CommonVariable.s_TempFilePath + @"\NetTemp.jpg";
+                tempImagePath = CommonVariable.s_TempFilePath + @"\NetTemp.jpg";
                 using (WebResponse response = WebRequest.Create(filePath).GetResponse())
                 using (Stream stream = response.GetResponseStream())
-                using (FileStream fileStream = new FileStream(tempDir, FileMode.Create, FileAccess.Write))
+                using (FileStream fileStream = new FileStream(tempImagePath, FileMode.Create, FileAccess.Write))
                 {
                     byte[] buffer = new byte[512];
                     int c = 0;
@@ -505,7 +505,7 @@ namespace DrawView_CommonLib
                     }
                 }
 
-                BitmapImage bitmapImage = GetBitmapImageByPath(tempDir);
+                BitmapImage bitmapImage = GetBitmapImageByPath(tempImagePath);
                 return bitmapImage;
             }
             catch (Exception)
