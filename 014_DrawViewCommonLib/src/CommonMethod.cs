@@ -505,8 +505,7 @@ namespace DrawView_CommonLib
                     }
                 }
 
-                BitmapImage bitmapImage = GetBitmapImageByPath(tempImagePath);
-                return bitmapImage;
+                return GetBitmapImageByPath(tempImagePath);
             }
             catch (Exception)
             {

@@ -33,9 +33,7 @@ namespace DrawView_CommonLib
             // Measures the string as one line, left to right, in the current UI culture; the brush
             // has no effect on the size. A null string throws here.
             FormattedText formattedText = new FormattedText(str, CultureInfo.CurrentUICulture, FlowDirection.LeftToRight, new Typeface(fontFamily, fontStyle, fontWeight, fontStretch), FontSize, Brushes.Black);
-            Size displaySize = new Size(formattedText.Width, formattedText.Height);
-            // Only the width is returned; the height is computed but unused.
-            return displaySize.Width;
+            return formattedText.Width;
         }
     }
 }
