@@ -153,7 +153,7 @@ namespace ShapMethod
             double minval = 100000;
             foreach (double t in p)
             {
-                double d = (double)t;
+                double d = t;
                 if (d > maxval)
                 {
                     maxval = d;
