@@ -466,23 +466,23 @@ namespace ShapMethod
             //计算最终的夹角矩阵，主要是面积的值可以进行近似
             start = points[index];
             end = index + 1 == points.Length ? points[0] : points[index + 1];
-            Vector2F temp = end - start;
-            double tempLength = temp.GetLength();
-            double c0 = temp.X / tempLength;
+            Vector2F edge = end - start;
+            double edgeLength = edge.GetLength();
+            double c0 = edge.X / edgeLength;
             // Same edge as the chosen loop pass, but with the off-diagonal signs swapped. This is
             // the transpose of that matrix, which turns the box corners back to the original
             // frame.
-            double c1 = -temp.Y / tempLength;
-            double c2 = temp.Y / tempLength;
-            double c3 = temp.X / tempLength;
+            double c1 = -edge.Y / edgeLength;
+            double c2 = edge.Y / edgeLength;
+            double c3 = edge.X / edgeLength;
             Matrix2F mat = new Matrix2F((float)c0, (float)c1, (float)c2, (float)c3);
-            Vector2F[] VTemp = new Vector2F[4];
+            Vector2F[] boxCorners = new Vector2F[4];
             vertex = new Vector2F[4];
             // Order (right,min), (right,max), (left,max), (left,min) visits the corners in turn
             // around the rectangle, not across a diagonal.
-            VTemp[0] = fourth; VTemp[1] = third;
-            VTemp[2] = first; VTemp[3] = second0;
-            Rotation(VTemp, points[index], mat, ref vertex);
+            boxCorners[0] = fourth; boxCorners[1] = third;
+            boxCorners[2] = first; boxCorners[3] = second0;
+            Rotation(boxCorners, points[index], mat, ref vertex);
             return area;
         }
         /// <summary>
