@@ -720,13 +720,13 @@ namespace ShapMethod
         /// 计算凸包中最大内接五边形的顶点
         /// </summary>
         /// <param name="chpts"></param>
-        /// <param name="lqPoints"></param>
+        /// <param name="pentagonPoints"></param>
         /// <returns></returns>
-        public static double AlFAgeConvexHull(Vector2F[] chpts, ref Vector2F[] lqPoints)
+        public static double AlFAgeConvexHull(Vector2F[] chpts, ref Vector2F[] pentagonPoints)
         {
-            lqPoints = new Vector2F[5];
-            lqPoints.Initialize();
-            return AlFAgeConvexHull(chpts, ref lqPoints[0], ref lqPoints[1], ref lqPoints[2], ref lqPoints[3], ref lqPoints[4]);
+            pentagonPoints = new Vector2F[5];
+            pentagonPoints.Initialize();
+            return AlFAgeConvexHull(chpts, ref pentagonPoints[0], ref pentagonPoints[1], ref pentagonPoints[2], ref pentagonPoints[3], ref pentagonPoints[4]);
         }
 
         /// <summary>
