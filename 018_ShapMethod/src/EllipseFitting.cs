@@ -381,14 +381,14 @@ namespace ShapMethod
             // dest is the arc point nearest ptEnd that is farther than 10 and nearer than
             // widthaxi. If there is none, it stays 0.
             int dest = 0;   //距离初始点最近的索引位置，
-            double temp = widthaxi;   //作为长短轴的比较，循环一次即取代。
+            double nearestDistance = widthaxi;   //作为长短轴的比较，循环一次即取代。
 
             for (int k = 0; k < ptsOnArc.Length; k++)  //求得椭圆上距离悬垂点最近的点
             {
-                double tempDis = DistanceMethods.Distance(new Vector2F(ptEnd.X, ptEnd.Y), ptsOnArc[k]);
-                if (tempDis < temp && tempDis > 10 )
+                double distance = DistanceMethods.Distance(new Vector2F(ptEnd.X, ptEnd.Y), ptsOnArc[k]);
+                if (distance < nearestDistance && distance > 10 )
                 {
-                    temp = tempDis;
+                    nearestDistance = distance;
                     dest = k;
                 }
             }
