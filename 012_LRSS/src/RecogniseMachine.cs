@@ -10,7 +10,7 @@ namespace LRSS
   /// </summary>
   public class RecogniseMachine
   {
-    private static FuzzyLogicSystemFactory SRFLS = new FuzzyLogicSystemFactory();
+    private static FuzzyLogicSystemFactory systemFactory = new FuzzyLogicSystemFactory();
 
     private static AI.Fuzzy.Library.MamdaniFuzzySystem _srfls = null;
 
@@ -20,7 +20,7 @@ namespace LRSS
       // locked, so two threads calling at once could each build one.
       if (_srfls == null)
       {
-        _srfls = SRFLS.CreateSystem();
+        _srfls = systemFactory.CreateSystem();
       }
 
       FuzzyVariable Her_Wer = _srfls.InputByName("Her_Wer");
