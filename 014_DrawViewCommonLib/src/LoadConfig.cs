@@ -97,8 +97,7 @@ namespace DrawView_CommonLib
                         // then drops this entry and every later one, and the languages already
                         // added stay in the list. Parsing uses the current culture, so "12.5"
                         // reads differently where the comma is the decimal mark.
-                        LanguageData data = new LanguageData(id, content, href, double.Parse(size));
-                        allLanguages.Add(data);
+                        allLanguages.Add(new LanguageData(id, content, href, double.Parse(size)));
                     }
                 }
             }
