@@ -177,10 +177,8 @@ namespace WpfNoteBook
                             BoxBezierInfo.g_x0, BoxBezierInfo.g_y0,
                             (float)1.0, (float)1.0
                             );
-                    // DrawBezierInfo is a class, so t is BoxBezierInfo itself and this moves
-                    // the stroke on to its next stage.
-                    DrawBezierInfo t = BoxBezierInfo;
-                    t.DrawIndex++;
+                    // Moves the stroke on to its next stage.
+                    BoxBezierInfo.DrawIndex++;
                     Box.Invalidate();
                 }
                 else if (BoxBezierInfo.DrawIndex == 1)
@@ -211,8 +209,7 @@ namespace WpfNoteBook
                     // to either side of the centre line.
                     BoxBezierInfo.g_n_x0 = BoxBezierInfo.g_vy01;
                     BoxBezierInfo.g_n_y0 = -BoxBezierInfo.g_vx01;
-                    DrawBezierInfo t = BoxBezierInfo;
-                    t.DrawIndex++;
+                    BoxBezierInfo.DrawIndex++;
                     Box.Invalidate();
                 }
                 else
@@ -313,8 +310,7 @@ namespace WpfNoteBook
                     BoxBezierInfo.g_vy01 = -BoxBezierInfo.g_vy21;
                     BoxBezierInfo.g_n_x0 = BoxBezierInfo.g_n_x2;
                     BoxBezierInfo.g_n_y0 = BoxBezierInfo.g_n_y2;
-                    DrawBezierInfo t = BoxBezierInfo;
-                    t.DrawIndex++;
+                    BoxBezierInfo.DrawIndex++;
                     Box.Invalidate();
                 }
             }

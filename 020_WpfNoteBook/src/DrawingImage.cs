@@ -78,10 +78,8 @@ namespace WpfNoteBook
                         ImageBezierInfo.g_x0, ImageBezierInfo.g_y0,
                         (float)1.0, (float)1.0
                         );
-                // DrawBezierInfo is a class, so t is ImageBezierInfo itself and this moves the
-                // stroke on to its next stage.
-                DrawBezierInfo t = ImageBezierInfo;
-                t.DrawIndex++;
+                // Moves the stroke on to its next stage.
+                ImageBezierInfo.DrawIndex++;
             }
             else if (ImageBezierInfo.DrawIndex == 1)
             {
@@ -107,8 +105,7 @@ namespace WpfNoteBook
                 }
                 ImageBezierInfo.g_n_x0 = ImageBezierInfo.g_vy01;
                 ImageBezierInfo.g_n_y0 = -ImageBezierInfo.g_vx01;
-                DrawBezierInfo t = ImageBezierInfo;
-                t.DrawIndex++;
+                ImageBezierInfo.DrawIndex++;
             }
             else
             {
@@ -196,8 +193,7 @@ namespace WpfNoteBook
                 ImageBezierInfo.g_vy01 = -ImageBezierInfo.g_vy21;
                 ImageBezierInfo.g_n_x0 = ImageBezierInfo.g_n_x2;
                 ImageBezierInfo.g_n_y0 = ImageBezierInfo.g_n_y2;
-                DrawBezierInfo t = ImageBezierInfo;
-                t.DrawIndex++;
+                ImageBezierInfo.DrawIndex++;
             }
         }
 
