@@ -102,9 +102,8 @@ namespace WpfNoteBook
         {
             if (Box.InvokeRequired)
             {
-                DrawImage DImage = new DrawImage(UPdataImage);
                 // Invoke blocks until the UI thread has run this method.
-                Box.Invoke(DImage);
+                Box.Invoke(new DrawImage(UPdataImage));
             }
             else
             {
@@ -133,10 +132,9 @@ namespace WpfNoteBook
         {
             if (Box.InvokeRequired)
             {
-                DrawSafeSet Dset = new DrawSafeSet(DrawSubStroke);
                 // On the marshalled call, BoxBezierInfo is boxed into the array. Changes made on
                 // the UI thread stay in that array and are not copied back to the caller's ref.
-                Box.Invoke(Dset, new object[] {
+                Box.Invoke(new DrawSafeSet(DrawSubStroke), new object[] {
 						Box,BoxBezierInfo,Px,Py,Width,
 			            PColor,LForce,State
 					});
