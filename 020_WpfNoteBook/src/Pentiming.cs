@@ -99,11 +99,11 @@ namespace WpfNoteBook
         public long DrawIndex = 0;
         public DrawBezierInfo BoxBezierInfo = new DrawBezierInfo();
         public DrawBezierInfo ImageBezierInfo = new DrawBezierInfo();
-        MainWindow from = null;
-        public Pentiming(PictureBox Box,MainWindow from)
+        MainWindow form = null;
+        public Pentiming(PictureBox Box,MainWindow form)
         {
-            this.from = from;
-            Drawing = new DrawingBox(Box, from);
+            this.form = form;
+            Drawing = new DrawingBox(Box, form);
         }
         public void SetPenWidth(int Raio)
         {
@@ -120,7 +120,7 @@ namespace WpfNoteBook
              PenData pendate = new PenData(PenWidth,PenColor,dot);
              // Every dot is stored in the timed drawer's list, whichever drawer got it, so that
              // list holds the whole sequence.
-             from.timed.DotData.Add(pendate);
+             form.timed.DotData.Add(pendate);
              // In mode 2 dots are only stored and drawn together later, not drawn as they arrive.
              if (DrawingBox.DrawType == 2) //离线数据,所有离线数据解析一起出来
                  return;
