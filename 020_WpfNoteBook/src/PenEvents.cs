@@ -32,10 +32,10 @@ namespace WpfNoteBook
         /// The section, owner, note and page of the last dot seen, so a new position is logged once
         /// when any of them changes.
         /// </summary>
-        int S = 0;
-        int O = 0;
-        int B = 0;
-        int P = 0;
+        int lastSectionId = 0;
+        int lastOwnerId = 0;
+        int lastNoteId = 0;
+        int lastPageId = 0;
 
         MainWindow form = null;
 
@@ -284,13 +284,13 @@ namespace WpfNoteBook
 
         public void onReceiveDot(Dot dot, int count)
         {
-            if (S != dot.sectionId || O != dot.ownerId || B != dot.noteId || P != dot.pageId)
+            if (lastSectionId != dot.sectionId || lastOwnerId != dot.ownerId || lastNoteId != dot.noteId || lastPageId != dot.pageId)
             {
-                S = dot.sectionId;
-                O = dot.ownerId;
-                B = dot.noteId;
-                P = dot.pageId;
-                form.AddLog("Dot_S:" + S + ", Dot_O:" + O + ", Dot_B:" + B + ", Dot_P:" + P );
+                lastSectionId = dot.sectionId;
+                lastOwnerId = dot.ownerId;
+                lastNoteId = dot.noteId;
+                lastPageId = dot.pageId;
+                form.AddLog("Dot_S:" + lastSectionId + ", Dot_O:" + lastOwnerId + ", Dot_B:" + lastNoteId + ", Dot_P:" + lastPageId );
             }
                 
             // Type 2 is kept once set; otherwise live dots switch the drawer to live mode 1.
@@ -311,13 +311,13 @@ namespace WpfNoteBook
                 Manager.StopDownloadOfflineData();
                 return;
             }
-            if (S != dot.sectionId || O != dot.ownerId || B != dot.noteId || P != dot.pageId)
+            if (lastSectionId != dot.sectionId || lastOwnerId != dot.ownerId || lastNoteId != dot.noteId || lastPageId != dot.pageId)
             {
-                S = dot.sectionId;
-                O = dot.ownerId;
-                B = dot.noteId;
-                P = dot.pageId;
-                form.AddLog("Dot_S:" + S + ", Dot_O:" + O + ", Dot_B:" + B + ", Dot_P:" + P);
+                lastSectionId = dot.sectionId;
+                lastOwnerId = dot.ownerId;
+                lastNoteId = dot.noteId;
+                lastPageId = dot.pageId;
+                form.AddLog("Dot_S:" + lastSectionId + ", Dot_O:" + lastOwnerId + ", Dot_B:" + lastNoteId + ", Dot_P:" + lastPageId);
             }
             // As for live dots, type 2 is kept; otherwise offline dots switch to mode 3.
             if (DrawingBox.DrawType != 2)
