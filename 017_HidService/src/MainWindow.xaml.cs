@@ -1132,10 +1132,10 @@ namespace HidService
         {
             // Nothing is sent if no window has this title. SendMessage blocks until the target
             // window has processed the message.
-            int windowtao = CommunicationHelper.FindWindow(null, wndTitle);
-            if (windowtao != 0)
+            int windowHandle = CommunicationHelper.FindWindow(null, wndTitle);
+            if (windowHandle != 0)
             {
-                CommunicationHelper.SendMessage(new IntPtr(windowtao), Convert.ToUInt32(msgType), new IntPtr(message1), new IntPtr(message2));
+                CommunicationHelper.SendMessage(new IntPtr(windowHandle), Convert.ToUInt32(msgType), new IntPtr(message1), new IntPtr(message2));
             }
         }
 
