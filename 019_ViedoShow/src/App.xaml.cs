@@ -18,9 +18,9 @@ namespace ViedoShow
         /// </summary>
         protected override void OnStartup(StartupEventArgs e)
         {
-            string str = string.Empty;
+            string languageId = string.Empty;
             if (e.Args.Length != 0)
-                str = e.Args[0];
+                languageId = e.Args[0];
 
             // If another copy is running, its window is maximized and this process ends at once,
             // before Start runs.
@@ -31,7 +31,7 @@ namespace ViedoShow
                 Environment.Exit(0);
             }
 
-            ViedoShowStart.GetInstance().Start(str);
+            ViedoShowStart.GetInstance().Start(languageId);
 
             this.Deactivated += new EventHandler(App_Deactivated);
             // UI-thread exceptions are shown and marked handled, so the app keeps running.
