@@ -24,10 +24,10 @@ namespace ViedoShow
 
             // If another copy is running, its window is maximized and this process ends at once,
             // before Start runs.
-            System.Diagnostics.Process curProcess = GetExistProcess();
-            if (curProcess != null)
+            System.Diagnostics.Process existProcess = GetExistProcess();
+            if (existProcess != null)
             {
-                ShowWindow(curProcess.MainWindowHandle, SW_SHOWMAXIMIZED);
+                ShowWindow(existProcess.MainWindowHandle, SW_SHOWMAXIMIZED);
                 Environment.Exit(0);
             }
 
@@ -88,15 +88,15 @@ namespace ViedoShow
         /// <returns>已启动的实例，没有则返回null</returns>  
         private static System.Diagnostics.Process GetExistProcess()
         {
-            var currentPID = System.Diagnostics.Process.GetCurrentProcess();   //获取当前进程  
+            var currentProcess = System.Diagnostics.Process.GetCurrentProcess();   //获取当前进程  
             // Only the text before the first '.' is compared, so a process named "X.y" matches
             // "X".
-            var processes = System.Diagnostics.Process.GetProcessesByName(currentPID.ProcessName.Split('.').First());//获取已启动的进程  
+            var processes = System.Diagnostics.Process.GetProcessesByName(currentProcess.ProcessName.Split('.').First());//获取已启动的进程  
             foreach (var item in processes)
             {
                 // The first process other than this one is returned. If there is none, the result
                 // is null.
-                if (item.Id != currentPID.Id)//不是自己，则返回  
+                if (item.Id != currentProcess.Id)//不是自己，则返回  
                 {
                     return item;
                 }
