@@ -167,28 +167,28 @@ namespace ViedoShow
 
                 // Stays true when the popups should close after the command runs. The menu and
                 // editing-mode commands clear it so their popups stay open while the user picks.
-                bool flag = true;//标记是否为无效事件
+                bool closePopups = true;//标记是否为无效事件
          
                 switch (command)
                 {
                     #region 菜单项
                     case EnumMenuCommand.MenuCommand://不关闭菜单
                         {
-                            flag = false;
+                            closePopups = false;
                             break;
                         }
                     case EnumMenuCommand.SelectCommand:
                         {
                             PageManager.GetInstance().ChangedEditMode(System.Windows.Controls.InkCanvasEditingMode.None);
                             PageManager.GetInstance().curPageMode = EnumPageMode.Page_Select;
-                            flag = false;
+                            closePopups = false;
                             break;
                         }
                     case EnumMenuCommand.PenCommand:
                         {
                             PageManager.GetInstance().ChangedEditMode(System.Windows.Controls.InkCanvasEditingMode.Ink);
                             PageManager.GetInstance().curPageMode = EnumPageMode.Page_Pen;
-                            flag = false;
+                            closePopups = false;
                             break;
                         }
                     case EnumMenuCommand.EraserCommand:
@@ -196,7 +196,7 @@ namespace ViedoShow
                         {
                             PageManager.GetInstance().ChangedEditMode(System.Windows.Controls.InkCanvasEditingMode.EraseByPoint);
                             PageManager.GetInstance().curPageMode = EnumPageMode.Page_Eraser;
-                            flag = false;
+                            closePopups = false;
                             break;
                         }
                     case EnumMenuCommand.ClaerEraserCommand:
@@ -348,7 +348,7 @@ namespace ViedoShow
                 }
 
                 #region 点击空白处关闭所有打开的弹出窗口（popupMenu,popupfileMenu,popupPen,popupEraser）
-                if (flag)
+                if (closePopups)
                     CloseOpenedPopup();
                 #endregion
             }
