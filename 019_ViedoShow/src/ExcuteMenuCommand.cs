@@ -298,14 +298,14 @@ namespace ViedoShow
                     case EnumMenuCommand.InsertCommand:
                         {
                             //打开选择图片窗口
-                            string[] Strs = OpenImgDialog();
+                            string[] imagePaths = OpenImgDialog();
                             // Null means the dialog was cancelled. Each chosen file becomes one
                             // new page, in the dialog's order.
-                            if (Strs != null)
+                            if (imagePaths != null)
                             {
-                                foreach (var Str in Strs)
+                                foreach (var imagePath in imagePaths)
                                 {
-                                    PageManager.GetInstance().AddPageNoRefresh(GetBitmapImageByPath(Str));
+                                    PageManager.GetInstance().AddPageNoRefresh(GetBitmapImageByPath(imagePath));
                                 }
                             }
                             break;
