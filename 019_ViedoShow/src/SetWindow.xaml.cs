@@ -41,13 +41,13 @@ namespace ViedoShow
             #endregion
 
             #region
-            ComboBoxItem cbi1 = new ComboBoxItem();
-            cbi1.Content = "Chinese";
-            cbLanguage.Items.Add(cbi1);
+            ComboBoxItem chineseItem = new ComboBoxItem();
+            chineseItem.Content = "Chinese";
+            cbLanguage.Items.Add(chineseItem);
 
-                    ComboBoxItem cbi2 = new ComboBoxItem();
-                    cbi2.Content = "English";
-                    cbLanguage.Items.Add(cbi2);
+                    ComboBoxItem englishItem = new ComboBoxItem();
+                    englishItem.Content = "English";
+                    cbLanguage.Items.Add(englishItem);
 
             if (ViedoShowStart.GetInstance().LanguageStr == "Chinese")
             {
