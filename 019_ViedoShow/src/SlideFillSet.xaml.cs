@@ -199,14 +199,14 @@ namespace ViedoShow
                 pathLeft.Fill = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#999999"));
                 pathRight.Fill = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#000000"));
             }
-            System.Windows.Media.Animation.DoubleAnimation animation = new System.Windows.Media.Animation.DoubleAnimation(1,0, new Duration(TimeSpan.FromSeconds(1)));
-            gridFill.Children[0].BeginAnimation(UIElement.OpacityProperty, animation);
+            System.Windows.Media.Animation.DoubleAnimation fadeOut = new System.Windows.Media.Animation.DoubleAnimation(1,0, new Duration(TimeSpan.FromSeconds(1)));
+            gridFill.Children[0].BeginAnimation(UIElement.OpacityProperty, fadeOut);
 
             gridFill.Children.Clear();
             gridFill.Children.Add(m_listFillSet[m_curPageIndex]);
             // The incoming page fades from transparent to opaque over one second.
-            System.Windows.Media.Animation.DoubleAnimation animation1 = new System.Windows.Media.Animation.DoubleAnimation(0,1, new Duration(TimeSpan.FromSeconds(1)));
-            gridFill.Children[0].BeginAnimation(UIElement.OpacityProperty, animation1);
+            System.Windows.Media.Animation.DoubleAnimation fadeIn = new System.Windows.Media.Animation.DoubleAnimation(0,1, new Duration(TimeSpan.FromSeconds(1)));
+            gridFill.Children[0].BeginAnimation(UIElement.OpacityProperty, fadeIn);
 
         }
 
@@ -226,13 +226,13 @@ namespace ViedoShow
                 pathLeft.Fill = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#000000"));
                 pathRight.Fill = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#999999"));
             }
-            System.Windows.Media.Animation.DoubleAnimation animation = new System.Windows.Media.Animation.DoubleAnimation(1, 0, new Duration(TimeSpan.FromSeconds(1)));
-            gridFill.Children[0].BeginAnimation(UIElement.OpacityProperty, animation);
+            System.Windows.Media.Animation.DoubleAnimation fadeOut = new System.Windows.Media.Animation.DoubleAnimation(1, 0, new Duration(TimeSpan.FromSeconds(1)));
+            gridFill.Children[0].BeginAnimation(UIElement.OpacityProperty, fadeOut);
 
             gridFill.Children.Clear();
             gridFill.Children.Add(m_listFillSet[m_curPageIndex]);
-            System.Windows.Media.Animation.DoubleAnimation animation1 = new System.Windows.Media.Animation.DoubleAnimation(0, 1, new Duration(TimeSpan.FromSeconds(1)));
-            gridFill.Children[0].BeginAnimation(UIElement.OpacityProperty, animation1);
+            System.Windows.Media.Animation.DoubleAnimation fadeIn = new System.Windows.Media.Animation.DoubleAnimation(0, 1, new Duration(TimeSpan.FromSeconds(1)));
+            gridFill.Children[0].BeginAnimation(UIElement.OpacityProperty, fadeIn);
         }
     }
 }
