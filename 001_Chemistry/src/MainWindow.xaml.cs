@@ -35,8 +35,7 @@ namespace Chemistry
                 // lookup.
                 Application.Current.Resources.MergedDictionaries.Remove(resourceDictionary);
                 Application.Current.Resources.MergedDictionaries.Add(resourceDictionary);
-                CPeriodicTable c = new CPeriodicTable();
-                gridname.Children.Add(c);
+                gridname.Children.Add(new CPeriodicTable());
             }
             catch (Exception e)
             {
