@@ -168,17 +168,17 @@ namespace Chemistry.Class
             List<Abstract> list = Abstract.GetTags(sPath);
             foreach (Abstract tag in list)
             {
-                AbstractConctrol test = new AbstractConctrol();
-                test.textstring = tag.String;
+                AbstractConctrol legendEntry = new AbstractConctrol();
+                legendEntry.textstring = tag.String;
                 // An unparsable colour string or a non-numeric Row/Column in the XML throws,
                 // stopping the whole table build.
-                test.Rtcolor = (Color)ColorConverter.ConvertFromString(tag.color);
-                test.Rectwidth = 8;
-                test.RectHeight = 8;
-                Grid.SetRow(test.Wrappl, int.Parse(tag.Row));
-                Grid.SetColumn(test.Wrappl, int.Parse(tag.Column));
-                test.addcontrl();
-                abstactGrid.Children.Add(test.Wrappl);
+                legendEntry.Rtcolor = (Color)ColorConverter.ConvertFromString(tag.color);
+                legendEntry.Rectwidth = 8;
+                legendEntry.RectHeight = 8;
+                Grid.SetRow(legendEntry.Wrappl, int.Parse(tag.Row));
+                Grid.SetColumn(legendEntry.Wrappl, int.Parse(tag.Column));
+                legendEntry.addcontrl();
+                abstactGrid.Children.Add(legendEntry.Wrappl);
             }
 
 
@@ -229,21 +229,21 @@ namespace Chemistry.Class
             Grid.SetColumnSpan(abstactGrid, 3);
             abstactGrid.Margin = new Thickness(10, 10, 0, 0);
             _EpTableGrid.Children.Add(abstactGrid);
-            TextBlock tt = new TextBlock();
-            tt.Text = "(Mendeleev's) Periodic Table of Chemical Elements Via Tikz";
-            tt.TextAlignment = TextAlignment.Center;
-            tt.VerticalAlignment = VerticalAlignment.Center;
-            tt.FontSize = 22;
-            tt.FontWeight = FontWeights.Black;
-            Grid.SetColumn(tt, 4);
-            Grid.SetRow(tt, 1);
-            Grid.SetColumnSpan(tt, 9);
-            _EpTableGrid.Children.Add(tt);
+            TextBlock title = new TextBlock();
+            title.Text = "(Mendeleev's) Periodic Table of Chemical Elements Via Tikz";
+            title.TextAlignment = TextAlignment.Center;
+            title.VerticalAlignment = VerticalAlignment.Center;
+            title.FontSize = 22;
+            title.FontWeight = FontWeights.Black;
+            Grid.SetColumn(title, 4);
+            Grid.SetRow(title, 1);
+            Grid.SetColumnSpan(title, 9);
+            _EpTableGrid.Children.Add(title);
             string sPath = AppDomain.CurrentDomain.BaseDirectory + "XMLFile1.xml";
             List<Element> nodelist = Element.GetNodes(sPath);
             #region tag Xml
             sPath = AppDomain.CurrentDomain.BaseDirectory  + "Tag.xml";
-            List<Tag> lt = Tag.GetTags(sPath);
+            List<Tag> tags = Tag.GetTags(sPath);
             #endregion //tag XML
             #endregion
             #region 对解析的XML控件实例化
@@ -272,7 +272,7 @@ namespace Chemistry.Class
             }
             #endregion
             #region Tag空间的实例化
-            foreach (Tag nTag in lt)
+            foreach (Tag nTag in tags)
             {
                 TextBlock tb = new TextBlock();
                 tb.Text = nTag.Value;
