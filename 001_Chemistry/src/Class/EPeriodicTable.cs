@@ -41,9 +41,9 @@ namespace Chemistry.Class
             #region  //画入表格
 
             //行 第一行是标题栏，第一列是行标题
-            RowDefinition rd1 = new RowDefinition();
-            rd1.Height = new GridLength(firstRowHeight);
-            _EpTableGrid.RowDefinitions.Add(rd1);
+            RowDefinition labelRow = new RowDefinition();
+            labelRow.Height = new GridLength(firstRowHeight);
+            _EpTableGrid.RowDefinitions.Add(labelRow);
             _EpTableGrid.RowDefinitions.Add(new RowDefinition());
             _EpTableGrid.RowDefinitions.Add(new RowDefinition());
             _EpTableGrid.RowDefinitions.Add(new RowDefinition());
@@ -51,19 +51,19 @@ namespace Chemistry.Class
             _EpTableGrid.RowDefinitions.Add(new RowDefinition());
             _EpTableGrid.RowDefinitions.Add(new RowDefinition());
             _EpTableGrid.RowDefinitions.Add(new RowDefinition());
-            RowDefinition rd10 = new RowDefinition();
-            rd10.Height = new GridLength(firstRowHeight);
-            _EpTableGrid.RowDefinitions.Add(rd10);
+            RowDefinition firstGapRow = new RowDefinition();
+            firstGapRow.Height = new GridLength(firstRowHeight);
+            _EpTableGrid.RowDefinitions.Add(firstGapRow);
             _EpTableGrid.RowDefinitions.Add(new RowDefinition());
-            RowDefinition rd11 = new RowDefinition();
-            rd11.Height = new GridLength(firstRowHeight);
-            _EpTableGrid.RowDefinitions.Add(rd11);
+            RowDefinition secondGapRow = new RowDefinition();
+            secondGapRow.Height = new GridLength(firstRowHeight);
+            _EpTableGrid.RowDefinitions.Add(secondGapRow);
             _EpTableGrid.RowDefinitions.Add(new RowDefinition());
 
             //列
-            ColumnDefinition cd0 = new ColumnDefinition();
-            cd0.Width = new GridLength(firstColumnWith);
-            _EpTableGrid.ColumnDefinitions.Add(cd0);
+            ColumnDefinition labelColumn = new ColumnDefinition();
+            labelColumn.Width = new GridLength(firstColumnWith);
+            _EpTableGrid.ColumnDefinitions.Add(labelColumn);
             _EpTableGrid.ColumnDefinitions.Add(new ColumnDefinition());
             _EpTableGrid.ColumnDefinitions.Add(new ColumnDefinition());
             _EpTableGrid.ColumnDefinitions.Add(new ColumnDefinition());
@@ -159,11 +159,11 @@ namespace Chemistry.Class
             abstactGrid.RowDefinitions.Add(new RowDefinition());
             abstactGrid.RowDefinitions.Add(new RowDefinition());
             abstactGrid.RowDefinitions.Add(new RowDefinition());
-            RowDefinition rd10 = new RowDefinition();
+            RowDefinition sampleRow = new RowDefinition();
             // Rows 0-7 hold the legend entries, and row 8 is sized one tile high for the two
             // sample tiles.
-            rd10.Height = new GridLength(height);
-            abstactGrid.RowDefinitions.Add(rd10);
+            sampleRow.Height = new GridLength(height);
+            abstactGrid.RowDefinitions.Add(sampleRow);
             string sPath = AppDomain.CurrentDomain.BaseDirectory + "Abstract.xml";
             List<Abstract> list = Abstract.GetTags(sPath);
             foreach (Abstract tag in list)
