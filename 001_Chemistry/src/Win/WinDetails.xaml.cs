@@ -14,19 +14,19 @@ namespace Chemistry.Win
     public partial class WinDetails : Window
     {
         private WinPageTransition win;
-        private double x1 = SystemParameters.PrimaryScreenWidth;
-        private double y1 = SystemParameters.PrimaryScreenHeight;
+        private double screenWidth = SystemParameters.PrimaryScreenWidth;
+        private double screenHeight = SystemParameters.PrimaryScreenHeight;
         public WinDetails(int type, string element, string other, string Img, int index = 0)
         {
             InitializeComponent();
             // Screens up to 1366 wide put the window 5 from the top, wider ones centre it
             // vertically. It is always centred horizontally, e.g. Width 1000 on a 1920 screen
             // gives Left 460.
-            if (x1 <= 1366)
+            if (screenWidth <= 1366)
                 Top = 5;
             else
-                Top = (y1 - this.Height) / 2;
-            Left = (x1 - this.Width) / 2;
+                Top = (screenHeight - this.Height) / 2;
+            Left = (screenWidth - this.Width) / 2;
             // Type 1 shows the series panel. Any other type shows the single-element panel.
             if (type == 1)
             {
