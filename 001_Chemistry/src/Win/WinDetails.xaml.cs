@@ -114,11 +114,11 @@ namespace Chemistry.Win
                 string path = AppDomain.CurrentDomain.BaseDirectory + @"XMLFile1.xml";
                 // The reading in this method depends on XMLFile1.xml being in the application base
                 // directory.
-                var ELement = Class.Element.GetNodes(path);
+                var elements = Class.Element.GetNodes(path);
                 // This counts only the matching entries, in XML order, and decides which row a
                 // tile goes to.
                 int index = 0;
-                foreach (var item in ELement)
+                foreach (var item in elements)
                 {
                     if (type)
                     {
