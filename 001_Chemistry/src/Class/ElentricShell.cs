@@ -53,7 +53,7 @@ namespace Chemistry.Class
             rect.Stroke = Brushes.Black;
             rect.StrokeThickness = 0.5;
             //一行                                   
-            double _doneString = _dheight / 7;                   
+            double lineHeight = _dheight / 7;                   
             // Each line is one seventh of the box height, so seven lines fill it.
             StackPanel sp = new StackPanel();
             int index = 0;
@@ -61,7 +61,7 @@ namespace Chemistry.Class
             {
                 TextBlock tb = new TextBlock();
                 tb.Width = _dwidth;
-                tb.Height = _doneString;
+                tb.Height = lineHeight;
                 tb.Text = str;
                 tb.FontSize = 9;
                 // Only the first line gets a top margin, which pushes the whole stack to the
@@ -70,7 +70,7 @@ namespace Chemistry.Class
                 if (index == 0)
                 {
                     //计算Margin
-                    tb.Margin = new Thickness(0, _dheight - _doneString * _string.Length, 0, 0);  
+                    tb.Margin = new Thickness(0, _dheight - lineHeight * _string.Length, 0, 0);  
                 }
                 tb.TextWrapping = TextWrapping.Wrap;
                 tb.TextAlignment = TextAlignment.Center;
