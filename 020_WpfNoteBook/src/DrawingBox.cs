@@ -132,8 +132,9 @@ namespace WpfNoteBook
         {
             if (Box.InvokeRequired)
             {
-                // On the marshalled call, BoxBezierInfo is boxed into the array. Changes made on
-                // the UI thread stay in that array and are not copied back to the caller's ref.
+                // On the marshalled call, the array holds the same DrawBezierInfo object (a class),
+                // so the UI thread's changes to its fields reach the caller; only the ref itself is
+                // not copied back.
                 Box.Invoke(new DrawSafeSet(DrawSubStroke), new object[] {
 						Box,BoxBezierInfo,Px,Py,Width,
 			            PColor,LForce,State
