@@ -52,8 +52,8 @@ namespace SymeRo.CustomCommand
             {
                 if (_UndoCommandBinding == null)
                 {
-                    UndoCommand save = new UndoCommand();
-                    _UndoCommandBinding = new CommandBinding(save, new ExecutedRoutedEventHandler(save.Execute), new CanExecuteRoutedEventHandler(save.CanExecute));
+                    UndoCommand command = new UndoCommand();
+                    _UndoCommandBinding = new CommandBinding(command, new ExecutedRoutedEventHandler(command.Execute), new CanExecuteRoutedEventHandler(command.CanExecute));
                 }
                 return _UndoCommandBinding;
             }
@@ -70,8 +70,8 @@ namespace SymeRo.CustomCommand
             {
                 if (_DeleteCommandBinding == null)
                 {
-                    DeleteCommand save = new DeleteCommand();
-                    _DeleteCommandBinding = new CommandBinding(save, new ExecutedRoutedEventHandler(save.Execute), new CanExecuteRoutedEventHandler(save.CanExecute));
+                    DeleteCommand command = new DeleteCommand();
+                    _DeleteCommandBinding = new CommandBinding(command, new ExecutedRoutedEventHandler(command.Execute), new CanExecuteRoutedEventHandler(command.CanExecute));
                 }
                 return _DeleteCommandBinding;
             }
@@ -88,8 +88,8 @@ namespace SymeRo.CustomCommand
             {
                 if (_RedoCommandBinding == null)
                 {
-                    RedoCommand save = new RedoCommand();
-                    _RedoCommandBinding = new CommandBinding(save, new ExecutedRoutedEventHandler(save.Execute), new CanExecuteRoutedEventHandler(save.CanExecute));
+                    RedoCommand command = new RedoCommand();
+                    _RedoCommandBinding = new CommandBinding(command, new ExecutedRoutedEventHandler(command.Execute), new CanExecuteRoutedEventHandler(command.CanExecute));
                 }
                 return _RedoCommandBinding;
             }
@@ -106,8 +106,8 @@ namespace SymeRo.CustomCommand
             {
                 if (_ShotCommandBinding == null)
                 {
-                    ShotCommand save = new ShotCommand();
-                    _ShotCommandBinding = new CommandBinding(save, new ExecutedRoutedEventHandler(save.Execute), new CanExecuteRoutedEventHandler(save.CanExecute));
+                    ShotCommand command = new ShotCommand();
+                    _ShotCommandBinding = new CommandBinding(command, new ExecutedRoutedEventHandler(command.Execute), new CanExecuteRoutedEventHandler(command.CanExecute));
                 }
                 return _ShotCommandBinding;
             }
@@ -125,8 +125,8 @@ namespace SymeRo.CustomCommand
             {
                 if (_OpenCommandBinding == null)
                 {
-                    OpenCommand save = new OpenCommand();
-                    _OpenCommandBinding = new CommandBinding(save, new ExecutedRoutedEventHandler(save.Execute), new CanExecuteRoutedEventHandler(save.CanExecute));
+                    OpenCommand command = new OpenCommand();
+                    _OpenCommandBinding = new CommandBinding(command, new ExecutedRoutedEventHandler(command.Execute), new CanExecuteRoutedEventHandler(command.CanExecute));
                 }
                 return _OpenCommandBinding;
             }
@@ -140,8 +140,8 @@ namespace SymeRo.CustomCommand
             {
                 if (_NewCommandBinding == null)
                 {
-                    NewCommand save = new NewCommand();
-                    _NewCommandBinding = new CommandBinding(save, new ExecutedRoutedEventHandler(save.Execute), new CanExecuteRoutedEventHandler(save.CanExecute));
+                    NewCommand command = new NewCommand();
+                    _NewCommandBinding = new CommandBinding(command, new ExecutedRoutedEventHandler(command.Execute), new CanExecuteRoutedEventHandler(command.CanExecute));
                 }
                 return _NewCommandBinding;
             }
@@ -155,8 +155,8 @@ namespace SymeRo.CustomCommand
             {
                 if (_CopyCommandBinding == null)
                 {
-                    CopyCommand save = new CopyCommand();
-                    _CopyCommandBinding = new CommandBinding(save, new ExecutedRoutedEventHandler(save.Execute), new CanExecuteRoutedEventHandler(save.CanExecute));
+                    CopyCommand command = new CopyCommand();
+                    _CopyCommandBinding = new CommandBinding(command, new ExecutedRoutedEventHandler(command.Execute), new CanExecuteRoutedEventHandler(command.CanExecute));
                 }
                 return _CopyCommandBinding;
             }
@@ -170,8 +170,8 @@ namespace SymeRo.CustomCommand
             {
                 if (_PasteCommandBinding == null)
                 {
-                    PasteCommand save = new PasteCommand();
-                    _PasteCommandBinding = new CommandBinding(save, new ExecutedRoutedEventHandler(save.Execute), new CanExecuteRoutedEventHandler(save.CanExecute));
+                    PasteCommand command = new PasteCommand();
+                    _PasteCommandBinding = new CommandBinding(command, new ExecutedRoutedEventHandler(command.Execute), new CanExecuteRoutedEventHandler(command.CanExecute));
                 }
                 return _PasteCommandBinding;
             }
@@ -185,8 +185,8 @@ namespace SymeRo.CustomCommand
             {
                 if (_CutCommandBinding == null)
                 {
-                    CutCommand save = new CutCommand();
-                    _CutCommandBinding = new CommandBinding(save, new ExecutedRoutedEventHandler(save.Execute), new CanExecuteRoutedEventHandler(save.CanExecute));
+                    CutCommand command = new CutCommand();
+                    _CutCommandBinding = new CommandBinding(command, new ExecutedRoutedEventHandler(command.Execute), new CanExecuteRoutedEventHandler(command.CanExecute));
                 }
                 return _CutCommandBinding;
             }
@@ -200,8 +200,8 @@ namespace SymeRo.CustomCommand
             {
                 if (_CloneCommandBinding == null)
                 {
-                    CloneCommand save = new CloneCommand();
-                    _CloneCommandBinding = new CommandBinding(save, new ExecutedRoutedEventHandler(save.Execute), new CanExecuteRoutedEventHandler(save.CanExecute));
+                    CloneCommand command = new CloneCommand();
+                    _CloneCommandBinding = new CommandBinding(command, new ExecutedRoutedEventHandler(command.Execute), new CanExecuteRoutedEventHandler(command.CanExecute));
                 }
                 return _CloneCommandBinding;
             }
@@ -215,8 +215,8 @@ namespace SymeRo.CustomCommand
             {
                 if (_SelectAllCommandBinding == null)
                 {
-                    SelectAllCommand save = new SelectAllCommand();
-                    _SelectAllCommandBinding = new CommandBinding(save, new ExecutedRoutedEventHandler(save.Execute), new CanExecuteRoutedEventHandler(save.CanExecute));
+                    SelectAllCommand command = new SelectAllCommand();
+                    _SelectAllCommandBinding = new CommandBinding(command, new ExecutedRoutedEventHandler(command.Execute), new CanExecuteRoutedEventHandler(command.CanExecute));
                 }
                 return _SelectAllCommandBinding;
             }
@@ -230,8 +230,8 @@ namespace SymeRo.CustomCommand
             {
                 if (_CancelSelectAllCommandBinding == null)
                 {
-                    CancelSelectAllCommand save = new CancelSelectAllCommand();
-                    _CancelSelectAllCommandBinding = new CommandBinding(save, new ExecutedRoutedEventHandler(save.Execute), new CanExecuteRoutedEventHandler(save.CanExecute));
+                    CancelSelectAllCommand command = new CancelSelectAllCommand();
+                    _CancelSelectAllCommandBinding = new CommandBinding(command, new ExecutedRoutedEventHandler(command.Execute), new CanExecuteRoutedEventHandler(command.CanExecute));
                 }
                 return _CancelSelectAllCommandBinding;
             }
@@ -245,8 +245,8 @@ namespace SymeRo.CustomCommand
             {
                 if (_ZoomInCommandBinding == null)
                 {
-                    ZoomInCommand save = new ZoomInCommand();
-                    _ZoomInCommandBinding = new CommandBinding(save, new ExecutedRoutedEventHandler(save.Execute), new CanExecuteRoutedEventHandler(save.CanExecute));
+                    ZoomInCommand command = new ZoomInCommand();
+                    _ZoomInCommandBinding = new CommandBinding(command, new ExecutedRoutedEventHandler(command.Execute), new CanExecuteRoutedEventHandler(command.CanExecute));
                 }
                 return _ZoomInCommandBinding;
             }
@@ -260,8 +260,8 @@ namespace SymeRo.CustomCommand
             {
                 if (_ZoomOutCommandBinding == null)
                 {
-                    ZoomOutCommand save = new ZoomOutCommand();
-                    _ZoomOutCommandBinding = new CommandBinding(save, new ExecutedRoutedEventHandler(save.Execute), new CanExecuteRoutedEventHandler(save.CanExecute));
+                    ZoomOutCommand command = new ZoomOutCommand();
+                    _ZoomOutCommandBinding = new CommandBinding(command, new ExecutedRoutedEventHandler(command.Execute), new CanExecuteRoutedEventHandler(command.CanExecute));
                 }
                 return _ZoomOutCommandBinding;
             }
@@ -275,8 +275,8 @@ namespace SymeRo.CustomCommand
             {
                 if (_ScreenSizeZoomCommandBinding == null)
                 {
-                    ScreenSizeZoomCommand save = new ScreenSizeZoomCommand();
-                    _ScreenSizeZoomCommandBinding = new CommandBinding(save, new ExecutedRoutedEventHandler(save.Execute), new CanExecuteRoutedEventHandler(save.CanExecute));
+                    ScreenSizeZoomCommand command = new ScreenSizeZoomCommand();
+                    _ScreenSizeZoomCommandBinding = new CommandBinding(command, new ExecutedRoutedEventHandler(command.Execute), new CanExecuteRoutedEventHandler(command.CanExecute));
                 }
                 return _ScreenSizeZoomCommandBinding;
             }
@@ -290,8 +290,8 @@ namespace SymeRo.CustomCommand
             {
                 if (_CompleteZoomCommandBinding == null)
                 {
-                    CompleteZoomCommand save = new CompleteZoomCommand();
-                    _CompleteZoomCommandBinding = new CommandBinding(save, new ExecutedRoutedEventHandler(save.Execute), new CanExecuteRoutedEventHandler(save.CanExecute));
+                    CompleteZoomCommand command = new CompleteZoomCommand();
+                    _CompleteZoomCommandBinding = new CommandBinding(command, new ExecutedRoutedEventHandler(command.Execute), new CanExecuteRoutedEventHandler(command.CanExecute));
                 }
                 return _CompleteZoomCommandBinding;
             }
@@ -305,8 +305,8 @@ namespace SymeRo.CustomCommand
             {
                 if (_CoursewareManageCommandBinding == null)
                 {
-                    CoursewareManageCommand save = new CoursewareManageCommand();
-                    _CoursewareManageCommandBinding = new CommandBinding(save, new ExecutedRoutedEventHandler(save.Execute), new CanExecuteRoutedEventHandler(save.CanExecute));
+                    CoursewareManageCommand command = new CoursewareManageCommand();
+                    _CoursewareManageCommandBinding = new CommandBinding(command, new ExecutedRoutedEventHandler(command.Execute), new CanExecuteRoutedEventHandler(command.CanExecute));
                 }
                 return _CoursewareManageCommandBinding;
             }
@@ -320,8 +320,8 @@ namespace SymeRo.CustomCommand
             {
                 if (_TextBoxCommandBinding == null)
                 {
-                    TextBoxCommand save = new TextBoxCommand();
-                    _TextBoxCommandBinding = new CommandBinding(save, new ExecutedRoutedEventHandler(save.Execute), new CanExecuteRoutedEventHandler(save.CanExecute));
+                    TextBoxCommand command = new TextBoxCommand();
+                    _TextBoxCommandBinding = new CommandBinding(command, new ExecutedRoutedEventHandler(command.Execute), new CanExecuteRoutedEventHandler(command.CanExecute));
                 }
                 return _TextBoxCommandBinding;
             }
@@ -335,8 +335,8 @@ namespace SymeRo.CustomCommand
             {
                 if (_RoundRectCommandBinding == null)
                 {
-                    RoundRectCommand save = new RoundRectCommand();
-                    _RoundRectCommandBinding = new CommandBinding(save, new ExecutedRoutedEventHandler(save.Execute), new CanExecuteRoutedEventHandler(save.CanExecute));
+                    RoundRectCommand command = new RoundRectCommand();
+                    _RoundRectCommandBinding = new CommandBinding(command, new ExecutedRoutedEventHandler(command.Execute), new CanExecuteRoutedEventHandler(command.CanExecute));
                 }
                 return _RoundRectCommandBinding;
             }
@@ -350,8 +350,8 @@ namespace SymeRo.CustomCommand
             {
                 if (_LineCommandBinding == null)
                 {
-                    LineCommand save = new LineCommand();
-                    _LineCommandBinding = new CommandBinding(save, new ExecutedRoutedEventHandler(save.Execute), new CanExecuteRoutedEventHandler(save.CanExecute));
+                    LineCommand command = new LineCommand();
+                    _LineCommandBinding = new CommandBinding(command, new ExecutedRoutedEventHandler(command.Execute), new CanExecuteRoutedEventHandler(command.CanExecute));
                 }
                 return _LineCommandBinding;
             }
@@ -365,8 +365,8 @@ namespace SymeRo.CustomCommand
             {
                 if (_CircleCommandBinding == null)
                 {
-                    CircleCommand save = new CircleCommand();
-                    _CircleCommandBinding = new CommandBinding(save, new ExecutedRoutedEventHandler(save.Execute), new CanExecuteRoutedEventHandler(save.CanExecute));
+                    CircleCommand command = new CircleCommand();
+                    _CircleCommandBinding = new CommandBinding(command, new ExecutedRoutedEventHandler(command.Execute), new CanExecuteRoutedEventHandler(command.CanExecute));
                 }
                 return _CircleCommandBinding;
             }
@@ -380,8 +380,8 @@ namespace SymeRo.CustomCommand
             {
                 if (_RectangleCommandBinding == null)
                 {
-                    RectangleCommand save = new RectangleCommand();
-                    _RectangleCommandBinding = new CommandBinding(save, new ExecutedRoutedEventHandler(save.Execute), new CanExecuteRoutedEventHandler(save.CanExecute));
+                    RectangleCommand command = new RectangleCommand();
+                    _RectangleCommandBinding = new CommandBinding(command, new ExecutedRoutedEventHandler(command.Execute), new CanExecuteRoutedEventHandler(command.CanExecute));
                 }
                 return _RectangleCommandBinding;
             }
@@ -398,8 +398,8 @@ namespace SymeRo.CustomCommand
             {
                 if (_TableCommandBinding == null)
                 {
-                    TableCommand save = new TableCommand();
-                    _TableCommandBinding = new CommandBinding(save, new ExecutedRoutedEventHandler(save.Execute), new CanExecuteRoutedEventHandler(save.CanExecute));
+                    TableCommand command = new TableCommand();
+                    _TableCommandBinding = new CommandBinding(command, new ExecutedRoutedEventHandler(command.Execute), new CanExecuteRoutedEventHandler(command.CanExecute));
                 }
                 return _TableCommandBinding;
             }
@@ -413,8 +413,8 @@ namespace SymeRo.CustomCommand
             {
                 if (_ArrangeCommandBinding == null)
                 {
-                    ArrangeCommand save = new ArrangeCommand();
-                    _ArrangeCommandBinding = new CommandBinding(save, new ExecutedRoutedEventHandler(save.Execute), new CanExecuteRoutedEventHandler(save.CanExecute));
+                    ArrangeCommand command = new ArrangeCommand();
+                    _ArrangeCommandBinding = new CommandBinding(command, new ExecutedRoutedEventHandler(command.Execute), new CanExecuteRoutedEventHandler(command.CanExecute));
                 }
                 return _ArrangeCommandBinding;
             }
@@ -428,8 +428,8 @@ namespace SymeRo.CustomCommand
             {
                 if (_CombinationCommandBinding == null)
                 {
-                    CombinationCommand save = new CombinationCommand();
-                    _CombinationCommandBinding = new CommandBinding(save, new ExecutedRoutedEventHandler(save.Execute), new CanExecuteRoutedEventHandler(save.CanExecute));
+                    CombinationCommand command = new CombinationCommand();
+                    _CombinationCommandBinding = new CommandBinding(command, new ExecutedRoutedEventHandler(command.Execute), new CanExecuteRoutedEventHandler(command.CanExecute));
                 }
                 return _CombinationCommandBinding;
             }
@@ -446,8 +446,8 @@ namespace SymeRo.CustomCommand
             {
                 if (_LockCommandBinding == null)
                 {
-                    LockCommand save = new LockCommand();
-                    _LockCommandBinding = new CommandBinding(save, new ExecutedRoutedEventHandler(save.Execute), new CanExecuteRoutedEventHandler(save.CanExecute));
+                    LockCommand command = new LockCommand();
+                    _LockCommandBinding = new CommandBinding(command, new ExecutedRoutedEventHandler(command.Execute), new CanExecuteRoutedEventHandler(command.CanExecute));
                 }
                 return _LockCommandBinding;
             }
@@ -461,8 +461,8 @@ namespace SymeRo.CustomCommand
             {
                 if (_MoveUpCommandBinding == null)
                 {
-                    MoveUpCommand save = new MoveUpCommand();
-                    _MoveUpCommandBinding = new CommandBinding(save, new ExecutedRoutedEventHandler(save.Execute), new CanExecuteRoutedEventHandler(save.CanExecute));
+                    MoveUpCommand command = new MoveUpCommand();
+                    _MoveUpCommandBinding = new CommandBinding(command, new ExecutedRoutedEventHandler(command.Execute), new CanExecuteRoutedEventHandler(command.CanExecute));
                 }
                 return _MoveUpCommandBinding;
             }
@@ -476,8 +476,8 @@ namespace SymeRo.CustomCommand
             {
                 if (_MoveDownCommandBinding == null)
                 {
-                    MoveDownCommand save = new MoveDownCommand();
-                    _MoveDownCommandBinding = new CommandBinding(save, new ExecutedRoutedEventHandler(save.Execute), new CanExecuteRoutedEventHandler(save.CanExecute));
+                    MoveDownCommand command = new MoveDownCommand();
+                    _MoveDownCommandBinding = new CommandBinding(command, new ExecutedRoutedEventHandler(command.Execute), new CanExecuteRoutedEventHandler(command.CanExecute));
                 }
                 return _MoveDownCommandBinding;
             }
@@ -491,8 +491,8 @@ namespace SymeRo.CustomCommand
             {
                 if (_PutTopCommandBinding == null)
                 {
-                    PutTopCommand save = new PutTopCommand();
-                    _PutTopCommandBinding = new CommandBinding(save, new ExecutedRoutedEventHandler(save.Execute), new CanExecuteRoutedEventHandler(save.CanExecute));
+                    PutTopCommand command = new PutTopCommand();
+                    _PutTopCommandBinding = new CommandBinding(command, new ExecutedRoutedEventHandler(command.Execute), new CanExecuteRoutedEventHandler(command.CanExecute));
                 }
                 return _PutTopCommandBinding;
             }
@@ -506,8 +506,8 @@ namespace SymeRo.CustomCommand
             {
                 if (_PutBottomCommandBinding == null)
                 {
-                    PutBottomCommand save = new PutBottomCommand();
-                    _PutBottomCommandBinding = new CommandBinding(save, new ExecutedRoutedEventHandler(save.Execute), new CanExecuteRoutedEventHandler(save.CanExecute));
+                    PutBottomCommand command = new PutBottomCommand();
+                    _PutBottomCommandBinding = new CommandBinding(command, new ExecutedRoutedEventHandler(command.Execute), new CanExecuteRoutedEventHandler(command.CanExecute));
                 }
                 return _PutBottomCommandBinding;
             }
@@ -521,8 +521,8 @@ namespace SymeRo.CustomCommand
             {
                 if (_EscCommandBinding == null)
                 {
-                    EscCommand save = new EscCommand();
-                    _EscCommandBinding = new CommandBinding(save, new ExecutedRoutedEventHandler(save.Execute), new CanExecuteRoutedEventHandler(save.CanExecute));
+                    EscCommand command = new EscCommand();
+                    _EscCommandBinding = new CommandBinding(command, new ExecutedRoutedEventHandler(command.Execute), new CanExecuteRoutedEventHandler(command.CanExecute));
                 }
                 return _EscCommandBinding;
             }
@@ -540,8 +540,8 @@ namespace SymeRo.CustomCommand
             {
                 if (_DeleteElementCommandBinding == null)
                 {
-                    DeleteElementCommand save = new DeleteElementCommand();
-                    _DeleteElementCommandBinding = new CommandBinding(save, new ExecutedRoutedEventHandler(save.Execute), new CanExecuteRoutedEventHandler(save.CanExecute));
+                    DeleteElementCommand command = new DeleteElementCommand();
+                    _DeleteElementCommandBinding = new CommandBinding(command, new ExecutedRoutedEventHandler(command.Execute), new CanExecuteRoutedEventHandler(command.CanExecute));
                 }
                 return _DeleteElementCommandBinding;
             }
@@ -555,8 +555,8 @@ namespace SymeRo.CustomCommand
             {
                 if (_SuggestionCommandBinding == null)
                 {
-                    SuggestionCommand save = new SuggestionCommand();
-                    _SuggestionCommandBinding = new CommandBinding(save, new ExecutedRoutedEventHandler(save.Execute), new CanExecuteRoutedEventHandler(save.CanExecute));
+                    SuggestionCommand command = new SuggestionCommand();
+                    _SuggestionCommandBinding = new CommandBinding(command, new ExecutedRoutedEventHandler(command.Execute), new CanExecuteRoutedEventHandler(command.CanExecute));
                 }
                 return _SuggestionCommandBinding;
             }
