@@ -66,7 +66,7 @@ namespace SymeRo.CustomControl
             btnToreset.normalSource = (BitmapImage)this.FindResource("whiteboard_widget_setting_shortcuts_toolbar_reset");
             btnToreset.Width = 40;
             // The reset tray button only starts drags and is not a drop target.
-            btnToreset.PreviewMouseLeftButtonDown += new MouseButtonEventHandler(Btn1_PreviewMouseLeftButtonDown);
+            btnToreset.PreviewMouseLeftButtonDown += new MouseButtonEventHandler(BtnToreset_PreviewMouseLeftButtonDown);
             btnToreset.Height = 40;
             btnToreset.Margin = new Thickness(2);
             wrapDefault.Children.Add(btnToreset);
@@ -127,7 +127,7 @@ namespace SymeRo.CustomControl
             this.BtnTransparent.Visibility = Visibility.Collapsed;
             this.BtnReplace.Visibility = Visibility.Collapsed;
         }
-        private void Btn1_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        private void BtnToreset_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             DrawView_UIResource.ImageButton btn = sender as Control as DrawView_UIResource.ImageButton;
             if (btn != null)
