@@ -164,10 +164,10 @@ namespace SymeRo.CustomControl
             {
                 // Expects the image URI to have at least eight '/'-separated segments. The eighth,
                 // minus its last four characters, forms the name of the widget resource to show.
-                string[] s = info.ImageAddress.ToString().Split('/');
-                string st = s[7].ToString();
-                string strn = st.Remove(st.Length - 4);
-                btnNew.normalSource = (BitmapImage)this.FindResource("issWidgetImages_" + strn);
+                string[] segments = info.ImageAddress.ToString().Split('/');
+                string segment = segments[7].ToString();
+                string resourceSuffix = segment.Remove(segment.Length - 4);
+                btnNew.normalSource = (BitmapImage)this.FindResource("issWidgetImages_" + resourceSuffix);
             }
             btnNew.Width = 40;
             btnNew.Height = 40;
