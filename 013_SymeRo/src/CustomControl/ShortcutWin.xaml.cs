@@ -129,7 +129,7 @@ namespace SymeRo.CustomControl
         }
         private void BtnToreset_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            DrawView_UIResource.ImageButton btn = sender as Control as DrawView_UIResource.ImageButton;
+            DrawView_UIResource.ImageButton btn = sender as DrawView_UIResource.ImageButton;
             if (btn != null)
             {
                 ImageInfo imageInfo = new ImageInfo();
@@ -146,9 +146,7 @@ namespace SymeRo.CustomControl
             DrawView_UIResource.ImageButton btn = sender as DrawView_UIResource.ImageButton;
             IDataObject data = new DataObject();
             data = e.Data;
-            var objData = data.GetData(typeof(ImageInfo));
-
-            ImageInfo info = objData as ImageInfo;
+            ImageInfo info = data.GetData(typeof(ImageInfo)) as ImageInfo;
             // Drops that carry no ImageInfo leave the slot unchanged.
             if (info == null)
             {
