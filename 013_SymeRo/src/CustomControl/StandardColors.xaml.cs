@@ -163,12 +163,12 @@ namespace SymeRo.CustomControl
         /// </summary>
         private void ColorPicker_SelectedColorChanged(object sender, RoutedPropertyChangedEventArgs<Color> e)
         {
-            DrawView_UIResource.ColorPicker clrpckrpk = sender as DrawView_UIResource.ColorPicker;
+            DrawView_UIResource.ColorPicker colorPicker = sender as DrawView_UIResource.ColorPicker;
             // The popup stays open here, so the user can keep adjusting the colour.
-            recBg.Fill = new SolidColorBrush(clrpckrpk.SelectedColor);
+            recBg.Fill = new SolidColorBrush(colorPicker.SelectedColor);
             if (BrushEvent != null)
             {
-                this.BrushEvent(new SolidColorBrush(clrpckrpk.SelectedColor));
+                this.BrushEvent(new SolidColorBrush(colorPicker.SelectedColor));
             }
         }
 
@@ -222,8 +222,8 @@ namespace SymeRo.CustomControl
                 // The centred margin is total width minus 2 for the border, 14 for the arrow and
                 // 18 for the swatch, split evenly. For example, 60 gives (60-34)/2 = 13 on each
                 // side.
-                double wid = (borderWidth - 2 - 14 - 18) / 2;
-                this.recBg.Margin = new Thickness(wid, 0, wid, 0);
+                double sideMargin = (borderWidth - 2 - 14 - 18) / 2;
+                this.recBg.Margin = new Thickness(sideMargin, 0, sideMargin, 0);
             }
         }
         #endregion
