@@ -36,14 +36,14 @@ namespace SymeRo.CustomControl
         private void UIElementMouseDown(object sender, RoutedEventArgs e)
         {
             // The open state must be read before closing, since the reopen test depends on it.
-            bool temp = this.popupColors.IsOpen;
+            bool wasOpen = this.popupColors.IsOpen;
             this.popupColors.IsOpen = false;
             UIElement orginalSource = e.OriginalSource as UIElement;
             if (orginalSource is Border)
             {
                 Border pauseOpenBorder = orginalSource as Border;
                 // 若鼠标点击区域在pauseOpenPopBorder中，那么pauseOpenPop打开时，下面一行不关闭；否则，需关闭
-                if ((pauseOpenBorder.Name == "pauseOpenPopBorder") & temp)
+                if ((pauseOpenBorder.Name == "pauseOpenPopBorder") & wasOpen)
                 {
                     this.popupColors.IsOpen = true;
                 }
@@ -107,17 +107,17 @@ namespace SymeRo.CustomControl
         {
             // Uses OriginalSource, so this relies on the event coming from the label itself and
             // not a child in its template.
-            Label temp = e.OriginalSource as Label;
-            temp.Width = 24;
-            temp.Height = 24;
+            Label lbl = e.OriginalSource as Label;
+            lbl.Width = 24;
+            lbl.Height = 24;
         }
 
         private void Lbl_MouseEnter(object sender, MouseEventArgs e)
         {
-            Label temp = e.OriginalSource as Label;
+            Label lbl = e.OriginalSource as Label;
             // Hover grows a swatch from 24 to 28, and leaving sets it back to 24.
-            temp.Width = 28;
-            temp.Height = 28;
+            lbl.Width = 28;
+            lbl.Height = 28;
         }
 
         private void Lbl_MouseDown(object sender, MouseButtonEventArgs e)
