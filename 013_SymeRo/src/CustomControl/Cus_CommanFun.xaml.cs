@@ -74,12 +74,12 @@ namespace SymeRo.CustomControl
         /// </summary>
         private void popup_Click(RoutedEventArgs e, EnumPopupType type)
         {
-            FrameworkElement temp = e.Source as FrameworkElement;
-            if (temp != null)
+            FrameworkElement source = e.Source as FrameworkElement;
+            if (source != null)
             {
                 if (PopupAction != null)
                 {
-                    PopupAction(temp.Name, type);
+                    PopupAction(source.Name, type);
                 }
                 // Only the text popup is closed here, whichever popup raised the click.
                 popupText.IsOpen = false;
