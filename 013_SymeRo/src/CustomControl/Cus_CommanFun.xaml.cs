@@ -46,10 +46,8 @@ namespace SymeRo.CustomControl
             else if (type == 2)
             {
                 Table table = obj as Table;
-                var y = table.rowNum;
-                var x = table.columnNum;
                 // Shown as rows×columns, e.g. 3 rows and 4 columns gives "3×4".
-                lblNumber.Content = y + "×" + x;
+                lblNumber.Content = table.rowNum + "×" + table.columnNum;
             }
         }
 
