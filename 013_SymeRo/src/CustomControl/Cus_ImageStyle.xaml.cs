@@ -195,11 +195,11 @@ namespace SymeRo.CustomControl
 
         private void ImageBorderEvent(Brush brush)
         {
-            QuickStyle b = new QuickStyle()
+            QuickStyle quickStyle = new QuickStyle()
             {
                 strokeBrush = brush
             };
-            ImageTypeAction?.Invoke(EnumMediaActionType.Stroke, b);
+            ImageTypeAction?.Invoke(EnumMediaActionType.Stroke, quickStyle);
         }
 
         private void grid_MouseDown(object sender, MouseButtonEventArgs e)
@@ -221,12 +221,12 @@ namespace SymeRo.CustomControl
             cbBorderColors.recBg.Fill = imageNode.borderBrushColor.colorBrush;
             if(imageNode.borderBrushColor.strokeWidth!=0)
             cbLineWidth.SelectedIndex = (int)imageNode.borderBrushColor.strokeWidth - 1;
-            DrawView_UIResource.EnumBorderType t = imageNode.borderBrushColor.strokeBorderType;
+            DrawView_UIResource.EnumBorderType borderType = imageNode.borderBrushColor.strokeBorderType;
             // The border-type value is used directly as a child index of the line-shape list, so
             // the enum order must match the button order.
-            if (uniformgrid.Children[(int)t] != null)
+            if (uniformgrid.Children[(int)borderType] != null)
             {
-              var image=  uniformgrid.Children[(int)t] as ImageRadioButton;
+              var image=  uniformgrid.Children[(int)borderType] as ImageRadioButton;
                 image.IsChecked = true;
                 rectLineShap.Fill = new ImageBrush(image.enabledSource);
             }
