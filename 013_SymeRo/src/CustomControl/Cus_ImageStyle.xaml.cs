@@ -106,8 +106,7 @@ namespace SymeRo.CustomControl
         {
            // This sends the raw slider value from 0 to 100. SetDefaultAttribuate fills the slider
            // as 100 minus the opacity times 100, so an opacity of 0.3 shows as 70.
-           double v= slider.Value;
-            ImageTypeAction?.Invoke(EnumMediaActionType.Opacity, v);
+            ImageTypeAction?.Invoke(EnumMediaActionType.Opacity, slider.Value);
         }
 
         private void borderLine_MouseEnter(object sender, MouseEventArgs e)

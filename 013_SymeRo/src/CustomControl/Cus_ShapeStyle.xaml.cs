@@ -138,8 +138,7 @@ namespace SymeRo.CustomControl
 
         private void SliderInvertedTransparency_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
         {
-            double value = this.sliderInvertedTransparency.Value;
-            shapeTypeAction?.Invoke(EnumActionShapeType.Reflection, value);
+            shapeTypeAction?.Invoke(EnumActionShapeType.Reflection, this.sliderInvertedTransparency.Value);
         }
 
         /// <summary>
@@ -449,8 +448,7 @@ namespace SymeRo.CustomControl
         //线条透明度
         private void Slider_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
         {
-            double value = this.slider.Value;
-            shapeTypeAction?.Invoke(EnumActionShapeType.Opacity, value);
+            shapeTypeAction?.Invoke(EnumActionShapeType.Opacity, this.slider.Value);
         }
         //对象翻转
         private void btnHorizontal_Click(object sender, RoutedEventArgs e)
@@ -524,8 +522,7 @@ namespace SymeRo.CustomControl
             // The current border colour from the picker is reused so that changing the line type
             // keeps the same stroke colour. Width is fixed at 1.
             style.strokeBrush = this.cbBorderColors.recBg.Fill;
-            double stroke_width = 1.0;
-            style.width = stroke_width;
+            style.width = 1.0;
             //获取线条类型
             if (!string.IsNullOrEmpty(btnName))
             {

@@ -703,8 +703,7 @@ namespace SymeRo.CustomControl
         /// <param name="e"></param>
         void Slider_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
         {
-            double t = slider.Value;
-            TextAttribuateAction?.Invoke(EnumTextAttribuateType.Opacity, t);
+            TextAttribuateAction?.Invoke(EnumTextAttribuateType.Opacity, slider.Value);
         }
         /// <summary>
         /// 阴影滑块改变
