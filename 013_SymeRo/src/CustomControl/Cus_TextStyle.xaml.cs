@@ -83,47 +83,47 @@ namespace SymeRo.CustomControl
             popupShadow.IsOpen = false;
             popupShine.IsOpen = false;
             #endregion
-            UIElement o = e.OriginalSource as UIElement;
+            UIElement source = e.OriginalSource as UIElement;
             //调色版触发
-            if (o is Border)
+            if (source is Border)
             {
-                Border bg = o as Border;
+                Border border = source as Border;
                 // These Tag and Name strings must match the names set in the markup of this
                 // control and of TextProperty. If one is renamed, its popup will no longer stay
                 // open when its own trigger is clicked.
-                if (bg.Tag != null && bg.Tag.ToString() == "fontcolor" && textFonrColorPopIsOpen)
+                if (border.Tag != null && border.Tag.ToString() == "fontcolor" && textFonrColorPopIsOpen)
                 {
                     textQuickStyle.cbFontColor.popup.IsOpen = true;
                 }
-                else if (bg.Tag != null && bg.Tag.ToString() == "fontbackcolor" && textFonrBackColorPopIsOpen)
+                else if (border.Tag != null && border.Tag.ToString() == "fontbackcolor" && textFonrBackColorPopIsOpen)
                 {
                     textQuickStyle.cbFontBackColor.popup.IsOpen = true;
                 }
-                else if (bg.Name == "gridSymbol" && textFonrSymbolPopIsOpen)
+                else if (border.Name == "gridSymbol" && textFonrSymbolPopIsOpen)
                 {
                     textQuickStyle.popup_Symbol.IsOpen = true;
                 }
-                else if(bg.Name == "borderShadow" &&shadowColorPopupIsOpen)
+                else if(border.Name == "borderShadow" &&shadowColorPopupIsOpen)
                 {
                     popup_Shadow.IsOpen = true;
                 }
-                else if (bg.Name == "borderInverted" && invertedColorPopupIsOpen)
+                else if (border.Name == "borderInverted" && invertedColorPopupIsOpen)
                 {
                     popup_Inverted.IsOpen = true;
                 }
-                else if (bg.Name == "borderShine" && shineColorPopupIsOpen)
+                else if (border.Name == "borderShine" && shineColorPopupIsOpen)
                 {
                     popup_Shine.IsOpen = true;
                 }
             }
-            else if (o is Rectangle)
+            else if (source is Rectangle)
             {
-                Rectangle bg = o as Rectangle;
-                if (bg.Name == "rectShadowBack" &&shadowStylePopupIsOpen)
+                Rectangle rectangle = source as Rectangle;
+                if (rectangle.Name == "rectShadowBack" &&shadowStylePopupIsOpen)
                 {
                     popupShadow.IsOpen = true;
                 }
-                else if (bg.Name == "rectShineBack" && shineStylePopupIsOpen)
+                else if (rectangle.Name == "rectShineBack" && shineStylePopupIsOpen)
                 {
                     popupShine.IsOpen = true;
                 }
