@@ -131,10 +131,10 @@ namespace SymeRo.CustomControl
         }
         void ShineShape(object sender, RoutedEventArgs e)
         {
-            ImageRadioButton sele = e.Source as ImageRadioButton;
+            ImageRadioButton imageRadioButton = e.Source as ImageRadioButton;
             // Picking a shape shows it in the preview rectangle, closes the shape popup and
             // expands the detail settings.
-            rectShine.Fill = new ImageBrush(sele.enabledSource);
+            rectShine.Fill = new ImageBrush(imageRadioButton.enabledSource);
             popup_Shine.IsOpen = false;
             btnShineToggle.Visibility = Visibility.Collapsed;
             btnShineToggle1.Visibility = Visibility.Visible;
@@ -142,8 +142,8 @@ namespace SymeRo.CustomControl
         }
         void InvertedShape(object sender, RoutedEventArgs e)
         {
-            ImageRadioButton sele = e.Source as ImageRadioButton;
-            rectInverted.Fill = new ImageBrush(sele.enabledSource);
+            ImageRadioButton imageRadioButton = e.Source as ImageRadioButton;
+            rectInverted.Fill = new ImageBrush(imageRadioButton.enabledSource);
             popup_Inverted.IsOpen = false;
             btnInvertedToggle.Visibility = Visibility.Collapsed;
             btnInvertedToggle1.Visibility = Visibility.Visible;
@@ -151,8 +151,8 @@ namespace SymeRo.CustomControl
         }
         void ShadowShape(object sender, RoutedEventArgs e)
         {
-            ImageRadioButton sele = e.Source as ImageRadioButton;
-            rectShadow.Fill = new ImageBrush(sele.enabledSource);
+            ImageRadioButton imageRadioButton = e.Source as ImageRadioButton;
+            rectShadow.Fill = new ImageBrush(imageRadioButton.enabledSource);
             popup_Shadow.IsOpen = false;
             btnShadowToggle.Visibility = Visibility.Collapsed;
             btnShadowToggle1.Visibility = Visibility.Visible;
@@ -550,8 +550,8 @@ namespace SymeRo.CustomControl
         /// <param name="para"></param>
         public void SetDefaultAttribuate<T>(T para)
         {
-            TextBoxNode sele = para as TextBoxNode;
-            TextSelection selection = sele.richTextBox.Selection;
+            TextBoxNode textBoxNode = para as TextBoxNode;
+            TextSelection selection = textBoxNode.richTextBox.Selection;
             Run run = selection.Start.Parent as Run;
             // The character formatting is read only when the selection starts and ends inside the
             // same Run. Otherwise, only the text box's own font size is shown.
@@ -588,7 +588,7 @@ namespace SymeRo.CustomControl
             }
             else
             {
-                double changeFontSize = sele.fontSize;
+                double changeFontSize = textBoxNode.fontSize;
                 // The size is cast to int, which drops any fraction. The plus and minus buttons
                 // parse the text as a number.
                 textQuickStyle.cbFontSize.Text = ((int)changeFontSize).ToString();
@@ -597,7 +597,7 @@ namespace SymeRo.CustomControl
             #region 行间距                       
             // The ratio is computed in floating point. For example, a LineHeight of 36 with a
             // font size of 24 gives 1.5. An unset LineHeight gives NaN.
-            cbSpacing.DataContext = sele.richTextBox.Document.LineHeight / sele.fontSize; 
+            cbSpacing.DataContext = textBoxNode.richTextBox.Document.LineHeight / textBoxNode.fontSize; 
             #endregion
 
             #region 阴影
@@ -613,9 +613,9 @@ namespace SymeRo.CustomControl
                 //透明度
                 Opacity = 100
             };
-            if (sele.richTextBox.Effect != null)
+            if (textBoxNode.richTextBox.Effect != null)
             {
-                effect = sele.richTextBox.Effect as DropShadowEffect;
+                effect = textBoxNode.richTextBox.Effect as DropShadowEffect;
             }
             rectShadowBack.Fill = new SolidColorBrush(effect.Color);
             // The slider angle is 90 minus Direction. For example, Direction 90 shows as 0, and
