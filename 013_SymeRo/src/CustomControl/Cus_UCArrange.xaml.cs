@@ -50,7 +50,6 @@ namespace SymeRo.CustomControl
             foreach (KeyValuePair<FrameworkElement, SelectContentControl> item in SelectToolManager.GetInstance().selectedElments)
             {
                 FrameworkElement ele = item.Key;
-                SelectContentControl s = item.Value;
                 // Only ShapeBase elements are rotated; a Path passes the outer check but gets no
                 // transform.
                 if (ele is ShapeBase || ele is Path)
@@ -72,7 +71,6 @@ namespace SymeRo.CustomControl
             foreach (KeyValuePair<FrameworkElement, SelectContentControl> item in SelectToolManager.GetInstance().selectedElments)
             {
                 FrameworkElement ele = item.Key;
-                SelectContentControl s = item.Value;
 
                 if (ele is ShapeBase || ele is Path)
                 {
