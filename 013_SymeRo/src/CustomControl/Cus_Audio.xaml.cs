@@ -104,9 +104,7 @@ namespace SymeRo.CustomControl
         {
             // e.Source is the button that was clicked, since all buttons share this handler.
             Button btn = e.Source as Button;
-            string btnName = btn.Name;
-
-            switch (btnName)
+            switch (btn.Name)
             {
                 case "audioVolume":
                     this.mediaElement.IsMuted = !this.mediaElement.IsMuted;

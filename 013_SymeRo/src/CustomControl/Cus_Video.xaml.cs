@@ -162,7 +162,6 @@ namespace SymeRo.CustomControl
             using (MemoryStream stream = new MemoryStream())
             {
                 encoder.Save(stream);
-                byte[] buffer = stream.ToArray();
                 bmpImage.BeginInit();
                 // The image reads from a separate copy of the bytes, because the outer stream is
                 // disposed when the using block ends.

@@ -198,9 +198,8 @@ namespace SymeRo.CustomControl
                 //上传
                 var jsonData = new JsonData();
                 jsonData = CommonHttpWebRequest.InvokePicturePost(path);
-                bool SaveIsSucceed = jsonData.IsSucceed;
                 // On failure the window stays open and the report file stays on disk.
-                if (!SaveIsSucceed)
+                if (!jsonData.IsSucceed)
                 {
                     return;
                 }
