@@ -184,11 +184,11 @@ namespace SymeRo.CustomControl
                     {
                         ImageList image = item as ImageList;
                         XWPFRun runImage = table.GetRow(0).GetCell(0).AddParagraph().CreateRun();
-                        int width1 = width * dxaEmu;
-                        int height1 = (width * 500 / 500) * dxaEmu;
-                        using (FileStream r = new FileStream(image.ImageAddress, FileMode.Open, FileAccess.Read))
+                        int widthEmu = width * dxaEmu;
+                        int heightEmu = (width * 500 / 500) * dxaEmu;
+                        using (FileStream imageStream = new FileStream(image.ImageAddress, FileMode.Open, FileAccess.Read))
                         {
-                            runImage.AddPicture(r, (int)PictureType.JPEG, Path.GetFileName(image.ImageAddress), width1, height1);
+                            runImage.AddPicture(imageStream, (int)PictureType.JPEG, Path.GetFileName(image.ImageAddress), widthEmu, heightEmu);
                         }
                     }
                 }
