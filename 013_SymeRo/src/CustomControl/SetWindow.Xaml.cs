@@ -206,10 +206,10 @@ namespace SymeRo.CustomControl
             string text = this.cmbLanguage.Text;
             // The combo box text is matched against language headers; if nothing matches,
             // languageData is null and reading headerHref below throws a NullReferenceException.
-            LanguageData languageData = Enumerable.FirstOrDefault<LanguageData>((IEnumerable<LanguageData>)DrawView.GetInstance().drawViewConfig.allLanguages, (Func<LanguageData, bool>)(o => ((LanguageData)o).header == text));
+            LanguageData languageData = Enumerable.FirstOrDefault<LanguageData>(DrawView.GetInstance().drawViewConfig.allLanguages, o => o.header == text);
             DrawView.GetInstance().drawViewConfig.curLanguage = languageData;
-            string headerHref = ((LanguageData)languageData).headerHref;
-            string languageId = ((LanguageData)languageData).languageId;
+            string headerHref = languageData.headerHref;
+            string languageId = languageData.languageId;
             // Replacing slot 0 assumes the language strings are the first merged dictionary of the
             // application; DynamicResource lookups then pick up the new language.
             System.Windows.Application.Current.Resources.MergedDictionaries[0] = new System.Windows.ResourceDictionary()
@@ -218,9 +218,9 @@ namespace SymeRo.CustomControl
             };
             CommonMethod.SetConfigValue("LanguageId", languageId);
             if (TeachingCommand.fullScreenWin != null)
-                TeachingCommand.fullScreenWin.teachingPageSet.subjectBg.Children.Add((UIElement)new SlideFillSet(3, 2, 0));
+                TeachingCommand.fullScreenWin.teachingPageSet.subjectBg.Children.Add(new SlideFillSet(3, 2, 0));
             if (TeachingToolCommand.GetInstance().m_teachingTool != null)
-                TeachingToolCommand.GetInstance().m_teachingTool.pens.penContent = this.FindResource((object)"line_img.png").ToString();
+                TeachingToolCommand.GetInstance().m_teachingTool.pens.penContent = this.FindResource("line_img.png").ToString();
             CommonVariable.s_languageId = languageId;
             // BtnAncient is shown only for Chinese; for other languages BtnCircuit moves to row 0,
             // column 4 to fill its place, and returns to row 2, column 0 for Chinese.
@@ -229,15 +229,15 @@ namespace SymeRo.CustomControl
                 if (TeachingCommand.fullScreenWin != null)
                 {
                     TeachingCommand.fullScreenWin.menuTool.LectureKit.Discipline.BtnAncient.Visibility = Visibility.Collapsed;
-                    System.Windows.Controls.Grid.SetRow((UIElement)TeachingCommand.fullScreenWin.menuTool.LectureKit.Discipline.BtnCircuit, 0);
-                    System.Windows.Controls.Grid.SetColumn((UIElement)TeachingCommand.fullScreenWin.menuTool.LectureKit.Discipline.BtnCircuit, 4);
+                    System.Windows.Controls.Grid.SetRow(TeachingCommand.fullScreenWin.menuTool.LectureKit.Discipline.BtnCircuit, 0);
+                    System.Windows.Controls.Grid.SetColumn(TeachingCommand.fullScreenWin.menuTool.LectureKit.Discipline.BtnCircuit, 4);
                 }
             }
             else if (TeachingCommand.fullScreenWin != null)
             {
                 TeachingCommand.fullScreenWin.menuTool.LectureKit.Discipline.BtnAncient.Visibility = Visibility.Visible;
-                System.Windows.Controls.Grid.SetRow((UIElement)TeachingCommand.fullScreenWin.menuTool.LectureKit.Discipline.BtnCircuit, 2);
-                System.Windows.Controls.Grid.SetColumn((UIElement)TeachingCommand.fullScreenWin.menuTool.LectureKit.Discipline.BtnCircuit, 0);
+                System.Windows.Controls.Grid.SetRow(TeachingCommand.fullScreenWin.menuTool.LectureKit.Discipline.BtnCircuit, 2);
+                System.Windows.Controls.Grid.SetColumn(TeachingCommand.fullScreenWin.menuTool.LectureKit.Discipline.BtnCircuit, 0);
             }
             this.Close();
             ExcuteMenuCommand.GetInstance().mainMenu.IsSetActivate = false;
@@ -348,7 +348,7 @@ namespace SymeRo.CustomControl
         {
             // Only string data is accepted, which is what the tool buttons put in DoDragDrop;
             // other drags get no drop effect and no highlight.
-            if (e.Data.GetDataPresent((string)System.Windows.DataFormats.StringFormat))
+            if (e.Data.GetDataPresent(System.Windows.DataFormats.StringFormat))
             {
 
                 System.Windows.Media.LinearGradientBrush brush = new System.Windows.Media.LinearGradientBrush();
@@ -396,7 +396,7 @@ namespace SymeRo.CustomControl
                 this.recHotKey.Visibility = Visibility.Visible;
             }
             this.rectBorder.BorderBrush = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.Transparent);
-            if (e.Data.GetDataPresent((string)System.Windows.DataFormats.StringFormat))
+            if (e.Data.GetDataPresent(System.Windows.DataFormats.StringFormat))
             {
                 string dragContent = (string)e.Data.GetData(System.Windows.DataFormats.StringFormat);
                 // The last two characters of the dragged string are the tool code (for example
