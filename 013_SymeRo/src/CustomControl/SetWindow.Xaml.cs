@@ -274,22 +274,22 @@ namespace SymeRo.CustomControl
                 // for the file to be complete before the receiver reads it.
                 System.Threading.Thread.Sleep(300);
                 //发送消息
-                int s = Communication.FindWindow(null, "默认界面版DrawView（新版）");//父窗口
+                int windowHandle = Communication.FindWindow(null, "默认界面版DrawView（新版）");//父窗口
 
                 // FindWindow returns 0 when no window has that title; the message is then skipped
                 // and the settings stay only in the file.
-                if (s != 0)
+                if (windowHandle != 0)
                 {
                     // Message number 6074 with zero parameters carries no data; the receiver must
                     // reread Setting.xml to see the change.
-                    Communication.SendMessage(new IntPtr(s), 6074u, IntPtr.Zero, IntPtr.Zero);//发送消息
+                    Communication.SendMessage(new IntPtr(windowHandle), 6074u, IntPtr.Zero, IntPtr.Zero);//发送消息
                 }
             }
-            catch (Exception exx)
+            catch (Exception ex)
             {
                 // Only the message is logged; the window still closes, so a failed save is not
                 // shown to the teacher.
-                DrawViewLog.WriteLog(exx.Message);
+                DrawViewLog.WriteLog(ex.Message);
             }
             this.Close();
             ExcuteMenuCommand.GetInstance().mainMenu.IsSetActivate = false;
@@ -433,103 +433,103 @@ namespace SymeRo.CustomControl
 
         private void BtnProjectorLamp_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            ImageButton se = sender as ImageButton;
+            ImageButton button = sender as ImageButton;
             // The field is set only by this handler and is not read elsewhere in this file.
-            _mDraggedElement = se;
-            if (se != null && e.LeftButton == MouseButtonState.Pressed)
+            _mDraggedElement = button;
+            if (button != null && e.LeftButton == MouseButtonState.Pressed)
             {
                 // The payload is the image URI followed by a two-character code; Grid_Drop splits
                 // it at the last two characters.
-                DragDrop.DoDragDrop(se, se.normalSource.ToString() + "S1", DragDropEffects.Copy);
+                DragDrop.DoDragDrop(button, button.normalSource.ToString() + "S1", DragDropEffects.Copy);
             }
         }
         private void BtnShade_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            ImageButton se = sender as ImageButton;
-            if (se != null && e.LeftButton == MouseButtonState.Pressed)
+            ImageButton button = sender as ImageButton;
+            if (button != null && e.LeftButton == MouseButtonState.Pressed)
             {
-                DragDrop.DoDragDrop(se, se.normalSource.ToString() + "S2", DragDropEffects.Copy);
+                DragDrop.DoDragDrop(button, button.normalSource.ToString() + "S2", DragDropEffects.Copy);
             }
         }
         private void BtnClock_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            ImageButton se = sender as ImageButton;
-            if (se != null && e.LeftButton == MouseButtonState.Pressed)
+            ImageButton button = sender as ImageButton;
+            if (button != null && e.LeftButton == MouseButtonState.Pressed)
             {
-                DragDrop.DoDragDrop(se, se.normalSource.ToString() + "S3", DragDropEffects.Copy);
+                DragDrop.DoDragDrop(button, button.normalSource.ToString() + "S3", DragDropEffects.Copy);
             }
         }
         private void BtnScreenshot_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
 
-            ImageButton se = sender as ImageButton;
-            if (se != null && e.LeftButton == MouseButtonState.Pressed)
+            ImageButton button = sender as ImageButton;
+            if (button != null && e.LeftButton == MouseButtonState.Pressed)
             {
-                DragDrop.DoDragDrop(se, se.normalSource.ToString() + "S4", DragDropEffects.Copy);
+                DragDrop.DoDragDrop(button, button.normalSource.ToString() + "S4", DragDropEffects.Copy);
             }
         }
         private void BtnRuler_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            ImageButton se = sender as ImageButton;
-            if (se != null && e.LeftButton == MouseButtonState.Pressed)
+            ImageButton button = sender as ImageButton;
+            if (button != null && e.LeftButton == MouseButtonState.Pressed)
             {
-                DragDrop.DoDragDrop(se, se.normalSource.ToString() + "S5", DragDropEffects.Copy);
+                DragDrop.DoDragDrop(button, button.normalSource.ToString() + "S5", DragDropEffects.Copy);
             }
         }
         private void BtnNote_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            ImageButton se = sender as ImageButton;
-            if (se != null && e.LeftButton == MouseButtonState.Pressed)
+            ImageButton button = sender as ImageButton;
+            if (button != null && e.LeftButton == MouseButtonState.Pressed)
             {
-                DragDrop.DoDragDrop(se, se.normalSource.ToString() + "S6", DragDropEffects.Copy);
+                DragDrop.DoDragDrop(button, button.normalSource.ToString() + "S6", DragDropEffects.Copy);
             }
         }
         private void BtnSetSquare_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            ImageButton se = sender as ImageButton;
-            if (se != null && e.LeftButton == MouseButtonState.Pressed)
+            ImageButton button = sender as ImageButton;
+            if (button != null && e.LeftButton == MouseButtonState.Pressed)
             {
-                DragDrop.DoDragDrop(se, se.normalSource.ToString() + "S7", DragDropEffects.Copy);
+                DragDrop.DoDragDrop(button, button.normalSource.ToString() + "S7", DragDropEffects.Copy);
             }
         }
         private void BtnAmountSquare_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            ImageButton se = sender as ImageButton;
-            if (se != null && e.LeftButton == MouseButtonState.Pressed)
+            ImageButton button = sender as ImageButton;
+            if (button != null && e.LeftButton == MouseButtonState.Pressed)
             {
-                DragDrop.DoDragDrop(se, se.normalSource.ToString() + "S8", DragDropEffects.Copy);
+                DragDrop.DoDragDrop(button, button.normalSource.ToString() + "S8", DragDropEffects.Copy);
             }
         }
         private void BtnRandom_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            ImageButton se = sender as ImageButton;
-            if (se != null && e.LeftButton == MouseButtonState.Pressed)
+            ImageButton button = sender as ImageButton;
+            if (button != null && e.LeftButton == MouseButtonState.Pressed)
             {
-                DragDrop.DoDragDrop(se, se.normalSource.ToString() + "S9", DragDropEffects.Copy);
+                DragDrop.DoDragDrop(button, button.normalSource.ToString() + "S9", DragDropEffects.Copy);
             }
         }
         private void BtnCompasses_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            ImageButton se = sender as ImageButton;
-            if (se != null && e.LeftButton == MouseButtonState.Pressed)
+            ImageButton button = sender as ImageButton;
+            if (button != null && e.LeftButton == MouseButtonState.Pressed)
             {
-                DragDrop.DoDragDrop(se, se.normalSource.ToString() + "T1", DragDropEffects.Copy);
+                DragDrop.DoDragDrop(button, button.normalSource.ToString() + "T1", DragDropEffects.Copy);
             }
         }
         private void BtnTwoSplitScreen_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            ImageButton se = sender as ImageButton;
-            if (se != null && e.LeftButton == MouseButtonState.Pressed)
+            ImageButton button = sender as ImageButton;
+            if (button != null && e.LeftButton == MouseButtonState.Pressed)
             {
-                DragDrop.DoDragDrop(se, se.normalSource.ToString() + "T2", DragDropEffects.Copy);
+                DragDrop.DoDragDrop(button, button.normalSource.ToString() + "T2", DragDropEffects.Copy);
             }
         }
         private void BtnQuickVote_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            ImageButton se = sender as ImageButton;
-            if (se != null && e.LeftButton == MouseButtonState.Pressed)
+            ImageButton button = sender as ImageButton;
+            if (button != null && e.LeftButton == MouseButtonState.Pressed)
             {
-                DragDrop.DoDragDrop(se, se.normalSource.ToString() + "T3", DragDropEffects.Copy);
+                DragDrop.DoDragDrop(button, button.normalSource.ToString() + "T3", DragDropEffects.Copy);
             }
         }
     }
