@@ -89,13 +89,13 @@ namespace SymeRo.CustomControl
                         case "BtnPreview":
                             // Copies the list entry's settings onto the animation object before
                             // starting it, so the preview plays with the values shown in the list.
-                            AnimationBase t = animationList.AnimationKey as AnimationBase;
-                            t.animationMode = animationList.AnimationType;
-                            t.effectMode = animationList.AnimationMode;
-                            t.delay = animationList.AnimationDelay;
-                            t.time = animationList.AnimationTime;
-                            t.direction = animationList.AnimationDirection;
-                            t.StartAnimation();
+                            AnimationBase animation = animationList.AnimationKey as AnimationBase;
+                            animation.animationMode = animationList.AnimationType;
+                            animation.effectMode = animationList.AnimationMode;
+                            animation.delay = animationList.AnimationDelay;
+                            animation.time = animationList.AnimationTime;
+                            animation.direction = animationList.AnimationDirection;
+                            animation.StartAnimation();
                             break;
                         case "BtnMoveUp":
                             // The entry is removed first and then inserted one slot earlier. For
