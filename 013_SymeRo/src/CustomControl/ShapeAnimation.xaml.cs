@@ -279,7 +279,7 @@ namespace SymeRo.CustomControl
         /// <summary>
         /// Toggles the emphasis section the same way the entrance caption does.
         /// </summary>
-        private void TextBlock2_MouseDown(object sender, MouseButtonEventArgs e)
+        private void EmphasisTextBlock_MouseDown(object sender, MouseButtonEventArgs e)
         {
             tg1.IsChecked = !tg1.IsChecked;
         }
@@ -290,7 +290,7 @@ namespace SymeRo.CustomControl
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void TextBlock3_MouseDown(object sender, MouseButtonEventArgs e)
+        private void ExitTextBlock_MouseDown(object sender, MouseButtonEventArgs e)
         {
             // Toggles the exit section.
             tg2.IsChecked = !tg2.IsChecked;
