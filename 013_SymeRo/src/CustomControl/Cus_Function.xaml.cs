@@ -39,26 +39,26 @@ namespace SymeRo.CustomControl
             if (grid == null) return;
             if (IsStory)
             {
-                foreach (object s in grid.Children)
+                foreach (object child in grid.Children)
                 {
-                    if (s is Image)
+                    if (child is Image)
                     {
-                        Image tempImg = s as Image;
+                        Image image = child as Image;
                         // Opacity goes 1 to 0.3 over 0.5 s and back, repeating forever.
-                        tempImg.BeginStoryboard((System.Windows.Media.Animation.Storyboard)this.Resources["ImageUploading1"]);
+                        image.BeginStoryboard((System.Windows.Media.Animation.Storyboard)this.Resources["ImageUploading1"]);
                     }
                 }
             }
             else
             {
-                foreach (object s in grid.Children)
+                foreach (object child in grid.Children)
                 {
-                    if (s is Image)
+                    if (child is Image)
                     {
-                        Image tempImg = s as Image;
+                        Image image = child as Image;
                         // Replaces the flashing storyboard with a zero-length one holding opacity
                         // at 1.
-                        tempImg.BeginStoryboard((System.Windows.Media.Animation.Storyboard)this.Resources["ImageUploading2"]);
+                        image.BeginStoryboard((System.Windows.Media.Animation.Storyboard)this.Resources["ImageUploading2"]);
                     }
                 }
             }
