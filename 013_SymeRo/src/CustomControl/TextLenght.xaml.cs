@@ -25,10 +25,10 @@ namespace SymeRo.CustomControl
 			#region 相关判断
 			
 			// The sender is the reportText box wired in XAML.
-			TextBox text = sender as TextBox;
+			TextBox textBox = sender as TextBox;
 			// Length counts UTF-16 code units, so a character outside the Basic Multilingual Plane
 			// counts as 2.
-			TxtSubtraction.Text =text.Text.Length.ToString();
+			TxtSubtraction.Text =textBox.Text.Length.ToString();
 			#endregion
 		}
 	}
