@@ -58,7 +58,7 @@ namespace SymeRo.CustomControl
 		/// 滑块事件注册函数，当RoutedPropertyChangedEventArgs滑块改变时，激发该方法
 		/// </summary>
 		/// <param name="e">事件参数</param>
-		private void Slider_ValueChanged(object s, RoutedPropertyChangedEventArgs<double> e)
+		private void Slider_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
         {
             // The slider is disabled while the resize callback runs, so it cannot be moved again
             // mid-resize.
