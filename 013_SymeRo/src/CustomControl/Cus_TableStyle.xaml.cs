@@ -19,7 +19,7 @@ namespace SymeRo.CustomControl
         /// a Brush for cell colour, the clicked Label for line colour, and null for row, column and
         /// alignment actions.
         /// </summary>
-        public Action<EnumTableActionStyle, object> shapeTypeAction;
+        public Action<EnumTableActionStyle, object> tableStyleAction;
 
         public Cus_TableStyle()
         {
@@ -146,7 +146,7 @@ namespace SymeRo.CustomControl
                 rectCellBack.Fill = lbl.Background;
                 popupCell.IsOpen = false;
                 // The handler receives the brush that was just copied into the preview rectangle.
-                this.shapeTypeAction?.Invoke(EnumTableActionStyle.CellColor, rectCellBack.Fill);
+                this.tableStyleAction?.Invoke(EnumTableActionStyle.CellColor, rectCellBack.Fill);
             }
             else if (lbl != null && lbl.Tag.ToString() == "LineBorder")
             {
@@ -154,7 +154,7 @@ namespace SymeRo.CustomControl
                 popupLineBorder.IsOpen = false;
                 // Unlike the cell branch, this passes the Label itself, so the handler must read
                 // the colour from it.
-                this.shapeTypeAction?.Invoke(EnumTableActionStyle.LineColor, lbl);
+                this.tableStyleAction?.Invoke(EnumTableActionStyle.LineColor, lbl);
             }
         }
 
@@ -217,22 +217,22 @@ namespace SymeRo.CustomControl
             switch (clickButton.Name)
             {
                 case "btnTopRow":
-                    this.shapeTypeAction?.Invoke(EnumTableActionStyle.AddRowTop, null);
+                    this.tableStyleAction?.Invoke(EnumTableActionStyle.AddRowTop, null);
                     break;
                 case "btnBottomRow":
-                    this.shapeTypeAction?.Invoke(EnumTableActionStyle.AddRowBottom, null);
+                    this.tableStyleAction?.Invoke(EnumTableActionStyle.AddRowBottom, null);
                     break;
                 case "btnLeftColumn":
-                    this.shapeTypeAction?.Invoke(EnumTableActionStyle.AddColumnLeft, null);
+                    this.tableStyleAction?.Invoke(EnumTableActionStyle.AddColumnLeft, null);
                     break;
                 case "btnRightColumn":
-                    this.shapeTypeAction?.Invoke(EnumTableActionStyle.AddColumnRight, null);
+                    this.tableStyleAction?.Invoke(EnumTableActionStyle.AddColumnRight, null);
                     break;
                 case "btnDeleteRow":
-                    this.shapeTypeAction?.Invoke(EnumTableActionStyle.DeleteRow, null);
+                    this.tableStyleAction?.Invoke(EnumTableActionStyle.DeleteRow, null);
                     break;
                 case "DeleteColumn":
-                    this.shapeTypeAction?.Invoke(EnumTableActionStyle.DeleteColumn, null);
+                    this.tableStyleAction?.Invoke(EnumTableActionStyle.DeleteColumn, null);
                     break;
             }
         }
@@ -263,7 +263,7 @@ namespace SymeRo.CustomControl
                 case "btnTable1":
                     // The delegate is read once into a local, so the null check and the call use
                     // the same instance. When nothing is listening, no style is built.
-                    Action<EnumTableActionStyle, object> action1 = this.shapeTypeAction;
+                    Action<EnumTableActionStyle, object> action1 = this.tableStyleAction;
                     if (action1 == null)
                     {
                         return;
@@ -277,7 +277,7 @@ namespace SymeRo.CustomControl
                     action1(EnumTableActionStyle.NormalStyle, style);
                     break;
                 case "btnTable2":
-                    Action<EnumTableActionStyle, object> action2 = this.shapeTypeAction;
+                    Action<EnumTableActionStyle, object> action2 = this.tableStyleAction;
                     if (action2 == null)
                     {
                         return;
@@ -291,7 +291,7 @@ namespace SymeRo.CustomControl
                     action2(EnumTableActionStyle.BorderCollapsed, style1);
                     break;
                 case "btnTable3":
-                    Action<EnumTableActionStyle, object> action3 = this.shapeTypeAction;
+                    Action<EnumTableActionStyle, object> action3 = this.tableStyleAction;
                     if (action3 == null)
                     {
                         return;
@@ -305,7 +305,7 @@ namespace SymeRo.CustomControl
                     action3(EnumTableActionStyle.UniformStyle, style2);
                     break;
                 case "btnTable4":
-                    Action<EnumTableActionStyle, object> action4 = this.shapeTypeAction;
+                    Action<EnumTableActionStyle, object> action4 = this.tableStyleAction;
                     if (action4 == null)
                     {
                         return;
@@ -319,7 +319,7 @@ namespace SymeRo.CustomControl
                     action4(EnumTableActionStyle.DeeplyColorStyle, style3);
                     break;
                 case "btnTable5":
-                    Action<EnumTableActionStyle, object> action5 = this.shapeTypeAction;
+                    Action<EnumTableActionStyle, object> action5 = this.tableStyleAction;
                     if (action5 == null)
                     {
                         return;
@@ -333,7 +333,7 @@ namespace SymeRo.CustomControl
                     action5(EnumTableActionStyle.GreenColorStyle, style4);
                     break;
                 case "btnTable6":
-                    Action<EnumTableActionStyle, object> action6 = this.shapeTypeAction;
+                    Action<EnumTableActionStyle, object> action6 = this.tableStyleAction;
                     if (action6 == null)
                     {
                         return;
@@ -360,7 +360,7 @@ namespace SymeRo.CustomControl
             // The action is derived from the clicked button's name. For example, "btnMiddleAlign"
             // gives "MiddleAlign".
             EnumTableActionStyle type = GetType(e);
-            this.shapeTypeAction?.Invoke(type, null);
+            this.tableStyleAction?.Invoke(type, null);
             // The click is marked handled so it stops at this panel.
             e.Handled = true;
         }
@@ -373,7 +373,7 @@ namespace SymeRo.CustomControl
         private void TextHorizontalAlignment(object sender, RoutedEventArgs e)
         {
             EnumTableActionStyle type = GetType(e);
-            this.shapeTypeAction?.Invoke(type, null);
+            this.tableStyleAction?.Invoke(type, null);
             e.Handled = true;
         }
 
