@@ -167,7 +167,7 @@ namespace SymeRo
             m_audioStyle.AudioStyleAction += new Action<EnumMediaActionType, object>(ChangeMediaStyle);
 
             m_tableStyle = new Cus_TableStyle();
-            m_tableStyle.shapeTypeAction += new Action<EnumTableActionStyle, object>(TableAttribuate);
+            m_tableStyle.tableStyleAction += new Action<EnumTableActionStyle, object>(TableAttribuate);
 
             m_officeStyle = new Cus_OfficeStyle();
             m_officeStyle.OfficeTypeAction += new Action<EnumMediaActionType, object>(ChangeMediaStyle);
