@@ -18,11 +18,11 @@ namespace SymeRo.CustomControl
 		// 页码管理、设置窗口
 		private SetWindow setWin;
 		private ShortcutWin shortcutWin;
+		private UserFeedback back;
 		/// <summary>
 		/// Set to true just before the settings dialog opens; while it is true, a further request
 		/// activates the existing window instead of creating a second one.
 		/// </summary>
-		private UserFeedback back;
 		public bool IsSetActivate;
 		/// <summary>
 		/// Same rule as IsSetActivate, for the feedback dialog.
