@@ -132,21 +132,21 @@ namespace SymeRo.CustomControl
             {
                 // The item text "1" to "5" is the stroke width. ChangeStroke parses it to a
                 // double.
-                string v = ((ContentControl)cbLineWidth.SelectedValue).Content.ToString();
+                string width = ((ContentControl)cbLineWidth.SelectedValue).Content.ToString();
                
-                 ChangeStroke(null, v,string.Empty);
+                 ChangeStroke(null, width,string.Empty);
             }
         }
 
         private void CbBorderColors_BrushEvent(Brush brush)
         {
-            double v = 0;
+            double strokeWidth = 0;
             // If the width text does not parse, the width is sent as 0.
-            double.TryParse(cbLineWidth.Text, out v);
+            double.TryParse(cbLineWidth.Text, out strokeWidth);
           var quickstyle=  new QuickStyle()
             {
                 strokeBrush = brush,
-                width = v
+                width = strokeWidth
             };
             ImageTypeAction?.Invoke(EnumMediaActionType.Stroke, quickstyle);
         }
@@ -170,10 +170,10 @@ namespace SymeRo.CustomControl
             QuickStyle quickStyle = new QuickStyle();          
             if (brush != null)
                 quickStyle.strokeBrush = brush;
-            double v = 0;
+            double strokeWidth = 0;
             // An empty width string, as LineShap passes, leaves the width at 0.
-            double.TryParse(width, out v);
-            quickStyle.width = v;
+            double.TryParse(width, out strokeWidth);
+            quickStyle.width = strokeWidth;
             // A button name means a line-shape change, which is sent as StrokeType. Otherwise the
             // change is a width-only Stroke.
             if (!string.IsNullOrEmpty(btnName))
