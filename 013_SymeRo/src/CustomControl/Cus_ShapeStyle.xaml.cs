@@ -148,29 +148,29 @@ namespace SymeRo.CustomControl
         private void SliderShadow_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
         {
             Slider slider = (Slider)e.Source;
-            string str = string.Empty;
+            string code = string.Empty;
             switch (slider.Name)
             {
                 case "sliderShadowAngle":
                     // Each message is a prefix followed by the slider value, for example
                     // sliderShadowBlur at 12 sends "S.b.12". The receiver tells the fields apart
                     // by the prefix, so these strings must not change.
-                    str = "S.d." + slider.Value.ToString();
+                    code = "S.d." + slider.Value.ToString();
                     break;
                 case "sliderShadowBlur":
-                    str = "S.b." + slider.Value.ToString();
+                    code = "S.b." + slider.Value.ToString();
                     break;
                 case "sliderShadowOffset":
-                    str = "S.e." + slider.Value.ToString();
+                    code = "S.e." + slider.Value.ToString();
                     break;
                 case "sliderShadowTransparency":
-                    str = "S.o." + slider.Value.ToString();
+                    code = "S.o." + slider.Value.ToString();
                     break;
                 default:
                     return;
             }
             //触发阴影
-            shapeTypeAction?.Invoke(EnumActionShapeType.Effect, str);
+            shapeTypeAction?.Invoke(EnumActionShapeType.Effect, code);
         }
 
 
