@@ -5,12 +5,12 @@ using System.Windows.Input;
 namespace SymeRo.TeachingModel
 {
     /// <summary>
-    /// 教学_蒙版.xaml 的交互逻辑
+    /// MaskTool.xaml 的交互逻辑
     /// </summary>
     public partial class MaskTool : Window
     {
         /// <summary>
-        /// 教学_蒙版.xaml 的交互逻辑
+        /// MaskTool.xaml 的交互逻辑
         /// </summary>
         public MaskTool()
         {

@@ -5,12 +5,12 @@ using System.Windows.Input;
 namespace SymeRo.TeachingModel
 {
     /// <summary>
-    /// 教学_新白板悬浮窗口.xaml 的交互逻辑
+    /// NewWhiteBoardHoverWin.xaml 的交互逻辑
     /// </summary>
     public partial class NewWhiteBoardHoverWin : Window
     {
         /// <summary>
-        /// 教学_新白板悬浮窗口.xaml 的交互逻辑
+        /// NewWhiteBoardHoverWin.xaml 的交互逻辑
         /// </summary>
         public NewWhiteBoardHoverWin()
         {

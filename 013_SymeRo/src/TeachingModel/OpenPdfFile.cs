@@ -7,7 +7,7 @@ using System.Windows.Media;
 namespace SymeRo.TeachingModel
 {
     /// <summary>
-    /// 教学_打开PDF文件.xaml 的交互逻辑
+    /// OpenPdfFile.xaml 的交互逻辑
     /// </summary>
     public partial class OpenPdfFile : Window
     {
@@ -31,7 +31,7 @@ namespace SymeRo.TeachingModel
         }
 
         /// <summary>
-        /// 教学_打开PDF文件.xaml 的交互逻辑
+        /// OpenPdfFile.xaml 的交互逻辑
         /// </summary>
         private OpenPdfFile()
         {
