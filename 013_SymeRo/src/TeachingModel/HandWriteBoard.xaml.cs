@@ -187,8 +187,7 @@ namespace SymeRo.TeachingModel
             StructuredInputRecognizer val = StructuredInputRecognizer.Create(engine);
             LoadLangeRes(engine, val, CommonMethod.GetConfigValue("BoardLanguage"));
             FloatStructuredInput val3 = FloatStructuredInput.Create(engine);
-            HandwritingContext obj = val;
-            obj.Source = (IInput)val3;
+            val.Source = val3;
             // The points are split at each recorded press, so pen lifts between strokes are kept.
             int start = 0;
             for (int s = 0; s <= _strokeStartList.Count; s++)
@@ -208,25 +207,25 @@ namespace SymeRo.TeachingModel
                 val3.AddStroke(array, array2);
                 start = end;
             }
-            ((Recognizer)val).Run();
-            RecognitionResult result = ((Recognizer)val).GetResult();
+            val.Run();
+            RecognitionResult result = val.GetResult();
             CandidateIterator candidates = result.Candidates;
             int num = 0;
             // Buttons are hidden before new candidates are shown, so no label from an earlier
             // result stays on screen.
             HiddenButton();
-            while (!((Iterator)candidates).AtEnd)
+            while (!candidates.AtEnd)
             {
                 ShowButton(num, candidates.GetLabel());
-                ((Iterator)candidates).Next();
+                candidates.Next();
                 num++;
             }
             Console.WriteLine();
-            ((EngineObject)candidates).Dispose();
-            ((EngineObject)result).Dispose();
-            ((Input)val3).Clear(freeFunctions: false);
-            ((EngineObject)val3).Dispose();
-            ((EngineObject)val).Dispose();
+            candidates.Dispose();
+            result.Dispose();
+            val3.Clear(freeFunctions: false);
+            val3.Dispose();
+            val.Dispose();
             engine.Dispose();
         }
 
@@ -239,8 +238,7 @@ namespace SymeRo.TeachingModel
             Resource project = null;
             // The key comes from the BoardLanguage config value; a missing key or an unknown value
             // uses the en_US pair.
-            string text = flag;
-            switch (text)
+            switch (flag)
             {
                 case "EN2":
                     name = (EngineObject.Load(engine, AppDomain.CurrentDomain.BaseDirectory + "/math/EN2.res") as Resource);

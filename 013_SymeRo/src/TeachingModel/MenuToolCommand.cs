@@ -1747,7 +1747,7 @@ namespace SymeRo.TeachingModel {
                         // returns an empty string.
                         if ((bool)obj["success"])
                         {
-                            str = ((object)obj["data"]).ToString();
+                            str = obj["data"].ToString();
                         }
                     }
                     catch (Exception ex)

@@ -72,19 +72,19 @@ namespace SymeRo.TeachingModel
 		{
 			// Baidu is the fallback label, so a Tag of "0" or any unknown tag shows the Baidu
 			// provider text.
-			string text = System.Windows.Application.Current.FindResource((object)"SearchBaidu").ToString();
+			string text = System.Windows.Application.Current.FindResource("SearchBaidu").ToString();
 			RadioButton radioButton = sender as RadioButton;
 			switch (radioButton.Tag.ToString())
 			{
 			case "1":
-				text = System.Windows.Application.Current.FindResource((object)"SearchBiying").ToString();
+				text = System.Windows.Application.Current.FindResource("SearchBiying").ToString();
 				break;
 			case "2":
-				text = System.Windows.Application.Current.FindResource((object)"SearchSouhu").ToString();
+				text = System.Windows.Application.Current.FindResource("SearchSouhu").ToString();
 				break;
 			}
 			// The header shows the provider name followed by the "Search" resource text.
-			SearchText.Text = $"{text}{System.Windows.Application.Current.FindResource((object)"Search")}";
+			SearchText.Text = $"{text}{System.Windows.Application.Current.FindResource("Search")}";
 		}
 
         /// <summary>

@@ -1122,7 +1122,7 @@ namespace SymeRo.TeachingModel
             // Converts atan2 radians to degrees and folds negative results into 0..360, so a line
             // pointing up (negative Y on screen) gives e.g. -90 + 360 = 270; the result grows
             // clockwise because WPF's Y axis points down.
-            double angle = 180.0 * Math.Atan2((double)delta_y, (double)delta_x) / 3.14159f;
+            double angle = 180.0 * Math.Atan2(delta_y, delta_x) / 3.14159f;
             if (delta_y >= 0)
             {
                 return angle;

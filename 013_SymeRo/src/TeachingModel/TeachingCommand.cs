@@ -591,8 +591,7 @@ namespace SymeRo.TeachingModel
                 ii++;
             }
             //保存ppt
-            Microsoft.Office.Interop.PowerPoint.PpSaveAsFileType tmp = Microsoft.Office.Interop.PowerPoint.PpSaveAsFileType.ppSaveAsDefault;
-            m_pptPresentation.SaveAs(filename, tmp, Microsoft.Office.Core.MsoTriState.msoFalse);
+            m_pptPresentation.SaveAs(filename, Microsoft.Office.Interop.PowerPoint.PpSaveAsFileType.ppSaveAsDefault, Microsoft.Office.Core.MsoTriState.msoFalse);
 
             //关闭文件  
             m_pptPresentation.Close();

@@ -513,7 +513,7 @@ namespace SymeRo.TeachingModel
                             // 50 units per displayed unit, matching the labelled ruler ticks that
                             // CreatMark places every 50. A 137.8 unit line shows as 137 / 50 =
                             // 2.74.
-                            var length = ((double)Math.Truncate(x)) / 50;
+                            var length = Math.Truncate(x) / 50;
                             textLength.Text = length.ToString() + "RuleSpaceTag";
                             _TriCanvas.Children.Add(textLength);
                             break;
@@ -555,7 +555,7 @@ namespace SymeRo.TeachingModel
                     double x = Classes_2_point_distance.Distance(p1, touchPositionT);
 
                     _TriCanvas.Children.Remove(textLength);
-                    var length = ((double)Math.Truncate(x)) / 50;
+                    var length = Math.Truncate(x) / 50;
                     textLength.Text = length.ToString() + "RuleSpaceTag";
                     _TriCanvas.Children.Add(textLength);
                 }
@@ -575,7 +575,7 @@ namespace SymeRo.TeachingModel
                     double x = Classes_2_point_distance.Distance(p1, touchPositionL);
 
                     _TriCanvas.Children.Remove(textLength);
-                    var length = ((double)Math.Truncate(x)) / 50;
+                    var length = Math.Truncate(x) / 50;
                     textLength.Text = length.ToString() + "RuleSpaceTag";
                     _TriCanvas.Children.Add(textLength);
                 }
