@@ -371,17 +371,17 @@ namespace SymeRo.TeachingModel
                     this.selectedBorder.TranslateSelectedElements(matrix, x, y);
                 }
                 deltaManipulation = e.DeltaManipulation;
-                double num3 = deltaManipulation.Scale.X;
+                double scaleX = deltaManipulation.Scale.X;
                 deltaManipulation = e.DeltaManipulation;
-                double num4 = deltaManipulation.Scale.Y;
-                if ((num3 != 1.0) || (num4 != 1.0))
+                double scaleY = deltaManipulation.Scale.Y;
+                if ((scaleX != 1.0) || (scaleY != 1.0))
                 {
-                    this.selectedBorder.ScaleSelectedElements(matrix, num3, num4);
+                    this.selectedBorder.ScaleSelectedElements(matrix, scaleX, scaleY);
                 }
-                double num5 = e.DeltaManipulation.Rotation;
-                if (num5 != 0.0)
+                double rotation = e.DeltaManipulation.Rotation;
+                if (rotation != 0.0)
                 {
-                    this.selectedBorder.RoateSelectedElements(matrix, num5);
+                    this.selectedBorder.RoateSelectedElements(matrix, rotation);
                 }
             }
         }
@@ -700,8 +700,8 @@ namespace SymeRo.TeachingModel
             {
                 this.fullScreenWin.WindowState = WindowState.Normal;
             }
-            int num = FindWindow(null, "惠立得工具栏");
-            ActivateWindow(new System.IntPtr(num));
+            int toolbarWindow = FindWindow(null, "惠立得工具栏");
+            ActivateWindow(new System.IntPtr(toolbarWindow));
             foreach (dynamic window in QuickVoteHelper.quickVoteWindows)
             {
                 if (window != null)

@@ -1327,13 +1327,13 @@ namespace SymeRo.TeachingModel
                 // finished; the file deletion itself is marshalled back to the UI dispatcher.
                 System.Threading.Thread thread = new System.Threading.Thread(delegate ()
                 {
-                    bool flag = true;
-                    while (flag)
+                    bool waiting = true;
+                    while (waiting)
                     {
                         if (!image.IsOkCopy)
                         {
                             // Dispatcher.Invoke blocks this worker thread until the UI thread has
-                            // run the File.Exists/File.Delete pair, so flag is cleared only after
+                            // run the File.Exists/File.Delete pair, so waiting is cleared only after
                             // the delete attempt completes.
                             Application.Current.Dispatcher.Invoke(new Action(delegate
                             {
@@ -1344,7 +1344,7 @@ namespace SymeRo.TeachingModel
                                     System.IO.File.Delete(m_tempFiles + @"\material\" + Name);
                                 }
                             }));
-                            flag = false;
+                            waiting = false;
                         }
                     }
                 });
@@ -1359,8 +1359,8 @@ namespace SymeRo.TeachingModel
                 string Name = System.IO.Path.GetFileName(video.filePath);
                 System.Threading.Thread thread = new System.Threading.Thread(delegate ()
                 {
-                    bool flag = true;
-                    while (flag)
+                    bool waiting = true;
+                    while (waiting)
                     {
                         if (!video.IsOkCopy)
                         {
@@ -1371,7 +1371,7 @@ namespace SymeRo.TeachingModel
                                     System.IO.File.Delete(m_tempFiles + @"\media\" + Name);
                                 }
                             }));
-                            flag = false;
+                            waiting = false;
                         }
                     }
                 });
@@ -1383,8 +1383,8 @@ namespace SymeRo.TeachingModel
                 string Name = System.IO.Path.GetFileName(audio.filePath);
                 System.Threading.Thread thread = new System.Threading.Thread(delegate ()
                 {
-                    bool flag = true;
-                    while (flag)
+                    bool waiting = true;
+                    while (waiting)
                     {
                         if (!audio.IsOkCopy)
                         {
@@ -1395,7 +1395,7 @@ namespace SymeRo.TeachingModel
                                     System.IO.File.Delete(m_tempFiles + @"\material\" + Name);
                                 }
                             }));
-                            flag = false;
+                            waiting = false;
                         }
                     }
                 });
@@ -1656,18 +1656,18 @@ namespace SymeRo.TeachingModel
         /// <summary>
         /// 设置透明度
         /// </summary>
-        /// <param name="num"></param>
-        private void SetTransparency(double num)
+        /// <param name="percent"></param>
+        private void SetTransparency(double percent)
         {
             // Menu values are treated as percentages: 40 becomes an Opacity of 0.4, and a negative
             // value such as -40 also gives 0.4 because of Math.Abs. Only elements are changed;
             // selected strokes keep their opacity.
-            double x = Math.Abs(num) / 100;
+            double opacity = Math.Abs(percent) / 100;
             if (selectedElements != null && selectedElements.Count > 0)
             {
                 foreach (var element in selectedElements)
                 {
-                    element.Opacity = x;
+                    element.Opacity = opacity;
                 }
             }
         }

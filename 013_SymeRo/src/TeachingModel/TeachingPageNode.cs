@@ -32,7 +32,7 @@ namespace SymeRo.TeachingModel
 
 		private Rectangle m_eraserShape;
 
-		private Rectangle m_eraserShape1;
+		private Rectangle m_cacheEraserShape;
 
 		private TextBoxNode m_curOoperateTxt;
 
@@ -361,9 +361,9 @@ namespace SymeRo.TeachingModel
                     sizeD = this.eraserSize * 1.3;
 
             }
-            if (this.m_eraserShape1 == null)
+            if (this.m_cacheEraserShape == null)
             {
-                this.m_eraserShape1 = new Rectangle
+                this.m_cacheEraserShape = new Rectangle
                 {
                     Width = size.Width * CommonVariable.s_boundWidth / 1920.0,
                     Height = size.Height * CommonVariable.s_boundHeight / 1080.0,
@@ -376,21 +376,21 @@ namespace SymeRo.TeachingModel
 					}
                 };
             }
-            if (!inkLayer.Children.Contains(this.m_eraserShape1))
+            if (!inkLayer.Children.Contains(this.m_cacheEraserShape))
             {
-				if (this.m_eraserShape1.Parent is InkCanvas)
+				if (this.m_cacheEraserShape.Parent is InkCanvas)
 				{
-					(this.m_eraserShape1.Parent as InkCanvas).Children.Remove(this.m_eraserShape1);
+					(this.m_cacheEraserShape.Parent as InkCanvas).Children.Remove(this.m_cacheEraserShape);
 				}
-				inkLayer.Children.Add(this.m_eraserShape1);
+				inkLayer.Children.Add(this.m_cacheEraserShape);
             }
-            InkCanvas.SetLeft(this.m_eraserShape1, point.X - this.m_eraserShape1.Width / 2.0);
-            InkCanvas.SetTop(this.m_eraserShape1, point.Y - this.m_eraserShape1.Height / 2.0);
-            this.m_eraserShape1.Width = size.Width * CommonVariable.s_boundWidth / 1920.0;
-            this.m_eraserShape1.Height = size.Height * CommonVariable.s_boundHeight / 1080.0;
-			var left = this.m_startPoint.X - this.m_eraserShape1.Width / 2.0;
-			var top = this.m_startPoint.Y - this.m_eraserShape1.Height / 2.0;
-            rectEraser = new Rect(left, top, this.m_eraserShape1.Width, this.m_eraserShape1.Height);
+            InkCanvas.SetLeft(this.m_cacheEraserShape, point.X - this.m_cacheEraserShape.Width / 2.0);
+            InkCanvas.SetTop(this.m_cacheEraserShape, point.Y - this.m_cacheEraserShape.Height / 2.0);
+            this.m_cacheEraserShape.Width = size.Width * CommonVariable.s_boundWidth / 1920.0;
+            this.m_cacheEraserShape.Height = size.Height * CommonVariable.s_boundHeight / 1080.0;
+			var left = this.m_startPoint.X - this.m_cacheEraserShape.Width / 2.0;
+			var top = this.m_startPoint.Y - this.m_cacheEraserShape.Height / 2.0;
+            rectEraser = new Rect(left, top, this.m_cacheEraserShape.Width, this.m_cacheEraserShape.Height);
             // State is never GuestureEraser on the paths that call this method (point and object
             // eraser), so the stroke erase here does not run from those paths.
             if (FullScreenManager.GetInstance().state == EnumTeachingType.GuestureEraser)
@@ -408,9 +408,9 @@ namespace SymeRo.TeachingModel
             this.m_startPoint = point;
             InkCanvas layer = this.curPageNode.cacheLayer;
 			double l = System.Math.Min(size.Width, size.Height);
-            if (this.m_eraserShape1 == null)
+            if (this.m_cacheEraserShape == null)
             {
-                this.m_eraserShape1 = new Rectangle
+                this.m_cacheEraserShape = new Rectangle
                 {
                     Width = size.Width * CommonVariable.s_boundWidth / 1920.0,
                     Height = size.Height * CommonVariable.s_boundHeight / 1080.0,
@@ -423,17 +423,17 @@ namespace SymeRo.TeachingModel
 					}
                 };
             }
-			if (layer.Children.Contains(this.m_eraserShape1))
+			if (layer.Children.Contains(this.m_cacheEraserShape))
 			{
-				layer.Children.Remove(this.m_eraserShape1);
+				layer.Children.Remove(this.m_cacheEraserShape);
 			}
-			if (this.m_eraserShape1.Parent is InkCanvas)
+			if (this.m_cacheEraserShape.Parent is InkCanvas)
 			{
-				(this.m_eraserShape1.Parent as InkCanvas).Children.Remove(this.m_eraserShape1);
+				(this.m_cacheEraserShape.Parent as InkCanvas).Children.Remove(this.m_cacheEraserShape);
 			}
-			layer.Children.Add(this.m_eraserShape1);
-            InkCanvas.SetLeft(this.m_eraserShape1, point.X - this.m_eraserShape1.Width / 2.0);
-            InkCanvas.SetTop(this.m_eraserShape1, point.Y - this.m_eraserShape1.Height / 2.0);
+			layer.Children.Add(this.m_cacheEraserShape);
+            InkCanvas.SetLeft(this.m_cacheEraserShape, point.X - this.m_cacheEraserShape.Width / 2.0);
+            InkCanvas.SetTop(this.m_cacheEraserShape, point.Y - this.m_cacheEraserShape.Height / 2.0);
         }
 
         /// <summary>
@@ -516,7 +516,7 @@ namespace SymeRo.TeachingModel
 		/// </summary>
 		public bool SelectElement(Point point, bool IsMulti = true)
 		{
-			bool flag = false;
+			bool selected = false;
             if (this.selectedBorder != null)
             {
                 this.selectedBorder.ClearSelectedStrokes();
@@ -592,7 +592,7 @@ namespace SymeRo.TeachingModel
 					}
 				}
 			}
-			bool flag2 = false;
+			bool lineBorderSet = false;
 			foreach (FrameworkElement frameworkElement in this.m_selectedElements)
 			{
 				// Lines and arrows get a border shaped like the line itself, so handles follow the
@@ -604,7 +604,7 @@ namespace SymeRo.TeachingModel
 					path.Data = lineGeometry;
 					this.selectedBorder = new TeachingSelectedBorder(path);
 					this.selectedBorder.SelectedBorderAction = new Action<EnumState>(this.SelectedBorderEvent);
-					flag2 = true;
+					lineBorderSet = true;
 				}
                 if (frameworkElement.Parent is ArrowNode)
                 {
@@ -613,10 +613,10 @@ namespace SymeRo.TeachingModel
                     path.Data = lineGeometry;
                     this.selectedBorder = new TeachingSelectedBorder(path);
                     this.selectedBorder.SelectedBorderAction = new Action<EnumState>(this.SelectedBorderEvent);
-                    flag2 = true;
+                    lineBorderSet = true;
                 }
             }
-            if (!flag2)
+            if (!lineBorderSet)
             {
                 this.selectedBorder = new TeachingSelectedBorder(null);
                 this.selectedBorder.SelectedBorderAction = new Action<EnumState>(this.SelectedBorderEvent);
@@ -656,7 +656,7 @@ namespace SymeRo.TeachingModel
                 {
                     ElementSelectorCommand.GetInstance().IsSelectOptions(true, MenuToolEnum.SelectOptionsEnum.MultiSelect);
                 }
-                flag = true;
+                selected = true;
             }
             else if (this.m_selectedElements.Count > 0)
             {
@@ -742,7 +742,7 @@ namespace SymeRo.TeachingModel
                 {
                     ElementSelectorCommand.GetInstance().IsSelectOptions(true, MenuToolEnum.SelectOptionsEnum.MultiSelect);
                 }
-                flag = true;
+                selected = true;
             }
 
             if (collection.Count > 0 && this.m_selectedElements.Count > 0)
@@ -769,7 +769,7 @@ namespace SymeRo.TeachingModel
 					}
 				}
 			}
-			return flag;
+			return selected;
 		}
 
 		private void RemoveSelectionRectangle()
@@ -976,7 +976,7 @@ namespace SymeRo.TeachingModel
 				this.SelectElement(data);
 				break;
 			case EnumTeachingType.PointEraser:
-                this.curPageNode.cacheLayer.Children.Remove(this.m_eraserShape1);
+                this.curPageNode.cacheLayer.Children.Remove(this.m_cacheEraserShape);
 				// m_stroke is not cleared after recording, so a later point-eraser up without a
 				// new snapshot records the same collection again.
 				if (m_stroke != null )
@@ -985,7 +985,7 @@ namespace SymeRo.TeachingModel
                 }
 				break;
 			case EnumTeachingType.ObjectEraser:
-                this.curPageNode.cacheLayer.Children.Remove(this.m_eraserShape1);
+                this.curPageNode.cacheLayer.Children.Remove(this.m_cacheEraserShape);
                 break;
 			case EnumTeachingType.GuestureEraser:
 				this.StopGuestureEraser();
@@ -1521,10 +1521,10 @@ namespace SymeRo.TeachingModel
         /// </summary>
         public void ClearEraserShape()
         {
-            if (this.m_eraserShape1 != null && this.curPageNode != null)
+            if (this.m_cacheEraserShape != null && this.curPageNode != null)
             {
-                if (this.curPageNode.cacheLayer.Children.Contains(this.m_eraserShape1))
-                    this.curPageNode.cacheLayer.Children.Remove(this.m_eraserShape1);
+                if (this.curPageNode.cacheLayer.Children.Contains(this.m_cacheEraserShape))
+                    this.curPageNode.cacheLayer.Children.Remove(this.m_cacheEraserShape);
             }
             if (this.m_eraserShape != null)
             {
