@@ -330,8 +330,8 @@ namespace SymeRo.TeachingModel
                     }
                     // wParam chooses the group. 1027 imports the image file, and 1026 takes the
                     // command code from lParam.
-                    int kk = wParam.ToInt32();
-                    if (kk == 1027)
+                    int commandGroup = wParam.ToInt32();
+                    if (commandGroup == 1027)
                     {
                         //导入图片
                         if (DeskTopCommand.GetInstance().fullScreenWin.Visibility != Visibility.Visible)
@@ -339,7 +339,7 @@ namespace SymeRo.TeachingModel
                         AddPri();
                         
                     }
-                    else if (kk == 1026)
+                    else if (commandGroup == 1026)
                     {
                         int value = lParam.ToInt32();
                         if (value == 111)

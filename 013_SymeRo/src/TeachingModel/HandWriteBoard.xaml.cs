@@ -184,10 +184,10 @@ namespace SymeRo.TeachingModel
             // A new engine, recognizer and resources are built on every call and are all disposed
             // at the end, so nothing carries over between recognitions.
             Engine engine = Engine.Create(Certificate.Bytes);
-            StructuredInputRecognizer val = StructuredInputRecognizer.Create(engine);
-            LoadLangeRes(engine, val, CommonMethod.GetConfigValue("BoardLanguage"));
-            FloatStructuredInput val3 = FloatStructuredInput.Create(engine);
-            val.Source = val3;
+            StructuredInputRecognizer recognizer = StructuredInputRecognizer.Create(engine);
+            LoadLangeRes(engine, recognizer, CommonMethod.GetConfigValue("BoardLanguage"));
+            FloatStructuredInput input = FloatStructuredInput.Create(engine);
+            recognizer.Source = input;
             // The points are split at each recorded press, so pen lifts between strokes are kept.
             int start = 0;
             for (int s = 0; s <= _strokeStartList.Count; s++)
@@ -197,18 +197,18 @@ namespace SymeRo.TeachingModel
                 {
                     continue;
                 }
-                float[] array = new float[end - start];
-                float[] array2 = new float[end - start];
+                float[] xs = new float[end - start];
+                float[] ys = new float[end - start];
                 for (int i = start; i < end; i++)
                 {
-                    array[i - start] = (float)listPoint[i].X;
-                    array2[i - start] = (float)listPoint[i].Y;
+                    xs[i - start] = (float)listPoint[i].X;
+                    ys[i - start] = (float)listPoint[i].Y;
                 }
-                val3.AddStroke(array, array2);
+                input.AddStroke(xs, ys);
                 start = end;
             }
-            val.Run();
-            RecognitionResult result = val.GetResult();
+            recognizer.Run();
+            RecognitionResult result = recognizer.GetResult();
             CandidateIterator candidates = result.Candidates;
             int num = 0;
             // Buttons are hidden before new candidates are shown, so no label from an earlier
@@ -223,9 +223,9 @@ namespace SymeRo.TeachingModel
             Console.WriteLine();
             candidates.Dispose();
             result.Dispose();
-            val3.Clear(freeFunctions: false);
-            val3.Dispose();
-            val.Dispose();
+            input.Clear(freeFunctions: false);
+            input.Dispose();
+            recognizer.Dispose();
             engine.Dispose();
         }
 
@@ -234,57 +234,57 @@ namespace SymeRo.TeachingModel
         {
             // Each language loads a pair of resources, a main one and an -sf one, and the pair is
             // attached in that order.
-            Resource name = null;
-            Resource project = null;
+            Resource mainResource = null;
+            Resource sfResource = null;
             // The key comes from the BoardLanguage config value; a missing key or an unknown value
             // uses the en_US pair.
             switch (flag)
             {
                 case "EN2":
-                    name = (EngineObject.Load(engine, AppDomain.CurrentDomain.BaseDirectory + "/math/EN2.res") as Resource);
-                    project = (EngineObject.Load(engine, AppDomain.CurrentDomain.BaseDirectory + "/math/EN2-sf.res") as Resource);
+                    mainResource = (EngineObject.Load(engine, AppDomain.CurrentDomain.BaseDirectory + "/math/EN2.res") as Resource);
+                    sfResource = (EngineObject.Load(engine, AppDomain.CurrentDomain.BaseDirectory + "/math/EN2-sf.res") as Resource);
                     break;
                 case "CH":
-                    name = (EngineObject.Load(engine, AppDomain.CurrentDomain.BaseDirectory + "/math/math-zh_CN.res") as Resource);
-                    project = (EngineObject.Load(engine, AppDomain.CurrentDomain.BaseDirectory + "/math/math-zh_CN-sf.res") as Resource);
+                    mainResource = (EngineObject.Load(engine, AppDomain.CurrentDomain.BaseDirectory + "/math/math-zh_CN.res") as Resource);
+                    sfResource = (EngineObject.Load(engine, AppDomain.CurrentDomain.BaseDirectory + "/math/math-zh_CN-sf.res") as Resource);
                     break;
                 case "AR":
                     // The AR paths are joined directly to the base directory, unlike the /math/
                     // paths in the other cases.
-                    name = (EngineObject.Load(engine, AppDomain.CurrentDomain.BaseDirectory + "handWriting") as Resource);
-                    project = (EngineObject.Load(engine, AppDomain.CurrentDomain.BaseDirectory + "handWritingText") as Resource);
+                    mainResource = (EngineObject.Load(engine, AppDomain.CurrentDomain.BaseDirectory + "handWriting") as Resource);
+                    sfResource = (EngineObject.Load(engine, AppDomain.CurrentDomain.BaseDirectory + "handWritingText") as Resource);
                     break;
                 case "EN1":
-                    name = (EngineObject.Load(engine, AppDomain.CurrentDomain.BaseDirectory + "/math/math-en_US.res") as Resource);
-                    project = (EngineObject.Load(engine, AppDomain.CurrentDomain.BaseDirectory + "/math/math-en_US-sf.res") as Resource);
+                    mainResource = (EngineObject.Load(engine, AppDomain.CurrentDomain.BaseDirectory + "/math/math-en_US.res") as Resource);
+                    sfResource = (EngineObject.Load(engine, AppDomain.CurrentDomain.BaseDirectory + "/math/math-en_US-sf.res") as Resource);
                     break;
                 case "FR":
-                    name = (EngineObject.Load(engine, AppDomain.CurrentDomain.BaseDirectory + "/math/math-fr_FR.res") as Resource);
-                    project = (EngineObject.Load(engine, AppDomain.CurrentDomain.BaseDirectory + "/math/math-fr_FR-sf.res") as Resource);
+                    mainResource = (EngineObject.Load(engine, AppDomain.CurrentDomain.BaseDirectory + "/math/math-fr_FR.res") as Resource);
+                    sfResource = (EngineObject.Load(engine, AppDomain.CurrentDomain.BaseDirectory + "/math/math-fr_FR-sf.res") as Resource);
                     break;
                 case "EN":
-                    name = (EngineObject.Load(engine, AppDomain.CurrentDomain.BaseDirectory + "/math/EN.res") as Resource);
-                    project = (EngineObject.Load(engine, AppDomain.CurrentDomain.BaseDirectory + "/math/EN-sf.res") as Resource);
+                    mainResource = (EngineObject.Load(engine, AppDomain.CurrentDomain.BaseDirectory + "/math/EN.res") as Resource);
+                    sfResource = (EngineObject.Load(engine, AppDomain.CurrentDomain.BaseDirectory + "/math/EN-sf.res") as Resource);
                     break;
                 case "ES":
-                    name = (EngineObject.Load(engine, AppDomain.CurrentDomain.BaseDirectory + "/math/math-es_ES.res") as Resource);
-                    project = (EngineObject.Load(engine, AppDomain.CurrentDomain.BaseDirectory + "/math/math-es_ES-sf.res") as Resource);
+                    mainResource = (EngineObject.Load(engine, AppDomain.CurrentDomain.BaseDirectory + "/math/math-es_ES.res") as Resource);
+                    sfResource = (EngineObject.Load(engine, AppDomain.CurrentDomain.BaseDirectory + "/math/math-es_ES-sf.res") as Resource);
                     break;
                 case "JP":
-                    name = (EngineObject.Load(engine, AppDomain.CurrentDomain.BaseDirectory + "/math/math-ja_JP.res") as Resource);
-                    project = (EngineObject.Load(engine, AppDomain.CurrentDomain.BaseDirectory + "/math/math-ja_JP-sf.res") as Resource);
+                    mainResource = (EngineObject.Load(engine, AppDomain.CurrentDomain.BaseDirectory + "/math/math-ja_JP.res") as Resource);
+                    sfResource = (EngineObject.Load(engine, AppDomain.CurrentDomain.BaseDirectory + "/math/math-ja_JP-sf.res") as Resource);
                     break;
                 default:
-                    name = (EngineObject.Load(engine, AppDomain.CurrentDomain.BaseDirectory + "/math/math-en_US.res") as Resource);
-                    project = (EngineObject.Load(engine, AppDomain.CurrentDomain.BaseDirectory + "/math/math-en_US-sf.res") as Resource);
+                    mainResource = (EngineObject.Load(engine, AppDomain.CurrentDomain.BaseDirectory + "/math/math-en_US.res") as Resource);
+                    sfResource = (EngineObject.Load(engine, AppDomain.CurrentDomain.BaseDirectory + "/math/math-en_US-sf.res") as Resource);
                     break;
             }
             // Each resource is disposed right after Attach, which assumes the recognizer holds its
             // own reference. If the cast to Resource gives null, the Dispose call throws.
-            recognizer.Attach(name);
-            name.Dispose();
-            recognizer.Attach(project);
-            project.Dispose();
+            recognizer.Attach(mainResource);
+            mainResource.Dispose();
+            recognizer.Attach(sfResource);
+            sfResource.Dispose();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -1550,7 +1550,7 @@ namespace SymeRo.TeachingModel {
                 // Pages are copied into a new collection first, so changes to TeachingPages during
                 // the export do not break the loop.
                 ObservableCollection<PageNode> tempTeachingPages = new ObservableCollection<PageNode>(TeachingPages);
-                int num0 = 0;
+                int fileNumber = 0;
                 foreach (PageNode pageNode in tempTeachingPages)
                 {
                     // In a PPT show, each page's thumbnail is saved; when that fails, the page is
@@ -1562,13 +1562,13 @@ namespace SymeRo.TeachingModel {
                         {
                             // Files are named 0, 1, 2 … in page order, and the number still
                             // advances when a page fails, so a gap shows a failed page.
-                            BitmapHelp.SaveToFile(filename + "/" + num0 + suffix, pageNode.pagePreviewThumb.contentSource);
+                            BitmapHelp.SaveToFile(filename + "/" + fileNumber + suffix, pageNode.pagePreviewThumb.contentSource);
                         }
                         catch
                         {
                             //PPT打开文件时，未加载到缩略图，画板中没有，直接保存原始界面[确定]
                             byte[] arrBmp = BitmapHelp.InkConvertToBy(pageNode);
-                            BitmapHelp.SaveToFile(filename + "/" + num0 + suffix, arrBmp);
+                            BitmapHelp.SaveToFile(filename + "/" + fileNumber + suffix, arrBmp);
 
                         }
 
@@ -1578,14 +1578,14 @@ namespace SymeRo.TeachingModel {
                         try
                         {
                             byte[] arrBmp = BitmapHelp.InkConvertToBy(pageNode);
-                            BitmapHelp.SaveToFile(filename + "/" + num0 + suffix, arrBmp);
+                            BitmapHelp.SaveToFile(filename + "/" + fileNumber + suffix, arrBmp);
                         }
                         catch (Exception ex)
                         {
                             DrawViewLog.WriteLog("保存当前画布上图形至当前路径下" + ex.Message);
                         }
                     }
-                    num0++;
+                    fileNumber++;
                 }
             }
             /// <summary>
@@ -1804,30 +1804,30 @@ namespace SymeRo.TeachingModel {
 
                 ObservableCollection<PageNode> tempTeachingPages = new ObservableCollection<PageNode>(TeachingPages);
                 // Desktop exports start at 1, unlike SaveImg, and pError counts pages that failed.
-                int num0 = 1, pError = 0;
+                int fileNumber = 1, pError = 0;
 
                 foreach (PageNode pageNode in tempTeachingPages)
                 {
                     try
                     {
                         byte[] arrBmp = BitmapHelp.InkConvertToBy(pageNode);
-                        BitmapHelp.SaveToFile(filename + "/" + num0 + ".png", arrBmp);
+                        BitmapHelp.SaveToFile(filename + "/" + fileNumber + ".png", arrBmp);
                     }
                     catch (Exception ex)
                     {
                         DrawViewLog.WriteLog("保存当前画布上图形至当前路径下" + ex.Message);
                         pError++;
                     }
-                    num0++;
+                    fileNumber++;
                 }
                 Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                 {
                     string message = Application.Current.FindResource("printPagePrompt").ToString();
                     message = string.Format(message, Application.Current.FindResource("printExport").ToString());
-                    // When every page failed (num0 - 1 equals pError) the failure message is
+                    // When every page failed (fileNumber - 1 equals pError) the failure message is
                     // shown; a partial failure still shows the normal prompt.
                     if (pError > 0)
-                        if (num0 - 1 == pError)
+                        if (fileNumber - 1 == pError)
                             message = Application.Current.FindResource("printFail").ToString();
                     MessageBoxEx.TimeShow(message);
                 }));

@@ -579,16 +579,16 @@ namespace SymeRo.TeachingModel
             }
 
             //把图片写入到ppt中
-            int ii = 0;
+            int slideIndex = 0;
 
             foreach (Microsoft.Office.Interop.PowerPoint.Slide slide in m_pptPresentation.Slides)
             {
 
-                string imagepath = fileNameList[ii].ToString();
+                string imagepath = fileNameList[slideIndex].ToString();
                 // Each image is stretched to 960x540 points from the top-left corner, which is a
                 // 16:9 slide.
                 slide.Shapes.AddPicture(imagepath, Microsoft.Office.Core.MsoTriState.msoFalse, Microsoft.Office.Core.MsoTriState.msoTrue, 0, 0, 960, 540);
-                ii++;
+                slideIndex++;
             }
             //保存ppt
             m_pptPresentation.SaveAs(filename, Microsoft.Office.Interop.PowerPoint.PpSaveAsFileType.ppSaveAsDefault, Microsoft.Office.Core.MsoTriState.msoFalse);
