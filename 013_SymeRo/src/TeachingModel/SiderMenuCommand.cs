@@ -114,7 +114,7 @@ namespace SymeRo.TeachingModel
                     }
 
                     UsesInfo students = JsonConvert.DeserializeObject<UsesInfo>(s);
-                    // The button is updated through the dispatcher because readjson1 can reach
+                    // The button is updated through the dispatcher because LoadSelfInfo can reach
                     // here from a worker path; students is captured before the delegate runs.
                     Application.Current.Dispatcher.BeginInvoke(new Action(delegate
                     {
@@ -133,7 +133,7 @@ namespace SymeRo.TeachingModel
                                 Image img = (Image)obj;
                                 // Only the first Image inside the "Surface" template grid gets the
                                 // portrait; GetBitmapImageByPath is given Portrait, which is a
-                                // local path once readjson1 has downloaded it.
+                                // local path once LoadSelfInfo has downloaded it.
                                 img.Source = CommonMethod.GetBitmapImageByPath(students.Portrait);
                                 break;
                             }
@@ -398,11 +398,11 @@ namespace SymeRo.TeachingModel
             // readjson runs on its own thread but hands the whole job to the UI thread with
             // Invoke, so the web request and portrait download below still block the UI while they
             // run.
-            Application.Current.Dispatcher.Invoke(readjson1);
+            Application.Current.Dispatcher.Invoke(LoadSelfInfo);
           
         }
 
-        private void readjson1()
+        private void LoadSelfInfo()
         {
             JsonData tJsonData = new JsonData();
             tJsonData = CommonHttpWebRequest.InvokeWebGetPost(EnumApiMethod.GetSelfInfo, EnumApiType.ApiLink);
@@ -502,7 +502,7 @@ namespace SymeRo.TeachingModel
 
 
                 // This reads the password and id from the login window opened by UserCommand, so
-                // readjson1 needs that window to have been created first; LoginOk is only wired to
+                // LoadSelfInfo needs that window to have been created first; LoginOk is only wired to
                 // that window's IsOK event.
                 DrawView.GetInstance().m_pwd = login.LoginImportPwd.Password;
                 DrawView.GetInstance().m_Id = ((TextBox)login.LoginImportId).Text;

@@ -37,7 +37,7 @@ namespace SymeRo.TeachingModel
             if (!istwo)
             {
                 if (isUpDown)
-                    ThreeSplitScreen1();
+                    ThreeSplitScreenUpDown();
                 else
                     ThreeSplitScreen();
             }
@@ -321,7 +321,7 @@ namespace SymeRo.TeachingModel
         /// Builds the three-by-two layout: areas 1 to 3 on the top row and 4 to 6 below, with both
         /// ink canvases spanning all six cells so touches anywhere reach the same handlers.
         /// </summary>
-        private void ThreeSplitScreen1()
+        private void ThreeSplitScreenUpDown()
         {
             ColumnDefinition columnDefinition = new ColumnDefinition();
             splitScreen.ColumnDefinitions.Add(columnDefinition);
