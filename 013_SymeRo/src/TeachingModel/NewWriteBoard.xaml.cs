@@ -351,40 +351,40 @@ namespace SymeRo.TeachingModel
             switch (flag)
             {
                 case "Cut":
-                    grammarResource = EngineObject.Load(engine, System.AppDomain.CurrentDomain.BaseDirectory + CommonDefinitionValue.Cut_LanguagePath13) as Resource;
-                    linguisticResource = EngineObject.Load(engine, AppDomain.CurrentDomain.BaseDirectory + CommonDefinitionValue.Cut_LanguagePath14) as Resource;
+                    grammarResource = EngineObject.Load(engine, System.AppDomain.CurrentDomain.BaseDirectory + CommonDefinitionValue.CutWritingPath) as Resource;
+                    linguisticResource = EngineObject.Load(engine, AppDomain.CurrentDomain.BaseDirectory + CommonDefinitionValue.CutLinguisticPath) as Resource;
                     break;
                 case "cs_CZ":
-                    grammarResource = EngineObject.Load(engine, System.AppDomain.CurrentDomain.BaseDirectory + CommonDefinitionValue._LanguagePath13) as Resource;
-                    linguisticResource = EngineObject.Load(engine, AppDomain.CurrentDomain.BaseDirectory + CommonDefinitionValue._LanguagePath14) as Resource;
+                    grammarResource = EngineObject.Load(engine, System.AppDomain.CurrentDomain.BaseDirectory + CommonDefinitionValue.CzechWritingPath) as Resource;
+                    linguisticResource = EngineObject.Load(engine, AppDomain.CurrentDomain.BaseDirectory + CommonDefinitionValue.CzechLinguisticPath) as Resource;
                     break;
                 case "de_DE"://德语文本处理
-                    grammarResource = EngineObject.Load(engine, System.AppDomain.CurrentDomain.BaseDirectory + CommonDefinitionValue._LanguagePath1) as Resource;
-                    linguisticResource = EngineObject.Load(engine, AppDomain.CurrentDomain.BaseDirectory + CommonDefinitionValue._LanguagePath2) as Resource;
+                    grammarResource = EngineObject.Load(engine, System.AppDomain.CurrentDomain.BaseDirectory + CommonDefinitionValue.GermanWritingPath) as Resource;
+                    linguisticResource = EngineObject.Load(engine, AppDomain.CurrentDomain.BaseDirectory + CommonDefinitionValue.GermanLinguisticPath) as Resource;
                     break;
                 case "en_GB":
-                    grammarResource = EngineObject.Load(engine, System.AppDomain.CurrentDomain.BaseDirectory + CommonDefinitionValue._LanguagePath3) as Resource;
-                    linguisticResource = EngineObject.Load(engine, AppDomain.CurrentDomain.BaseDirectory + CommonDefinitionValue._LanguagePath4) as Resource;
+                    grammarResource = EngineObject.Load(engine, System.AppDomain.CurrentDomain.BaseDirectory + CommonDefinitionValue.BritishEnglishWritingPath) as Resource;
+                    linguisticResource = EngineObject.Load(engine, AppDomain.CurrentDomain.BaseDirectory + CommonDefinitionValue.BritishEnglishLinguisticPath) as Resource;
                     break;
                 case "en_US":
-                    grammarResource = EngineObject.Load(engine, System.AppDomain.CurrentDomain.BaseDirectory + CommonDefinitionValue._LanguagePath5) as Resource;
-                    linguisticResource = EngineObject.Load(engine, AppDomain.CurrentDomain.BaseDirectory + CommonDefinitionValue._LanguagePath6) as Resource;
+                    grammarResource = EngineObject.Load(engine, System.AppDomain.CurrentDomain.BaseDirectory + CommonDefinitionValue.AmericanEnglishWritingPath) as Resource;
+                    linguisticResource = EngineObject.Load(engine, AppDomain.CurrentDomain.BaseDirectory + CommonDefinitionValue.AmericanEnglishLinguisticPath) as Resource;
                     break;
                 case "es_ES":
-                    grammarResource = EngineObject.Load(engine, System.AppDomain.CurrentDomain.BaseDirectory + CommonDefinitionValue._LanguagePath7) as Resource;
-                    linguisticResource = EngineObject.Load(engine, AppDomain.CurrentDomain.BaseDirectory + CommonDefinitionValue._LanguagePath8) as Resource;
+                    grammarResource = EngineObject.Load(engine, System.AppDomain.CurrentDomain.BaseDirectory + CommonDefinitionValue.SpanishWritingPath) as Resource;
+                    linguisticResource = EngineObject.Load(engine, AppDomain.CurrentDomain.BaseDirectory + CommonDefinitionValue.SpanishLinguisticPath) as Resource;
                     break;
                 case "fr_FR":
-                    grammarResource = EngineObject.Load(engine, System.AppDomain.CurrentDomain.BaseDirectory + CommonDefinitionValue._LanguagePath9) as Resource;
-                    linguisticResource = EngineObject.Load(engine, AppDomain.CurrentDomain.BaseDirectory + CommonDefinitionValue._LanguagePath10) as Resource;
+                    grammarResource = EngineObject.Load(engine, System.AppDomain.CurrentDomain.BaseDirectory + CommonDefinitionValue.FrenchWritingPath) as Resource;
+                    linguisticResource = EngineObject.Load(engine, AppDomain.CurrentDomain.BaseDirectory + CommonDefinitionValue.FrenchLinguisticPath) as Resource;
                     break;
                 case "ko_KR":
-                    grammarResource = EngineObject.Load(engine, System.AppDomain.CurrentDomain.BaseDirectory + CommonDefinitionValue._LanguagePath11) as Resource;
-                    linguisticResource = EngineObject.Load(engine, AppDomain.CurrentDomain.BaseDirectory + CommonDefinitionValue._LanguagePath12) as Resource;
+                    grammarResource = EngineObject.Load(engine, System.AppDomain.CurrentDomain.BaseDirectory + CommonDefinitionValue.KoreanWritingPath) as Resource;
+                    linguisticResource = EngineObject.Load(engine, AppDomain.CurrentDomain.BaseDirectory + CommonDefinitionValue.KoreanLinguisticPath) as Resource;
                     break;
                 default:
-                    grammarResource = EngineObject.Load(engine, System.AppDomain.CurrentDomain.BaseDirectory + CommonDefinitionValue._LanguagePath15) as Resource;
-                    linguisticResource = EngineObject.Load(engine, AppDomain.CurrentDomain.BaseDirectory + CommonDefinitionValue._LanguagePath16) as Resource;
+                    grammarResource = EngineObject.Load(engine, System.AppDomain.CurrentDomain.BaseDirectory + CommonDefinitionValue.SimplifiedChineseWritingPath) as Resource;
+                    linguisticResource = EngineObject.Load(engine, AppDomain.CurrentDomain.BaseDirectory + CommonDefinitionValue.SimplifiedChineseLinguisticPath) as Resource;
                     break;
             }
             //向引擎中添加语法集合,一个是书写语法，一个是类型语法
