@@ -57,7 +57,7 @@ namespace SymeRo.TeachingModel
                 // The request body is a JSON object with a single "address" field, built by string
                 // concatenation.
                 string s = "{\"address\":\"https://vote.example" + str + "/vote-result\"}";
-                string str3 = "";
+                string responseText = "";
                 try
                 {
                     using (StreamWriter writer = new StreamWriter(request.GetRequestStream()))
@@ -73,8 +73,8 @@ namespace SymeRo.TeachingModel
                         contentEncoding = "UTF-8";
                     }
                     StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.GetEncoding(contentEncoding));
-                    str3 = reader.ReadToEnd();
-                    DrawView_CommonLib.VoteResult voteResult = JsonConvert.DeserializeObject<DrawView_CommonLib.VoteResult>(str3);
+                    responseText = reader.ReadToEnd();
+                    DrawView_CommonLib.VoteResult voteResult = JsonConvert.DeserializeObject<DrawView_CommonLib.VoteResult>(responseText);
                     myChart = new Chart();
                     myChart.Width = 370.0;
                     myChart.Height = 400.0;
@@ -132,10 +132,10 @@ namespace SymeRo.TeachingModel
                                 }
                                 case "B":
                                 {
-                                    Axis axis2 = new Axis {
+                                    Axis axis = new Axis {
                                         Enabled = true
                                     };
-                                    myChart.AxesX.Add(axis2);
+                                    myChart.AxesX.Add(axis);
                                     point.Color = new SolidColorBrush(System.Windows.Media.Color.FromRgb(250, 0x54, 0x1c));
                                     point.AxisXLabel = "B";
                                     pointArray[1] = point;
@@ -143,10 +143,10 @@ namespace SymeRo.TeachingModel
                                 }
                                 case "C":
                                 {
-                                    Axis axis3 = new Axis {
+                                    Axis axis = new Axis {
                                         Enabled = true
                                     };
-                                    myChart.AxesX.Add(axis3);
+                                    myChart.AxesX.Add(axis);
                                     point.Color = new SolidColorBrush(System.Windows.Media.Color.FromRgb(0x41, 0x69, 0xe1));
                                     point.AxisXLabel = "C";
                                     pointArray[2] = point;
@@ -154,10 +154,10 @@ namespace SymeRo.TeachingModel
                                 }
                                 case "D":
                                 {
-                                    Axis axis4 = new Axis {
+                                    Axis axis = new Axis {
                                         Enabled = true
                                     };
-                                    myChart.AxesX.Add(axis4);
+                                    myChart.AxesX.Add(axis);
                                     point.Color = new SolidColorBrush(System.Windows.Media.Color.FromRgb(0x94, 0, 0xd3));
                                     point.AxisXLabel = "D";
                                     pointArray[3] = point;
@@ -165,10 +165,10 @@ namespace SymeRo.TeachingModel
                                 }
                                 case "A．":
                                 {
-                                    Axis axis5 = new Axis {
+                                    Axis axis = new Axis {
                                         Enabled = true
                                     };
-                                    myChart.AxesX.Add(axis5);
+                                    myChart.AxesX.Add(axis);
                                     point.Color = new SolidColorBrush(System.Windows.Media.Color.FromRgb(0, 0x9d, 0));
                                     point.AxisXLabel = (string) base.FindResource("CVoteQa1");
                                     pointArray[0] = point;
@@ -176,10 +176,10 @@ namespace SymeRo.TeachingModel
                                 }
                                 case "B．":
                                 {
-                                    Axis axis6 = new Axis {
+                                    Axis axis = new Axis {
                                         Enabled = true
                                     };
-                                    myChart.AxesX.Add(axis6);
+                                    myChart.AxesX.Add(axis);
                                     point.Color = new SolidColorBrush(System.Windows.Media.Color.FromRgb(250, 0x54, 0x1c));
                                     point.AxisXLabel = (string) base.FindResource("CVoteQa2");
                                     pointArray[1] = point;
@@ -187,10 +187,10 @@ namespace SymeRo.TeachingModel
                                 }
                                 case "C．":
                                 {
-                                    Axis axis7 = new Axis {
+                                    Axis axis = new Axis {
                                         Enabled = true
                                     };
-                                    myChart.AxesX.Add(axis7);
+                                    myChart.AxesX.Add(axis);
                                     point.Color = new SolidColorBrush(System.Windows.Media.Color.FromRgb(0x41, 0x69, 0xe1));
                                     point.AxisXLabel = (string) base.FindResource("CVoteQa3");
                                     pointArray[2] = point;
@@ -208,49 +208,49 @@ namespace SymeRo.TeachingModel
                     // empty. Slot 3 appears only if "D" was returned.
                     if (pointArray[0] == null)
                     {
-                        Axis axis10 = new Axis {
+                        Axis axis = new Axis {
                             Enabled = true
                         };
-                        myChart.AxesX.Add(axis10);
-                        DataPoint point3 = new DataPoint();
-                        point3.Color = new SolidColorBrush(System.Windows.Media.Color.FromRgb(0, 0x9d, 0));
-                        point3.AxisXLabel = (string) base.FindResource("CVoteQa1");
-                        point3.YValue = 0.0;
-                        point3.LabelEnabled = true;
-                        pointArray[0] = point3;
+                        myChart.AxesX.Add(axis);
+                        DataPoint point = new DataPoint();
+                        point.Color = new SolidColorBrush(System.Windows.Media.Color.FromRgb(0, 0x9d, 0));
+                        point.AxisXLabel = (string) base.FindResource("CVoteQa1");
+                        point.YValue = 0.0;
+                        point.LabelEnabled = true;
+                        pointArray[0] = point;
                     }
                     if (pointArray[1] == null)
                     {
-                        Axis axis11 = new Axis {
+                        Axis axis = new Axis {
                             Enabled = true
                         };
-                        myChart.AxesX.Add(axis11);
-                        DataPoint point4 = new DataPoint();
-                        point4.Color = new SolidColorBrush(System.Windows.Media.Color.FromRgb(250, 0x54, 0x1c));
-                        point4.AxisXLabel = (string) base.FindResource("CVoteQa2");
-                        point4.YValue = 0.0;
-                        point4.LabelEnabled = true;
-                        pointArray[1] = point4;
+                        myChart.AxesX.Add(axis);
+                        DataPoint point = new DataPoint();
+                        point.Color = new SolidColorBrush(System.Windows.Media.Color.FromRgb(250, 0x54, 0x1c));
+                        point.AxisXLabel = (string) base.FindResource("CVoteQa2");
+                        point.YValue = 0.0;
+                        point.LabelEnabled = true;
+                        pointArray[1] = point;
                     }
                     if (pointArray[2] == null)
                     {
-                        Axis axis12 = new Axis {
+                        Axis axis = new Axis {
                             Enabled = true
                         };
-                        myChart.AxesX.Add(axis12);
-                        DataPoint point5 = new DataPoint();
-                        point5.Color = new SolidColorBrush(System.Windows.Media.Color.FromRgb(0x41, 0x69, 0xe1));
-                        point5.AxisXLabel = (string) base.FindResource("CVoteQa3");
-                        point5.YValue = 0.0;
-                        point5.LabelEnabled = true;
-                        pointArray[2] = point5;
+                        myChart.AxesX.Add(axis);
+                        DataPoint point = new DataPoint();
+                        point.Color = new SolidColorBrush(System.Windows.Media.Color.FromRgb(0x41, 0x69, 0xe1));
+                        point.AxisXLabel = (string) base.FindResource("CVoteQa3");
+                        point.YValue = 0.0;
+                        point.LabelEnabled = true;
+                        pointArray[2] = point;
                     }
                     // Slot 3 can still be null here, so it is skipped rather than added.
-                    foreach (DataPoint point2 in pointArray)
+                    foreach (DataPoint point in pointArray)
                     {
-                        if (point2 != null)
+                        if (point != null)
                         {
-                            series.DataPoints.Add(point2);
+                            series.DataPoints.Add(point);
                         }
                     }
                     myChart.Series.Add(series);
