@@ -66,8 +66,8 @@ namespace SymeRo.TeachingModel {
         public ShearSuspensionFrameWin shearWindow;
         public MaskTool maskTool;
         public WhiteBoard whiteBoard;
-        private string identifying1;
-        private string identifying2;
+        private string lastClickName;
+        private string lastClickFolder;
         private string UniqueIdentification;
         public List<List<Point>> Points;
         public TeachingResources teachingResources;
@@ -104,8 +104,8 @@ namespace SymeRo.TeachingModel {
                 this.protractor = null;
                 this.ruler = null;
                 this.triangle = null;
-                this.identifying1 = null;
-                this.identifying2 = null;
+                this.lastClickName = null;
+                this.lastClickFolder = null;
                 this.UniqueIdentification = null;
                 this.m_isActivate = false;
                 this.m_isActivateInsertType = false;
@@ -1019,12 +1019,12 @@ namespace SymeRo.TeachingModel {
                 string[] arrname = filelistview.fileinfo.FullName.Split('\\');
 
                 //鼠标点击内容重复跳过执行
-                if (this.identifying2 == arrname[arrname.Length - 2])
+                if (this.lastClickFolder == arrname[arrname.Length - 2])
                 {
-                    if (this.identifying1 == arrname[arrname.Length - 1])
+                    if (this.lastClickName == arrname[arrname.Length - 1])
                     {
-                        this.identifying2 = null;
-                        this.identifying1 = null;
+                        this.lastClickFolder = null;
+                        this.lastClickName = null;
                         return;
                     }
                 }
@@ -1054,8 +1054,8 @@ namespace SymeRo.TeachingModel {
                 // The folder and name are remembered only for non-image entries, so repeated
                 // clicks on images are never suppressed.
                 string[] arr1 = filelistview.fileinfo.FullName.Split('\\');
-                identifying1 = arr1[arr1.Length - 1];
-                identifying2 = arr1[arr1.Length - 2];
+                lastClickName = arr1[arr1.Length - 1];
+                lastClickFolder = arr1[arr1.Length - 2];
 
                 if (filelistview.fileinfo is FileInfo)
                 {

@@ -48,19 +48,19 @@ namespace SymeRo.TeachingModel
     public partial class TeachingMenu : System.Windows.Controls.UserControl
     {
         private bool IsShare;
-        private PrintDocument printDocument1;
+        private PrintDocument printDocument;
         private int printPageIndex;
 
         public TeachingMenu()
         {
             this.IsShare = false;
-            printDocument1 = new PrintDocument();
+            printDocument = new PrintDocument();
             InitializeComponent();
             // The PaperSize sizes are in hundredths of an inch, so this page is 5.95 by 8.42
             // inches. It is set after the document is created and before any Print call.
-            printDocument1.DefaultPageSettings.PaperSize = new PaperSize("第十三格", 595, 842);
-            printDocument1.PrintPage += new PrintPageEventHandler(printDocument1_PrintPage);
-            printDocument1.BeginPrint += (s, ev) => printPageIndex = 0;
+            printDocument.DefaultPageSettings.PaperSize = new PaperSize("第十三格", 595, 842);
+            printDocument.PrintPage += new PrintPageEventHandler(PrintDocument_PrintPage);
+            printDocument.BeginPrint += (s, ev) => printPageIndex = 0;
 
         }
         #region material popup
@@ -391,7 +391,7 @@ namespace SymeRo.TeachingModel
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void printDocument1_PrintPage(object sender, PrintPageEventArgs e)
+        private void PrintDocument_PrintPage(object sender, PrintPageEventArgs e)
         {
             List<string> tempPicList = new List<string>();//读取图片绝对路径集合
             // Each file in Temp1 is printed on its own page, in creation order, and HasMorePages
@@ -451,9 +451,9 @@ namespace SymeRo.TeachingModel
             String imgPath = CommonVariable.s_TempFilePath + "Temp1\\";
             //保存生成图片
             MenuToolCommand.GetInstance().SaveImgCur(imgPath, "picTemp");
-            // The pages are rendered to Temp1 before Print, because printDocument1_PrintPage reads
+            // The pages are rendered to Temp1 before Print, because PrintDocument_PrintPage reads
             // that folder when the page is printed.
-            printDocument1.Print();
+            printDocument.Print();
         }
 
         /// <summary>
@@ -466,7 +466,7 @@ namespace SymeRo.TeachingModel
             String imgPath = CommonVariable.s_TempFilePath + "Temp1\\";
             //保存生成图片
             MenuToolCommand.GetInstance().SaveImg(imgPath, "picTemp");
-            printDocument1.Print();
+            printDocument.Print();
         }
         /// <summary>
         /// 保存到iwb文件格式

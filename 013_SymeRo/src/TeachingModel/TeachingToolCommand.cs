@@ -190,19 +190,19 @@ namespace SymeRo.TeachingModel
                 //加载本地::自定义样式
                 if (ib.Name == "textureBrush_03")
                 {
-                    Microsoft.Win32.OpenFileDialog openFileDialog1 = new Microsoft.Win32.OpenFileDialog();
-                    openFileDialog1.Multiselect = false;
-                    openFileDialog1.Filter = "图片文件(*.gif,*.bmp,*.jpg,*.png)|*.gif;*.bmp;*.jpg;*.png";
-                    openFileDialog1.InitialDirectory = AppDomain.CurrentDomain.BaseDirectory + "\\image\\texture";
+                    Microsoft.Win32.OpenFileDialog openFileDialog = new Microsoft.Win32.OpenFileDialog();
+                    openFileDialog.Multiselect = false;
+                    openFileDialog.Filter = "图片文件(*.gif,*.bmp,*.jpg,*.png)|*.gif;*.bmp;*.jpg;*.png";
+                    openFileDialog.InitialDirectory = AppDomain.CurrentDomain.BaseDirectory + "\\image\\texture";
                     // The pen popup is closed while the file dialog is open and is always reopened
                     // afterwards, whether the user picks a file or cancels.
                     penPopup.IsOpen = false;
-                    var result = openFileDialog1.ShowDialog();
+                    var result = openFileDialog.ShowDialog();
                     if (result == true)
                     {
                         // The chosen file becomes the texture brush directly. On cancel the
                         // previous m_ImageBrush stays unchanged.
-                        System.Windows.Media.Imaging.BitmapImage b = new System.Windows.Media.Imaging.BitmapImage(new System.Uri(openFileDialog1.FileName, System.UriKind.RelativeOrAbsolute));
+                        System.Windows.Media.Imaging.BitmapImage b = new System.Windows.Media.Imaging.BitmapImage(new System.Uri(openFileDialog.FileName, System.UriKind.RelativeOrAbsolute));
                         FullScreenManager.GetInstance().pageDrawing.m_ImageBrush = new ImageBrush(b);
                     }
                     penPopup.IsOpen = true;
