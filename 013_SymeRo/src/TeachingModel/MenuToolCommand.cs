@@ -98,7 +98,7 @@ namespace SymeRo.TeachingModel {
                 this.DownLoadIndex = 0;
                 this.directoryPath = OpenSystemImage;
                 this.pageIndex = 1;
-                this.PageSize = 20;
+                this.PageSize = DownLoadImage.PageSize;
                 this.PageTotal = 0;
                 this.compasses = null;
                 this.protractor = null;
