@@ -256,63 +256,63 @@ namespace SymeRo.TeachingModel {
                 Style menuStyle = (Style)this.FindResource("MenuItem_Style");
                 ContextMenu ToggleButtnContextMenu = new ContextMenu();
                 if (course.IsFile) {
-                    MenuItem menu1 = new MenuItem();
-                    menu1.Header = open;
-                    menu1.Style = menuStyle;
-                    menu1.Click += OpenMenu_Click;
-                    ToggleButtnContextMenu.Items.Add(menu1);
+                    MenuItem openItem = new MenuItem();
+                    openItem.Header = open;
+                    openItem.Style = menuStyle;
+                    openItem.Click += OpenMenu_Click;
+                    ToggleButtnContextMenu.Items.Add(openItem);
 
-                    MenuItem menu2 = new MenuItem();
-                    menu2.Header = move;
-                    menu2.Style = menuStyle;
-                    menu2.Click += MoveMenu_Click;
-                    ToggleButtnContextMenu.Items.Add(menu2);
+                    MenuItem moveItem = new MenuItem();
+                    moveItem.Header = move;
+                    moveItem.Style = menuStyle;
+                    moveItem.Click += MoveMenu_Click;
+                    ToggleButtnContextMenu.Items.Add(moveItem);
 
-                    MenuItem menu4 = new MenuItem();
-                    menu4.Header = del;
-                    menu4.Style = menuStyle;
-                    menu4.Click += DelMenu_Click;
-                    ToggleButtnContextMenu.Items.Add(menu4);
+                    MenuItem deleteItem = new MenuItem();
+                    deleteItem.Header = del;
+                    deleteItem.Style = menuStyle;
+                    deleteItem.Click += DelMenu_Click;
+                    ToggleButtnContextMenu.Items.Add(deleteItem);
 
                     ToggleButtnContextMenu.IsOpen = true;
 
                 }
                 else {
-                    MenuItem menu1 = new MenuItem();
-                    menu1.Header = open;
-                    menu1.Style = menuStyle;
-                    menu1.Click += OpenMenu_Click;
-                    ToggleButtnContextMenu.Items.Add(menu1);
+                    MenuItem openItem = new MenuItem();
+                    openItem.Header = open;
+                    openItem.Style = menuStyle;
+                    openItem.Click += OpenMenu_Click;
+                    ToggleButtnContextMenu.Items.Add(openItem);
 
-                    MenuItem menu8 = new MenuItem();
-                    menu8.Header = share;
-                    menu8.Style = menuStyle;
-                    menu8.Click += shareBtn_Click;
-                    ToggleButtnContextMenu.Items.Add(menu8);
+                    MenuItem shareItem = new MenuItem();
+                    shareItem.Header = share;
+                    shareItem.Style = menuStyle;
+                    shareItem.Click += shareBtn_Click;
+                    ToggleButtnContextMenu.Items.Add(shareItem);
 
-                    MenuItem menu4 = new MenuItem();
-                    menu4.Header = download;
-                    menu4.Style = menuStyle;
-                    menu4.Click += Download;
-                    ToggleButtnContextMenu.Items.Add(menu4);
+                    MenuItem downloadItem = new MenuItem();
+                    downloadItem.Header = download;
+                    downloadItem.Style = menuStyle;
+                    downloadItem.Click += Download;
+                    ToggleButtnContextMenu.Items.Add(downloadItem);
 
-                    MenuItem menu2 = new MenuItem();
-                    menu2.Header = move;
-                    menu2.Style = menuStyle;
-                    menu2.Click += MoveMenu_Click;
-                    ToggleButtnContextMenu.Items.Add(menu2);
+                    MenuItem moveItem = new MenuItem();
+                    moveItem.Header = move;
+                    moveItem.Style = menuStyle;
+                    moveItem.Click += MoveMenu_Click;
+                    ToggleButtnContextMenu.Items.Add(moveItem);
 
-                    MenuItem menu7 = new MenuItem();
-                    menu7.Header = copy;
-                    menu7.Style = menuStyle;
-                    menu7.Click += CopyMenu_Click;
-                    ToggleButtnContextMenu.Items.Add(menu7);
+                    MenuItem copyItem = new MenuItem();
+                    copyItem.Header = copy;
+                    copyItem.Style = menuStyle;
+                    copyItem.Click += CopyMenu_Click;
+                    ToggleButtnContextMenu.Items.Add(copyItem);
 
-                    MenuItem menu4_1 = new MenuItem();
-                    menu4_1.Header = del;
-                    menu4_1.Style = menuStyle;
-                    menu4_1.Click += DelMenu_Click;
-                    ToggleButtnContextMenu.Items.Add(menu4_1);
+                    MenuItem deleteItem = new MenuItem();
+                    deleteItem.Header = del;
+                    deleteItem.Style = menuStyle;
+                    deleteItem.Click += DelMenu_Click;
+                    ToggleButtnContextMenu.Items.Add(deleteItem);
                     ToggleButtnContextMenu.IsOpen = true;
                 }
                 CoursewareList.ContextMenu = ToggleButtnContextMenu.ContextMenu;
@@ -1780,8 +1780,8 @@ namespace SymeRo.TeachingModel {
         }
         private void CloudSpaceSize() {
             if (IsSpaceSize == false) {
-                Thread three = new Thread(LoadSpaceSize);
-                three.Start();
+                Thread spaceSizeThread = new Thread(LoadSpaceSize);
+                spaceSizeThread.Start();
             }
         }
         private void LoadSpaceSize() {
