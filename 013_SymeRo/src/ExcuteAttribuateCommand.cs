@@ -61,10 +61,10 @@ namespace SymeRo
         public Boolean m_Video;
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private Cus_Attribuates rj;
+        private Cus_Attribuates m_attribuates;
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private System.Windows.FrameworkElement rk;
+        private System.Windows.FrameworkElement _selectedElement;
 
 
         private List<System.Windows.FrameworkElement> m_selectedElementList;
@@ -73,12 +73,12 @@ namespace SymeRo
         {
             get
             {
-                return this.rj;
+                return this.m_attribuates;
             }
 
             set
             {
-                this.rj = value;
+                this.m_attribuates = value;
             }
         }
 
@@ -86,12 +86,12 @@ namespace SymeRo
         {
             get
             {
-                return this.rk;
+                return this._selectedElement;
             }
 
             set
             {
-                this.rk = value;
+                this._selectedElement = value;
             }
         }
 

@@ -200,7 +200,7 @@ namespace SymeRo.DrawViewMedia
 
         #region Property scaleTransform
 
-        private ScaleTransform bmq;
+        private ScaleTransform _scaleTransform;
 
         /// <summary>
         /// ECO: 缩放
@@ -209,11 +209,11 @@ namespace SymeRo.DrawViewMedia
         {
             get
             {
-                return bmq;
+                return _scaleTransform;
             }
             set
             {
-                bmq = value;
+                _scaleTransform = value;
             }
         }
 
@@ -221,7 +221,7 @@ namespace SymeRo.DrawViewMedia
 
         #region Property translateTransform
 
-        private TranslateTransform bmr;
+        private TranslateTransform _translateTransform;
 
         /// <summary>
         /// ECO: 偏移
@@ -230,11 +230,11 @@ namespace SymeRo.DrawViewMedia
         {
             get
             {
-                return bmr;
+                return _translateTransform;
             }
             set
             {
-                bmr = value;
+                _translateTransform = value;
             }
         }
 
@@ -283,7 +283,7 @@ namespace SymeRo.DrawViewMedia
 
         #region Property filePath
 
-        private string bms;
+        private string _filePath;
 
         /// <summary>
         /// 音频URL
@@ -292,11 +292,11 @@ namespace SymeRo.DrawViewMedia
         {
             get
             {
-                return bms;
+                return _filePath;
             }
             set
             {
-                bms = value;
+                _filePath = value;
             }
         }
 

@@ -23,7 +23,7 @@ namespace SymeRo.DrawViewMedia
         /// 文件对象
         /// </summary>
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private FileSystemInfo bmo;
+        private FileSystemInfo _fileinfo;
         BitmapImage bimgFile;
         BitmapImage bimgOther;
 
@@ -107,8 +107,8 @@ namespace SymeRo.DrawViewMedia
 
         public FileSystemInfo fileinfo
         {
-            get { return this.bmo; }
-            set { this.bmo = value; }
+            get { return this._fileinfo; }
+            set { this._fileinfo = value; }
         }
     }
 }
