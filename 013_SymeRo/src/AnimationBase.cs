@@ -320,10 +320,10 @@ namespace SymeRo
                     // The InkCanvas attached Left/Top is read and animated, so the element is
                     // expected to sit in an InkCanvas; if Left is unset it reads NaN.
                     double to_at = InkCanvas.GetLeft(this);
-                    DependencyProperty tyr = InkCanvas.LeftProperty;
+                    DependencyProperty flyProperty = InkCanvas.LeftProperty;
                     if (this.direction == EnumDirection.up || this.direction == EnumDirection.down)
                     {
-                        tyr = InkCanvas.TopProperty;
+                        flyProperty = InkCanvas.TopProperty;
                         to_at = InkCanvas.GetTop(this);
                         from = -this.Height;
                         if (this.direction == EnumDirection.down)
@@ -341,7 +341,7 @@ namespace SymeRo
                     }
                     DoubleAnimation doubleAnimation1 = new DoubleAnimation(from, to_at, new Duration(TimeSpan.FromSeconds(this.time)));
                     doubleAnimation1.FillBehavior = System.Windows.Media.Animation.FillBehavior.Stop;
-                    Storyboard.SetTargetProperty(doubleAnimation1, new PropertyPath(tyr));
+                    Storyboard.SetTargetProperty(doubleAnimation1, new PropertyPath(flyProperty));
                     newStoryboard.Children.Add(doubleAnimation1);
                     break;
                 case EnumAnimationMode.in_shutters:
@@ -349,32 +349,32 @@ namespace SymeRo
                 case EnumAnimationMode.in_float:
                     DoubleAnimation f1 = new DoubleAnimation(0, 1, new System.Windows.Duration(System.TimeSpan.FromSeconds(this.time)));
                     Duration duration = new System.Windows.Duration(System.TimeSpan.FromSeconds(this.time));
-                    double toat = InkCanvas.GetLeft(this);
+                    double floatTo = InkCanvas.GetLeft(this);
                     // It drifts 50 units into place while fading in, e.g. Left 300 starts at 250
                     // for left and 350 for right; for up it starts 50 above and for down 50 below.
-                    double from3 = toat - 50;
-                    DependencyProperty tyr1 = InkCanvas.LeftProperty;
+                    double from3 = floatTo - 50;
+                    DependencyProperty floatProperty = InkCanvas.LeftProperty;
                     if (this.direction == EnumDirection.up || this.direction == EnumDirection.down)
                     {
-                        tyr1 = InkCanvas.TopProperty;
-                        toat = InkCanvas.GetTop(this);
-                        from3 = toat - 50;
+                        floatProperty = InkCanvas.TopProperty;
+                        floatTo = InkCanvas.GetTop(this);
+                        from3 = floatTo - 50;
                         if (this.direction == EnumDirection.down)
                         {
-                            from3 = toat + 50;
+                            from3 = floatTo + 50;
                         }
                     }
                     if (this.direction == EnumDirection.right)
                     {
-                        from3 = toat + 50;
+                        from3 = floatTo + 50;
                     }
                     f1.FillBehavior = System.Windows.Media.Animation.FillBehavior.Stop;
-                    DoubleAnimation f2 = new DoubleAnimation(from3, toat, duration);
+                    DoubleAnimation f2 = new DoubleAnimation(from3, floatTo, duration);
                     f2.FillBehavior = System.Windows.Media.Animation.FillBehavior.Stop;
                     newStoryboard = new Storyboard();
                     Storyboard.SetTargetProperty(f1, new PropertyPath(UIElement.OpacityProperty));
                     newStoryboard.Children.Add(f1);
-                    Storyboard.SetTargetProperty(f2, new PropertyPath(tyr1));
+                    Storyboard.SetTargetProperty(f2, new PropertyPath(floatProperty));
                     newStoryboard.Children.Add(f2);
                     break;
                 case EnumAnimationMode.in_rotate:
@@ -387,16 +387,16 @@ namespace SymeRo
                     rotate1.RepeatBehavior = new RepeatBehavior(1);
                     rotate1.FillBehavior = System.Windows.Media.Animation.FillBehavior.Stop;
                     Storyboard.SetTargetProperty(rotate1, new PropertyPath(UIElement.RenderTransformProperty + "." + TransformGroup.ChildrenProperty + "[" + 1 + "]." + ScaleTransform.ScaleXProperty));
-                    double a1sl = ((this.RenderTransform as TransformGroup).Children[1] as ScaleTransform).ScaleX;
+                    double startScaleX = ((this.RenderTransform as TransformGroup).Children[1] as ScaleTransform).ScaleX;
                     // Six equal-spaced keyframes flip ScaleX between s and -s, mirroring the
                     // element back and forth like a card turning. It ends on -s, but
                     // FillBehavior.Stop restores the original.
-                    SplineDoubleKeyFrame x1 = new SplineDoubleKeyFrame(a1sl);
-                    SplineDoubleKeyFrame x2 = new SplineDoubleKeyFrame(-a1sl);
-                    SplineDoubleKeyFrame x3 = new SplineDoubleKeyFrame(a1sl);
-                    SplineDoubleKeyFrame x4 = new SplineDoubleKeyFrame(-a1sl);
-                    SplineDoubleKeyFrame x5 = new SplineDoubleKeyFrame(a1sl);
-                    SplineDoubleKeyFrame x6 = new SplineDoubleKeyFrame(-a1sl);
+                    SplineDoubleKeyFrame x1 = new SplineDoubleKeyFrame(startScaleX);
+                    SplineDoubleKeyFrame x2 = new SplineDoubleKeyFrame(-startScaleX);
+                    SplineDoubleKeyFrame x3 = new SplineDoubleKeyFrame(startScaleX);
+                    SplineDoubleKeyFrame x4 = new SplineDoubleKeyFrame(-startScaleX);
+                    SplineDoubleKeyFrame x5 = new SplineDoubleKeyFrame(startScaleX);
+                    SplineDoubleKeyFrame x6 = new SplineDoubleKeyFrame(-startScaleX);
                     rotate1.KeyFrames.Add(x1);
                     rotate1.KeyFrames.Add(x2);
                     rotate1.KeyFrames.Add(x3);
@@ -459,16 +459,16 @@ namespace SymeRo
                     // Child 2 of the RenderTransform group must be a RotateTransform; the angle
                     // from line 400 fails the same way if it is not.
                     Storyboard.SetTargetProperty(a, new PropertyPath("RenderTransform.Children[2].Angle"));
-                    double sdl = ((this.RenderTransform as TransformGroup).Children[2] as RotateTransform).Angle;
+                    double jitterStartAngle = ((this.RenderTransform as TransformGroup).Children[2] as RotateTransform).Angle;
                     // It swings 15 degrees either side of the current angle, e.g. 30 goes 45, 15,
                     // 45, 15, 45, 15.
                     double t = 15;
-                    SplineDoubleKeyFrame y1 = new SplineDoubleKeyFrame(sdl + t);
-                    SplineDoubleKeyFrame y2 = new SplineDoubleKeyFrame(sdl - t);
-                    SplineDoubleKeyFrame y3 = new SplineDoubleKeyFrame(sdl + t);
-                    SplineDoubleKeyFrame y4 = new SplineDoubleKeyFrame(sdl - t);
-                    SplineDoubleKeyFrame y5 = new SplineDoubleKeyFrame(sdl + t);
-                    SplineDoubleKeyFrame y6 = new SplineDoubleKeyFrame(sdl - t);
+                    SplineDoubleKeyFrame y1 = new SplineDoubleKeyFrame(jitterStartAngle + t);
+                    SplineDoubleKeyFrame y2 = new SplineDoubleKeyFrame(jitterStartAngle - t);
+                    SplineDoubleKeyFrame y3 = new SplineDoubleKeyFrame(jitterStartAngle + t);
+                    SplineDoubleKeyFrame y4 = new SplineDoubleKeyFrame(jitterStartAngle - t);
+                    SplineDoubleKeyFrame y5 = new SplineDoubleKeyFrame(jitterStartAngle + t);
+                    SplineDoubleKeyFrame y6 = new SplineDoubleKeyFrame(jitterStartAngle - t);
                     a.KeyFrames.Add(y1);
                     a.KeyFrames.Add(y2);
                     a.KeyFrames.Add(y3);
@@ -580,11 +580,11 @@ namespace SymeRo
                     this.RenderTransformOrigin = new Point(0.5, 0.5);
                     newStoryboard = new Storyboard();
                     DoubleAnimation d1 = new DoubleAnimation();
-                    double dsl = ((this.RenderTransform as TransformGroup).Children[2] as RotateTransform).Angle;
-                    d1.From = dsl;
+                    double spiralStartAngle = ((this.RenderTransform as TransformGroup).Children[2] as RotateTransform).Angle;
+                    d1.From = spiralStartAngle;
                     // One full clockwise turn from the current angle; because the end value equals
                     // the start plus 360, the released value looks the same.
-                    d1.To = dsl + 360;
+                    d1.To = spiralStartAngle + 360;
                     d1.Duration = new System.Windows.Duration(System.TimeSpan.FromSeconds(this.time));
                     d1.FillBehavior = System.Windows.Media.Animation.FillBehavior.Stop;
                     Storyboard.SetTargetProperty(d1, new PropertyPath("RenderTransform.Children[2].Angle"));
@@ -697,25 +697,25 @@ namespace SymeRo
                     double fromot = InkCanvas.GetLeft(this);
                     // It exits past the left edge to -Width; right and down stop at the page edge,
                     // so only the left and top edge of the element reach it.
-                    double toas = -this.Width;
-                    DependencyProperty tyr = InkCanvas.LeftProperty;
+                    double flyTo = -this.Width;
+                    DependencyProperty flyProperty = InkCanvas.LeftProperty;
                     if (this.direction == EnumDirection.up || this.direction == EnumDirection.down)
                     {
-                        tyr = InkCanvas.TopProperty;
+                        flyProperty = InkCanvas.TopProperty;
                         fromot = InkCanvas.GetTop(this);
-                        toas = -this.Height;
+                        flyTo = -this.Height;
                         if (this.direction == EnumDirection.down)
                         {
-                            toas = SymeRo.DrawViewPage.PageManager.GetInstance().curPageNode.pageHeight;
+                            flyTo = SymeRo.DrawViewPage.PageManager.GetInstance().curPageNode.pageHeight;
                         }
                     }
                     if (this.direction == EnumDirection.right)
                     {
-                        toas = SymeRo.DrawViewPage.PageManager.GetInstance().curPageNode.pageWidth;
+                        flyTo = SymeRo.DrawViewPage.PageManager.GetInstance().curPageNode.pageWidth;
                     }
-                    DoubleAnimation doubleAnimation1 = new DoubleAnimation(fromot, toas, new Duration(TimeSpan.FromSeconds(this.time)));
+                    DoubleAnimation doubleAnimation1 = new DoubleAnimation(fromot, flyTo, new Duration(TimeSpan.FromSeconds(this.time)));
                     doubleAnimation1.FillBehavior = System.Windows.Media.Animation.FillBehavior.Stop;
-                    Storyboard.SetTargetProperty(doubleAnimation1, new PropertyPath(tyr));
+                    Storyboard.SetTargetProperty(doubleAnimation1, new PropertyPath(flyProperty));
                     newStoryboard.Children.Add(doubleAnimation1);
                     break;
                 case EnumAnimationMode.out_shutters:
@@ -723,32 +723,32 @@ namespace SymeRo
                 case EnumAnimationMode.out_float:
                     DoubleAnimation f1 = new DoubleAnimation(1, 0, new System.Windows.Duration(System.TimeSpan.FromSeconds(this.time)));
                     Duration d1 = new System.Windows.Duration(System.TimeSpan.FromSeconds(this.time));
-                    double toat = InkCanvas.GetLeft(this);
+                    double floatFrom = InkCanvas.GetLeft(this);
                     // It drifts 70 units away from its place while fading out, the reverse of
                     // in_float's 50-unit drift.
-                    double from3 = toat - 70;
-                    DependencyProperty tyr1 = InkCanvas.LeftProperty;
+                    double from3 = floatFrom - 70;
+                    DependencyProperty floatProperty = InkCanvas.LeftProperty;
                     if (this.direction == EnumDirection.up || this.direction == EnumDirection.down)
                     {
-                        tyr1 = InkCanvas.TopProperty;
-                        toat = InkCanvas.GetTop(this);
-                        from3 = toat - 70;
+                        floatProperty = InkCanvas.TopProperty;
+                        floatFrom = InkCanvas.GetTop(this);
+                        from3 = floatFrom - 70;
                         if (this.direction == EnumDirection.down)
                         {
-                            from3 = toat + 70;
+                            from3 = floatFrom + 70;
                         }
                     }
                     if (this.direction == EnumDirection.right)
                     {
-                        from3 = toat + 70;
+                        from3 = floatFrom + 70;
                     }
                     f1.FillBehavior = System.Windows.Media.Animation.FillBehavior.Stop;
-                    DoubleAnimation f2 = new DoubleAnimation(toat, from3, d1);
+                    DoubleAnimation f2 = new DoubleAnimation(floatFrom, from3, d1);
                     f2.FillBehavior = System.Windows.Media.Animation.FillBehavior.Stop;
                     newStoryboard = new Storyboard();
                     Storyboard.SetTargetProperty(f1, new PropertyPath(UIElement.OpacityProperty));
                     newStoryboard.Children.Add(f1);
-                    Storyboard.SetTargetProperty(f2, new PropertyPath(tyr1));
+                    Storyboard.SetTargetProperty(f2, new PropertyPath(floatProperty));
                     newStoryboard.Children.Add(f2);
                     break;
                 case EnumAnimationMode.out_rotate:
@@ -760,13 +760,13 @@ namespace SymeRo
                     rotate1.RepeatBehavior = new RepeatBehavior(1);
                     rotate1.FillBehavior = System.Windows.Media.Animation.FillBehavior.Stop;
                     Storyboard.SetTargetProperty(rotate1, new PropertyPath(UIElement.RenderTransformProperty + "." + TransformGroup.ChildrenProperty + "[" + 1 + "]." + ScaleTransform.ScaleXProperty));
-                    double a1sl = ((this.RenderTransform as TransformGroup).Children[1] as ScaleTransform).ScaleX;
-                    SplineDoubleKeyFrame x1 = new SplineDoubleKeyFrame(a1sl);
-                    SplineDoubleKeyFrame x2 = new SplineDoubleKeyFrame(-a1sl);
-                    SplineDoubleKeyFrame x3 = new SplineDoubleKeyFrame(a1sl);
-                    SplineDoubleKeyFrame x4 = new SplineDoubleKeyFrame(-a1sl);
-                    SplineDoubleKeyFrame x5 = new SplineDoubleKeyFrame(a1sl);
-                    SplineDoubleKeyFrame x6 = new SplineDoubleKeyFrame(-a1sl);
+                    double startScaleX = ((this.RenderTransform as TransformGroup).Children[1] as ScaleTransform).ScaleX;
+                    SplineDoubleKeyFrame x1 = new SplineDoubleKeyFrame(startScaleX);
+                    SplineDoubleKeyFrame x2 = new SplineDoubleKeyFrame(-startScaleX);
+                    SplineDoubleKeyFrame x3 = new SplineDoubleKeyFrame(startScaleX);
+                    SplineDoubleKeyFrame x4 = new SplineDoubleKeyFrame(-startScaleX);
+                    SplineDoubleKeyFrame x5 = new SplineDoubleKeyFrame(startScaleX);
+                    SplineDoubleKeyFrame x6 = new SplineDoubleKeyFrame(-startScaleX);
                     rotate1.KeyFrames.Add(x1);
                     rotate1.KeyFrames.Add(x2);
                     rotate1.KeyFrames.Add(x3);
