@@ -60,10 +60,10 @@ namespace SymeRo
             {
                 SetWindow.setting = new Setting();
                 SetWindow.trueSetting = new Setting();
-                XmlSerializer sla = new XmlSerializer(SetWindow.setting.GetType());
+                XmlSerializer serializer = new XmlSerializer(SetWindow.setting.GetType());
                 using (Stream sr = new FileStream(strFilePath, FileMode.Open))
                 {
-                    SetWindow.setting = (Setting)sla.Deserialize(sr);
+                    SetWindow.setting = (Setting)serializer.Deserialize(sr);
                     // trueSetting starts as a shallow copy, so it shares any reference-type
                     // members with setting.
                     SetWindow.trueSetting = SetWindow.setting.ShallowCopy();
