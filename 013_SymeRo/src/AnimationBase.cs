@@ -457,7 +457,7 @@ namespace SymeRo
                     a.RepeatBehavior = new RepeatBehavior(1);
                     a.FillBehavior = System.Windows.Media.Animation.FillBehavior.Stop;
                     // Child 2 of the RenderTransform group must be a RotateTransform; the angle
-                    // from line 400 fails the same way if it is not.
+                    // read below, like the one in emphasis_spiralturn, fails if it is not.
                     Storyboard.SetTargetProperty(a, new PropertyPath("RenderTransform.Children[2].Angle"));
                     double jitterStartAngle = ((this.RenderTransform as TransformGroup).Children[2] as RotateTransform).Angle;
                     // It swings 15 degrees either side of the current angle, e.g. 30 goes 45, 15,

@@ -312,7 +312,7 @@ namespace SymeRo.DrawViewMedia
             if (source.Length == 0)
                 return;
             // With no '.' in the source, LastIndexOf returns -1 and the whole string is used as
-            // the extension. For "C:\\docs\\plan.xlsx" this gives "xlsx", and line 296 gives
+            // the extension. For "C:\\docs\\plan.xlsx" this gives "xlsx", and the next line gives
             // "plan.xlsx".
             text = source.Substring(source.LastIndexOf('.') + 1, source.Length - source.LastIndexOf('.') - 1);
             this.filename = source.Substring(source.LastIndexOf('\\') + 1, source.Length - source.LastIndexOf('\\') - 1);
