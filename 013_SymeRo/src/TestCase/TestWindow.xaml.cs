@@ -3,7 +3,7 @@ using System.Windows;
 namespace SymeRo.TestCase
 {
     /// <summary>
-    /// Window1.xaml 的交互逻辑
+    /// TestWindow.xaml 的交互逻辑
     /// </summary>
     public partial class TestWindow : Window
     {
