@@ -478,7 +478,7 @@ namespace SymeRo.TextNode
                     text.CmdExecute(EditingCommands.IncreaseIndentation, null);
                     break;
                 case EnumTextAttribuateType.Fonts:
-                    text.SelectionFontFamily((string)obj.ToString());
+                    text.SelectionFontFamily(obj.ToString());
                     break;
                 case EnumTextAttribuateType.FontSize:
                     // An empty selection returns before the shared default fontSize is updated, so
