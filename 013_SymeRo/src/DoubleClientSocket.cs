@@ -548,8 +548,7 @@ namespace SymeRo
         /// <returns>List<T></returns>
         public List<T> JSONStringToList<T>(string JsonStr)
         {
-            List<T> objs = Serializer.Deserialize<List<T>>(JsonStr);
-            return objs;
+            return Serializer.Deserialize<List<T>>(JsonStr);
         }
 
         /// <summary>

@@ -553,8 +553,7 @@ namespace SymeRo
         /// <returns>解压结果</returns>
         public static bool UnZip(string fileToUnZip, string zipedFolder)
         {
-            bool result = UnZip(fileToUnZip, zipedFolder, null);
-            return result;
+            return UnZip(fileToUnZip, zipedFolder, null);
         }
 
         /// <summary>

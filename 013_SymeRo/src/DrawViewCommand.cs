@@ -42,8 +42,7 @@ namespace SymeRo
         {
             if (!string.IsNullOrEmpty(strPar))
             {
-                string result = (string)mainWindow.FindResource(strPar);
-                return result;
+                return (string)mainWindow.FindResource(strPar);
             }
             return string.Empty;
         }

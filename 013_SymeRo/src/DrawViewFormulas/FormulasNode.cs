@@ -171,8 +171,7 @@ namespace SymeRo.DrawViewFormulas
         }
         public FormulasNode Clone()
         {
-            FormulasNode copy = new FormulasNode(this);
-            return copy;
+            return new FormulasNode(this);
         }
         public void EditFormulas()
         {

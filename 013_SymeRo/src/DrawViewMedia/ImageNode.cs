@@ -1309,8 +1309,7 @@ namespace SymeRo.DrawViewMedia
         {
             // Cloning goes through the copy constructor, so transforms, size, border style and
             // position come from this node.
-            ImageNode temp = new ImageNode(this);
-            return temp;
+            return new ImageNode(this);
         }
 
         /// <summary>

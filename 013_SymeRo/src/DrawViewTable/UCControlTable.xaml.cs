@@ -12,8 +12,7 @@ namespace SymeRo.DrawViewTable
             // Only the first two bound values are summed. Each is parsed from its ToString() text
             // with the current thread culture, not the culture argument, e.g. 30 and 45.5 give
             // 75.5.
-            double data = double.Parse(values[0].ToString()) + double.Parse(values[1].ToString());
-            return data;
+            return double.Parse(values[0].ToString()) + double.Parse(values[1].ToString());
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

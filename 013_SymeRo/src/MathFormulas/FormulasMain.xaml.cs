@@ -759,8 +759,7 @@ namespace SymeRo.MathFormulas
         /// <returns></returns>
         public List<T> JSONStringToList<T>(string JsonStr)
         {
-            List<T> objList = Serializer.Deserialize<List<T>>(JsonStr);
-            return objList;
+            return Serializer.Deserialize<List<T>>(JsonStr);
         }
 
         /// <summary>
