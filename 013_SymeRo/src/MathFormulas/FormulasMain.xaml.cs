@@ -360,8 +360,8 @@ namespace SymeRo.MathFormulas
         public void InitFormulas(string info, int index)
         {
             EditorControl editor = new EditorControl();
-            JArray jaa = JArray.Parse(info);
-            foreach (var item in jaa)
+            JArray items = JArray.Parse(info);
+            foreach (var item in items)
             {
                 JContainer jtoken = (JContainer)item;
                 if (jtoken is JArray)
@@ -370,18 +370,18 @@ namespace SymeRo.MathFormulas
                 }
                 else
                 {
-                    JObject joeq = (JObject)jtoken;
-                    string type = joeq["Type"].ToString();
+                    JObject commandObject = (JObject)jtoken;
+                    string type = commandObject["Type"].ToString();
                     CommandType commandType = (CommandType)Enum.Parse(typeof(CommandType), type);
                     CommandDetails commandDetails = new CommandDetails();
-                    JArray jab = null;
+                    JArray contentParts = null;
                     switch (commandType)
                     {
                         #region switch case
                         case CommandType.None:
                             break;
                         case CommandType.Text:
-                            editor.ConsumeText(joeq["Text"].ToString()); break;
+                            editor.ConsumeText(commandObject["Text"].ToString()); break;
                         case CommandType.ShowBox:
                             break;
                         case CommandType.HideBox:
@@ -389,16 +389,16 @@ namespace SymeRo.MathFormulas
                         case CommandType.SquareRoot:
                             commandDetails.CommandType = CommandType.SquareRoot;
                             EquationBase squareRoot = editor.GetBaseHandle(commandDetails);
-                            InsertContent(joeq["Content"].ToString(), (squareRoot as SquareRoot).insideEquation);
+                            InsertContent(commandObject["Content"].ToString(), (squareRoot as SquareRoot).insideEquation);
                             squareRoot.CalculateSize();
                             (squareRoot.ParentEquation as EquationRow).MoveToEnd();
                             break;
                         case CommandType.nRoot:
                             commandDetails.CommandType = CommandType.nRoot;
                             EquationBase nthRoot = editor.GetBaseHandle(commandDetails);
-                            jab = JArray.Parse(joeq["Content"].ToString());
-                            InsertContent(jab[0].ToString(), (nthRoot as nRoot).insideEquation);
-                            InsertContent(jab[1].ToString(), (nthRoot as nRoot).nthRootEquation);
+                            contentParts = JArray.Parse(commandObject["Content"].ToString());
+                            InsertContent(contentParts[0].ToString(), (nthRoot as nRoot).insideEquation);
+                            InsertContent(contentParts[1].ToString(), (nthRoot as nRoot).nthRootEquation);
                             nthRoot.CalculateSize();
                             (nthRoot.ParentEquation as EquationRow).MoveToEnd();
                             break;
@@ -407,21 +407,21 @@ namespace SymeRo.MathFormulas
                         case CommandType.DivTopBottom:
                             commandDetails.CommandType = commandType;
                             EquationBase division = editor.GetBaseHandle(commandDetails);
-                            jab = JArray.Parse(joeq["Content"].ToString());
+                            contentParts = JArray.Parse(commandObject["Content"].ToString());
                             if (commandType == CommandType.DivTopBottom)
                             {
-                                InsertContent(jab[0].ToString(), (division as DivTopBottom).topEquation);
-                                InsertContent(jab[1].ToString(), (division as DivTopBottom).bottomEquation);
+                                InsertContent(contentParts[0].ToString(), (division as DivTopBottom).topEquation);
+                                InsertContent(contentParts[1].ToString(), (division as DivTopBottom).bottomEquation);
                             }
                             else if (commandType == CommandType.DivSlanted)
                             {
-                                InsertContent(jab[0].ToString(), (division as DivSlanted).topEquation);
-                                InsertContent(jab[1].ToString(), (division as DivSlanted).bottomEquation);
+                                InsertContent(contentParts[0].ToString(), (division as DivSlanted).topEquation);
+                                InsertContent(contentParts[1].ToString(), (division as DivSlanted).bottomEquation);
                             }
                             else
                             {
-                                InsertContent(jab[0].ToString(), (division as DivRegular).topEquation);
-                                InsertContent(jab[1].ToString(), (division as DivRegular).bottomEquation);
+                                InsertContent(contentParts[0].ToString(), (division as DivRegular).topEquation);
+                                InsertContent(contentParts[1].ToString(), (division as DivRegular).bottomEquation);
                             }
                             division.CalculateSize();
                             (division.ParentEquation as EquationRow).MoveToEnd();
@@ -432,7 +432,7 @@ namespace SymeRo.MathFormulas
                             commandDetails.CommandType = CommandType.LeftBracket;
                             commandDetails.CommandParam = BracketSignType.LeftCurly;
                             EquationBase leftBracket = editor.GetBaseHandle(commandDetails);
-                            InsertContent(joeq["Content"].ToString(), (leftBracket as LeftBracket).insideEq);
+                            InsertContent(commandObject["Content"].ToString(), (leftBracket as LeftBracket).insideEq);
                             leftBracket.CalculateSize();
                             (leftBracket.ParentEquation as EquationRow).MoveToEnd();
                             break;
@@ -442,7 +442,7 @@ namespace SymeRo.MathFormulas
                             commandDetails.CommandType = CommandType.LeftRightBracket;
                             commandDetails.CommandParam = new BracketSignType[] { BracketSignType.LeftBar, BracketSignType.RightBar };
                             EquationBase barBracket = editor.GetBaseHandle(commandDetails);
-                            InsertContent(joeq["Content"].ToString(), (barBracket as LeftRightBracket).insideEq);
+                            InsertContent(commandObject["Content"].ToString(), (barBracket as LeftRightBracket).insideEq);
                             barBracket.CalculateSize();
                             (barBracket.ParentEquation as EquationRow).MoveToEnd();
                             break;
@@ -450,7 +450,7 @@ namespace SymeRo.MathFormulas
                             commandDetails.CommandType = CommandType.LeftRightBracket1;
                             commandDetails.CommandParam = new BracketSignType[] { BracketSignType.LeftRound, BracketSignType.RightRound };
                             EquationBase roundBracket = editor.GetBaseHandle(commandDetails);
-                            InsertContent(joeq["Content"].ToString(), (roundBracket as LeftRightBracket1).insideEq);
+                            InsertContent(commandObject["Content"].ToString(), (roundBracket as LeftRightBracket1).insideEq);
                             roundBracket.CalculateSize();
                             (roundBracket.ParentEquation as EquationRow).MoveToEnd();
                             break;
@@ -458,7 +458,7 @@ namespace SymeRo.MathFormulas
                             commandDetails.CommandType = CommandType.LeftRightBracket2;
                             commandDetails.CommandParam = new BracketSignType[] { BracketSignType.LeftSquare, BracketSignType.RightSquare };
                             EquationBase squareBracket = editor.GetBaseHandle(commandDetails);
-                            InsertContent(joeq["Content"].ToString(), (squareBracket as LeftRightBracket2).insideEq);
+                            InsertContent(commandObject["Content"].ToString(), (squareBracket as LeftRightBracket2).insideEq);
                             squareBracket.CalculateSize();
                             (squareBracket.ParentEquation as EquationRow).MoveToEnd();
                             break;
@@ -467,7 +467,7 @@ namespace SymeRo.MathFormulas
                             commandDetails.CommandType = CommandType.LeftRightBracket3;
                             commandDetails.CommandParam = new BracketSignType[] { BracketSignType.LeftCurly, BracketSignType.RightCurly };
                             EquationBase curlyBracket = editor.GetBaseHandle(commandDetails);
-                            InsertContent(joeq["Content"].ToString(), (curlyBracket as LeftRightBracket3).insideEq);
+                            InsertContent(commandObject["Content"].ToString(), (curlyBracket as LeftRightBracket3).insideEq);
                             curlyBracket.CalculateSize();
                             (curlyBracket.ParentEquation as EquationRow).MoveToEnd();
                             break;
@@ -475,7 +475,7 @@ namespace SymeRo.MathFormulas
                             commandDetails.CommandType = CommandType.Sub;
                             commandDetails.CommandParam = Position.Right;
                             EquationBase subScript = editor.GetBaseHandle(commandDetails);
-                            InsertContent(joeq["Content"].ToString(), (subScript as Sub).rowContainer);
+                            InsertContent(commandObject["Content"].ToString(), (subScript as Sub).rowContainer);
                             subScript.CalculateSize();
                             (subScript.ParentEquation as EquationRow).MoveToEnd();
                             break;
@@ -483,7 +483,7 @@ namespace SymeRo.MathFormulas
                             commandDetails.CommandType = CommandType.Super;
                             commandDetails.CommandParam = Position.Right;
                             EquationBase superScript = editor.GetBaseHandle(commandDetails);
-                            InsertContent(joeq["Content"].ToString(), (superScript as SubSuperBase).rowContainer);
+                            InsertContent(commandObject["Content"].ToString(), (superScript as SubSuperBase).rowContainer);
                             superScript.CalculateSize();
                             (superScript.ParentEquation as EquationRow).MoveToEnd();
                             break;
@@ -491,48 +491,48 @@ namespace SymeRo.MathFormulas
                             commandDetails.CommandType = CommandType.SubAndSuper;
                             commandDetails.CommandParam = Position.Right;
                             EquationBase subAndSuper = editor.GetBaseHandle(commandDetails);
-                            jab = JArray.Parse(joeq["Content"].ToString());
-                            InsertContent(jab[0].ToString(), (subAndSuper as SubAndSuper).subEquation);
-                            InsertContent(jab[1].ToString(), (subAndSuper as SubAndSuper).superEquation);
+                            contentParts = JArray.Parse(commandObject["Content"].ToString());
+                            InsertContent(contentParts[0].ToString(), (subAndSuper as SubAndSuper).subEquation);
+                            InsertContent(contentParts[1].ToString(), (subAndSuper as SubAndSuper).superEquation);
                             subAndSuper.CalculateSize();
                             (subAndSuper.ParentEquation as EquationRow).MoveToEnd();
                             break;
                         case CommandType.SignComposite:
                             commandDetails.CommandType = CommandType.SignComposite;
                             SignCompositeSymbol sign = SignCompositeSymbol.Integral;
-                            if (joeq["Sign"] != null)
-                                sign = (SignCompositeSymbol)Enum.Parse(typeof(SignCompositeSymbol), joeq["Sign"].ToString());
+                            if (commandObject["Sign"] != null)
+                                sign = (SignCompositeSymbol)Enum.Parse(typeof(SignCompositeSymbol), commandObject["Sign"].ToString());
                             commandDetails.CommandParam = new object[] { Position.None, sign };
                             EquationBase signSimple = editor.GetBaseHandle(commandDetails);
-                            InsertContent(joeq["Content"].ToString(), (signSimple as SignSimple).mainEquation);
+                            InsertContent(commandObject["Content"].ToString(), (signSimple as SignSimple).mainEquation);
                             signSimple.CalculateSize();
                             (signSimple.ParentEquation as EquationRow).MoveToEnd();
                             break;
                         case CommandType.SignSubSuper:
                             commandDetails.CommandType = CommandType.SignComposite;
                             SignCompositeSymbol sign1 = SignCompositeSymbol.Integral;
-                            if (joeq["Sign"] != null)
-                                sign1 = (SignCompositeSymbol)Enum.Parse(typeof(SignCompositeSymbol), joeq["Sign"].ToString());
+                            if (commandObject["Sign"] != null)
+                                sign1 = (SignCompositeSymbol)Enum.Parse(typeof(SignCompositeSymbol), commandObject["Sign"].ToString());
                             commandDetails.CommandParam = new object[] { Position.SubSuper, sign1 };
                             EquationBase signSubSuper = editor.GetBaseHandle(commandDetails);
-                            jab = JArray.Parse(joeq["Content"].ToString());
-                            InsertContent(jab[0].ToString(), (signSubSuper as SignSubSuper).mainEquation);
-                            InsertContent(jab[1].ToString(), (signSubSuper as SignSubSuper).superEquation);
-                            InsertContent(jab[2].ToString(), (signSubSuper as SignSubSuper).subEquation);
+                            contentParts = JArray.Parse(commandObject["Content"].ToString());
+                            InsertContent(contentParts[0].ToString(), (signSubSuper as SignSubSuper).mainEquation);
+                            InsertContent(contentParts[1].ToString(), (signSubSuper as SignSubSuper).superEquation);
+                            InsertContent(contentParts[2].ToString(), (signSubSuper as SignSubSuper).subEquation);
                             signSubSuper.CalculateSize();
                             (signSubSuper.ParentEquation as EquationRow).MoveToEnd();
                             break;
                         case CommandType.SignBottomTop:
                             commandDetails.CommandType = CommandType.SignComposite;
                             SignCompositeSymbol sign2 = SignCompositeSymbol.Sum;
-                            if (joeq["Sign"] != null)
-                                sign2 = (SignCompositeSymbol)Enum.Parse(typeof(SignCompositeSymbol), joeq["Sign"].ToString());
+                            if (commandObject["Sign"] != null)
+                                sign2 = (SignCompositeSymbol)Enum.Parse(typeof(SignCompositeSymbol), commandObject["Sign"].ToString());
                             commandDetails.CommandParam = new object[] { Position.BottomTop, sign2 };
                             EquationBase signBottomTop = editor.GetBaseHandle(commandDetails);
-                            jab = JArray.Parse(joeq["Content"].ToString());
-                            InsertContent(jab[0].ToString(), (signBottomTop as SignBottomTop).mainEquation);
-                            InsertContent(jab[1].ToString(), (signBottomTop as SignBottomTop).topEquation);
-                            InsertContent(jab[2].ToString(), (signBottomTop as SignBottomTop).bottomEquation);
+                            contentParts = JArray.Parse(commandObject["Content"].ToString());
+                            InsertContent(contentParts[0].ToString(), (signBottomTop as SignBottomTop).mainEquation);
+                            InsertContent(contentParts[1].ToString(), (signBottomTop as SignBottomTop).topEquation);
+                            InsertContent(contentParts[2].ToString(), (signBottomTop as SignBottomTop).bottomEquation);
                             signBottomTop.CalculateSize();
                             (signBottomTop.ParentEquation as EquationRow).MoveToEnd();
                             break;
@@ -557,16 +557,16 @@ namespace SymeRo.MathFormulas
         /// <param name="_rowcontainer">插入的容器</param>
         public void InsertContent(string json, RowContainer _rowcontainer)
         {
-            JArray jaa = null;
+            JArray items = null;
             try
-            { jaa = JArray.Parse(json); }
+            { items = JArray.Parse(json); }
             catch
             {
-                jaa = JArray.Parse("[" + json + "]");
+                items = JArray.Parse("[" + json + "]");
             }
-            if (jaa.First.GetType().Name == "JArray")
-                jaa = (JArray)jaa.First;
-            foreach (var item in jaa)
+            if (items.First.GetType().Name == "JArray")
+                items = (JArray)items.First;
+            foreach (var item in items)
             {
                 JContainer jtoken = (JContainer)item;
                 if (jtoken is JArray)
@@ -575,18 +575,18 @@ namespace SymeRo.MathFormulas
                 }
                 else
                 {
-                    JObject joeq = (JObject)jtoken;
-                    string type = joeq["Type"].ToString();
+                    JObject commandObject = (JObject)jtoken;
+                    string type = commandObject["Type"].ToString();
                     CommandType commandType = (CommandType)Enum.Parse(typeof(CommandType), type);
                     CommandDetails commandDetails = new CommandDetails();
-                    JArray jab = null;
+                    JArray contentParts = null;
                     switch (commandType)
                     {
                         #region switch case
                         case CommandType.None:
                             break;
                         case CommandType.Text:
-                            _rowcontainer.ConsumeText(joeq["Text"].ToString());
+                            _rowcontainer.ConsumeText(commandObject["Text"].ToString());
                             _rowcontainer.CalculateSize();
                             break;
                         case CommandType.ShowBox:
@@ -596,16 +596,16 @@ namespace SymeRo.MathFormulas
                         case CommandType.SquareRoot:
                             commandDetails.CommandType = CommandType.SquareRoot;
                             EquationBase squareRoot = _rowcontainer.GetExecute(commandDetails.CommandType, commandDetails.CommandParam);
-                            InsertContent(joeq["Content"].ToString(), (squareRoot as SquareRoot).insideEquation);
+                            InsertContent(commandObject["Content"].ToString(), (squareRoot as SquareRoot).insideEquation);
                             squareRoot.CalculateSize();
                             (squareRoot.ParentEquation as EquationRow).MoveToEnd();
                             break;
                         case CommandType.nRoot:
                             commandDetails.CommandType = CommandType.nRoot;
                             EquationBase nthRoot = _rowcontainer.GetExecute(commandDetails.CommandType, commandDetails.CommandParam);
-                            jab = JArray.Parse(joeq["Content"].ToString());
-                            InsertContent(jab[0].ToString(), (nthRoot as nRoot).insideEquation);
-                            InsertContent(jab[1].ToString(), (nthRoot as nRoot).nthRootEquation);
+                            contentParts = JArray.Parse(commandObject["Content"].ToString());
+                            InsertContent(contentParts[0].ToString(), (nthRoot as nRoot).insideEquation);
+                            InsertContent(contentParts[1].ToString(), (nthRoot as nRoot).nthRootEquation);
                             nthRoot.CalculateSize();
                             (nthRoot.ParentEquation as EquationRow).MoveToEnd();
                             break;
@@ -614,21 +614,21 @@ namespace SymeRo.MathFormulas
                         case CommandType.DivTopBottom:
                             commandDetails.CommandType = commandType;
                             EquationBase division = _rowcontainer.GetExecute(commandDetails.CommandType, commandDetails.CommandParam);
-                            jab = JArray.Parse(joeq["Content"].ToString());
+                            contentParts = JArray.Parse(commandObject["Content"].ToString());
                             if (commandType == CommandType.DivTopBottom)
                             {
-                                InsertContent(jab[0].ToString(), (division as DivTopBottom).topEquation);
-                                InsertContent(jab[1].ToString(), (division as DivTopBottom).bottomEquation);
+                                InsertContent(contentParts[0].ToString(), (division as DivTopBottom).topEquation);
+                                InsertContent(contentParts[1].ToString(), (division as DivTopBottom).bottomEquation);
                             }
                             else if (commandType == CommandType.DivSlanted)
                             {
-                                InsertContent(jab[0].ToString(), (division as DivSlanted).topEquation);
-                                InsertContent(jab[1].ToString(), (division as DivSlanted).bottomEquation);
+                                InsertContent(contentParts[0].ToString(), (division as DivSlanted).topEquation);
+                                InsertContent(contentParts[1].ToString(), (division as DivSlanted).bottomEquation);
                             }
                             else
                             {
-                                InsertContent(jab[0].ToString(), (division as DivRegular).topEquation);
-                                InsertContent(jab[1].ToString(), (division as DivRegular).bottomEquation);
+                                InsertContent(contentParts[0].ToString(), (division as DivRegular).topEquation);
+                                InsertContent(contentParts[1].ToString(), (division as DivRegular).bottomEquation);
                             }
                             division.CalculateSize();
                             (division.ParentEquation as EquationRow).MoveToEnd();
@@ -639,7 +639,7 @@ namespace SymeRo.MathFormulas
                             commandDetails.CommandType = CommandType.LeftBracket;
                             commandDetails.CommandParam = BracketSignType.LeftCurly;
                             EquationBase leftBracket = _rowcontainer.GetExecute(commandDetails.CommandType, commandDetails.CommandParam);
-                            InsertContent(joeq["Content"].ToString(), (leftBracket as LeftBracket).insideEq);
+                            InsertContent(commandObject["Content"].ToString(), (leftBracket as LeftBracket).insideEq);
                             leftBracket.CalculateSize();
                             (leftBracket.ParentEquation as EquationRow).MoveToEnd();
                             break;
@@ -649,7 +649,7 @@ namespace SymeRo.MathFormulas
                             commandDetails.CommandType = CommandType.LeftRightBracket;
                             commandDetails.CommandParam = new BracketSignType[] { BracketSignType.LeftBar, BracketSignType.RightBar };
                             EquationBase barBracket = _rowcontainer.GetExecute(commandDetails.CommandType, commandDetails.CommandParam);
-                            InsertContent(joeq["Content"].ToString(), (barBracket as LeftRightBracket).insideEq);
+                            InsertContent(commandObject["Content"].ToString(), (barBracket as LeftRightBracket).insideEq);
                             barBracket.CalculateSize();
                             (barBracket.ParentEquation as EquationRow).MoveToEnd();
                             break;
@@ -657,7 +657,7 @@ namespace SymeRo.MathFormulas
                             commandDetails.CommandType = CommandType.LeftRightBracket1;
                             commandDetails.CommandParam = new BracketSignType[] { BracketSignType.LeftRound, BracketSignType.RightRound };
                             EquationBase roundBracket = _rowcontainer.GetExecute(commandDetails.CommandType, commandDetails.CommandParam);
-                            InsertContent(joeq["Content"].ToString(), (roundBracket as LeftRightBracket1).insideEq);
+                            InsertContent(commandObject["Content"].ToString(), (roundBracket as LeftRightBracket1).insideEq);
                             roundBracket.CalculateSize();
                             (roundBracket.ParentEquation as EquationRow).MoveToEnd();
                             break;
@@ -665,7 +665,7 @@ namespace SymeRo.MathFormulas
                             commandDetails.CommandType = CommandType.LeftRightBracket2;
                             commandDetails.CommandParam = new BracketSignType[] { BracketSignType.LeftSquare, BracketSignType.RightSquare };
                             EquationBase squareBracket = _rowcontainer.GetExecute(commandDetails.CommandType, commandDetails.CommandParam);
-                            InsertContent(joeq["Content"].ToString(), (squareBracket as LeftRightBracket2).insideEq);
+                            InsertContent(commandObject["Content"].ToString(), (squareBracket as LeftRightBracket2).insideEq);
                             squareBracket.CalculateSize();
                             (squareBracket.ParentEquation as EquationRow).MoveToEnd();
                             break;
@@ -674,7 +674,7 @@ namespace SymeRo.MathFormulas
                             commandDetails.CommandType = CommandType.LeftRightBracket3;
                             commandDetails.CommandParam = new BracketSignType[] { BracketSignType.LeftCurly, BracketSignType.RightCurly };
                             EquationBase curlyBracket = _rowcontainer.GetExecute(commandDetails.CommandType, commandDetails.CommandParam);
-                            InsertContent(joeq["Content"].ToString(), (curlyBracket as LeftRightBracket3).insideEq);
+                            InsertContent(commandObject["Content"].ToString(), (curlyBracket as LeftRightBracket3).insideEq);
                             curlyBracket.CalculateSize();
                             (curlyBracket.ParentEquation as EquationRow).MoveToEnd();
                             break;
@@ -682,7 +682,7 @@ namespace SymeRo.MathFormulas
                             commandDetails.CommandType = CommandType.Sub;
                             commandDetails.CommandParam = Position.Right;
                             EquationBase subScript = _rowcontainer.GetExecute(commandDetails.CommandType, commandDetails.CommandParam);
-                            InsertContent(joeq["Content"].ToString(), (subScript as Sub).rowContainer);
+                            InsertContent(commandObject["Content"].ToString(), (subScript as Sub).rowContainer);
                             subScript.CalculateSize();
                             (subScript.ParentEquation as EquationRow).MoveToEnd();
                             break;
@@ -690,7 +690,7 @@ namespace SymeRo.MathFormulas
                             commandDetails.CommandType = CommandType.Super;
                             commandDetails.CommandParam = Position.Right;
                             EquationBase superScript = _rowcontainer.GetExecute(commandDetails.CommandType, commandDetails.CommandParam);
-                            InsertContent(joeq["Content"].ToString(), (superScript as SubSuperBase).rowContainer);
+                            InsertContent(commandObject["Content"].ToString(), (superScript as SubSuperBase).rowContainer);
                             superScript.CalculateSize();
                             (superScript.ParentEquation as EquationRow).MoveToEnd();
                             break;
@@ -698,48 +698,48 @@ namespace SymeRo.MathFormulas
                             commandDetails.CommandType = CommandType.SubAndSuper;
                             commandDetails.CommandParam = Position.Right;
                             EquationBase subAndSuper = _rowcontainer.GetExecute(commandDetails.CommandType, commandDetails.CommandParam);
-                            jab = JArray.Parse(joeq["Content"].ToString());
-                            InsertContent(jab[0].ToString(), (subAndSuper as SubAndSuper).subEquation);
-                            InsertContent(jab[1].ToString(), (subAndSuper as SubAndSuper).superEquation);
+                            contentParts = JArray.Parse(commandObject["Content"].ToString());
+                            InsertContent(contentParts[0].ToString(), (subAndSuper as SubAndSuper).subEquation);
+                            InsertContent(contentParts[1].ToString(), (subAndSuper as SubAndSuper).superEquation);
                             subAndSuper.CalculateSize();
                             (subAndSuper.ParentEquation as EquationRow).MoveToEnd();
                             break;
                         case CommandType.SignComposite:
                             commandDetails.CommandType = CommandType.SignComposite;
                             SignCompositeSymbol sign = SignCompositeSymbol.Integral;
-                            if (joeq["Sign"] != null)
-                                sign = (SignCompositeSymbol)Enum.Parse(typeof(SignCompositeSymbol), joeq["Sign"].ToString());
+                            if (commandObject["Sign"] != null)
+                                sign = (SignCompositeSymbol)Enum.Parse(typeof(SignCompositeSymbol), commandObject["Sign"].ToString());
                             commandDetails.CommandParam = new object[] { Position.None, sign };
                             EquationBase signSimple = _rowcontainer.GetExecute(commandDetails.CommandType, commandDetails.CommandParam);
-                            InsertContent(joeq["Content"].ToString(), (signSimple as SignSimple).mainEquation);
+                            InsertContent(commandObject["Content"].ToString(), (signSimple as SignSimple).mainEquation);
                             signSimple.CalculateSize();
                             (signSimple.ParentEquation as EquationRow).MoveToEnd();
                             break;
                         case CommandType.SignSubSuper:
                             commandDetails.CommandType = CommandType.SignComposite;
                             SignCompositeSymbol sign1 = SignCompositeSymbol.Integral;
-                            if (joeq["Sign"] != null)
-                                sign1 = (SignCompositeSymbol)Enum.Parse(typeof(SignCompositeSymbol), joeq["Sign"].ToString());
+                            if (commandObject["Sign"] != null)
+                                sign1 = (SignCompositeSymbol)Enum.Parse(typeof(SignCompositeSymbol), commandObject["Sign"].ToString());
                             commandDetails.CommandParam = new object[] { Position.SubSuper, sign1 };
                             EquationBase signSubSuper = _rowcontainer.GetExecute(commandDetails.CommandType, commandDetails.CommandParam);
-                            jab = JArray.Parse(joeq["Content"].ToString());
-                            InsertContent(jab[0].ToString(), (signSubSuper as SignSubSuper).mainEquation);
-                            InsertContent(jab[1].ToString(), (signSubSuper as SignSubSuper).superEquation);
-                            InsertContent(jab[2].ToString(), (signSubSuper as SignSubSuper).subEquation);
+                            contentParts = JArray.Parse(commandObject["Content"].ToString());
+                            InsertContent(contentParts[0].ToString(), (signSubSuper as SignSubSuper).mainEquation);
+                            InsertContent(contentParts[1].ToString(), (signSubSuper as SignSubSuper).superEquation);
+                            InsertContent(contentParts[2].ToString(), (signSubSuper as SignSubSuper).subEquation);
                             signSubSuper.CalculateSize();
                             (signSubSuper.ParentEquation as EquationRow).MoveToEnd();
                             break;
                         case CommandType.SignBottomTop:
                             commandDetails.CommandType = CommandType.SignComposite;
                             SignCompositeSymbol sign2 = SignCompositeSymbol.Sum;
-                            if (joeq["Sign"] != null)
-                                sign2 = (SignCompositeSymbol)Enum.Parse(typeof(SignCompositeSymbol), joeq["Sign"].ToString());
+                            if (commandObject["Sign"] != null)
+                                sign2 = (SignCompositeSymbol)Enum.Parse(typeof(SignCompositeSymbol), commandObject["Sign"].ToString());
                             commandDetails.CommandParam = new object[] { Position.BottomTop, sign2 };
                             EquationBase signBottomTop = _rowcontainer.GetExecute(commandDetails.CommandType, commandDetails.CommandParam);
-                            jab = JArray.Parse(joeq["Content"].ToString());
-                            InsertContent(jab[0].ToString(), (signBottomTop as SignBottomTop).mainEquation);
-                            InsertContent(jab[1].ToString(), (signBottomTop as SignBottomTop).topEquation);
-                            InsertContent(jab[2].ToString(), (signBottomTop as SignBottomTop).bottomEquation);
+                            contentParts = JArray.Parse(commandObject["Content"].ToString());
+                            InsertContent(contentParts[0].ToString(), (signBottomTop as SignBottomTop).mainEquation);
+                            InsertContent(contentParts[1].ToString(), (signBottomTop as SignBottomTop).topEquation);
+                            InsertContent(contentParts[2].ToString(), (signBottomTop as SignBottomTop).bottomEquation);
                             signBottomTop.CalculateSize();
                             (signBottomTop.ParentEquation as EquationRow).MoveToEnd();
                             break;
