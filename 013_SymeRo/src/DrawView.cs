@@ -663,8 +663,8 @@ namespace SymeRo
                 var jsonData = JsonConvert.SerializeObject(uses);
                 TextReader reader1 = new StringReader(jsonData);
                 JsonTextReader jsonReder = new JsonTextReader(reader1);
-                var yy = serializer.Deserialize(jsonReder);
-                if (yy != null)
+                var parsed = serializer.Deserialize(jsonReder);
+                if (parsed != null)
                 {
                     StringWriter textWriter = new StringWriter();
                     Newtonsoft.Json.JsonTextWriter jsonOut = new JsonTextWriter(textWriter)
@@ -673,7 +673,7 @@ namespace SymeRo
                         Indentation = 4,
                         IndentChar = ' '
                     };
-                    serializer.Serialize(jsonOut, yy);
+                    serializer.Serialize(jsonOut, parsed);
                     File.WriteAllText(CommonVariable.s_TempFilePath + "Data.json", jsonData);
                 }
             }
@@ -701,8 +701,8 @@ namespace SymeRo
                 var jsonData = JsonConvert.SerializeObject(list);
                 TextReader reader1 = new StringReader(jsonData);
                 JsonTextReader jsonReder = new JsonTextReader(reader1);
-                var yy = serializer.Deserialize(jsonReder);
-                if (yy != null)
+                var parsed = serializer.Deserialize(jsonReder);
+                if (parsed != null)
                 {
                     StringWriter textWriter = new StringWriter();
                     Newtonsoft.Json.JsonTextWriter jsonOut = new JsonTextWriter(textWriter)
@@ -711,7 +711,7 @@ namespace SymeRo
                         Indentation = 4,
                         IndentChar = ' '
                     };
-                    serializer.Serialize(jsonOut, yy);
+                    serializer.Serialize(jsonOut, parsed);
                     File.WriteAllText(CommonVariable.s_TempFilePath + "OnlineClassware.json", jsonData);
                 }
             }
@@ -739,8 +739,8 @@ namespace SymeRo
                 var jsonData = JsonConvert.SerializeObject(list);
                 TextReader reader1 = new StringReader(jsonData);
                 JsonTextReader jsonReder = new JsonTextReader(reader1);
-                var yy = serializer.Deserialize(jsonReder);
-                if (yy != null)
+                var parsed = serializer.Deserialize(jsonReder);
+                if (parsed != null)
                 {
                     StringWriter textWriter = new StringWriter();
                     Newtonsoft.Json.JsonTextWriter jsonOut = new JsonTextWriter(textWriter)
@@ -749,7 +749,7 @@ namespace SymeRo
                         Indentation = 4,
                         IndentChar = ' '
                     };
-                    serializer.Serialize(jsonOut, yy);
+                    serializer.Serialize(jsonOut, parsed);
                     File.WriteAllText(CommonVariable.s_TempFilePath + "CurClassID.json", jsonData);
                 }
             }
@@ -951,8 +951,8 @@ namespace SymeRo
             var jsonData = JsonConvert.SerializeObject(helper);
             TextReader reader1 = new StringReader(jsonData);
             JsonTextReader jsonReder = new JsonTextReader(reader1);
-            var yy = serializer.Deserialize(jsonReder);
-            if (yy != null)
+            var parsed = serializer.Deserialize(jsonReder);
+            if (parsed != null)
             {
                 StringWriter textWriter = new StringWriter();
                 Newtonsoft.Json.JsonTextWriter jsonOut = new JsonTextWriter(textWriter)
@@ -961,7 +961,7 @@ namespace SymeRo
                     Indentation = 4,
                     IndentChar = ' '
                 };
-                serializer.Serialize(jsonOut, yy);
+                serializer.Serialize(jsonOut, parsed);
                 File.WriteAllText(CommonVariable.s_TempFilePath + "DynamicData.json", jsonData);
             }
             #endregion
@@ -1686,44 +1686,44 @@ namespace SymeRo
             }
             else
             {
-                JObject jor = (JObject)JsonConvert.DeserializeObject(jsonss.data);
+                JObject userJson = (JObject)JsonConvert.DeserializeObject(jsonss.data);
 
                 user = new UsesInfo();
-                user.AuditState = jor["AuditState"].ToString();
-                user.AuditTime = jor["AuditTime"].ToString();
-                user.AuditUser = jor["AuditUser"].ToString();
-                user.Birthdate = jor["Birthdate"].ToString();
-                user.CreateTime = jor["CreateTime"].ToString();
-                user.CreateUser = jor["CreateUser"].ToString();
-                user.Email = jor["Email"].ToString();
-                user.Gender = jor["Gender"].ToString();
-                user.GradeID = jor["GradeID"].ToString();
-                user.LoginTime = jor["LoginTime"].ToString();
-                user.ModifyTime = jor["ModifyTime"].ToString();
-                user.ModifyUser = jor["ModifyUser"].ToString();
-                user.Online = jor["Online"].ToString();
-                user.Portrait = jor["Portrait"].ToString();
-                user.Post = jor["Post"].ToString();
-                user.QQ = jor["QQ"].ToString();
-                user.Remark = jor["Remark"].ToString();
+                user.AuditState = userJson["AuditState"].ToString();
+                user.AuditTime = userJson["AuditTime"].ToString();
+                user.AuditUser = userJson["AuditUser"].ToString();
+                user.Birthdate = userJson["Birthdate"].ToString();
+                user.CreateTime = userJson["CreateTime"].ToString();
+                user.CreateUser = userJson["CreateUser"].ToString();
+                user.Email = userJson["Email"].ToString();
+                user.Gender = userJson["Gender"].ToString();
+                user.GradeID = userJson["GradeID"].ToString();
+                user.LoginTime = userJson["LoginTime"].ToString();
+                user.ModifyTime = userJson["ModifyTime"].ToString();
+                user.ModifyUser = userJson["ModifyUser"].ToString();
+                user.Online = userJson["Online"].ToString();
+                user.Portrait = userJson["Portrait"].ToString();
+                user.Post = userJson["Post"].ToString();
+                user.QQ = userJson["QQ"].ToString();
+                user.Remark = userJson["Remark"].ToString();
                 int SchoolID = 0;
                 try
                 {
-                    SchoolID = Convert.ToInt32(jor["SchoolID"]);
+                    SchoolID = Convert.ToInt32(userJson["SchoolID"]);
                 }
                 catch (Exception)
                 {
                     SchoolID = 0;
                 }
-                user.SchoolID = jor["SchoolID"].ToString();
-                user.SchoolName = jor["SchoolName"].ToString();
-                user.SubjectID = jor["SubjectID"].ToString();
-                user.TeacherCode = jor["TeacherCode"].ToString();
-                m_UserID = user.TeacherID = jor["TeacherID"].ToString();
-                user.TeacherName = jor["TeacherName"].ToString();
-                user.TelNo = jor["TelNo"].ToString();
-                user.WeChat = jor["WeChat"].ToString();
-                user.WorkState = jor["WorkState"].ToString();
+                user.SchoolID = userJson["SchoolID"].ToString();
+                user.SchoolName = userJson["SchoolName"].ToString();
+                user.SubjectID = userJson["SubjectID"].ToString();
+                user.TeacherCode = userJson["TeacherCode"].ToString();
+                m_UserID = user.TeacherID = userJson["TeacherID"].ToString();
+                user.TeacherName = userJson["TeacherName"].ToString();
+                user.TelNo = userJson["TelNo"].ToString();
+                user.WeChat = userJson["WeChat"].ToString();
+                user.WorkState = userJson["WorkState"].ToString();
 
 
                 user.HeadAddress = user.Portrait;
@@ -1741,12 +1741,12 @@ namespace SymeRo
         {
             IPAddress ip = IPAddress.Parse("127.0.0.1");
             IPEndPoint point = new IPEndPoint(ip, 21000);
-            bool ng = true;
+            bool listening = true;
             server = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
             server.Bind(point);
             // A backlog of 0 lets the system choose its minimum queue length.
             server.Listen(0);
-            while (ng)
+            while (listening)
             {
                 // Each connection is read once and never answered or closed here.
                 Socket client = server.Accept();
@@ -1777,10 +1777,10 @@ namespace SymeRo
                             PostMessage(ptrWnd, WM_SYSCOMMAND, SC_MINIMIZE, 0);
                             // The extension is the text after the last '.', lower-cased. A path
                             // with no dot uses the whole text and falls to default.
-                            var textsu = text.Split('.');
-                            string su = textsu[textsu.Length - 1].ToLower();
+                            var parts = text.Split('.');
+                            string extension = parts[parts.Length - 1].ToLower();
                             // 视频 mp4  音频 mp3  办公 doc/docx/ppt/pptx/pdf  压缩包 zip
-                            switch (su)
+                            switch (extension)
                             {
                                 case "mp4":
                                     this.element = new VideoNode(text);
@@ -1823,9 +1823,9 @@ namespace SymeRo
                                                     if (File.Exists(f))
                                                     {
                                                         //如果有子文件 检测文件类型
-                                                        var textsb = f.Split('.');
-                                                        string sb = textsb[textsb.Length - 1].ToLower();
-                                                        switch (sb)
+                                                        var entryParts = f.Split('.');
+                                                        string entryExtension = entryParts[entryParts.Length - 1].ToLower();
+                                                        switch (entryExtension)
                                                         {
                                                             case "mp4":
                                                                 this.element = new VideoNode(f);
