@@ -1182,23 +1182,23 @@ namespace SymeRo
 
         private void ArrangementTopMode()
         {
-            double temp = 0;
+            double targetTop = 0;
             foreach (KeyValuePair<FrameworkElement, SelectContentControl> item in SelectToolManager.GetInstance().selectedElments)
             {
                 // In page mode, or with a single element, the target is the page's top edge at 0
                 // instead of the topmost element.
                 if (Arrange_flag || SelectToolManager.GetInstance().selectedElments.Count == 1)
                 {
-                    temp = 0;
+                    targetTop = 0;
                     break;
                 }
                 SelectContentControl select_item = item.Value;
                 double Top = Canvas.GetTop(select_item);
-                // A temp of 0 is treated as "not yet set", so this loop finds the smallest top
+                // A targetTop of 0 is treated as "not yet set", so this loop finds the smallest top
                 // among the selection frames.
-                if (temp > Top || temp == 0)
+                if (targetTop > Top || targetTop == 0)
                 {
-                    temp = Top;
+                    targetTop = Top;
                 }
             }
             foreach (KeyValuePair<FrameworkElement, SelectContentControl> item in SelectToolManager.GetInstance().selectedElments)
@@ -1215,35 +1215,35 @@ namespace SymeRo
                     // Shapes keep their position in two places, the InkCanvas attached property
                     // and their bound rect. Both are updated together, and the selection frame is
                     // moved too so it stays on the shape.
-                    InkCanvas.SetTop(element as ShapeBase, temp);
-                    Canvas.SetTop(select_item, temp);
-                    (element as ShapeBase).bound = new System.Windows.Rect((element as ShapeBase).bound.X, temp, (element as ShapeBase).Width, (element as ShapeBase).Height);
+                    InkCanvas.SetTop(element as ShapeBase, targetTop);
+                    Canvas.SetTop(select_item, targetTop);
+                    (element as ShapeBase).bound = new System.Windows.Rect((element as ShapeBase).bound.X, targetTop, (element as ShapeBase).Width, (element as ShapeBase).Height);
                 }
                 else
                 {
-                    InkCanvas.SetTop(element, temp);
-                    Canvas.SetTop(select_item, temp);
+                    InkCanvas.SetTop(element, targetTop);
+                    Canvas.SetTop(select_item, targetTop);
                 }
             }
         }
 
         private void ArrangementLeftMode()
         {
-            double temp = 0;
+            double targetLeft = 0;
             foreach (KeyValuePair<FrameworkElement, SelectContentControl> item in SelectToolManager.GetInstance().selectedElments)
             {
                 // In page mode, or with a single element, elements align to the page's left edge
                 // at 0.
                 if (Arrange_flag || SelectToolManager.GetInstance().selectedElments.Count == 1)
                 {
-                    temp = 0;
+                    targetLeft = 0;
                     break;
                 }
                 SelectContentControl select_item = item.Value;
                 double left = Canvas.GetLeft(select_item);
-                if (temp > left || temp == 0)
+                if (targetLeft > left || targetLeft == 0)
                 {
-                    temp = left;
+                    targetLeft = left;
                 }
             }
             foreach (KeyValuePair<FrameworkElement, SelectContentControl> item in SelectToolManager.GetInstance().selectedElments)
@@ -1259,35 +1259,35 @@ namespace SymeRo
                     }
                     // The shape's bound and its selection frame are kept in step with the new left
                     // edge.
-                    InkCanvas.SetLeft(element as ShapeBase, temp);
-                    (element as ShapeBase).bound = new System.Windows.Rect(temp, (element as ShapeBase).bound.Y, (element as ShapeBase).Width, (element as ShapeBase).Height);
-                    Canvas.SetLeft(select_item, temp);
+                    InkCanvas.SetLeft(element as ShapeBase, targetLeft);
+                    (element as ShapeBase).bound = new System.Windows.Rect(targetLeft, (element as ShapeBase).bound.Y, (element as ShapeBase).Width, (element as ShapeBase).Height);
+                    Canvas.SetLeft(select_item, targetLeft);
                 }
                 else
                 {
-                    InkCanvas.SetLeft(element, temp);
-                    Canvas.SetLeft(select_item, temp);
+                    InkCanvas.SetLeft(element, targetLeft);
+                    Canvas.SetLeft(select_item, targetLeft);
                 }
             }
         }
 
         private void ArrangementBottomMode()
         {
-            double temp = 0;
+            double targetBottom = 0;
             foreach (KeyValuePair<FrameworkElement, SelectContentControl> item in SelectToolManager.GetInstance().selectedElments)
             {
                 if (Arrange_flag || SelectToolManager.GetInstance().selectedElments.Count == 1)
                 {
                     // In page mode the target bottom is the page height. Otherwise it is the
                     // lowest bottom edge among the selection frames.
-                    temp = PageManager.GetInstance().curPageNode.pageHeight;
+                    targetBottom = PageManager.GetInstance().curPageNode.pageHeight;
                     break;
                 }
                 SelectContentControl select_item = item.Value;
                 double bottom = Canvas.GetTop(select_item) + select_item.Height;
-                if (temp < bottom || temp == 0)
+                if (targetBottom < bottom || targetBottom == 0)
                 {
-                    temp = bottom;
+                    targetBottom = bottom;
                 }
             }
             foreach (KeyValuePair<FrameworkElement, SelectContentControl> item in SelectToolManager.GetInstance().selectedElments)
@@ -1302,7 +1302,7 @@ namespace SymeRo
                         element = element.Parent as FrameworkElement;
                     // The new top is the target bottom minus the element height. For example, a
                     // target of 500 and a height of 120 give a top of 380.
-                    double _top = temp - element.Height;
+                    double _top = targetBottom - element.Height;
                     InkCanvas.SetTop(element as ShapeBase, _top);
                     (element as ShapeBase).bound = new System.Windows.Rect((element as ShapeBase).bound.X, _top, (element as ShapeBase).Width, (element as ShapeBase).Height);
                     Canvas.SetTop(select_item, _top);
@@ -1312,10 +1312,10 @@ namespace SymeRo
                     // Non-shapes are shifted by the difference between their current bottom and
                     // the target. An element already on the target is left untouched.
                     double _top = InkCanvas.GetTop(element) + element.Height;
-                    if (_top != temp)
+                    if (_top != targetBottom)
                     {
-                        InkCanvas.SetTop(element, InkCanvas.GetTop(element) + (temp - _top));
-                        Canvas.SetTop(select_item, temp - element.Height);
+                        InkCanvas.SetTop(element, InkCanvas.GetTop(element) + (targetBottom - _top));
+                        Canvas.SetTop(select_item, targetBottom - element.Height);
 
                     }
                 }
@@ -1325,20 +1325,20 @@ namespace SymeRo
 
         private void ArrangementRightMode()
         {
-            double temp = 0;
+            double targetRight = 0;
             foreach (KeyValuePair<FrameworkElement, SelectContentControl> item in SelectToolManager.GetInstance().selectedElments)
             {
                 SelectContentControl select_item = item.Value;
                 double right = Canvas.GetLeft(select_item) + select_item.Width;
-                if (temp < right || temp == 0)
+                if (targetRight < right || targetRight == 0)
                 {
-                    temp = right;
+                    targetRight = right;
                 }
                 // This test runs after the first element is measured, but in page mode or with one
                 // element the target is replaced with the page width.
                 if (Arrange_flag || SelectToolManager.GetInstance().selectedElments.Count == 1)
                 {
-                    temp = PageManager.GetInstance().curPageNode.pageWidth;
+                    targetRight = PageManager.GetInstance().curPageNode.pageWidth;
                     break;
                 }
             }
@@ -1356,7 +1356,7 @@ namespace SymeRo
                     }
                     // The new left edge is the target right minus the width. For example, a target
                     // of 900 and a width of 150 give 750.
-                    double _left = temp - element.Width;
+                    double _left = targetRight - element.Width;
                     InkCanvas.SetLeft(element as ShapeBase, _left);
                     (element as ShapeBase).bound = new System.Windows.Rect(_left, (element as ShapeBase).bound.Y, (element as ShapeBase).Width, (element as ShapeBase).Height);
                     Canvas.SetLeft(select_item, _left);
@@ -1366,10 +1366,10 @@ namespace SymeRo
                     // Non-shapes move by the distance between their current right edge and the
                     // target.
                     double _left = InkCanvas.GetLeft(element) + element.Width;
-                    if (_left != temp)
+                    if (_left != targetRight)
                     {
-                        InkCanvas.SetLeft(element, InkCanvas.GetLeft(element) + (temp - _left));
-                        Canvas.SetLeft(select_item, temp - element.Width);
+                        InkCanvas.SetLeft(element, InkCanvas.GetLeft(element) + (targetRight - _left));
+                        Canvas.SetLeft(select_item, targetRight - element.Width);
                     }
                 }
             }
@@ -1419,7 +1419,7 @@ namespace SymeRo
                 // sum of the widths. For example, three elements of width 50 spanning 0..300 give
                 // (300 - 150) / 2 = 75, so their left edges become 0, 125 and 250.
                 double margin_space = (W_element - colWidth) / (SelectToolManager.GetInstance().selectedElments.Count - 1);
-                double temp = 0;
+                double nextLeft = 0;
                 if (Arrange_flag || SelectToolManager.GetInstance().selectedElments.Count == 1)
                 {
                     // In page mode, or with a single element, the span is the whole page width.
@@ -1434,9 +1434,9 @@ namespace SymeRo
                     if (W_element_no < 0)
                         count = SelectToolManager.GetInstance().selectedElments.Count - 1;
                     margin_space = W_element_no / (count);
-                    temp = margin_space;
-                    if (temp < 0)
-                        temp = 0;
+                    nextLeft = margin_space;
+                    if (nextLeft < 0)
+                        nextLeft = 0;
                 }
                 for (int i = 0; i < SelectToolManager.GetInstance().selectedElments.Count; i++)
                 {
@@ -1452,24 +1452,24 @@ namespace SymeRo
                         // every later element is placed relative to it.
                         if (i == 0 && !Arrange_flag && SelectToolManager.GetInstance().selectedElments.Count != 1)
                         {
-                            temp = InkCanvas.GetLeft(element);
+                            nextLeft = InkCanvas.GetLeft(element);
                         }
-                        InkCanvas.SetLeft(element as ShapeBase, temp);
-                        (element as ShapeBase).bound = new System.Windows.Rect(temp, (element as ShapeBase).bound.Y, (element as ShapeBase).Width, (element as ShapeBase).Height);
-                        Canvas.SetLeft(select_item, temp);
+                        InkCanvas.SetLeft(element as ShapeBase, nextLeft);
+                        (element as ShapeBase).bound = new System.Windows.Rect(nextLeft, (element as ShapeBase).bound.Y, (element as ShapeBase).Width, (element as ShapeBase).Height);
+                        Canvas.SetLeft(select_item, nextLeft);
                     }
                     else
                     {
                         if (i == 0 && !Arrange_flag && SelectToolManager.GetInstance().selectedElments.Count != 1)
                         {
-                            temp = InkCanvas.GetLeft(element);
+                            nextLeft = InkCanvas.GetLeft(element);
                         }
-                        InkCanvas.SetLeft(element, temp);
-                        Canvas.SetLeft(select_item, temp);
+                        InkCanvas.SetLeft(element, nextLeft);
+                        Canvas.SetLeft(select_item, nextLeft);
                     }
                     // The next position is this element's left edge, plus its width, plus the gap.
                     // This relies on the dictionary having been reordered by left edge beforehand.
-                    temp = temp + margin_space + element.Width;
+                    nextLeft = nextLeft + margin_space + element.Width;
                 }
             }
 
@@ -1514,7 +1514,7 @@ namespace SymeRo
                 // elements of height 40 spanning 0..240 give (240 - 120) / 2 = 60, so their tops
                 // become 0, 100 and 200.
                 double margin_space = (H_element - row_Height) / (SelectToolManager.GetInstance().selectedElments.Count - 1);
-                double temp = 0;
+                double nextTop = 0;
 
                 if (Arrange_flag || SelectToolManager.GetInstance().selectedElments.Count == 1)
                 {
@@ -1527,9 +1527,9 @@ namespace SymeRo
                     if (H_element_no < 0)
                         count = SelectToolManager.GetInstance().selectedElments.Count - 1;
                     margin_space = H_element_no / (count);
-                    temp = margin_space;
-                    if (temp < 0)
-                        temp = 0;
+                    nextTop = margin_space;
+                    if (nextTop < 0)
+                        nextTop = 0;
                 }
                 for (int i = 0; i < SelectToolManager.GetInstance().selectedElments.Count; i++)
                 {
@@ -1544,22 +1544,22 @@ namespace SymeRo
                         }
                         if (i == 0 && !Arrange_flag && SelectToolManager.GetInstance().selectedElments.Count != 1)
                         {
-                            temp = InkCanvas.GetTop(element);
+                            nextTop = InkCanvas.GetTop(element);
                         }
-                        InkCanvas.SetTop(element as ShapeBase, temp);
-                        (element as ShapeBase).bound = new System.Windows.Rect((element as ShapeBase).bound.X, temp, (element as ShapeBase).Width, (element as ShapeBase).Height);
-                        Canvas.SetTop(select_item, temp);
+                        InkCanvas.SetTop(element as ShapeBase, nextTop);
+                        (element as ShapeBase).bound = new System.Windows.Rect((element as ShapeBase).bound.X, nextTop, (element as ShapeBase).Width, (element as ShapeBase).Height);
+                        Canvas.SetTop(select_item, nextTop);
                     }
                     else
                     {
                         if (i == 0 && !Arrange_flag && SelectToolManager.GetInstance().selectedElments.Count != 1)
                         {
-                            temp = InkCanvas.GetTop(element);
+                            nextTop = InkCanvas.GetTop(element);
                         }
-                        InkCanvas.SetTop(element, temp);
-                        Canvas.SetTop(select_item, temp);
+                        InkCanvas.SetTop(element, nextTop);
+                        Canvas.SetTop(select_item, nextTop);
                     }
-                    temp = temp + margin_space + element.Height;
+                    nextTop = nextTop + margin_space + element.Height;
                 }
             }
 
