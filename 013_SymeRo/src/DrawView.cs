@@ -1430,7 +1430,7 @@ namespace SymeRo
 
                         jsonressource = CommonHttpWebRequest.InvokeWebGetPost(EnumApiMethod.ResourceType, EnumApiType.ResourceType, arrayressource);
 
-                        int mt = 0;
+                        int resourceNumber = 0;
                         if (jsonressource == null)
                         { 
                         System.Windows.Application.Current.Dispatcher.Invoke(new Action(() =>
@@ -1445,7 +1445,7 @@ namespace SymeRo
                             //资源类型
                             foreach (var item in jArysy)
                             {
-                                mt = mt + 1;
+                                resourceNumber = resourceNumber + 1;
                                 XmlElement childLog = doc.CreateElement("resources");
                                 XmlElement key = doc.CreateElement("key");
                                 key.InnerText = "resources";
@@ -1457,7 +1457,7 @@ namespace SymeRo
                                 systems.InnerText = item["id"].ToString();
                                 childLog.AppendChild(systems);
                                 XmlElement timestamp3 = doc.CreateElement("id");
-                                timestamp3.InnerText = "rws" + mt.ToString();
+                                timestamp3.InnerText = "rws" + resourceNumber.ToString();
                                 childLog.AppendChild(timestamp3);
                                 timeLog.AppendChild(childLog);
                             }
@@ -1548,9 +1548,9 @@ namespace SymeRo
                         {
                             if (item.ToString().Contains(method.ToString()))
                             {
-                                var a = item.ToString().Split('_');
-                                if (a[0].ToString() == method.ToString())
-                                    dic.Add(a[1], item.ToString());
+                                var keyParts = item.ToString().Split('_');
+                                if (keyParts[0].ToString() == method.ToString())
+                                    dic.Add(keyParts[1], item.ToString());
                             }
                         }
                         return dic;
@@ -1567,9 +1567,9 @@ namespace SymeRo
                         {
                             if (item.ToString().Contains(method.ToString()))
                             {
-                                var a = item.ToString().Split('_');
-                                if (a[0].ToString() == method.ToString())
-                                    dic.Add(a[1], item.ToString());
+                                var keyParts = item.ToString().Split('_');
+                                if (keyParts[0].ToString() == method.ToString())
+                                    dic.Add(keyParts[1], item.ToString());
                             }
                         }
                         return dic;
