@@ -184,9 +184,9 @@ namespace SymeRo.DrawViewShape
 
             // Places the container at the top-left of the drag whichever way it went, matching the
             // non-negative local geometry.
-            double xx = startPoint.X < endPoint.X ? startPoint.X : endPoint.X;
-            double yy = startPoint.Y < endPoint.Y ? startPoint.Y : endPoint.Y;
-            this.SetPathContainerLocation(xx, yy);
+            double left = startPoint.X < endPoint.X ? startPoint.X : endPoint.X;
+            double top = startPoint.Y < endPoint.Y ? startPoint.Y : endPoint.Y;
+            this.SetPathContainerLocation(left, top);
         }
     }
 }

@@ -333,8 +333,8 @@ namespace SymeRo.MathFormulas
                 Newtonsoft.Json.JsonSerializer serializer = new Newtonsoft.Json.JsonSerializer();
                 System.IO.TextReader tr = new System.IO.StringReader(jsonr);
                 Newtonsoft.Json.JsonTextReader jtr = new Newtonsoft.Json.JsonTextReader(tr);
-                var c = serializer.Deserialize(jtr);
-                if (c != null)
+                var parsed = serializer.Deserialize(jtr);
+                if (parsed != null)
                 {
                     using (System.IO.StringWriter textWriter = new System.IO.StringWriter())
                     {
@@ -344,7 +344,7 @@ namespace SymeRo.MathFormulas
                             Indentation = 4,
                             IndentChar = ' ',
                         };
-                        serializer.Serialize(jsonWriter, c);
+                        serializer.Serialize(jsonWriter, parsed);
                         System.IO.File.WriteAllText(writeFilePath, jsonr);
                     }
                 }
