@@ -674,18 +674,18 @@ namespace SymeRo.TextNode
         /// <param name="font"></param>
         public void SelectionFontFamily(string font)
         {
-            bool flag = false;
+            bool selectedAll = false;
             // With nothing selected, the whole text is changed, and then the caret is placed at
             // the end.
             if (richTextBox.Selection.Text == string.Empty)
             {
                 richTextBox.SelectAll();
-                flag = true;
+                selectedAll = true;
             }
             richTextBox.Focus();
             _fontFamily = new FontFamily(font);
             richTextBox.Selection.ApplyPropertyValue(TextElement.FontFamilyProperty, font);
-            if (flag)
+            if (selectedAll)
                 richTextBox.Selection.Select(richTextBox.Selection.End, richTextBox.Selection.End);
         }
         public void SelectionBackground(Brush brush)
@@ -738,15 +738,15 @@ namespace SymeRo.TextNode
         }
         public void SelectionFontWeight(object fontWeight)
         {
-            bool flag = false;
+            bool selectedAll = false;
             if (richTextBox.Selection.Text == string.Empty)
             {
                 richTextBox.SelectAll();
-                flag = true;
+                selectedAll = true;
             }
             richTextBox.Focus();
             richTextBox.Selection.ApplyPropertyValue(TextElement.FontWeightProperty, fontWeight);
-            if (flag)
+            if (selectedAll)
                 richTextBox.Selection.Select(richTextBox.Selection.End, richTextBox.Selection.End);
         }
 

@@ -392,7 +392,7 @@ namespace SymeRo.TextNode
         public void ChangeTextAttribuate(TextBoxNode text,
             EnumTextAttribuateType type, object obj)
         {
-            bool flag = false;
+            bool selectedAll = false;
             switch (type)
             {
                 case EnumTextAttribuateType.QuickStyle:
@@ -402,10 +402,10 @@ namespace SymeRo.TextNode
                     if (text.richTextBox.Selection.Text == String.Empty)
                     {
                         text.richTextBox.SelectAll();
-                        flag = true;
+                        selectedAll = true;
                     }
                     text.SetQuickStyle(obj);
-                    if (flag)
+                    if (selectedAll)
                         text.richTextBox.Selection.Select(text.richTextBox.Selection.End, text.richTextBox.Selection.End);
                     break;
 
@@ -413,27 +413,27 @@ namespace SymeRo.TextNode
                     if (text.richTextBox.Selection.Text == string.Empty)
                     {
                         text.richTextBox.SelectAll();
-                        flag = true;
+                        selectedAll = true;
                     }
                     text.CmdExecute(EditingCommands.ToggleBold, null);
-                    if(flag)
+                    if(selectedAll)
                         text.richTextBox.Selection.Select(text.richTextBox.Selection.End, text.richTextBox.Selection.End);
                     break;
                 case EnumTextAttribuateType.Itail:
                     if (text.richTextBox.Selection.Text == string.Empty)
                     {
                         text.richTextBox.SelectAll();
-                        flag = true;
+                        selectedAll = true;
                     }
                     text.CmdExecute(EditingCommands.ToggleItalic, null);
-                    if (flag)
+                    if (selectedAll)
                         text.richTextBox.Selection.Select(text.richTextBox.Selection.End, text.richTextBox.Selection.End);
                     break;
                 case EnumTextAttribuateType.Underline:
                     if (text.richTextBox.Selection.Text == string.Empty)
                     {
                         text.richTextBox.SelectAll();
-                        flag = true;
+                        selectedAll = true;
                     }
                     TextDecorationCollection collection
                         = text.richTextBox.Selection.GetPropertyValue(Inline.TextDecorationsProperty) as TextDecorationCollection;
@@ -450,7 +450,7 @@ namespace SymeRo.TextNode
                             text.richTextBox.Selection.ApplyPropertyValue(Inline.TextDecorationsProperty, null);
                         }
                     }
-                    if (flag)
+                    if (selectedAll)
                         text.richTextBox.Selection.Select(text.richTextBox.Selection.End, text.richTextBox.Selection.End);
                     break;
                 case EnumTextAttribuateType.ToggleNumberin:
