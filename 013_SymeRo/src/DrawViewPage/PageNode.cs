@@ -1052,10 +1052,10 @@ namespace SymeRo.DrawViewPage
                     else if (MediaManager.GetInstance().IsAudio(extension))
                     {
                         element = new AudioNode(path);
-                        AudioNode _olndo = element as AudioNode;
+                        AudioNode _audio = element as AudioNode;
                         // When Issucces is set on the audio node, a tip is shown and the audio is
                         // not added.
-                        if (_olndo.Issucces)
+                        if (_audio.Issucces)
                         {
                             string _tip = System.Windows.Application.Current.FindResource(CommonVariable.s_TipKey).ToString();
                             MessageBoxEx.ImportTimeShow(_tip);
