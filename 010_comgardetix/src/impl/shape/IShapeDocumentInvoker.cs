@@ -18,7 +18,7 @@ public class IShapeDocumentInvoker
     /// indices below are positions within that table, so their values must match the native side
     /// exactly, not just stay unique.
     /// </summary>
-    private const int IFACE      = 0x1007;
+    private const int IFACE      = (int)VO_SHAPE_I.VO_IShapeDocument;
 
     private const int CLEAR = 0;
     private const int ADD_STROKE = 1;

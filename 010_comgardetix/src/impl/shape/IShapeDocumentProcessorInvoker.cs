@@ -13,7 +13,7 @@ public sealed class IShapeDocumentProcessorInvoker
     /// <summary>
     /// Interface identifier for the processor function table. PROCESS is its only slot.
     /// </summary>
-    private const int IFACE      = 0x100f;
+    private const int IFACE      = (int)VO_SHAPE_I.VO_IShapeDocumentProcessor;
 
     private const int PROCESS = 0;
 

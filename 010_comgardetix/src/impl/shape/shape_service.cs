@@ -21,7 +21,7 @@ namespace com
           /// Interface id passed to GetDelegateForInterfaceFunction. It must match the interface
           /// the native engine exposes for this object kind.
           /// </summary>
-          private const int IFACE = 0x0000100D;
+          private const int IFACE = (int)VO_SHAPE_I.VO_IShapeRecognized;
 
           /// <summary>
           /// Slot indices into the native interface's function table. The order is fixed by the
@@ -176,7 +176,7 @@ namespace com
           /// Slot indices below follow the native table order for this interface and must not be
           /// renumbered.
           /// </summary>
-          private const int IFACE = 0x0000100C;
+          private const int IFACE = (int)VO_SHAPE_I.VO_IShapeSegment;
 
           private const int GET_INK_RANGE_COUNT = 0;
           private const int GET_INK_RANGE_AT = 1;
@@ -355,26 +355,26 @@ namespace com
           {
             // Native object type ids, consecutive and one per shape class. An object whose id is
             // not listed here cannot be wrapped as its shape type.
-            com.gardetix.impl.engine.EngineObjectFactory.Register(0x00000FA0, typeof(com.gardetix.shape.ShapeModel));
-            com.gardetix.impl.engine.EngineObjectFactory.Register(0x00000FA1, typeof(com.gardetix.shape.ShapeKnowledge));
-            com.gardetix.impl.engine.EngineObjectFactory.Register(0x00000FA2, typeof(com.gardetix.shape.ShapeRecognizer));
-            com.gardetix.impl.engine.EngineObjectFactory.Register(0x00000FA3, typeof(com.gardetix.shape.ShapeBeautifier));
-            com.gardetix.impl.engine.EngineObjectFactory.Register(0x00000FA4, typeof(com.gardetix.shape.ShapeDocument));
-            com.gardetix.impl.engine.EngineObjectFactory.Register(0x00000FA5, typeof(com.gardetix.shape.ShapePrimitive));
-            com.gardetix.impl.engine.EngineObjectFactory.Register(0x00000FA6, typeof(com.gardetix.shape.ShapeLine));
-            com.gardetix.impl.engine.EngineObjectFactory.Register(0x00000FA7, typeof(com.gardetix.shape.ShapeDecoratedLine));
-            com.gardetix.impl.engine.EngineObjectFactory.Register(0x00000FA8, typeof(com.gardetix.shape.ShapeEllipticArc));
-            com.gardetix.impl.engine.EngineObjectFactory.Register(0x00000FA9, typeof(com.gardetix.shape.ShapeDecoratedEllipticArc));
-            com.gardetix.impl.engine.EngineObjectFactory.Register(0x00000FAA, typeof(com.gardetix.shape.ShapeSegment));
-            com.gardetix.impl.engine.EngineObjectFactory.Register(0x00000FAB, typeof(com.gardetix.shape.ShapeCandidate));
-            com.gardetix.impl.engine.EngineObjectFactory.Register(0x00000FAC, typeof(com.gardetix.shape.ShapeRecognized));
-            com.gardetix.impl.engine.EngineObjectFactory.Register(0x00000FAD, typeof(com.gardetix.shape.ShapeScratchOut));
-            com.gardetix.impl.engine.EngineObjectFactory.Register(0x00000FAE, typeof(com.gardetix.shape.ShapeErased));
-            com.gardetix.impl.engine.EngineObjectFactory.Register(0x00000FAF, typeof(com.gardetix.shape.ShapeRejected));
+            com.gardetix.impl.engine.EngineObjectFactory.Register((int)VO_SHAPE_T.VO_ShapeModel, typeof(com.gardetix.shape.ShapeModel));
+            com.gardetix.impl.engine.EngineObjectFactory.Register((int)VO_SHAPE_T.VO_ShapeKnowledge, typeof(com.gardetix.shape.ShapeKnowledge));
+            com.gardetix.impl.engine.EngineObjectFactory.Register((int)VO_SHAPE_T.VO_ShapeRecognizer, typeof(com.gardetix.shape.ShapeRecognizer));
+            com.gardetix.impl.engine.EngineObjectFactory.Register((int)VO_SHAPE_T.VO_ShapeBeautifier, typeof(com.gardetix.shape.ShapeBeautifier));
+            com.gardetix.impl.engine.EngineObjectFactory.Register((int)VO_SHAPE_T.VO_ShapeDocument, typeof(com.gardetix.shape.ShapeDocument));
+            com.gardetix.impl.engine.EngineObjectFactory.Register((int)VO_SHAPE_T.VO_ShapePrimitive, typeof(com.gardetix.shape.ShapePrimitive));
+            com.gardetix.impl.engine.EngineObjectFactory.Register((int)VO_SHAPE_T.VO_ShapeLine, typeof(com.gardetix.shape.ShapeLine));
+            com.gardetix.impl.engine.EngineObjectFactory.Register((int)VO_SHAPE_T.VO_ShapeDecoratedLine, typeof(com.gardetix.shape.ShapeDecoratedLine));
+            com.gardetix.impl.engine.EngineObjectFactory.Register((int)VO_SHAPE_T.VO_ShapeEllipticArc, typeof(com.gardetix.shape.ShapeEllipticArc));
+            com.gardetix.impl.engine.EngineObjectFactory.Register((int)VO_SHAPE_T.VO_ShapeDecoratedEllipticArc, typeof(com.gardetix.shape.ShapeDecoratedEllipticArc));
+            com.gardetix.impl.engine.EngineObjectFactory.Register((int)VO_SHAPE_T.VO_ShapeSegment, typeof(com.gardetix.shape.ShapeSegment));
+            com.gardetix.impl.engine.EngineObjectFactory.Register((int)VO_SHAPE_T.VO_ShapeCandidate, typeof(com.gardetix.shape.ShapeCandidate));
+            com.gardetix.impl.engine.EngineObjectFactory.Register((int)VO_SHAPE_T.VO_ShapeRecognized, typeof(com.gardetix.shape.ShapeRecognized));
+            com.gardetix.impl.engine.EngineObjectFactory.Register((int)VO_SHAPE_T.VO_ShapeScratchOut, typeof(com.gardetix.shape.ShapeScratchOut));
+            com.gardetix.impl.engine.EngineObjectFactory.Register((int)VO_SHAPE_T.VO_ShapeErased, typeof(com.gardetix.shape.ShapeErased));
+            com.gardetix.impl.engine.EngineObjectFactory.Register((int)VO_SHAPE_T.VO_ShapeRejected, typeof(com.gardetix.shape.ShapeRejected));
 
             // Native error codes mapped to the exceptions raised for them.
-            com.gardetix.impl.engine.ExceptionFactory.Register(50593792, typeof(com.gardetix.shape.MissingShapeKnowledgeException));
-            com.gardetix.impl.engine.ExceptionFactory.Register(50593793, typeof(com.gardetix.shape.UnmatchedShapeSegmentException));
+            com.gardetix.impl.engine.ExceptionFactory.Register((int)VO_SHAPE_ERR.VO_MISSING_SHAPE_KNOWLEDGE, typeof(com.gardetix.shape.MissingShapeKnowledgeException));
+            com.gardetix.impl.engine.ExceptionFactory.Register((int)VO_SHAPE_ERR.VO_UNMATCHED_SHAPE_SEGMENT, typeof(com.gardetix.shape.UnmatchedShapeSegmentException));
           }
 
           #endregion
@@ -399,7 +399,7 @@ namespace com
         {
           #region Constants & Defines
 
-          private const int IFACE = 0x0000100A;
+          private const int IFACE = (int)VO_SHAPE_I.VO_IShapeEllipticArc;
 
           private const int GET_DATA = 0;
           private const int SET_DATA = 1;
@@ -474,7 +474,7 @@ namespace com
         {
           #region Constants & Defines
 
-          private const int IFACE = 0x00001008;
+          private const int IFACE = (int)VO_SHAPE_I.VO_IShapeLine;
 
           private const int GET_DATA = 0;
           private const int SET_DATA = 1;
