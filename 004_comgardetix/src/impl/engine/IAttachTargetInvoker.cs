@@ -7,7 +7,7 @@ namespace com.gardetix.impl.engine {
     /// slots within that interface.
     /// </summary>
     public sealed class IAttachTargetInvoker {
-        private const int IFACE = 152;
+        private const int IFACE = (int)VO_ENGINE_I.VO_IAttachTarget;
 
         private const int ATTACH = 0;
         private const int DETACH = 1;

@@ -6,7 +6,7 @@ namespace com.gardetix.impl.engine {
     /// Calls the native charset interface (id 151).
     /// </summary>
     public sealed class ICharsetInvoker {
-        private const int IFACE = 151;
+        private const int IFACE = (int)VO_ENGINE_I.VO_ICharset;
 
         private const int GET_DEFAULT_CHARACTER = 0;
         private const int SET_DEFAULT_CHARACTER = 1;

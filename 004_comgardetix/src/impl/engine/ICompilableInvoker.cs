@@ -6,7 +6,7 @@ namespace com.gardetix.impl.engine {
     /// Calls the native compilable interface (id 153).
     /// </summary>
     public sealed class ICompilableInvoker {
-        private const int IFACE = 153;
+        private const int IFACE = (int)VO_ENGINE_I.VO_ICompilable;
 
         private const int IS_COMPILED = 0;
         private const int COMPILE = 1;

@@ -11,7 +11,7 @@ namespace com.gardetix.impl.engine
     /// </summary>
     public class IFloatStructuredInputInvoker : IStructuredInputInvoker
     {
-        private const int IFACE = 160;
+        private const int IFACE = (int)VO_ENGINE_I.VO_IFloatStructuredInput;
 
         private const int SET_COORDINATE_RESOLUTION = 4;
         private const int SET_GUIDE_BOX = 5;

@@ -10,7 +10,7 @@ namespace com.gardetix.impl.engine
     /// </summary>
     public class IHistoryManagerInvoker
     {
-        private const int IFACE = 167;
+        private const int IFACE = (int)VO_ENGINE_I.VO_IHistoryManager;
 
         // functions
         private const int CAN_UNDO = 0;

@@ -8,7 +8,7 @@ namespace com.gardetix.impl.engine {
     /// character.
     /// </summary>
     public sealed class IInputCharacterInvoker {
-        private const int IFACE = 166;
+        private const int IFACE = (int)VO_ENGINE_I.VO_IInputCharacter;
 
         private const int CLEAR = 0;
         private const int ADD_ALTERNATE = 1;

@@ -20,7 +20,7 @@ namespace com.gardetix.impl.engine
 
         ///// Members /////
 
-        private const int IFACE = 163;
+        private const int IFACE = (int)VO_ENGINE_I.VO_IInputConsumer;
 
         private const int CLEAR = 0;
 

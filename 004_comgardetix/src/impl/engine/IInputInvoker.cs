@@ -20,7 +20,7 @@ namespace com.gardetix.impl.engine
 
         ///// Members /////
 
-        private const int IFACE = 154;
+        private const int IFACE = (int)VO_ENGINE_I.VO_IInput;
 
         private const int CLEAR = 0;
 

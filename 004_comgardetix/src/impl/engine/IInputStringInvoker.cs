@@ -10,7 +10,7 @@ namespace com.gardetix.impl.engine
     /// </summary>
     public sealed class IInputStringInvoker
     {
-        private const int IFACE = 171;
+        private const int IFACE = (int)VO_ENGINE_I.VO_IInputString;
 
         // functions
         private const int CLEAR = 0;

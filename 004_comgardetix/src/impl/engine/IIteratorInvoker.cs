@@ -20,7 +20,7 @@ namespace com.gardetix.impl.engine
 
         ///// Members /////
 
-        private const int IFACE = 150;
+        private const int IFACE = (int)VO_ENGINE_I.VO_IIterator;
 
         private const int IS_AT_END = 0;
 

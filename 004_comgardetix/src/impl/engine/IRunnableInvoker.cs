@@ -20,7 +20,7 @@ namespace com.gardetix.impl.engine
 
         ///// Members /////
 
-        private const int IFACE = 164;
+        private const int IFACE = (int)VO_ENGINE_I.VO_IRunnable;
 
         private const int RUN = 0;
 

@@ -14,7 +14,7 @@ namespace com.gardetix.impl.engine
     
         /////
     
-        private const int IFACE = 159;
+        private const int IFACE = (int)VO_ENGINE_I.VO_IStructuredInput;
     
         /////
 

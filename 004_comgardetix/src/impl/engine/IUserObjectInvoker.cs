@@ -9,7 +9,7 @@ namespace com.gardetix.impl.engine
     /// </summary>
     public class IUserObjectInvoker
     {
-        private const int IFACE = 169;
+        private const int IFACE = (int)VO_ENGINE_I.VO_IUserObject;
 
         // functions
         private const int REGISTER_INTERFACE = 2;

@@ -9,7 +9,7 @@ namespace com.gardetix.impl.engine
     /// </summary>
     public class IVersionableInvoker
     {
-        private const int IFACE = 168;
+        private const int IFACE = (int)VO_ENGINE_I.VO_IVersionable;
         // functions
         private const int GET_HISTORY_MANAGER = 0;
         private const int LOCK = 1;
