@@ -17,7 +17,7 @@ namespace com.gardetix.impl.math
 		/// below. If one side changes without the other, a call reaches the wrong native function
 		/// with the wrong arguments.
 		/// </summary>
-		private const int IFACE = 5102;
+		private const int IFACE = (int)VO_MATH_I.VO_IMathGrammar;
 		private const int CREATE_TERMINAL_SYMBOL = 0;
 		private const int CREATE_NON_TERMINAL_SYMBOL = 1;
 		private const int ADD_IDENTITY_RULE = 2;

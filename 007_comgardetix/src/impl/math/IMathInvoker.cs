@@ -15,7 +15,7 @@ namespace com.gardetix.impl.math {
         /// Identifies this interface to the engine; the function indices below must match the order
         /// the engine expects.
         /// </summary>
-        private const int IFACE = 5100;
+        private const int IFACE = (int)VO_MATH_I.VO_IMathDocument;
         private const int CLEAR = 0;
         private const int ADD_STROKE = 1;
         private const int ADD_CHARACTER = 2;

@@ -20,7 +20,7 @@ namespace com.gardetix.impl.math
 			/// Must match VO_IMathRecognizer in VO_MATH_I, since the native function table is
 			/// looked up by this interface id.
 			/// </summary>
-			IFACE = 0x13ef
+			IFACE = (int)VO_MATH_I.VO_IMathRecognizer
 		}
 
 		//Enum which represent the functions pointer offset

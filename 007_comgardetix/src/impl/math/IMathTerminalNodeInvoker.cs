@@ -20,7 +20,7 @@ namespace com.gardetix.impl.math
 			/// <summary>
 			/// Must equal VO_IMathTerminalNode in VO_MATH_I.
 			/// </summary>
-			IFACE = 0x13f0
+			IFACE = (int)VO_MATH_I.VO_IMathTerminalNode
 		}
 
 		//Enum which represent the functions pointer offset

@@ -12,7 +12,7 @@ namespace com.gardetix.impl.math
 	/// </summary>
 	public sealed class IMathAlphabetInvoker
 	{
-		private const int IFACE = 5101;
+		private const int IFACE = (int)VO_MATH_I.VO_IMathAlphabet;
 		private const int GET_CHARACTER_COUNT = 0;
 		private const int GET_CHARACTER_AT = 1;
 

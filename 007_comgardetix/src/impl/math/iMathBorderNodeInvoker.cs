@@ -12,7 +12,7 @@ namespace com.gardetix.impl.math
 	/// </summary>
 	public sealed class IMathBorderNodeInvoker
 	{
-		private const int IFACE = 5109;
+		private const int IFACE = (int)VO_MATH_I.VO_IMathBorderNode;
 		private const int GET_DATA = 0;
 
 		public IMathBorderNodeInvoker() { }

@@ -16,7 +16,7 @@ namespace com.gardetix.impl.math
 		/// <summary>
 		/// Interface id for the candidate-character interface; each invoker class uses its own id.
 		/// </summary>
-		private const int IFACE = 5111;
+		private const int IFACE = (int)VO_MATH_I.VO_IMathCandidateCharacter;
 		private const int GET_LABEL = 0;
 		private const int GET_INK_RANGE_COUNT = 1;
 		private const int GET_INK_RANGE_AT = 2;

@@ -12,7 +12,7 @@ namespace com.gardetix.impl.math
 	/// </summary>
 	public sealed class IMathCellNodeInvoker
 	{
-		private const int IFACE = 5108;
+		private const int IFACE = (int)VO_MATH_I.VO_IMathCellNode;
 		private const int GET_DATA = 0;
 
 		public IMathCellNodeInvoker() { }

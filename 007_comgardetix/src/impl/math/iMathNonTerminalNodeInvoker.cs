@@ -14,7 +14,7 @@ namespace com.gardetix.impl.math
 	/// </summary>
 	public sealed class IMathNonTerminalNodeInvoker
 	{
-		private const int IFACE = 5105;
+		private const int IFACE = (int)VO_MATH_I.VO_IMathNonTerminalNode;
 		private const int GET_NAME = 0;
 		private const int GET_INK_RANGE_COUNT = 1;
 		private const int GET_INK_RANGE_AT = 2;

@@ -13,7 +13,7 @@ namespace com.gardetix.impl.math
 	/// </summary>
 	public sealed class IMathRuleNodeInvoker
 	{
-		private const int IFACE = 5106;
+		private const int IFACE = (int)VO_MATH_I.VO_IMathRuleNode;
 		private const int GET_NAME = 0;
 		private const int GET_CHILD_COUNT = 1;
 		private const int GET_CHILD_AT = 2;

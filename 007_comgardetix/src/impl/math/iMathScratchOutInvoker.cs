@@ -12,7 +12,7 @@ namespace com.gardetix.impl.math
 	/// </summary>
 	public sealed class IMathScratchOutInvoker
 	{
-		private const int IFACE = 5107;
+		private const int IFACE = (int)VO_MATH_I.VO_IMathScratchOut;
 		private const int GET_INK_RANGE_COUNT = 0;
 		private const int GET_INK_RANGE_AT = 1;
 		private const int GET_ERASED_INK_RANGE_COUNT = 2;

@@ -12,7 +12,7 @@ namespace com.gardetix.impl.math
 	/// </summary>
 	public sealed class IMathTableNodeInvoker
 	{
-		private const int IFACE = 5110;
+		private const int IFACE = (int)VO_MATH_I.VO_IMathTableNode;
 		private const int GET_DATA = 0;
 
 		public IMathTableNodeInvoker() { }
