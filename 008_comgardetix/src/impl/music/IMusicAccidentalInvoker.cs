@@ -11,7 +11,7 @@ namespace com.gardetix.impl.music
     /// </summary>
     public sealed class IMusicAccidentalInvoker
     {
-        private const int IFACE = 9059;
+        private const int IFACE = (int)VO_MUSIC_I.VO_IMusicAccidental;
         private const int GET_TYPE = 0;
 
         public IMusicAccidentalInvoker() { }

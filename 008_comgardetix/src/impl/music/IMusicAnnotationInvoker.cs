@@ -13,7 +13,7 @@ namespace com.gardetix.impl.music
     /// </summary>
     public sealed class IMusicAnnotationInvoker
     {
-        private const int IFACE = 9061;
+        private const int IFACE = (int)VO_MUSIC_I.VO_IMusicAnnotation;
         private const int GET_LABEL = 0;
 
         public IMusicAnnotationInvoker() { }

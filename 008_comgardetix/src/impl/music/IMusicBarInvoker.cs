@@ -12,7 +12,7 @@ namespace com.gardetix.impl.music
     /// </summary>
     public sealed class IMusicBarInvoker
     {
-        private const int IFACE = 9057;
+        private const int IFACE = (int)VO_MUSIC_I.VO_IMusicBar;
         private const int GET_STYLE = 0;
         private const int GET_REPEAT_DIRECTION = 1;
         private const int GET_DECORATION_COUNT = 2;

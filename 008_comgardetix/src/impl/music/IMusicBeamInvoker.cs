@@ -23,7 +23,7 @@ namespace com.gardetix.impl.music
 		/// Interface and slot numbers must match the native beam function table; a wrong value
 		/// calls an unrelated function.
 		/// </summary>
-		private const int IFACE = 9066;
+		private const int IFACE = (int)VO_MUSIC_I.VO_IMusicBeam;
 
 		private const int GET_PLACEMENT = 0;
 		private const int GET_LEFT_COUNT = 1;

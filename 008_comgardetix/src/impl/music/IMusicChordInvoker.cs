@@ -103,7 +103,7 @@ namespace com.gardetix.impl.music
 		/// and the slot numbers below must match the native layout exactly, or a call lands on the
 		/// wrong function with the wrong signature.
 		/// </summary>
-		private const int IFACE = 9071;
+		private const int IFACE = (int)VO_MUSIC_I.VO_IMusicChord;
 
 		/// <summary>
 		/// Slot indices are positions in the native table, not names; renumbering or reordering

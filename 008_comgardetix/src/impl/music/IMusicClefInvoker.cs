@@ -12,7 +12,7 @@ namespace com.gardetix.impl.music
     /// </summary>
     public sealed class IMusicClefInvoker
     {
-        private const int IFACE = 9058;
+        private const int IFACE = (int)VO_MUSIC_I.VO_IMusicClef;
         private const int GET_SYMBOL = 0;
         private const int GET_LINE = 1;
         private const int GET_OCTAVE = 2;

@@ -11,7 +11,7 @@ namespace com.gardetix.impl.music
     /// </summary>
     public sealed class IMusicDecorationInvoker
     {
-        private const int IFACE = 9056;
+        private const int IFACE = (int)VO_MUSIC_I.VO_IMusicDecoration;
         private const int GET_SYMBOL = 0;
         private const int GET_PLACEMENT = 1;
 

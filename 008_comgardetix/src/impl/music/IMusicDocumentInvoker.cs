@@ -15,7 +15,7 @@ namespace com.gardetix.impl.music
         /// native entry point, so the numbers must keep the values the native side expects and
         /// cannot be renumbered or reordered.
         /// </summary>
-        private const int IFACE                  = 9050;
+        private const int IFACE                  = (int)VO_MUSIC_I.VO_IMusicDocument;
         private const int CLEAR                  = 0;
         private const int ADD_STAFF              = 1;
         private const int ADD_STROKE             = 2;

@@ -11,7 +11,7 @@ namespace com.gardetix.impl.music
     /// </summary>
     public sealed class IMusicDotsInvoker
     {
-        private const int IFACE = 9067;
+        private const int IFACE = (int)VO_MUSIC_I.VO_IMusicDots;
         private const int GET_COUNT = 0;
 
         public IMusicDotsInvoker() { }

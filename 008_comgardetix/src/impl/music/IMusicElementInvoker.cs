@@ -12,7 +12,7 @@ namespace com.gardetix.impl.music
     /// </summary>
     public sealed class IMusicElementInvoker
     {
-        private const int IFACE = 9055;
+        private const int IFACE = (int)VO_MUSIC_I.VO_IMusicElement;
         private const int GET_INPUT_RANGE_COUNT = 0;
         private const int GET_INPUT_RANGE_AT = 1;
 

@@ -12,7 +12,7 @@ namespace com.gardetix.impl.music
     /// </summary>
     public sealed class IMusicHeadInvoker
     {
-        private const int IFACE = 9064;
+        private const int IFACE = (int)VO_MUSIC_I.VO_IMusicHead;
         private const int GET_TYPE = 0;
 
         public IMusicHeadInvoker() { }

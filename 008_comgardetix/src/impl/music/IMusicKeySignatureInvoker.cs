@@ -12,7 +12,7 @@ namespace com.gardetix.impl.music
     /// </summary>
     public sealed class IMusicKeySignatureInvoker
     {
-        private const int IFACE = 9060;
+        private const int IFACE = (int)VO_MUSIC_I.VO_IMusicKeySignature;
         private const int GET_SIGNATURE = 0;
         private const int GET_ACCIDENTAL_COUNT = 1;
         private const int GET_ACCIDENTAL_AT = 2;

@@ -14,7 +14,7 @@ namespace com.gardetix.impl.music
 		/// Interface id passed with each function index to look up the native entry point; the
 		/// index constants below must match the native slot order for this interface exactly.
 		/// </summary>
-		private const int IFACE = 9063;
+		private const int IFACE = (int)VO_MUSIC_I.VO_IMusicNote;
 		private const int GET_TYPE = 0;
 		private const int GET_PITCH = 1;
 		private const int GET_DURATION = 2;

@@ -12,7 +12,7 @@ namespace com.gardetix.impl.music
     /// </summary>
     public sealed class IMusicPartInvoker
     {
-        private const int IFACE = 9054;
+        private const int IFACE = (int)VO_MUSIC_I.VO_IMusicPart;
         private const int GET_ELEMENT_COUNT = 0;
         private const int GET_ELEMENT_AT = 1;
 

@@ -20,7 +20,7 @@ namespace com.gardetix.impl.music
         /// Must equal VO_MUSIC_I.VO_IMusicRecognizer, because the native function table is looked
         /// up by this interface id.
         /// </summary>
-        private const int IFACE = 9052;
+        private const int IFACE = (int)VO_MUSIC_I.VO_IMusicRecognizer;
         /// <summary>
         /// Slot index of the process function within the interface table, so it must match the
         /// native ordering.

@@ -12,7 +12,7 @@ namespace com.gardetix.impl.music
     /// </summary>
     public sealed class IMusicScoreInvoker
     {
-        private const int IFACE = 9053;
+        private const int IFACE = (int)VO_MUSIC_I.VO_IMusicScore;
         private const int GET_PART_COUNT = 0;
         private const int GET_PART_AT = 1;
 

@@ -22,7 +22,7 @@ namespace com.gardetix.impl.music
         /// Must equal VO_MUSIC_I.VO_IMusicScratchOut. The four slot constants below follow the
         /// native table order.
         /// </summary>
-        private const int IFACE = 9072;
+        private const int IFACE = (int)VO_MUSIC_I.VO_IMusicScratchOut;
         private const int GET_INPUT_RANGE_COUNT = 0;
         private const int GET_INPUT_RANGE_AT = 1;
         private const int GET_ERASED_INPUT_RANGE_COUNT = 2;

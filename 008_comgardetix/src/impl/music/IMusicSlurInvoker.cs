@@ -12,7 +12,7 @@ namespace com.gardetix.impl.music
     /// </summary>
     public sealed class IMusicSlurInvoker
     {
-        private const int IFACE = 9069;
+        private const int IFACE = (int)VO_MUSIC_I.VO_IMusicSlur;
         private const int GET_PLACEMENT = 0;
 
         public IMusicSlurInvoker() { }

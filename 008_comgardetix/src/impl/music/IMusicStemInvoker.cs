@@ -12,7 +12,7 @@ namespace com.gardetix.impl.music
     /// </summary>
     public sealed class IMusicStemInvoker
     {
-        private const int IFACE = 9065;
+        private const int IFACE = (int)VO_MUSIC_I.VO_IMusicStem;
         private const int GET_TYPE = 0;
 
         public IMusicStemInvoker() { }

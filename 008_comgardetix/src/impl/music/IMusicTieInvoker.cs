@@ -13,7 +13,7 @@ namespace com.gardetix.impl.music
 		/// <summary>
 		/// Interface id for ties; GET_PLACEMENT is slot zero of it.
 		/// </summary>
-		private const int IFACE = 9068;
+		private const int IFACE = (int)VO_MUSIC_I.VO_IMusicTie;
 		private const int GET_PLACEMENT = 0;
 
 		public IMusicTieInvoker()

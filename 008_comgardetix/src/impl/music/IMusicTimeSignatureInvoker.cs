@@ -14,7 +14,7 @@ namespace com.gardetix.impl.music
 		/// Interface id for time signatures; the GET_ constants are slot indices within it and must
 		/// follow the native order.
 		/// </summary>
-		private const int IFACE = 9062;
+		private const int IFACE = (int)VO_MUSIC_I.VO_IMusicTimeSignature;
 		private const int GET_TYPE = 0;
 		private const int GET_TOP = 1;
 		private const int GET_BOTTOM = 2;

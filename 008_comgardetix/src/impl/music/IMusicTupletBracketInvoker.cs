@@ -12,7 +12,7 @@ namespace com.gardetix.impl.music
     /// </summary>
     public sealed class IMusicTupletBracketInvoker
     {
-        private const int IFACE = 9075;
+        private const int IFACE = (int)VO_MUSIC_I.VO_IMusicTupletBracket;
         private const int GET_TYPE = 0;
 
         public IMusicTupletBracketInvoker() { }

@@ -10,7 +10,7 @@ namespace com.gardetix.impl.music
         /// Interface id used with each function index below to look up the native entry point; all
         /// four calls share it.
         /// </summary>
-        private const int IFACE = 0x2372;
+        private const int IFACE = (int)VO_MUSIC_I.VO_IMusicTuplet;
 
         /// <summary>
         /// Function indices within IFACE; each must match the slot of the native function whose
