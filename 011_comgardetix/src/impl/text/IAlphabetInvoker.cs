@@ -6,7 +6,7 @@ using System.Text;
 
 namespace com.gardetix.impl.text {
 	public sealed class IAlphabetInvoker {
-		private const System.Int32 IFACE             = 400; // 0x00000190
+		private const System.Int32 IFACE             = (int)VO_TEXT_I.VO_IAlphabet; // 0x00000190
 
 		private const System.Int32 GET_SYMBOL_COUNT  = 0;
 		private const System.Int32 GET_SYMBOL_AT     = 1;

@@ -8,7 +8,7 @@ namespace com.gardetix.impl.text
 {
     public sealed class ICandidateIteratorInvoker : IIteratorInvoker
     {
-        private const int IFACE = 355;
+        private const int IFACE = (int)VO_TEXT_I.VO_ICandidateIterator;
         private const int GET_LABEL = 3;
         private const int GET_NORMALIZED_RECOGNITION_SCORE = 4;
         private const int GET_SEGMENTS = 5;

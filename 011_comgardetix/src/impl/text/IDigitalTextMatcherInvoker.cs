@@ -10,7 +10,7 @@ namespace com.gardetix.impl.text
         /// Interface and function indices select the native entry point through
         /// Library.GetDelegateForInterfaceFunction.
         /// </summary>
-        private const int IFACE = 358;
+        private const int IFACE = (int)VO_TEXT_I.VO_IDigitalTextMatcher;
         private const int MATCHES = 0;
 
         public IDigitalTextMatcherInvoker()

@@ -13,7 +13,7 @@ namespace com.gardetix.impl.text {
 		public IInputMethodResultInvoker() {
 		}
 
-		private const System.Int32 IFACE             = 410; // 0x0000019A
+		private const System.Int32 IFACE             = (int)VO_TEXT_I.VO_IInputMethodResult; // 0x0000019A
 
 		private const System.Int32 GET_PREFIX_LABEL  = 0;
 		private const System.Int32 GET_CANDIDATE_COUNT = 1;

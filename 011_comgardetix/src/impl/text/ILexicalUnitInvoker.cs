@@ -44,7 +44,7 @@ public sealed class ILexicalUnitInvoker
   /// Interface id passed to GetDelegateForInterfaceFunction. The calls below repeat 350 literally,
   /// so changing this constant alone has no effect.
   /// </summary>
-  const int IFACE = 350;
+  const int IFACE = (int)VO_TEXT_I.VO_ILexicalUnit;
 
   /// <summary>
   /// Function indices within interface 350. They must match the native slot order, not the order of

@@ -27,7 +27,7 @@ public sealed class ILexiconInvoker
   /// <summary>
   /// Interface id. The calls below use the literal 351.
   /// </summary>
-  const int IFACE = 351;
+  const int IFACE = (int)VO_TEXT_I.VO_ILexicon;
 
   /// <summary>
   /// Function indices within interface 351; they must match the native slot order.

@@ -11,7 +11,7 @@ namespace com.gardetix.impl.text {
 	/// from them.
 	/// </summary>
 	public class ILinguisticKnowledgeBuilderInvoker {
-		private const System.Int32 IFACE             = 407; // 0x00000187
+		private const System.Int32 IFACE             = (int)VO_TEXT_I.VO_ILinguisticKnowledgeBuilder; // 0x00000187
 
 		private const System.Int32 ADD_SEQUENCE      = 0;
 		private const System.Int32 ADD_SEQUENCE_WITH_TRANSLITERATION = 1;

@@ -17,7 +17,7 @@ public sealed class IRecognitionResultInvoker
   [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
   unsafe delegate float GetObservationScoreD(void* engine, void* target);
 
-  const int IFACE = 354;
+  const int IFACE = (int)VO_TEXT_I.VO_IRecognitionResult;
 
   const int GET_OBSERVATION_SCORE = 0;
   const int GET_CANDIDATES = 1;

@@ -25,7 +25,7 @@ public sealed class IRecognitionResultProviderInvoker
   unsafe delegate void* GetResultExD(void* engine, void* target,
     [MarshalAs(UnmanagedType.U1)] bool enablePartialMatches);
 
-  const int IFACE = 401;
+  const int IFACE = (int)VO_TEXT_I.VO_IRecognitionResultProvider;
 
   const int GET_RESULT = 0;
   const int GET_RESULT_EX = 1;

@@ -25,7 +25,7 @@ public sealed class ISegmentIteratorInvoker : IIteratorInvoker
   [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
   unsafe delegate int GetSelectedCandidateIndexD(void* engine, void* target);
 
-  const int IFACE = 356;
+  const int IFACE = (int)VO_TEXT_I.VO_ISegmentIterator;
 
   const int GET_INPUT_RANGE = 3;
   const int GET_SELECTED_CANDIDATE_INDEX = 4;

@@ -9,7 +9,7 @@ namespace com.gardetix.impl.text {
 	/// Splits text into segments using byte end offsets reported by the native segmenter.
 	/// </summary>
 	public class ITextSegmenterInvoker {
-		private const System.Int32 IFACE             = 406; // 0x00000186
+		private const System.Int32 IFACE             = (int)VO_TEXT_I.VO_ITextSegmenter; // 0x00000186
 
 		private const System.Int32 SPLIT             = 0;
 
