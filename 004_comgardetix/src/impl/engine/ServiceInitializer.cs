@@ -29,10 +29,10 @@ namespace com.gardetix.impl.engine
         /// </summary>
         static ServiceInitializer()
         {
-            EngineObjectFactory.Register(101, typeof(Charset));
-            EngineObjectFactory.Register(102, typeof(Input));
-            EngineObjectFactory.Register(107, typeof(StructuredInput));
-            EngineObjectFactory.Register(108, typeof(FloatStructuredInput));
+            EngineObjectFactory.Register((int)VO_ENGINE_T.VO_Charset, typeof(Charset));
+            EngineObjectFactory.Register((int)VO_ENGINE_T.VO_Input, typeof(Input));
+            EngineObjectFactory.Register((int)VO_ENGINE_T.VO_StructuredInput, typeof(StructuredInput));
+            EngineObjectFactory.Register((int)VO_ENGINE_T.VO_FloatStructuredInput, typeof(FloatStructuredInput));
             // Several ids share DeprecatedInput, so the factory must allow one class under many
             // ids.
             EngineObjectFactory.Register(109, typeof(DeprecatedInput));
@@ -40,51 +40,51 @@ namespace com.gardetix.impl.engine
             EngineObjectFactory.Register(104, typeof(DeprecatedInput));
             EngineObjectFactory.Register(105, typeof(DeprecatedInput));
             EngineObjectFactory.Register(106, typeof(DeprecatedInput));
-            EngineObjectFactory.Register(111, typeof(InputCharacter));
-            EngineObjectFactory.Register(112, typeof(HistoryManager));
-            EngineObjectFactory.Register(113, typeof(UserObject));
+            EngineObjectFactory.Register((int)VO_ENGINE_T.VO_InputCharacter, typeof(InputCharacter));
+            EngineObjectFactory.Register((int)VO_ENGINE_T.VO_HistoryManager, typeof(HistoryManager));
+            EngineObjectFactory.Register((int)VO_ENGINE_T.VO_UserObject, typeof(UserObject));
             EngineObjectFactory.Register(3000, typeof(Json));
             EngineObjectFactory.Register(3001, typeof(JsonObjectIterator));
             EngineObjectFactory.Register(256, typeof(ConfigurationManager));
             EngineObjectFactory.Register(257, typeof(Configurer));
-            ExceptionFactory.Register(0x01000000, typeof(System.ArgumentException));
-            ExceptionFactory.Register(0x02000000, typeof(System.InvalidOperationException));
-            ExceptionFactory.Register(0x03000000, typeof(InvalidStateException));
-            ExceptionFactory.Register(0x04000000, typeof(RuntimeErrorException));
-            ExceptionFactory.Register(0x01010000, typeof(NoSuchReferenceException));
-            ExceptionFactory.Register(0x01010001, typeof(NoSuchEngineException));
-            ExceptionFactory.Register(0x01010002, typeof(NoSuchObjectException));
-            ExceptionFactory.Register(0x01020000, typeof(InvalidVersionException));
+            ExceptionFactory.Register((int)VO_ENGINE_ERR.VO_INVALID_ARGUMENT, typeof(System.ArgumentException));
+            ExceptionFactory.Register((int)VO_ENGINE_ERR.VO_INVALID_OPERATION, typeof(System.InvalidOperationException));
+            ExceptionFactory.Register((int)VO_ENGINE_ERR.VO_INVALID_STATE, typeof(InvalidStateException));
+            ExceptionFactory.Register((int)VO_ENGINE_ERR.VO_RUNTIME_ERROR, typeof(RuntimeErrorException));
+            ExceptionFactory.Register((int)VO_ENGINE_ERR.VO_NO_SUCH_REFERENCE, typeof(NoSuchReferenceException));
+            ExceptionFactory.Register((int)VO_ENGINE_ERR.VO_NO_SUCH_ENGINE, typeof(NoSuchEngineException));
+            ExceptionFactory.Register((int)VO_ENGINE_ERR.VO_NO_SUCH_OBJECT, typeof(NoSuchObjectException));
+            ExceptionFactory.Register((int)VO_ENGINE_ERR.VO_INVALID_VERSION, typeof(InvalidVersionException));
             ExceptionFactory.Register(0x01020001, typeof(InvalidCertificateException));
-            ExceptionFactory.Register(0x01020002, typeof(System.IndexOutOfRangeException));
-            ExceptionFactory.Register(0x01020003, typeof(InvalidObjectException));
-            ExceptionFactory.Register(0x01020004, typeof(InvalidOptionException));
-            ExceptionFactory.Register(0x01020005, typeof(InvalidSizeException));
-            ExceptionFactory.Register(0x01020006, typeof(NoSuchElementException));
-            ExceptionFactory.Register(0x01030000, typeof(InvalidUserBufferException));
-            ExceptionFactory.Register(0x01030001, typeof(InvalidCallbackException));
-            ExceptionFactory.Register(0x01040000, typeof(NoSuchTypeException));
-            ExceptionFactory.Register(0x01040001, typeof(TypeNotConcreteException));
-            ExceptionFactory.Register(0x01040002, typeof(NoSuchConstructorException));
-            ExceptionFactory.Register(0x01040003, typeof(NoSuchInterfaceException));
-            ExceptionFactory.Register(0x01040004, typeof(NoSuchPropertyException));
-            ExceptionFactory.Register(0x01040005, typeof(ReadOnlyPropertyException));
-            ExceptionFactory.Register(0x01040006, typeof(UnsupportedSerializationException));
-            ExceptionFactory.Register(0x03010000, typeof(LimitExceededException));
-            ExceptionFactory.Register(0x03010001, typeof(NotCompiledException));
-            ExceptionFactory.Register(0x03010002, typeof(ModificationAccessDeniedException));
-            ExceptionFactory.Register(0x03010003, typeof(UnmatchedInputUnitException));
-            ExceptionFactory.Register(0x03010004, typeof(NotPermittedFromThisThreadException));
-            ExceptionFactory.Register(0x04000001, typeof(System.OutOfMemoryException));
-            ExceptionFactory.Register(0x04000002, typeof(System.IO.IOException));
-            ExceptionFactory.Register(0x04000003, typeof(PrematureEndOfDataException));
-            ExceptionFactory.Register(0x04000004, typeof(InternalErrorException));
-            ExceptionFactory.Register(0x04000005, typeof(CanceledException));
-            ExceptionFactory.Register(0x04000006, typeof(System.IO.FileNotFoundException));
-            ExceptionFactory.Register(0x03080000, typeof(ConfigurationBundleNotFoundException));
-            ExceptionFactory.Register(0x03080001, typeof(ConfigurationNotFoundException));
-            ExceptionFactory.Register(0x03080002, typeof(ResourceNotFoundException));
-            ExceptionFactory.Register(0x03080003, typeof(InvalidConfigurationException));
+            ExceptionFactory.Register((int)VO_ENGINE_ERR.VO_INDEX_OUT_OF_BOUNDS, typeof(System.IndexOutOfRangeException));
+            ExceptionFactory.Register((int)VO_ENGINE_ERR.VO_INVALID_OBJECT, typeof(InvalidObjectException));
+            ExceptionFactory.Register((int)VO_ENGINE_ERR.VO_INVALID_OPTION, typeof(InvalidOptionException));
+            ExceptionFactory.Register((int)VO_ENGINE_ERR.VO_INVALID_SIZE, typeof(InvalidSizeException));
+            ExceptionFactory.Register((int)VO_ENGINE_ERR.VO_NO_SUCH_ELEMENT, typeof(NoSuchElementException));
+            ExceptionFactory.Register((int)VO_ENGINE_ERR.VO_INVALID_USER_BUFFER, typeof(InvalidUserBufferException));
+            ExceptionFactory.Register((int)VO_ENGINE_ERR.VO_INVALID_CALLBACK, typeof(InvalidCallbackException));
+            ExceptionFactory.Register((int)VO_ENGINE_ERR.VO_NO_SUCH_TYPE, typeof(NoSuchTypeException));
+            ExceptionFactory.Register((int)VO_ENGINE_ERR.VO_TYPE_NOT_CONCRETE, typeof(TypeNotConcreteException));
+            ExceptionFactory.Register((int)VO_ENGINE_ERR.VO_NO_SUCH_CONSTRUCTOR, typeof(NoSuchConstructorException));
+            ExceptionFactory.Register((int)VO_ENGINE_ERR.VO_NO_SUCH_INTERFACE, typeof(NoSuchInterfaceException));
+            ExceptionFactory.Register((int)VO_ENGINE_ERR.VO_NO_SUCH_PROPERTY, typeof(NoSuchPropertyException));
+            ExceptionFactory.Register((int)VO_ENGINE_ERR.VO_READ_ONLY_PROPERTY, typeof(ReadOnlyPropertyException));
+            ExceptionFactory.Register((int)VO_ENGINE_ERR.VO_UNSUPPORTED_SERIALIZATION, typeof(UnsupportedSerializationException));
+            ExceptionFactory.Register((int)VO_ENGINE_ERR.VO_LIMIT_EXCEEDED, typeof(LimitExceededException));
+            ExceptionFactory.Register((int)VO_ENGINE_ERR.VO_NOT_COMPILED, typeof(NotCompiledException));
+            ExceptionFactory.Register((int)VO_ENGINE_ERR.VO_MODIFICATION_ACCESS_DENIED, typeof(ModificationAccessDeniedException));
+            ExceptionFactory.Register((int)VO_ENGINE_ERR.VO_UNMATCHED_INPUT_UNIT, typeof(UnmatchedInputUnitException));
+            ExceptionFactory.Register((int)VO_ENGINE_ERR.VO_NOT_PERMITTED_FROM_THIS_THREAD, typeof(NotPermittedFromThisThreadException));
+            ExceptionFactory.Register((int)VO_ENGINE_ERR.VO_OUT_OF_MEMORY, typeof(System.OutOfMemoryException));
+            ExceptionFactory.Register((int)VO_ENGINE_ERR.VO_IO_FAILURE, typeof(System.IO.IOException));
+            ExceptionFactory.Register((int)VO_ENGINE_ERR.VO_PREMATURE_END_OF_DATA, typeof(PrematureEndOfDataException));
+            ExceptionFactory.Register((int)VO_ENGINE_ERR.VO_INTERNAL_ERROR, typeof(InternalErrorException));
+            ExceptionFactory.Register((int)VO_ENGINE_ERR.VO_CANCELED, typeof(CanceledException));
+            ExceptionFactory.Register((int)VO_ENGINE_ERR.VO_NO_SUCH_FILE, typeof(System.IO.FileNotFoundException));
+            ExceptionFactory.Register((int)com.gardetix.impl.configurationmanager.VO_CONFIGURATIONMANAGER_ERR.VO_CONFIGURATION_BUNDLE_NOT_FOUND, typeof(ConfigurationBundleNotFoundException));
+            ExceptionFactory.Register((int)com.gardetix.impl.configurationmanager.VO_CONFIGURATIONMANAGER_ERR.VO_CONFIGURATION_NOT_FOUND, typeof(ConfigurationNotFoundException));
+            ExceptionFactory.Register((int)com.gardetix.impl.configurationmanager.VO_CONFIGURATIONMANAGER_ERR.VO_RESOURCE_NOT_FOUND, typeof(ResourceNotFoundException));
+            ExceptionFactory.Register((int)com.gardetix.impl.configurationmanager.VO_CONFIGURATIONMANAGER_ERR.VO_INVALID_CONFIGURATION, typeof(InvalidConfigurationException));
         }
     }
 }
