@@ -20,7 +20,7 @@ namespace com.gardetix.music {
             if (engine == null) {
                 throw new NullReferenceException("invalid parent engine: null is not allowed");
             } else {
-                return new MusicDocument(engine, Library.CreateObject(engine.NativeReference, 9000));
+                return new MusicDocument(engine, Library.CreateObject(engine.NativeReference, (int)VO_MUSIC_T.VO_MusicDocument));
             }
         }
         public void Clear() {
