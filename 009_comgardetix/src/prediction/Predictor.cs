@@ -28,9 +28,8 @@ namespace com.gardetix.prediction
     {
       if (engine == null)
         throw new NullReferenceException("invalid parent engine: null is not allowed");
-      // 6000 matches VO_PREDICTION_T.VO_Predictor and the id registered in ServiceInitializer; all
-      // three must stay equal.
-      return new Predictor(engine, Library.CreateObject(engine.NativeReference, 6000));
+      // VO_PREDICTION_T.VO_Predictor is also the id registered in ServiceInitializer.
+      return new Predictor(engine, Library.CreateObject(engine.NativeReference, (int)VO_PREDICTION_T.VO_Predictor));
     }
 
     public unsafe uint WordCompletionCandidateListSize

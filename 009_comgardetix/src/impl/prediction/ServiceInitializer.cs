@@ -11,7 +11,7 @@ namespace com.gardetix.impl.prediction
     /// </summary>
     static ServiceInitializer()
     {
-      EngineObjectFactory.Register(6000, typeof (Predictor));
+      EngineObjectFactory.Register((int)VO_PREDICTION_T.VO_Predictor, typeof (Predictor));
     }
 
     private ServiceInitializer()
