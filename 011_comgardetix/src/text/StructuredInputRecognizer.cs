@@ -14,7 +14,7 @@ namespace com.gardetix.text
 				throw new System.NullReferenceException("invalid parent engine: null is not allowed");
 			// Type id 303 picks which native recognizer is created; the new handle is wrapped
 			// straight away, with no check on what CreateObject returned.
-			unsafe { return new StructuredInputRecognizer(engine, Library.CreateObject(engine.NativeReference, 303)); }
+			unsafe { return new StructuredInputRecognizer(engine, Library.CreateObject(engine.NativeReference, (int)VO_TEXT_T.VO_StructuredInputRecognizer)); }
 		}
 
 		/// <summary>See [System::Acquire].</summary>

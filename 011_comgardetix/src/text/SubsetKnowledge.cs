@@ -15,7 +15,7 @@ namespace com.gardetix.text
 				throw new System.NullReferenceException("invalid parent engine: null is not allowed");
 			// Type id 318 picks the native subset object. Like every Resource, it shares the user
 			// limit of type 307.
-			unsafe { return new SubsetKnowledge(engine, Library.CreateObject(engine.NativeReference, 318)); }
+			unsafe { return new SubsetKnowledge(engine, Library.CreateObject(engine.NativeReference, (int)VO_TEXT_T.VO_SubsetKnowledge)); }
 		}
 
 		/// <summary>Disables the recognition of all characters of this subset.</summary>
