@@ -30,15 +30,15 @@ namespace com.gardetix.impl.document
 			// reference is passed to native code.
 			Library.CheckEngine(target, field);
 			var engine = target.Engine;
-			var eO1 = engine.NativeReference;
-			var eO2 = target.NativeReference;
-			var eO3 = field.NativeReference;
-			var d = Library.GetDelegateForInterfaceFunction<ProcessD>(eO1, eO2, IFACE, PROCESS);
-			var returnedC = d(eO1, eO2, eO3, progress, null);
+			var engineRef = engine.NativeReference;
+			var targetRef = target.NativeReference;
+			var fieldRef = field.NativeReference;
+			var d = Library.GetDelegateForInterfaceFunction<ProcessD>(engineRef, targetRef, IFACE, PROCESS);
+			var result = d(engineRef, targetRef, fieldRef, progress, null);
 			// A false return means the engine recorded an error, and GetError turns it into an
 			// exception.
-			if (!returnedC) {
-				Library.GetError(eO1);
+			if (!result) {
+				Library.GetError(engineRef);
 			}
 		}
 

@@ -46,15 +46,15 @@ namespace com.gardetix.impl.json
 				throw new NullReferenceException("invalid target: null is not allowed");
 			}
 			var engine = target.Engine;
-			var eO1 = engine.NativeReference;
-			var eO2 = target.NativeReference;
-			var d = Library.GetDelegateForInterfaceFunction<GetTypeD>(eO1, eO2, IFACE, GET_TYPE);
-			var returnedC = d(eO1, eO2);
+			var engineRef = engine.NativeReference;
+			var targetRef = target.NativeReference;
+			var d = Library.GetDelegateForInterfaceFunction<GetTypeD>(engineRef, targetRef, IFACE, GET_TYPE);
+			var result = d(engineRef, targetRef);
 			// -1 is the engine's failure sentinel; any other value is cast straight to JsonType.
-			if (returnedC == -1) {
-				Library.GetError(eO1);
+			if (result == -1) {
+				Library.GetError(engineRef);
 			}
-			return (JsonType)returnedC;
+			return (JsonType)result;
 		}
 
 		public unsafe Json CreateNull(Engine engine)
@@ -62,15 +62,15 @@ namespace com.gardetix.impl.json
 			if (engine == null) {
 				throw new NullReferenceException("invalid engine: null is not allowed");
 			}
-			var eO1 = engine.NativeReference;
-			var d = Library.GetDelegateForInterfaceFunction<CreateNullD>(eO1, IFACE, CREATE_NULL);
-			var returnedC = d(eO1);
+			var engineRef = engine.NativeReference;
+			var d = Library.GetDelegateForInterfaceFunction<CreateNullD>(engineRef, IFACE, CREATE_NULL);
+			var result = d(engineRef);
 			// A null native pointer means failure, and GetError is expected to throw, so the Json
 			// is never built around null.
-			if (returnedC == null) {
-				Library.GetError(eO1);
+			if (result == null) {
+				Library.GetError(engineRef);
 			}
-			return new Json(engine, returnedC);
+			return new Json(engine, result);
 		}
 
 		public unsafe Json CreateString(Engine engine, string value)
@@ -81,26 +81,26 @@ namespace com.gardetix.impl.json
 			if (value == null) {
 				throw new NullReferenceException("invalid string: null is not allowed");
 			}
-			var eO1 = engine.NativeReference;
-			var d = Library.GetDelegateForInterfaceFunction<CreateStringD>(eO1, IFACE, CREATE_STRING);
-			voString aO3;
-			aO3 = default(voString);
+			var engineRef = engine.NativeReference;
+			var d = Library.GetDelegateForInterfaceFunction<CreateStringD>(engineRef, IFACE, CREATE_STRING);
+			voString nativeString;
+			nativeString = default(voString);
 			// Strings cross the boundary as UTF-8 bytes plus an explicit length, so no terminator
 			// is needed and embedded NUL characters are kept.
-			var array2 = Encoding.UTF8.GetBytes(value);
+			var utf8Bytes = Encoding.UTF8.GetBytes(value);
 
 			// The array is pinned only for the call, so the engine must copy the bytes rather than
 			// keep the pointer.
-			fixed (byte* p2 = array2) {
-				aO3.bytes = p2;
-				aO3.byteCount = (UIntPtr)(ulong)array2.Length;
+			fixed (byte* pUtf8Bytes = utf8Bytes) {
+				nativeString.bytes = pUtf8Bytes;
+				nativeString.byteCount = (UIntPtr)(ulong)utf8Bytes.Length;
 				// Charset is passed as null throughout, leaving the engine on its default
 				// encoding, which matches the UTF-8 bytes.
-				var returnedC = d(eO1, null, &aO3);
-				if (returnedC == null) {
-					Library.GetError(eO1);
+				var result = d(engineRef, null, &nativeString);
+				if (result == null) {
+					Library.GetError(engineRef);
 				}
-				return new Json(engine, returnedC);
+				return new Json(engine, result);
 			}
 		}
 
@@ -109,13 +109,13 @@ namespace com.gardetix.impl.json
 			if (engine == null) {
 				throw new NullReferenceException("invalid engine: null is not allowed");
 			}
-			var eO1 = engine.NativeReference;
-			var d = Library.GetDelegateForInterfaceFunction<CreateNumberD>(eO1, IFACE, CREATE_NUMBER);
-			var returnedC = d(eO1, value);
-			if (returnedC == null) {
-				Library.GetError(eO1);
+			var engineRef = engine.NativeReference;
+			var d = Library.GetDelegateForInterfaceFunction<CreateNumberD>(engineRef, IFACE, CREATE_NUMBER);
+			var result = d(engineRef, value);
+			if (result == null) {
+				Library.GetError(engineRef);
 			}
-			return new Json(engine, returnedC);
+			return new Json(engine, result);
 		}
 
 		public unsafe Json CreateBoolean(Engine engine, bool value)
@@ -123,13 +123,13 @@ namespace com.gardetix.impl.json
 			if (engine == null) {
 				throw new NullReferenceException("invalid engine: null is not allowed");
 			}
-			var eO1 = engine.NativeReference;
-			var d = Library.GetDelegateForInterfaceFunction<CreateBooleanD>(eO1, IFACE, CREATE_BOOLEAN);
-			var returnedC = d(eO1, value);
-			if (returnedC == null) {
-				Library.GetError(eO1);
+			var engineRef = engine.NativeReference;
+			var d = Library.GetDelegateForInterfaceFunction<CreateBooleanD>(engineRef, IFACE, CREATE_BOOLEAN);
+			var result = d(engineRef, value);
+			if (result == null) {
+				Library.GetError(engineRef);
 			}
-			return new Json(engine, returnedC);
+			return new Json(engine, result);
 		}
 
 		public unsafe Json CreateObject(Engine engine)
@@ -137,13 +137,13 @@ namespace com.gardetix.impl.json
 			if (engine == null) {
 				throw new NullReferenceException("invalid engine: null is not allowed");
 			}
-			var eO1 = engine.NativeReference;
-			var d = Library.GetDelegateForInterfaceFunction<CreateObjectD>(eO1, IFACE, CREATE_OBJECT);
-			var returnedC = d(eO1);
-			if (returnedC == null) {
-				Library.GetError(eO1);
+			var engineRef = engine.NativeReference;
+			var d = Library.GetDelegateForInterfaceFunction<CreateObjectD>(engineRef, IFACE, CREATE_OBJECT);
+			var result = d(engineRef);
+			if (result == null) {
+				Library.GetError(engineRef);
 			}
-			return new Json(engine, returnedC);
+			return new Json(engine, result);
 		}
 
 		public unsafe Json CreateArray(Engine engine)
@@ -151,13 +151,13 @@ namespace com.gardetix.impl.json
 			if (engine == null) {
 				throw new NullReferenceException("invalid engine: null is not allowed");
 			}
-			var eO1 = engine.NativeReference;
-			var d = Library.GetDelegateForInterfaceFunction<CreateArrayD>(eO1, IFACE, CREATE_ARRAY);
-			var returnedC = d(eO1);
-			if (returnedC == null) {
-				Library.GetError(eO1);
+			var engineRef = engine.NativeReference;
+			var d = Library.GetDelegateForInterfaceFunction<CreateArrayD>(engineRef, IFACE, CREATE_ARRAY);
+			var result = d(engineRef);
+			if (result == null) {
+				Library.GetError(engineRef);
 			}
-			return new Json(engine, returnedC);
+			return new Json(engine, result);
 		}
 
 		public unsafe Json CreateInteger(Engine engine, long value)
@@ -165,13 +165,13 @@ namespace com.gardetix.impl.json
 			if (engine == null) {
 				throw new NullReferenceException("invalid engine: null is not allowed");
 			}
-			var eO1 = engine.NativeReference;
-			var d = Library.GetDelegateForInterfaceFunction<CreateIntegerD>(eO1, IFACE, CREATE_INTEGER);
-			var returnedC = d(eO1, value);
-			if (returnedC == null) {
-				Library.GetError(eO1);
+			var engineRef = engine.NativeReference;
+			var d = Library.GetDelegateForInterfaceFunction<CreateIntegerD>(engineRef, IFACE, CREATE_INTEGER);
+			var result = d(engineRef, value);
+			if (result == null) {
+				Library.GetError(engineRef);
 			}
-			return new Json(engine, returnedC);
+			return new Json(engine, result);
 		}
 
 		public unsafe Json Parse(Engine engine, string input)
@@ -182,20 +182,20 @@ namespace com.gardetix.impl.json
 			if (input == null) {
 				throw new NullReferenceException("invalid input: null is not allowed");
 			}
-			var eO1 = engine.NativeReference;
-			var d = Library.GetDelegateForInterfaceFunction<ParseD>(eO1, IFACE, PARSE);
-			voString aO3;
-			aO3 = default(voString);
-			var array2 = Encoding.UTF8.GetBytes(input);
+			var engineRef = engine.NativeReference;
+			var d = Library.GetDelegateForInterfaceFunction<ParseD>(engineRef, IFACE, PARSE);
+			voString nativeString;
+			nativeString = default(voString);
+			var utf8Bytes = Encoding.UTF8.GetBytes(input);
 
-			fixed (byte* p2 = array2) {
-				aO3.bytes = p2;
-				aO3.byteCount = (UIntPtr)(ulong)array2.Length;
-				var returnedC = d(eO1, null, &aO3);
-				if (returnedC == null) {
-					Library.GetError(eO1);
+			fixed (byte* pUtf8Bytes = utf8Bytes) {
+				nativeString.bytes = pUtf8Bytes;
+				nativeString.byteCount = (UIntPtr)(ulong)utf8Bytes.Length;
+				var result = d(engineRef, null, &nativeString);
+				if (result == null) {
+					Library.GetError(engineRef);
 				}
-				return new Json(engine, returnedC);
+				return new Json(engine, result);
 			}
 		}
 
@@ -209,35 +209,35 @@ namespace com.gardetix.impl.json
 				throw new NullReferenceException("invalid target: null is not allowed");
 			}
 			var engine = target.Engine;
-			var eO1 = engine.NativeReference;
-			var eO2 = target.NativeReference;
-			var d = Library.GetDelegateForInterfaceFunction<GetStringValueD>(eO1, eO2, IFACE, GET_STRING_VALUE);
-			voString aO3;
-			aO3 = default(voString);
+			var engineRef = engine.NativeReference;
+			var targetRef = target.NativeReference;
+			var d = Library.GetDelegateForInterfaceFunction<GetStringValueD>(engineRef, targetRef, IFACE, GET_STRING_VALUE);
+			voString nativeString;
+			nativeString = default(voString);
 			// A zero count on the first call asks the engine for the required length.
-			aO3.byteCount = (UIntPtr)0ul;
-			var returnedC = d(eO1, eO2, null, &aO3);
-			if (!returnedC) {
-				Library.GetError(eO1);
+			nativeString.byteCount = (UIntPtr)0ul;
+			var result = d(engineRef, targetRef, null, &nativeString);
+			if (!result) {
+				Library.GetError(engineRef);
 			}
 			// An empty value needs no second call; fixed over an empty array would give a null
 			// pointer.
-			if (aO3.byteCount == (UIntPtr)0ul) {
+			if (nativeString.byteCount == (UIntPtr)0ul) {
 				return "";
 			}
 			// Byte count is narrowed through uint to int, so lengths above int.MaxValue would not
 			// survive the cast.
-			var array2 = new byte[(int)(uint)aO3.byteCount];
+			var utf8Bytes = new byte[(int)(uint)nativeString.byteCount];
 
-			fixed (byte* p2 = array2) {
-				aO3.bytes = p2;
-				returnedC = d(eO1, eO2, null, &aO3);
-				if (!returnedC) {
-					Library.GetError(eO1);
+			fixed (byte* pUtf8Bytes = utf8Bytes) {
+				nativeString.bytes = pUtf8Bytes;
+				result = d(engineRef, targetRef, null, &nativeString);
+				if (!result) {
+					Library.GetError(engineRef);
 				}
 				// The whole buffer is decoded; for example, a 5-byte count returned for "héllo"
 				// covers all UTF-8 bytes, including the two for "é".
-				return Encoding.UTF8.GetString(array2, 0, array2.Length);
+				return Encoding.UTF8.GetString(utf8Bytes, 0, utf8Bytes.Length);
 			}
 		}
 
@@ -247,17 +247,17 @@ namespace com.gardetix.impl.json
 				throw new NullReferenceException("invalid target: null is not allowed");
 			}
 			var engine = target.Engine;
-			var eO1 = engine.NativeReference;
-			var eO2 = target.NativeReference;
-			var d = Library.GetDelegateForInterfaceFunction<GetNumberValueD>(eO1, eO2, IFACE, GET_NUMBER_VALUE);
+			var engineRef = engine.NativeReference;
+			var targetRef = target.NativeReference;
+			var d = Library.GetDelegateForInterfaceFunction<GetNumberValueD>(engineRef, targetRef, IFACE, GET_NUMBER_VALUE);
 			// Out-parameters are zero-initialised so the returned value is defined even if
 			// GetError does not throw.
-			var dO3 = 0d;
-			var returnedC = d(eO1, eO2, &dO3);
-			if (!returnedC) {
-				Library.GetError(eO1);
+			var numberValue = 0d;
+			var result = d(engineRef, targetRef, &numberValue);
+			if (!result) {
+				Library.GetError(engineRef);
 			}
-			return dO3;
+			return numberValue;
 		}
 
 		public unsafe bool GetBooleanValue(EngineObject target)
@@ -266,15 +266,15 @@ namespace com.gardetix.impl.json
 				throw new NullReferenceException("invalid target: null is not allowed");
 			}
 			var engine = target.Engine;
-			var eO1 = engine.NativeReference;
-			var eO2 = target.NativeReference;
-			var d = Library.GetDelegateForInterfaceFunction<GetBooleanValueD>(eO1, eO2, IFACE, GET_BOOLEAN_VALUE);
-			var boO3 = false;
-			var returnedC = d(eO1, eO2, &boO3);
-			if (!returnedC) {
-				Library.GetError(eO1);
+			var engineRef = engine.NativeReference;
+			var targetRef = target.NativeReference;
+			var d = Library.GetDelegateForInterfaceFunction<GetBooleanValueD>(engineRef, targetRef, IFACE, GET_BOOLEAN_VALUE);
+			var booleanValue = false;
+			var result = d(engineRef, targetRef, &booleanValue);
+			if (!result) {
+				Library.GetError(engineRef);
 			}
-			return boO3;
+			return booleanValue;
 		}
 
 		public unsafe JsonObjectIterator GetObjectEntries(EngineObject target)
@@ -283,15 +283,15 @@ namespace com.gardetix.impl.json
 				throw new NullReferenceException("invalid target: null is not allowed");
 			}
 			var engine = target.Engine;
-			var eO1 = engine.NativeReference;
-			var eO2 = target.NativeReference;
-			var d = Library.GetDelegateForInterfaceFunction<GetObjectEntriesD>(eO1, eO2, IFACE, GET_OBJECT_ENTRIES);
-			var returnedC = d(eO1, eO2);
-			if (returnedC == null) {
-				Library.GetError(eO1);
+			var engineRef = engine.NativeReference;
+			var targetRef = target.NativeReference;
+			var d = Library.GetDelegateForInterfaceFunction<GetObjectEntriesD>(engineRef, targetRef, IFACE, GET_OBJECT_ENTRIES);
+			var result = d(engineRef, targetRef);
+			if (result == null) {
+				Library.GetError(engineRef);
 			}
 			// The iterator is bound to the target's engine, matching the engine that produced it.
-			return new JsonObjectIterator(target.Engine, returnedC);
+			return new JsonObjectIterator(target.Engine, result);
 		}
 
 		public unsafe Json GetObjectEntryValue(EngineObject target, string key)
@@ -303,24 +303,24 @@ namespace com.gardetix.impl.json
 				throw new NullReferenceException("invalid key: null is not allowed");
 			}
 			var engine = target.Engine;
-			var eO1 = engine.NativeReference;
-			var eO2 = target.NativeReference;
-			var d = Library.GetDelegateForInterfaceFunction<GetObjectEntryValueD>(eO1, IFACE, GET_OBJECT_ENTRY_VALUE);
-			voString aO4;
-			aO4 = default(voString);
-			var array2 = Encoding.UTF8.GetBytes(key);
+			var engineRef = engine.NativeReference;
+			var targetRef = target.NativeReference;
+			var d = Library.GetDelegateForInterfaceFunction<GetObjectEntryValueD>(engineRef, IFACE, GET_OBJECT_ENTRY_VALUE);
+			voString nativeString;
+			nativeString = default(voString);
+			var utf8Bytes = Encoding.UTF8.GetBytes(key);
 
-			fixed (byte* p2 = array2) {
-				aO4.bytes = p2;
-				aO4.byteCount = (UIntPtr)(ulong)array2.Length;
-				var returnedC = d(eO1, eO2, null, &aO4);
+			fixed (byte* pUtf8Bytes = utf8Bytes) {
+				nativeString.bytes = pUtf8Bytes;
+				nativeString.byteCount = (UIntPtr)(ulong)utf8Bytes.Length;
+				var result = d(engineRef, targetRef, null, &nativeString);
 				// A missing key is not treated as an error: GetError is called with false, and
 				// null is returned.
-				if (returnedC == null) {
-					Library.GetError(eO1, false);
+				if (result == null) {
+					Library.GetError(engineRef, false);
 					return null;
 				}
-				return new Json(target.Engine, returnedC);
+				return new Json(target.Engine, result);
 			}
 		}
 
@@ -336,22 +336,22 @@ namespace com.gardetix.impl.json
 				throw new NullReferenceException("invalid value: null is not allowed");
 			}
 			var engine = target.Engine;
-			var eO1 = engine.NativeReference;
-			var eO2 = target.NativeReference;
-			var eO3 = value.NativeReference;
-			var d = Library.GetDelegateForInterfaceFunction<PutObjectEntryD>(eO1, IFACE, PUT_OBJECT_ENTRY);
-			voString aO5;
-			aO5 = default(voString);
-			var array2 = Encoding.UTF8.GetBytes(key);
+			var engineRef = engine.NativeReference;
+			var targetRef = target.NativeReference;
+			var valueRef = value.NativeReference;
+			var d = Library.GetDelegateForInterfaceFunction<PutObjectEntryD>(engineRef, IFACE, PUT_OBJECT_ENTRY);
+			voString nativeString;
+			nativeString = default(voString);
+			var utf8Bytes = Encoding.UTF8.GetBytes(key);
 
-			fixed (byte* p2 = array2) {
-				aO5.bytes = p2;
-				aO5.byteCount = (UIntPtr)(ulong)array2.Length;
+			fixed (byte* pUtf8Bytes = utf8Bytes) {
+				nativeString.bytes = pUtf8Bytes;
+				nativeString.byteCount = (UIntPtr)(ulong)utf8Bytes.Length;
 				// Key bytes stay pinned for the whole native call; the value is passed by native
 				// reference only.
-				var returnedC = d(eO1, eO2, null, &aO5, eO3);
-				if (!returnedC) {
-					Library.GetError(eO1);
+				var result = d(engineRef, targetRef, null, &nativeString, valueRef);
+				if (!result) {
+					Library.GetError(engineRef);
 				}
 			}
 		}
@@ -365,19 +365,19 @@ namespace com.gardetix.impl.json
 				throw new NullReferenceException("invalid key: null is not allowed");
 			}
 			var engine = target.Engine;
-			var eO1 = engine.NativeReference;
-			var eO2 = target.NativeReference;
-			var d = Library.GetDelegateForInterfaceFunction<RemoveObjectEntryD>(eO1, IFACE, REMOVE_OBJECT_ENTRY);
-			voString aO4;
-			aO4 = default(voString);
-			var array2 = Encoding.UTF8.GetBytes(key);
+			var engineRef = engine.NativeReference;
+			var targetRef = target.NativeReference;
+			var d = Library.GetDelegateForInterfaceFunction<RemoveObjectEntryD>(engineRef, IFACE, REMOVE_OBJECT_ENTRY);
+			voString nativeString;
+			nativeString = default(voString);
+			var utf8Bytes = Encoding.UTF8.GetBytes(key);
 
-			fixed (byte* p2 = array2) {
-				aO4.bytes = p2;
-				aO4.byteCount = (UIntPtr)(ulong)array2.Length;
-				var returnedC = d(eO1, eO2, null, &aO4);
-				if (!returnedC) {
-					Library.GetError(eO1);
+			fixed (byte* pUtf8Bytes = utf8Bytes) {
+				nativeString.bytes = pUtf8Bytes;
+				nativeString.byteCount = (UIntPtr)(ulong)utf8Bytes.Length;
+				var result = d(engineRef, targetRef, null, &nativeString);
+				if (!result) {
+					Library.GetError(engineRef);
 				}
 			}
 		}
@@ -388,15 +388,15 @@ namespace com.gardetix.impl.json
 				throw new NullReferenceException("invalid target: null is not allowed");
 			}
 			var engine = target.Engine;
-			var eO1 = engine.NativeReference;
-			var eO2 = target.NativeReference;
-			var d = Library.GetDelegateForInterfaceFunction<GetArrayLengthD>(eO1, eO2, IFACE, GET_ARRAY_LENGTH);
-			var returnedC = d(eO1, eO2);
+			var engineRef = engine.NativeReference;
+			var targetRef = target.NativeReference;
+			var d = Library.GetDelegateForInterfaceFunction<GetArrayLengthD>(engineRef, targetRef, IFACE, GET_ARRAY_LENGTH);
+			var result = d(engineRef, targetRef);
 			// -1 signals failure, so a real length is always 0 or more.
-			if (returnedC == -1) {
-				Library.GetError(eO1);
+			if (result == -1) {
+				Library.GetError(engineRef);
 			}
-			return returnedC;
+			return result;
 		}
 
 		/// <summary>
@@ -409,15 +409,15 @@ namespace com.gardetix.impl.json
 				throw new NullReferenceException("invalid target: null is not allowed");
 			}
 			var engine = target.Engine;
-			var eO1 = engine.NativeReference;
-			var eO2 = target.NativeReference;
+			var engineRef = engine.NativeReference;
+			var targetRef = target.NativeReference;
 			var i3 = index;
-			var d = Library.GetDelegateForInterfaceFunction<GetArrayValueAtD>(eO1, eO2, IFACE, GET_ARRAY_VALUE_AT);
-			var returnedC = d(eO1, eO2, i3);
-			if (returnedC == null) {
-				Library.GetError(eO1);
+			var d = Library.GetDelegateForInterfaceFunction<GetArrayValueAtD>(engineRef, targetRef, IFACE, GET_ARRAY_VALUE_AT);
+			var result = d(engineRef, targetRef, i3);
+			if (result == null) {
+				Library.GetError(engineRef);
 			}
-			return new Json(target.Engine, returnedC);
+			return new Json(target.Engine, result);
 		}
 
 		/// <summary>
@@ -433,14 +433,14 @@ namespace com.gardetix.impl.json
 				throw new NullReferenceException("invalid value: null is not allowed");
 			}
 			var engine = target.Engine;
-			var eO1 = engine.NativeReference;
-			var eO2 = target.NativeReference;
+			var engineRef = engine.NativeReference;
+			var targetRef = target.NativeReference;
 			var i3 = index;
-			var eO4 = value.NativeReference;
-			var d = Library.GetDelegateForInterfaceFunction<InsertArrayValueAtD>(eO1, eO2, IFACE, INSERT_ARRAY_VALUE_AT);
-			var returnedC = d(eO1, eO2, i3, eO4);
-			if (!returnedC) {
-				Library.GetError(eO1);
+			var valueRef = value.NativeReference;
+			var d = Library.GetDelegateForInterfaceFunction<InsertArrayValueAtD>(engineRef, targetRef, IFACE, INSERT_ARRAY_VALUE_AT);
+			var result = d(engineRef, targetRef, i3, valueRef);
+			if (!result) {
+				Library.GetError(engineRef);
 			}
 		}
 
@@ -450,13 +450,13 @@ namespace com.gardetix.impl.json
 				throw new NullReferenceException("invalid target: null is not allowed");
 			}
 			var engine = target.Engine;
-			var eO1 = engine.NativeReference;
-			var eO2 = target.NativeReference;
+			var engineRef = engine.NativeReference;
+			var targetRef = target.NativeReference;
 			var i3 = index;
-			var d = Library.GetDelegateForInterfaceFunction<RemoveArrayValueAtD>(eO1, eO2, IFACE, REMOVE_ARRAY_VALUE_AT);
-			var returnedC = d(eO1, eO2, i3);
-			if (!returnedC) {
-				Library.GetError(eO1);
+			var d = Library.GetDelegateForInterfaceFunction<RemoveArrayValueAtD>(engineRef, targetRef, IFACE, REMOVE_ARRAY_VALUE_AT);
+			var result = d(engineRef, targetRef, i3);
+			if (!result) {
+				Library.GetError(engineRef);
 			}
 		}
 
@@ -465,13 +465,13 @@ namespace com.gardetix.impl.json
 			if (engine == null) {
 				throw new NullReferenceException("invalid engine: null is not allowed");
 			}
-			var eO1 = engine.NativeReference;
-			var d = Library.GetDelegateForInterfaceFunction<CreateStringFromTimestampD>(eO1, IFACE, CREATE_STRING_FROM_TIMESTAMP);
-			var returnedC = d(eO1, timestamp);
-			if (returnedC == null) {
-				Library.GetError(eO1);
+			var engineRef = engine.NativeReference;
+			var d = Library.GetDelegateForInterfaceFunction<CreateStringFromTimestampD>(engineRef, IFACE, CREATE_STRING_FROM_TIMESTAMP);
+			var result = d(engineRef, timestamp);
+			if (result == null) {
+				Library.GetError(engineRef);
 			}
-			return new Json(engine, returnedC);
+			return new Json(engine, result);
 		}
 
 		/// <summary>
@@ -484,15 +484,15 @@ namespace com.gardetix.impl.json
 				throw new NullReferenceException("invalid target: null is not allowed");
 			}
 			var engine = target.Engine;
-			var eO1 = engine.NativeReference;
-			var eO2 = target.NativeReference;
-			var d = Library.GetDelegateForInterfaceFunction<GetStringValueAsTimestampD>(eO1, eO2, IFACE, GET_STRING_VALUE_AS_TIMESTAMP);
-			var liO3 = 0L;
-			var returnedC = d(eO1, eO2, &liO3);
-			if (!returnedC) {
-				Library.GetError(eO1);
+			var engineRef = engine.NativeReference;
+			var targetRef = target.NativeReference;
+			var d = Library.GetDelegateForInterfaceFunction<GetStringValueAsTimestampD>(engineRef, targetRef, IFACE, GET_STRING_VALUE_AS_TIMESTAMP);
+			var timestamp = 0L;
+			var result = d(engineRef, targetRef, &timestamp);
+			if (!result) {
+				Library.GetError(engineRef);
 			}
-			return liO3;
+			return timestamp;
 		}
 
 		public unsafe long GetIntegerValue(EngineObject target)
@@ -501,15 +501,15 @@ namespace com.gardetix.impl.json
 				throw new NullReferenceException("invalid target: null is not allowed");
 			}
 			var engine = target.Engine;
-			var eO1 = engine.NativeReference;
-			var eO2 = target.NativeReference;
-			var d = Library.GetDelegateForInterfaceFunction<GetIntegerValueD>(eO1, eO2, IFACE, GET_INTEGER_VALUE);
-			var liO3 = 0L;
-			var returnedC = d(eO1, eO2, &liO3);
-			if (!returnedC) {
-				Library.GetError(eO1);
+			var engineRef = engine.NativeReference;
+			var targetRef = target.NativeReference;
+			var d = Library.GetDelegateForInterfaceFunction<GetIntegerValueD>(engineRef, targetRef, IFACE, GET_INTEGER_VALUE);
+			var integerValue = 0L;
+			var result = d(engineRef, targetRef, &integerValue);
+			if (!result) {
+				Library.GetError(engineRef);
 			}
-			return liO3;
+			return integerValue;
 		}
 
 		/// <summary>
