@@ -411,9 +411,8 @@ namespace com.gardetix.impl.json
 			var engine = target.Engine;
 			var engineRef = engine.NativeReference;
 			var targetRef = target.NativeReference;
-			var i3 = index;
 			var d = Library.GetDelegateForInterfaceFunction<GetArrayValueAtD>(engineRef, targetRef, IFACE, GET_ARRAY_VALUE_AT);
-			var result = d(engineRef, targetRef, i3);
+			var result = d(engineRef, targetRef, index);
 			if (result == null) {
 				Library.GetError(engineRef);
 			}
@@ -435,10 +434,9 @@ namespace com.gardetix.impl.json
 			var engine = target.Engine;
 			var engineRef = engine.NativeReference;
 			var targetRef = target.NativeReference;
-			var i3 = index;
 			var valueRef = value.NativeReference;
 			var d = Library.GetDelegateForInterfaceFunction<InsertArrayValueAtD>(engineRef, targetRef, IFACE, INSERT_ARRAY_VALUE_AT);
-			var result = d(engineRef, targetRef, i3, valueRef);
+			var result = d(engineRef, targetRef, index, valueRef);
 			if (!result) {
 				Library.GetError(engineRef);
 			}
@@ -452,9 +450,8 @@ namespace com.gardetix.impl.json
 			var engine = target.Engine;
 			var engineRef = engine.NativeReference;
 			var targetRef = target.NativeReference;
-			var i3 = index;
 			var d = Library.GetDelegateForInterfaceFunction<RemoveArrayValueAtD>(engineRef, targetRef, IFACE, REMOVE_ARRAY_VALUE_AT);
-			var result = d(engineRef, targetRef, i3);
+			var result = d(engineRef, targetRef, index);
 			if (!result) {
 				Library.GetError(engineRef);
 			}
