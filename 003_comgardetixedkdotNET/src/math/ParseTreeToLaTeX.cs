@@ -565,13 +565,13 @@ namespace com.gardetix.edk.dotNET.math
 		{
 			MathNode child;
 			MathRuleNode subsuperRule;
-			bool b1 = false;
-			bool b2 = false;
+			bool hasPrescript = false;
+			bool hasScript = false;
 			child = node.GetChildAt(0);
 			subsuperRule = GetChildRule(child, "superscript");
 			if (subsuperRule != null)
 			{
-				b2 = true; 
+				hasScript = true; 
 				subsuperRule.Dispose();
 			}
 			else
@@ -579,14 +579,14 @@ namespace com.gardetix.edk.dotNET.math
 				subsuperRule = GetChildRule(child, "subscript");
 				if (subsuperRule != null)
 				{
-					b2 = true; 
+					hasScript = true; 
 					subsuperRule.Dispose();
 				}
 			}
 			subsuperRule = GetChildRule(child, "presuperscript");
 			if (subsuperRule != null)
 			{
-				b1 = true; 
+				hasPrescript = true; 
 				subsuperRule.Dispose();
 			}
 			else
@@ -594,16 +594,16 @@ namespace com.gardetix.edk.dotNET.math
 				subsuperRule = GetChildRule(child, "presubscript");
 				if (subsuperRule != null)
 				{
-					b1 = true; 
+					hasPrescript = true; 
 					subsuperRule.Dispose();
 				}
 			}
 			// "\!" is a negative thin space. It pulls a pair tighter where the left part carries a
 			// prescript or a script; other pairs are separated by a thin space "\,".
-			if (b1) {state.Append("\\!");}
+			if (hasPrescript) {state.Append("\\!");}
 			Format_(child, state);
 			child.Dispose();
-			if (b2) {state.Append("\\!");}
+			if (hasScript) {state.Append("\\!");}
 			else {state.Append("\\,");}
 			child = node.GetChildAt(1);
 			Format_(child, state);
@@ -749,8 +749,8 @@ namespace com.gardetix.edk.dotNET.math
 			}
 			while (i2 < tableData.columnCount) {state.Append("@{}>{$}p{0.35cm}<{$}@{}"); ++i2;}
 			state.Append("}");
-			int i3, i4, i5;
-			i4 = i5 = i3 = 0;
+			int nextLineBorder, column, row;
+			column = row = nextLineBorder = 0;
 			for (uint i = 0; i < childCount; ++i)
 			{
 				using (MathNode child = node.GetChildAt(i))
@@ -758,42 +758,42 @@ namespace com.gardetix.edk.dotNET.math
 					if (child is MathCellNode)
 					{
 						MathCellData cellData = ((MathCellNode)child).Data;
-                        // i5 is the current row, i4 the current column and i3 the next unused line
-                        // border. Cells must arrive in row-major order. Rows before the cell's row
+                        // row is the current row, column the current column and nextLineBorder the next unused
+                        // line border. Cells must arrive in row-major order. Rows before the cell's row
                         // are padded with "& " and ended, and a line border is drawn at the start
                         // of the row that equals its position.
-                        while (i5 <= cellData.rowStart)
+                        while (row <= cellData.rowStart)
 						{
-							if (i3 < lineIndex)
+							if (nextLineBorder < lineIndex)
 							{
-								MathBorderData borderData = lineBorders[i3];
-								if (borderData.position == i5) {AddHorizontalLine(tableData, borderData, state); i3++;}
+								MathBorderData borderData = lineBorders[nextLineBorder];
+								if (borderData.position == row) {AddHorizontalLine(tableData, borderData, state); nextLineBorder++;}
 							}
-							if (i5 < cellData.rowStart)
+							if (row < cellData.rowStart)
 							{
-								while (i4 < tableData.columnCount-1) {state.Append("& "); ++i4;}
+								while (column < tableData.columnCount-1) {state.Append("& "); ++column;}
 								state.Append("\\\\ ");
-								++i5; i4=0;
+								++row; column=0;
 								continue;
 							}
-							// i4 is not advanced past the formatted cell. The next cell in the
-							// same row therefore adds exactly columnStart − i4 separators: with 3
+							// column is not advanced past the formatted cell. The next cell in the
+							// same row therefore adds exactly columnStart − column separators: with 3
 							// columns, cells at columns 0 and 2 give "a& & b".
-							while (i4 < cellData.columnStart) {state.Append("& "); ++i4;}
+							while (column < cellData.columnStart) {state.Append("& "); ++column;}
 							Format_(child, state);
 							break;
 						}
 					}
 				}
 			}
-			while (i4 < tableData.columnCount-1) {state.Append("& "); ++i4;}
+			while (column < tableData.columnCount-1) {state.Append("& "); ++column;}
 			// Borders that are still unused sit below the last row. Each needs a row break first,
 			// because \hline and \cline only follow a finished row.
-			while (i3 < lineIndex)
+			while (nextLineBorder < lineIndex)
 			{
 				state.Append("\\\\ ");
-				AddHorizontalLine(tableData, lineBorders[i3], state);
-				i3++;
+				AddHorizontalLine(tableData, lineBorders[nextLineBorder], state);
+				nextLineBorder++;
 			}
 			state.Append("\\end{array}");
 			state.isColumnarOperation = false;
