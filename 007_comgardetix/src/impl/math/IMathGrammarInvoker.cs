@@ -13,9 +13,8 @@ namespace com.gardetix.impl.math
 	public unsafe sealed class IMathGrammarInvoker
 	{
 		/// <summary>
-		/// These numbers must equal the literal interface and function indices used in the lookups
-		/// below. If one side changes without the other, a call reaches the wrong native function
-		/// with the wrong arguments.
+		/// The lookups below pass these constants. They must equal the native interface and
+		/// function indices, or a call reaches the wrong native function with the wrong arguments.
 		/// </summary>
 		private const int IFACE = (int)VO_MATH_I.VO_IMathGrammar;
 		private const int CREATE_TERMINAL_SYMBOL = 0;
@@ -187,7 +186,7 @@ namespace com.gardetix.impl.math
 			void* targetReference = target.NativeReference;
 			// The delegate is looked up on every call rather than cached, because the function
 			// pointer belongs to this engine and target pair.
-			CreateTerminalSymbolD delegateForInterfaceFunction = impl.engine.Library.GetDelegateForInterfaceFunction<CreateTerminalSymbolD>(engineReference, targetReference, 5102, 0);
+			CreateTerminalSymbolD delegateForInterfaceFunction = impl.engine.Library.GetDelegateForInterfaceFunction<CreateTerminalSymbolD>(engineReference, targetReference, IFACE, CREATE_TERMINAL_SYMBOL);
 			impl.engine.voString nameString = default(impl.engine.voString);
 			impl.engine.voString strString = default(impl.engine.voString);
 			// byteCount below is the UTF-8 byte length, not the char count. For example, "√x" has
@@ -258,7 +257,7 @@ namespace com.gardetix.impl.math
 			void* engineReference = target.Engine.NativeReference;
 			void* targetReference = target.NativeReference;
 			void* charsetReference = charset.NativeReference;
-			CreateTerminalSymbolD delegateForInterfaceFunction = impl.engine.Library.GetDelegateForInterfaceFunction<CreateTerminalSymbolD>(engineReference, targetReference, 5102, 0);
+			CreateTerminalSymbolD delegateForInterfaceFunction = impl.engine.Library.GetDelegateForInterfaceFunction<CreateTerminalSymbolD>(engineReference, targetReference, IFACE, CREATE_TERMINAL_SYMBOL);
 			impl.engine.voString nameString = default(impl.engine.voString);
 			impl.engine.voString strString = default(impl.engine.voString);
 			fixed (byte* namePtr = name)
@@ -299,7 +298,7 @@ namespace com.gardetix.impl.math
 			}
 			void* engineReference = target.Engine.NativeReference;
 			void* targetReference = target.NativeReference;
-			CreateNonTerminalSymbolD delegateForInterfaceFunction = impl.engine.Library.GetDelegateForInterfaceFunction<CreateNonTerminalSymbolD>(engineReference, targetReference, 5102, 1);
+			CreateNonTerminalSymbolD delegateForInterfaceFunction = impl.engine.Library.GetDelegateForInterfaceFunction<CreateNonTerminalSymbolD>(engineReference, targetReference, IFACE, CREATE_NON_TERMINAL_SYMBOL);
 			impl.engine.voString nameString = default(impl.engine.voString);
 			byte[] nameBytes = System.Text.Encoding.UTF8.GetBytes(name);
 			fixed (byte* namePtr = nameBytes)
@@ -344,7 +343,7 @@ namespace com.gardetix.impl.math
 			void* engineReference = target.Engine.NativeReference;
 			void* targetReference = target.NativeReference;
 			void* charsetReference = charset.NativeReference;
-			CreateNonTerminalSymbolD delegateForInterfaceFunction = impl.engine.Library.GetDelegateForInterfaceFunction<CreateNonTerminalSymbolD>(engineReference, targetReference, 5102, 1);
+			CreateNonTerminalSymbolD delegateForInterfaceFunction = impl.engine.Library.GetDelegateForInterfaceFunction<CreateNonTerminalSymbolD>(engineReference, targetReference, IFACE, CREATE_NON_TERMINAL_SYMBOL);
 			impl.engine.voString nameString = default(impl.engine.voString);
 			fixed (byte* namePtr = name)
 			{
@@ -371,7 +370,7 @@ namespace com.gardetix.impl.math
 			}
 			void* engineReference = target.Engine.NativeReference;
 			void* targetReference = target.NativeReference;
-			AddIdentityRuleD delegateForInterfaceFunction = impl.engine.Library.GetDelegateForInterfaceFunction<AddIdentityRuleD>(engineReference, targetReference, 5102, 2);
+			AddIdentityRuleD delegateForInterfaceFunction = impl.engine.Library.GetDelegateForInterfaceFunction<AddIdentityRuleD>(engineReference, targetReference, IFACE, ADD_IDENTITY_RULE);
 			// A false return means the rule was not added. The engine's error is fetched, and
 			// nothing is returned to the caller.
 			bool succeeded = delegateForInterfaceFunction.Invoke(engineReference, targetReference, targetSymbol, sourceSymbol);
@@ -389,7 +388,7 @@ namespace com.gardetix.impl.math
 			}
 			void* engineReference = target.Engine.NativeReference;
 			void* targetReference = target.NativeReference;
-			AddHorizontalPairRuleD delegateForInterfaceFunction = impl.engine.Library.GetDelegateForInterfaceFunction<AddHorizontalPairRuleD>(engineReference, targetReference, 5102, 3);
+			AddHorizontalPairRuleD delegateForInterfaceFunction = impl.engine.Library.GetDelegateForInterfaceFunction<AddHorizontalPairRuleD>(engineReference, targetReference, IFACE, ADD_HORIZONTAL_PAIR_RULE);
 			bool succeeded = delegateForInterfaceFunction.Invoke(engineReference, targetReference, targetSymbol, leftSymbol, rightSymbol);
 			if (!succeeded)
 			{
@@ -409,7 +408,7 @@ namespace com.gardetix.impl.math
 			}
 			void* engineReference = target.Engine.NativeReference;
 			void* targetReference = target.NativeReference;
-			AddFenceRuleD delegateForInterfaceFunction = impl.engine.Library.GetDelegateForInterfaceFunction<AddFenceRuleD>(engineReference, targetReference, 5102, 4);
+			AddFenceRuleD delegateForInterfaceFunction = impl.engine.Library.GetDelegateForInterfaceFunction<AddFenceRuleD>(engineReference, targetReference, IFACE, ADD_FENCE_RULE);
 			bool succeeded = delegateForInterfaceFunction.Invoke(engineReference, targetReference, targetSymbol, sourceSymbol, leftSymbol, rightSymbol);
 			if (!succeeded)
 			{
@@ -425,7 +424,7 @@ namespace com.gardetix.impl.math
 			}
 			void* engineReference = target.Engine.NativeReference;
 			void* targetReference = target.NativeReference;
-			AddFractionRuleD delegateForInterfaceFunction = impl.engine.Library.GetDelegateForInterfaceFunction<AddFractionRuleD>(engineReference, targetReference, 5102, 5);
+			AddFractionRuleD delegateForInterfaceFunction = impl.engine.Library.GetDelegateForInterfaceFunction<AddFractionRuleD>(engineReference, targetReference, IFACE, ADD_FRACTION_RULE);
 			bool succeeded = delegateForInterfaceFunction.Invoke(engineReference, targetReference, targetSymbol, numeratorSymbol, denominatorSymbol);
 			if (!succeeded)
 			{
@@ -441,7 +440,7 @@ namespace com.gardetix.impl.math
 			}
 			void* engineReference = target.Engine.NativeReference;
 			void* targetReference = target.NativeReference;
-			AddSqrtRuleD delegateForInterfaceFunction = impl.engine.Library.GetDelegateForInterfaceFunction<AddSqrtRuleD>(engineReference, targetReference, 5102, 6);
+			AddSqrtRuleD delegateForInterfaceFunction = impl.engine.Library.GetDelegateForInterfaceFunction<AddSqrtRuleD>(engineReference, targetReference, IFACE, ADD_SQRT_RULE);
 			bool succeeded = delegateForInterfaceFunction.Invoke(engineReference, targetReference, targetSymbol, sourceSymbol);
 			if (!succeeded)
 			{
@@ -457,7 +456,7 @@ namespace com.gardetix.impl.math
 			}
 			void* engineReference = target.Engine.NativeReference;
 			void* targetReference = target.NativeReference;
-			AddSubscriptRuleD delegateForInterfaceFunction = impl.engine.Library.GetDelegateForInterfaceFunction<AddSubscriptRuleD>(engineReference, targetReference, 5102, 7);
+			AddSubscriptRuleD delegateForInterfaceFunction = impl.engine.Library.GetDelegateForInterfaceFunction<AddSubscriptRuleD>(engineReference, targetReference, IFACE, ADD_SUBSCRIPT_RULE);
 			bool succeeded = delegateForInterfaceFunction.Invoke(engineReference, targetReference, targetSymbol, sourceSymbol, indexSymbol);
 			if (!succeeded)
 			{
@@ -473,7 +472,7 @@ namespace com.gardetix.impl.math
 			}
 			void* engineReference = target.Engine.NativeReference;
 			void* targetReference = target.NativeReference;
-			AddSuperscriptRuleD delegateForInterfaceFunction = impl.engine.Library.GetDelegateForInterfaceFunction<AddSuperscriptRuleD>(engineReference, targetReference, 5102, 8);
+			AddSuperscriptRuleD delegateForInterfaceFunction = impl.engine.Library.GetDelegateForInterfaceFunction<AddSuperscriptRuleD>(engineReference, targetReference, IFACE, ADD_SUPERSCRIPT_RULE);
 			bool succeeded = delegateForInterfaceFunction.Invoke(engineReference, targetReference, targetSymbol, sourceSymbol, exponentSymbol);
 			if (!succeeded)
 			{
@@ -492,7 +491,7 @@ namespace com.gardetix.impl.math
 			}
 			void* engineReference = target.Engine.NativeReference;
 			void* targetReference = target.NativeReference;
-			AddSubsuperscriptRuleD delegateForInterfaceFunction = impl.engine.Library.GetDelegateForInterfaceFunction<AddSubsuperscriptRuleD>(engineReference, targetReference, 5102, 9);
+			AddSubsuperscriptRuleD delegateForInterfaceFunction = impl.engine.Library.GetDelegateForInterfaceFunction<AddSubsuperscriptRuleD>(engineReference, targetReference, IFACE, ADD_SUBSUPERSCRIPT_RULE);
 			bool succeeded = delegateForInterfaceFunction.Invoke(engineReference, targetReference, targetSymbol, sourceSymbol, indexSymbol, exponentSymbol);
 			if (!succeeded)
 			{
@@ -508,7 +507,7 @@ namespace com.gardetix.impl.math
 			}
 			void* engineReference = target.Engine.NativeReference;
 			void* targetReference = target.NativeReference;
-			AddUnderscriptRuleD delegateForInterfaceFunction = impl.engine.Library.GetDelegateForInterfaceFunction<AddUnderscriptRuleD>(engineReference, targetReference, 5102, 10);
+			AddUnderscriptRuleD delegateForInterfaceFunction = impl.engine.Library.GetDelegateForInterfaceFunction<AddUnderscriptRuleD>(engineReference, targetReference, IFACE, ADD_UNDERSCRIPT_RULE);
 			bool succeeded = delegateForInterfaceFunction.Invoke(engineReference, targetReference, targetSymbol, sourceSymbol, bottomSymbol);
 			if (!succeeded)
 			{
@@ -524,7 +523,7 @@ namespace com.gardetix.impl.math
 			}
 			void* engineReference = target.Engine.NativeReference;
 			void* targetReference = target.NativeReference;
-			AddOverscriptRuleD delegateForInterfaceFunction = impl.engine.Library.GetDelegateForInterfaceFunction<AddOverscriptRuleD>(engineReference, targetReference, 5102, 11);
+			AddOverscriptRuleD delegateForInterfaceFunction = impl.engine.Library.GetDelegateForInterfaceFunction<AddOverscriptRuleD>(engineReference, targetReference, IFACE, ADD_OVERSCRIPT_RULE);
 			bool succeeded = delegateForInterfaceFunction.Invoke(engineReference, targetReference, targetSymbol, sourceSymbol, topSymbol);
 			if (!succeeded)
 			{
@@ -543,7 +542,7 @@ namespace com.gardetix.impl.math
 			}
 			void* engineReference = target.Engine.NativeReference;
 			void* targetReference = target.NativeReference;
-			AddUnderoverscriptRuleD delegateForInterfaceFunction = impl.engine.Library.GetDelegateForInterfaceFunction<AddUnderoverscriptRuleD>(engineReference, targetReference, 5102, 12);
+			AddUnderoverscriptRuleD delegateForInterfaceFunction = impl.engine.Library.GetDelegateForInterfaceFunction<AddUnderoverscriptRuleD>(engineReference, targetReference, IFACE, ADD_UNDEROVERSCRIPT_RULE);
 			bool succeeded = delegateForInterfaceFunction.Invoke(engineReference, targetReference, targetSymbol, sourceSymbol, bottomSymbol, topSymbol);
 			if (!succeeded)
 			{
@@ -563,7 +562,7 @@ namespace com.gardetix.impl.math
 			}
 			void* engineReference = target.Engine.NativeReference;
 			void* targetReference = target.NativeReference;
-			SetStartSymbolD delegateForInterfaceFunction = impl.engine.Library.GetDelegateForInterfaceFunction<SetStartSymbolD>(engineReference, targetReference, 5102, 13);
+			SetStartSymbolD delegateForInterfaceFunction = impl.engine.Library.GetDelegateForInterfaceFunction<SetStartSymbolD>(engineReference, targetReference, IFACE, SET_START_SYMBOL);
 			bool succeeded = delegateForInterfaceFunction.Invoke(engineReference, targetReference, startSymbol);
 			if (!succeeded)
 			{
@@ -579,7 +578,7 @@ namespace com.gardetix.impl.math
 			}
 			void* engineReference = target.Engine.NativeReference;
 			void* targetReference = target.NativeReference;
-			AddPresuperscriptRuleD delegateForInterfaceFunction = impl.engine.Library.GetDelegateForInterfaceFunction<AddPresuperscriptRuleD>(engineReference, targetReference, 5102, 14);
+			AddPresuperscriptRuleD delegateForInterfaceFunction = impl.engine.Library.GetDelegateForInterfaceFunction<AddPresuperscriptRuleD>(engineReference, targetReference, IFACE, ADD_PRESUPERSCRIPT_RULE);
 			bool succeeded = delegateForInterfaceFunction.Invoke(engineReference, targetReference, targetSymbol, sourceSymbol, exponentSymbol);
 			if (!succeeded)
 			{
@@ -598,7 +597,7 @@ namespace com.gardetix.impl.math
 			}
 			void* engineReference = target.Engine.NativeReference;
 			void* targetReference = target.NativeReference;
-			AddVerticalPairRuleD delegateForInterfaceFunction = impl.engine.Library.GetDelegateForInterfaceFunction<AddVerticalPairRuleD>(engineReference, targetReference, 5102, 15);
+			AddVerticalPairRuleD delegateForInterfaceFunction = impl.engine.Library.GetDelegateForInterfaceFunction<AddVerticalPairRuleD>(engineReference, targetReference, IFACE, ADD_VERTICAL_PAIR_RULE);
 			bool succeeded = delegateForInterfaceFunction.Invoke(engineReference, targetReference, targetSymbol, topSymbol, bottomSymbol);
 			if (!succeeded)
 			{
@@ -614,7 +613,7 @@ namespace com.gardetix.impl.math
 			}
 			void* engineReference = target.Engine.NativeReference;
 			void* targetReference = target.NativeReference;
-			AddLeftFenceRuleD delegateForInterfaceFunction = impl.engine.Library.GetDelegateForInterfaceFunction<AddLeftFenceRuleD>(engineReference, targetReference, 5102, 16);
+			AddLeftFenceRuleD delegateForInterfaceFunction = impl.engine.Library.GetDelegateForInterfaceFunction<AddLeftFenceRuleD>(engineReference, targetReference, IFACE, ADD_LEFT_FENCE_RULE);
 			bool succeeded = delegateForInterfaceFunction.Invoke(engineReference, targetReference, targetSymbol, sourceSymbol, leftSymbol);
 			if (!succeeded)
 			{
@@ -630,7 +629,7 @@ namespace com.gardetix.impl.math
 			}
 			void* engineReference = target.Engine.NativeReference;
 			void* targetReference = target.NativeReference;
-			AddPresubscriptRuleD delegateForInterfaceFunction = impl.engine.Library.GetDelegateForInterfaceFunction<AddPresubscriptRuleD>(engineReference, targetReference, 5102, 17);
+			AddPresubscriptRuleD delegateForInterfaceFunction = impl.engine.Library.GetDelegateForInterfaceFunction<AddPresubscriptRuleD>(engineReference, targetReference, IFACE, ADD_PRESUBSCRIPT_RULE);
 			bool succeeded = delegateForInterfaceFunction.Invoke(engineReference, targetReference, targetSymbol, sourceSymbol, indexSymbol);
 			if (!succeeded)
 			{
@@ -650,7 +649,7 @@ namespace com.gardetix.impl.math
 			}
 			void* engineReference = target.Engine.NativeReference;
 			void* targetReference = target.NativeReference;
-			AddColumnarOperationRuleD delegateForInterfaceFunction = impl.engine.Library.GetDelegateForInterfaceFunction<AddColumnarOperationRuleD>(engineReference, targetReference, 5102, 18);
+			AddColumnarOperationRuleD delegateForInterfaceFunction = impl.engine.Library.GetDelegateForInterfaceFunction<AddColumnarOperationRuleD>(engineReference, targetReference, IFACE, ADD_COLUMNAR_OPERATION_RULE);
 			bool succeeded = delegateForInterfaceFunction.Invoke(engineReference, targetReference, targetSymbol, digitSymbol, carrySymbol, decimalSeparatorFlags, cancelFlags, operationFlags);
 			if (!succeeded)
 			{
@@ -666,7 +665,7 @@ namespace com.gardetix.impl.math
 			}
 			void* engineReference = target.Engine.NativeReference;
 			void* targetReference = target.NativeReference;
-			AddVerticalListRuleD delegateForInterfaceFunction = impl.engine.Library.GetDelegateForInterfaceFunction<AddVerticalListRuleD>(engineReference, targetReference, 5102, 19);
+			AddVerticalListRuleD delegateForInterfaceFunction = impl.engine.Library.GetDelegateForInterfaceFunction<AddVerticalListRuleD>(engineReference, targetReference, IFACE, ADD_VERTICAL_LIST_RULE);
 			bool succeeded = delegateForInterfaceFunction.Invoke(engineReference, targetReference, targetSymbol, sourceSymbol);
 			if (!succeeded)
 			{
@@ -682,7 +681,7 @@ namespace com.gardetix.impl.math
 			}
 			void* engineReference = target.Engine.NativeReference;
 			void* targetReference = target.NativeReference;
-			AddTableRuleD delegateForInterfaceFunction = impl.engine.Library.GetDelegateForInterfaceFunction<AddTableRuleD>(engineReference, targetReference, 5102, 20);
+			AddTableRuleD delegateForInterfaceFunction = impl.engine.Library.GetDelegateForInterfaceFunction<AddTableRuleD>(engineReference, targetReference, IFACE, ADD_TABLE_RULE);
 			bool succeeded = delegateForInterfaceFunction.Invoke(engineReference, targetReference, targetSymbol, sourceSymbol);
 			if (!succeeded)
 			{
@@ -702,7 +701,7 @@ namespace com.gardetix.impl.math
 			}
 			void* engineReference = target.Engine.NativeReference;
 			void* targetReference = target.NativeReference;
-			AddPartialFractionNumeratorRuleD delegateForInterfaceFunction = impl.engine.Library.GetDelegateForInterfaceFunction<AddPartialFractionNumeratorRuleD>(engineReference, targetReference, 5102, 21);
+			AddPartialFractionNumeratorRuleD delegateForInterfaceFunction = impl.engine.Library.GetDelegateForInterfaceFunction<AddPartialFractionNumeratorRuleD>(engineReference, targetReference, IFACE, ADD_PARTIAL_FRACTION_NUMERATOR_RULE);
 			bool succeeded = delegateForInterfaceFunction.Invoke(engineReference, targetReference, targetSymbol, numeratorSymbol);
 			if (!succeeded)
 			{
@@ -722,7 +721,7 @@ namespace com.gardetix.impl.math
 			}
 			void* engineReference = target.Engine.NativeReference;
 			void* targetReference = target.NativeReference;
-			AddPartialFractionDenominatorRuleD delegateForInterfaceFunction = impl.engine.Library.GetDelegateForInterfaceFunction<AddPartialFractionDenominatorRuleD>(engineReference, targetReference, 5102, 22);
+			AddPartialFractionDenominatorRuleD delegateForInterfaceFunction = impl.engine.Library.GetDelegateForInterfaceFunction<AddPartialFractionDenominatorRuleD>(engineReference, targetReference, IFACE, ADD_PARTIAL_FRACTION_DENOMINATOR_RULE);
 			bool succeeded = delegateForInterfaceFunction.Invoke(engineReference, targetReference, targetSymbol, denominatorSymbol);
 			if (!succeeded)
 			{
@@ -738,7 +737,7 @@ namespace com.gardetix.impl.math
 			}
 			void* engineReference = target.Engine.NativeReference;
 			void* targetReference = target.NativeReference;
-			AddSlantedFractionRuleD delegateForInterfaceFunction = impl.engine.Library.GetDelegateForInterfaceFunction<AddSlantedFractionRuleD>(engineReference, targetReference, 5102, 23);
+			AddSlantedFractionRuleD delegateForInterfaceFunction = impl.engine.Library.GetDelegateForInterfaceFunction<AddSlantedFractionRuleD>(engineReference, targetReference, IFACE, ADD_SLANTED_FRACTION_RULE);
 			bool succeeded = delegateForInterfaceFunction.Invoke(engineReference, targetReference, targetSymbol, numeratorSymbol, denominatorSymbol);
 			if (!succeeded)
 			{
