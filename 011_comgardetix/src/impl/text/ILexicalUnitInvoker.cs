@@ -41,8 +41,7 @@ public sealed class ILexicalUnitInvoker
     void* charset, voString* name, void* vocabulary, float frequency);
 
   /// <summary>
-  /// Interface id passed to GetDelegateForInterfaceFunction. The calls below repeat 350 literally,
-  /// so changing this constant alone has no effect.
+  /// Interface id passed to GetDelegateForInterfaceFunction.
   /// </summary>
   const int IFACE = (int)VO_TEXT_I.VO_ILexicalUnit;
 
@@ -85,7 +84,7 @@ public sealed class ILexicalUnitInvoker
     void* engine = target.Engine.NativeReference;
     void* target1 = target.NativeReference;
     // Resolves slot 0 of interface 350 on the target's native object.
-    var delegateForInterfaceFunction = Library.GetDelegateForInterfaceFunction<DefineRegexD>(engine, target1, 350, 0);
+    var delegateForInterfaceFunction = Library.GetDelegateForInterfaceFunction<DefineRegexD>(engine, target1, IFACE, DEFINE_REGEX);
     voString voString1 = new voString();
     voString voString2 = new voString();
     byte[] bytes1 = Encoding.UTF8.GetBytes(name);
@@ -141,7 +140,7 @@ public sealed class ILexicalUnitInvoker
     void* engine = target.Engine.NativeReference;
     void* target1 = target.NativeReference;
     void* nativeReference = charset.NativeReference;
-    var delegateForInterfaceFunction = Library.GetDelegateForInterfaceFunction<DefineRegexD>(engine, target1, 350, 0);
+    var delegateForInterfaceFunction = Library.GetDelegateForInterfaceFunction<DefineRegexD>(engine, target1, IFACE, DEFINE_REGEX);
     voString voString1 = new voString();
     voString voString2 = new voString();
     fixed (byte* bytes1 = name)
@@ -178,7 +177,7 @@ public sealed class ILexicalUnitInvoker
     void* engine = target.Engine.NativeReference;
     void* target1 = target.NativeReference;
     // Slot 1 of interface 350.
-    var delegateForInterfaceFunction = Library.GetDelegateForInterfaceFunction<DefineMainRegexD>(engine, target1, 350, 1);
+    var delegateForInterfaceFunction = Library.GetDelegateForInterfaceFunction<DefineMainRegexD>(engine, target1, IFACE, DEFINE_MAIN_REGEX);
     voString voString = new voString();
     byte[] bytes = Encoding.UTF8.GetBytes(regex);
     fixed (byte* bytes1 = bytes)
@@ -216,7 +215,7 @@ public sealed class ILexicalUnitInvoker
     void* engine = target.Engine.NativeReference;
     void* target1 = target.NativeReference;
     void* nativeReference = charset.NativeReference;
-    var delegateForInterfaceFunction = Library.GetDelegateForInterfaceFunction<DefineMainRegexD>(engine, target1, 350, 1);
+    var delegateForInterfaceFunction = Library.GetDelegateForInterfaceFunction<DefineMainRegexD>(engine, target1, IFACE, DEFINE_MAIN_REGEX);
     voString voString = new voString();
     fixed (byte* bytes = regex)
     {
@@ -255,7 +254,7 @@ public sealed class ILexicalUnitInvoker
     void* target1 = target.NativeReference;
     void* nativeReference = vocabulary.NativeReference;
     // Slot 2 of interface 350.
-    var delegateForInterfaceFunction = Library.GetDelegateForInterfaceFunction<ImportVocabularyD>(engine, target1, 350, 2);
+    var delegateForInterfaceFunction = Library.GetDelegateForInterfaceFunction<ImportVocabularyD>(engine, target1, IFACE, IMPORT_VOCABULARY);
     voString voString = new voString();
     byte[] bytes = Encoding.UTF8.GetBytes(name);
     fixed (byte* bytes1 = bytes)
@@ -298,7 +297,7 @@ public sealed class ILexicalUnitInvoker
     void* target1 = target.NativeReference;
     void* nativeReference1 = charset.NativeReference;
     void* nativeReference2 = vocabulary.NativeReference;
-    var delegateForInterfaceFunction = Library.GetDelegateForInterfaceFunction<ImportVocabularyD>(engine, target1, 350, 2);
+    var delegateForInterfaceFunction = Library.GetDelegateForInterfaceFunction<ImportVocabularyD>(engine, target1, IFACE, IMPORT_VOCABULARY);
     voString voString = new voString();
     fixed (byte* bytes = name)
     {

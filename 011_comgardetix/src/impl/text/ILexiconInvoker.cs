@@ -25,7 +25,7 @@ public sealed class ILexiconInvoker
     bool* removed);
 
   /// <summary>
-  /// Interface id. The calls below use the literal 351.
+  /// Interface id passed to GetDelegateForInterfaceFunction.
   /// </summary>
   const int IFACE = (int)VO_TEXT_I.VO_ILexicon;
 
@@ -54,7 +54,7 @@ public sealed class ILexiconInvoker
       throw new ArgumentException("invalid word: empty string is not allowed");
     void* engine = target.Engine.NativeReference;
     void* target1 = target.NativeReference;
-    var delegateForInterfaceFunction = Library.GetDelegateForInterfaceFunction<AddWordD>(engine, target1, 351, 0);
+    var delegateForInterfaceFunction = Library.GetDelegateForInterfaceFunction<AddWordD>(engine, target1, IFACE, ADD_WORD);
     voString voString = new voString();
     byte[] bytes = Encoding.UTF8.GetBytes(word);
     fixed (byte* bytes1 = bytes)
@@ -85,7 +85,7 @@ public sealed class ILexiconInvoker
     void* engine = target.Engine.NativeReference;
     void* target1 = target.NativeReference;
     void* nativeReference = charset.NativeReference;
-    var delegateForInterfaceFunction = Library.GetDelegateForInterfaceFunction<AddWordD>(engine, target1, 351, 0);
+    var delegateForInterfaceFunction = Library.GetDelegateForInterfaceFunction<AddWordD>(engine, target1, IFACE, ADD_WORD);
     voString voString = new voString();
     fixed (byte* bytes = word)
     {
@@ -107,7 +107,7 @@ public sealed class ILexiconInvoker
     Engine engine1 = target.Engine;
     void* engine2 = engine1.NativeReference;
     void* target1 = target.NativeReference;
-    void* num = Library.GetDelegateForInterfaceFunction<GetWordsD>(engine2, target1, 351, 1)(engine2, target1);
+    void* num = Library.GetDelegateForInterfaceFunction<GetWordsD>(engine2, target1, IFACE, GET_WORDS)(engine2, target1);
     // A null handle signals failure, so the engine's pending error goes to Library.GetError.
     if ((IntPtr) num == IntPtr.Zero)
       Library.GetError(engine2);
@@ -128,7 +128,7 @@ public sealed class ILexiconInvoker
       throw new ArgumentException("invalid word: empty string is not allowed");
     void* engine = target.Engine.NativeReference;
     void* target1 = target.NativeReference;
-    var delegateForInterfaceFunction = Library.GetDelegateForInterfaceFunction<RemoveWordD>(engine, target1, 351, 2);
+    var delegateForInterfaceFunction = Library.GetDelegateForInterfaceFunction<RemoveWordD>(engine, target1, IFACE, REMOVE_WORD);
     voString voString = new voString();
     byte[] bytes = Encoding.UTF8.GetBytes(word);
     // Written by the native call through &removed. Its value is only meaningful when that call
@@ -161,7 +161,7 @@ public sealed class ILexiconInvoker
     void* engine = target.Engine.NativeReference;
     void* target1 = target.NativeReference;
     void* nativeReference = charset.NativeReference;
-    var delegateForInterfaceFunction = Library.GetDelegateForInterfaceFunction<RemoveWordD>(engine, target1, 351, 2);
+    var delegateForInterfaceFunction = Library.GetDelegateForInterfaceFunction<RemoveWordD>(engine, target1, IFACE, REMOVE_WORD);
     voString voString = new voString();
     bool removed;
     fixed (byte* bytes = word)

@@ -33,7 +33,7 @@ public sealed class IRecognitionResultInvoker
     void* engine = target.Engine.NativeReference;
     void* target1 = target.NativeReference;
     // Slot 0. A negative score is the failure signal, so valid scores are assumed non-negative.
-    float f = Library.GetDelegateForInterfaceFunction<GetObservationScoreD>(engine, target1, 354, 0)(engine, target1);
+    float f = Library.GetDelegateForInterfaceFunction<GetObservationScoreD>(engine, target1, IFACE, GET_OBSERVATION_SCORE)(engine, target1);
     if ((double) f < 0.0)
       Library.GetError(engine);
     return f;
@@ -48,7 +48,7 @@ public sealed class IRecognitionResultInvoker
     Engine engine1 = target.Engine;
     void* engine2 = engine1.NativeReference;
     void* target1 = target.NativeReference;
-    void* num = Library.GetDelegateForInterfaceFunction<GetCandidatesD>(engine2, target1, 354, 1)(engine2, target1);
+    void* num = Library.GetDelegateForInterfaceFunction<GetCandidatesD>(engine2, target1, IFACE, GET_CANDIDATES)(engine2, target1);
     if ((IntPtr) num == IntPtr.Zero)
       Library.GetError(engine2);
     return (CandidateIterator) EngineObjectFactory.Create(engine1, num);

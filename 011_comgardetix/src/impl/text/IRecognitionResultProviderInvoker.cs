@@ -42,7 +42,7 @@ public sealed class IRecognitionResultProviderInvoker
     Engine engine1 = target.Engine;
     void* engine2 = engine1.NativeReference;
     void* target1 = target.NativeReference;
-    void* num = Library.GetDelegateForInterfaceFunction<GetResultD>(engine2, target1, 401, 0)(engine2, target1);
+    void* num = Library.GetDelegateForInterfaceFunction<GetResultD>(engine2, target1, IFACE, GET_RESULT)(engine2, target1);
     if ((IntPtr) num == IntPtr.Zero)
       Library.GetError(engine2);
     return (RecognitionResult) EngineObjectFactory.Create(engine1, num);
@@ -58,7 +58,7 @@ public sealed class IRecognitionResultProviderInvoker
     Engine engine1 = target.Engine;
     void* engine2 = engine1.NativeReference;
     void* target1 = target.NativeReference;
-    void* num = Library.GetDelegateForInterfaceFunction<GetResultExD>(engine2, target1, 401, 1)(engine2, target1, enablePartialMatches);
+    void* num = Library.GetDelegateForInterfaceFunction<GetResultExD>(engine2, target1, IFACE, GET_RESULT_EX)(engine2, target1, enablePartialMatches);
     if ((IntPtr) num == IntPtr.Zero)
       Library.GetError(engine2);
     return (RecognitionResult) EngineObjectFactory.Create(engine1, num);
@@ -75,7 +75,7 @@ public sealed class IRecognitionResultProviderInvoker
     void* engine2 = engine1.NativeReference;
     void* target1 = target.NativeReference;
     void* nativeReference = charset.NativeReference;
-    var delegateForInterfaceFunction = Library.GetDelegateForInterfaceFunction<GetInputMethodResultD>(engine2, target1, 401, 2);
+    var delegateForInterfaceFunction = Library.GetDelegateForInterfaceFunction<GetInputMethodResultD>(engine2, target1, IFACE, GET_INPUT_METHOD_RESULT);
     void* voidPtr;
     if (separator != null)
     {

@@ -46,7 +46,7 @@ public sealed class ISegmentIteratorInvoker : IIteratorInvoker
       throw new NullReferenceException("invalid target: null is not allowed");
     void* engine1 = target.Engine.NativeReference;
     void* target1 = target.NativeReference;
-    var delegateForInterfaceFunction = Library.GetDelegateForInterfaceFunction<GetInputRangeD>(engine1, target1, 356, 3);
+    var delegateForInterfaceFunction = Library.GetDelegateForInterfaceFunction<GetInputRangeD>(engine1, target1, IFACE, GET_INPUT_RANGE);
     voInputRange voInputRange = new voInputRange();
     // A zero count with null elements asks the engine for the count only.
     voInputRange.count = 0U;
@@ -70,7 +70,7 @@ public sealed class ISegmentIteratorInvoker : IIteratorInvoker
     void* engine = target.Engine.NativeReference;
     void* target1 = target.NativeReference;
     // Slot 4. -1 signals failure.
-    int num = Library.GetDelegateForInterfaceFunction<GetSelectedCandidateIndexD>(engine, target1, 356, 4)(engine, target1);
+    int num = Library.GetDelegateForInterfaceFunction<GetSelectedCandidateIndexD>(engine, target1, IFACE, GET_SELECTED_CANDIDATE_INDEX)(engine, target1);
     if (num == -1)
       Library.GetError(engine);
     return num;
@@ -82,7 +82,7 @@ public sealed class ISegmentIteratorInvoker : IIteratorInvoker
       throw new NullReferenceException("invalid target: null is not allowed");
     void* engine = target.Engine.NativeReference;
     void* target1 = target.NativeReference;
-    float f = Library.GetDelegateForInterfaceFunction<GetObservationScoreD>(engine, target1, 356, 5)(engine, target1);
+    float f = Library.GetDelegateForInterfaceFunction<GetObservationScoreD>(engine, target1, IFACE, GET_OBSERVATION_SCORE)(engine, target1);
     if ((double) f < 0.0)
       Library.GetError(engine);
     return f;
@@ -93,7 +93,7 @@ public sealed class ISegmentIteratorInvoker : IIteratorInvoker
     Engine engine1 = target.Engine;
     void* engine2 = engine1.NativeReference;
     void* target1 = target.NativeReference;
-    void* num = Library.GetDelegateForInterfaceFunction<GetCandidatesD>(engine2, target1, 356, 6)(engine2, target1);
+    void* num = Library.GetDelegateForInterfaceFunction<GetCandidatesD>(engine2, target1, IFACE, GET_CANDIDATES)(engine2, target1);
     if ((IntPtr) num == IntPtr.Zero)
       Library.GetError(engine2);
     return (CandidateIterator) EngineObjectFactory.Create(engine1, num);
