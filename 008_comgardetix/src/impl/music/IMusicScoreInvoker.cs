@@ -35,7 +35,7 @@ namespace com.gardetix.impl.music
                 {
                     Library.GetError(engine__);
                 }
-                return (Int32)result;
+                return result;
             }
         }
 
