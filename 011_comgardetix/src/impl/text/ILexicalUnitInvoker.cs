@@ -82,9 +82,9 @@ public sealed class ILexicalUnitInvoker
     if ((double) frequency < -1.0 || (double) frequency > 1.0)
       throw new ArgumentException("invalid frequency: must lie in the -1.0f ... 1.0f range");
     void* engine = target.Engine.NativeReference;
-    void* target1 = target.NativeReference;
+    void* targetRef = target.NativeReference;
     // Resolves slot 0 of interface 350 on the target's native object.
-    var delegateForInterfaceFunction = Library.GetDelegateForInterfaceFunction<DefineRegexD>(engine, target1, IFACE, DEFINE_REGEX);
+    var delegateForInterfaceFunction = Library.GetDelegateForInterfaceFunction<DefineRegexD>(engine, targetRef, IFACE, DEFINE_REGEX);
     voString voString1 = new voString();
     voString voString2 = new voString();
     byte[] bytes1 = Encoding.UTF8.GetBytes(name);
@@ -101,7 +101,7 @@ public sealed class ILexicalUnitInvoker
       voString2.bytes = bytes4;
       voString2.byteCount = new UIntPtr((ulong) bytes2.Length);
       // A null charset tells the engine the bytes are UTF-8.
-      if (delegateForInterfaceFunction(engine, target1, (void*) null, &voString1, &voString2, frequency))
+      if (delegateForInterfaceFunction(engine, targetRef, (void*) null, &voString1, &voString2, frequency))
         return;
       // On a false return, the engine's pending error is handed to Library.GetError for the
       // engine's pending error. This method itself returns no failure value.
@@ -138,9 +138,9 @@ public sealed class ILexicalUnitInvoker
     // into the call.
     Library.CheckEngine((IEngineObject) target, (IEngineObject) charset);
     void* engine = target.Engine.NativeReference;
-    void* target1 = target.NativeReference;
-    void* nativeReference = charset.NativeReference;
-    var delegateForInterfaceFunction = Library.GetDelegateForInterfaceFunction<DefineRegexD>(engine, target1, IFACE, DEFINE_REGEX);
+    void* targetRef = target.NativeReference;
+    void* charsetRef = charset.NativeReference;
+    var delegateForInterfaceFunction = Library.GetDelegateForInterfaceFunction<DefineRegexD>(engine, targetRef, IFACE, DEFINE_REGEX);
     voString voString1 = new voString();
     voString voString2 = new voString();
     fixed (byte* bytes1 = name)
@@ -151,7 +151,7 @@ public sealed class ILexicalUnitInvoker
       voString1.byteCount = new UIntPtr((ulong) name.Length);
       voString2.bytes = bytes2;
       voString2.byteCount = new UIntPtr((ulong) regex.Length);
-      if (delegateForInterfaceFunction(engine, target1, nativeReference, &voString1, &voString2, frequency))
+      if (delegateForInterfaceFunction(engine, targetRef, charsetRef, &voString1, &voString2, frequency))
         return;
       Library.GetError(engine);
     }
@@ -175,16 +175,16 @@ public sealed class ILexicalUnitInvoker
     if ((double) frequency < -1.0 || (double) frequency > 1.0)
       throw new ArgumentException("invalid frequency: must lie in the -1.0f ... 1.0f range");
     void* engine = target.Engine.NativeReference;
-    void* target1 = target.NativeReference;
+    void* targetRef = target.NativeReference;
     // Slot 1 of interface 350.
-    var delegateForInterfaceFunction = Library.GetDelegateForInterfaceFunction<DefineMainRegexD>(engine, target1, IFACE, DEFINE_MAIN_REGEX);
+    var delegateForInterfaceFunction = Library.GetDelegateForInterfaceFunction<DefineMainRegexD>(engine, targetRef, IFACE, DEFINE_MAIN_REGEX);
     voString voString = new voString();
     byte[] bytes = Encoding.UTF8.GetBytes(regex);
     fixed (byte* bytes1 = bytes)
     {
       voString.bytes = bytes1;
       voString.byteCount = new UIntPtr((ulong) bytes.Length);
-      if (delegateForInterfaceFunction(engine, target1, (void*) null, &voString, frequency))
+      if (delegateForInterfaceFunction(engine, targetRef, (void*) null, &voString, frequency))
         return;
       Library.GetError(engine);
     }
@@ -213,15 +213,15 @@ public sealed class ILexicalUnitInvoker
     // Target and charset must share one engine.
     Library.CheckEngine((IEngineObject) target, (IEngineObject) charset);
     void* engine = target.Engine.NativeReference;
-    void* target1 = target.NativeReference;
-    void* nativeReference = charset.NativeReference;
-    var delegateForInterfaceFunction = Library.GetDelegateForInterfaceFunction<DefineMainRegexD>(engine, target1, IFACE, DEFINE_MAIN_REGEX);
+    void* targetRef = target.NativeReference;
+    void* charsetRef = charset.NativeReference;
+    var delegateForInterfaceFunction = Library.GetDelegateForInterfaceFunction<DefineMainRegexD>(engine, targetRef, IFACE, DEFINE_MAIN_REGEX);
     voString voString = new voString();
     fixed (byte* bytes = regex)
     {
       voString.bytes = bytes;
       voString.byteCount = new UIntPtr((ulong) regex.Length);
-      if (delegateForInterfaceFunction(engine, target1, nativeReference, &voString, frequency))
+      if (delegateForInterfaceFunction(engine, targetRef, charsetRef, &voString, frequency))
         return;
       Library.GetError(engine);
     }
@@ -251,17 +251,17 @@ public sealed class ILexicalUnitInvoker
     // The vocabulary, as well as the target, must come from the same engine.
     Library.CheckEngine((IEngineObject) target, (IEngineObject) vocabulary);
     void* engine = target.Engine.NativeReference;
-    void* target1 = target.NativeReference;
-    void* nativeReference = vocabulary.NativeReference;
+    void* targetRef = target.NativeReference;
+    void* vocabularyRef = vocabulary.NativeReference;
     // Slot 2 of interface 350.
-    var delegateForInterfaceFunction = Library.GetDelegateForInterfaceFunction<ImportVocabularyD>(engine, target1, IFACE, IMPORT_VOCABULARY);
+    var delegateForInterfaceFunction = Library.GetDelegateForInterfaceFunction<ImportVocabularyD>(engine, targetRef, IFACE, IMPORT_VOCABULARY);
     voString voString = new voString();
     byte[] bytes = Encoding.UTF8.GetBytes(name);
     fixed (byte* bytes1 = bytes)
     {
       voString.bytes = bytes1;
       voString.byteCount = new UIntPtr((ulong) bytes.Length);
-      if (delegateForInterfaceFunction(engine, target1, (void*) null, &voString, nativeReference,
+      if (delegateForInterfaceFunction(engine, targetRef, (void*) null, &voString, vocabularyRef,
                                        frequency))
         return;
       Library.GetError(engine);
@@ -294,16 +294,16 @@ public sealed class ILexicalUnitInvoker
     Library.CheckEngine((IEngineObject) target, (IEngineObject) charset);
     Library.CheckEngine((IEngineObject) target, (IEngineObject) vocabulary);
     void* engine = target.Engine.NativeReference;
-    void* target1 = target.NativeReference;
-    void* nativeReference1 = charset.NativeReference;
-    void* nativeReference2 = vocabulary.NativeReference;
-    var delegateForInterfaceFunction = Library.GetDelegateForInterfaceFunction<ImportVocabularyD>(engine, target1, IFACE, IMPORT_VOCABULARY);
+    void* targetRef = target.NativeReference;
+    void* charsetRef = charset.NativeReference;
+    void* vocabularyRef = vocabulary.NativeReference;
+    var delegateForInterfaceFunction = Library.GetDelegateForInterfaceFunction<ImportVocabularyD>(engine, targetRef, IFACE, IMPORT_VOCABULARY);
     voString voString = new voString();
     fixed (byte* bytes = name)
     {
       voString.bytes = bytes;
       voString.byteCount = new UIntPtr((ulong) name.Length);
-      if (delegateForInterfaceFunction(engine, target1, nativeReference1, &voString, nativeReference2, frequency))
+      if (delegateForInterfaceFunction(engine, targetRef, charsetRef, &voString, vocabularyRef, frequency))
         return;
       Library.GetError(engine);
     }

@@ -53,8 +53,8 @@ public sealed class ILexiconInvoker
     if (word.Length == 0)
       throw new ArgumentException("invalid word: empty string is not allowed");
     void* engine = target.Engine.NativeReference;
-    void* target1 = target.NativeReference;
-    var delegateForInterfaceFunction = Library.GetDelegateForInterfaceFunction<AddWordD>(engine, target1, IFACE, ADD_WORD);
+    void* targetRef = target.NativeReference;
+    var delegateForInterfaceFunction = Library.GetDelegateForInterfaceFunction<AddWordD>(engine, targetRef, IFACE, ADD_WORD);
     voString voString = new voString();
     byte[] bytes = Encoding.UTF8.GetBytes(word);
     fixed (byte* bytes1 = bytes)
@@ -62,7 +62,7 @@ public sealed class ILexiconInvoker
       voString.bytes = bytes1;
       // Byte count of the UTF-8 form, which can exceed word.Length.
       voString.byteCount = new UIntPtr((ulong) bytes.Length);
-      if (delegateForInterfaceFunction(engine, target1, (void*) null, &voString))
+      if (delegateForInterfaceFunction(engine, targetRef, (void*) null, &voString))
         return;
       Library.GetError(engine);
     }
@@ -83,15 +83,15 @@ public sealed class ILexiconInvoker
       throw new ArgumentException("invalid word: empty string is not allowed");
     Library.CheckEngine((IEngineObject) target, (IEngineObject) charset);
     void* engine = target.Engine.NativeReference;
-    void* target1 = target.NativeReference;
-    void* nativeReference = charset.NativeReference;
-    var delegateForInterfaceFunction = Library.GetDelegateForInterfaceFunction<AddWordD>(engine, target1, IFACE, ADD_WORD);
+    void* targetRef = target.NativeReference;
+    void* charsetRef = charset.NativeReference;
+    var delegateForInterfaceFunction = Library.GetDelegateForInterfaceFunction<AddWordD>(engine, targetRef, IFACE, ADD_WORD);
     voString voString = new voString();
     fixed (byte* bytes = word)
     {
       voString.bytes = bytes;
       voString.byteCount = new UIntPtr((ulong) word.Length);
-      if (delegateForInterfaceFunction(engine, target1, nativeReference, &voString))
+      if (delegateForInterfaceFunction(engine, targetRef, charsetRef, &voString))
         return;
       Library.GetError(engine);
     }
@@ -104,14 +104,14 @@ public sealed class ILexiconInvoker
   {
     if ((object) target == null)
       throw new NullReferenceException("invalid target: null is not allowed");
-    Engine engine1 = target.Engine;
-    void* engine2 = engine1.NativeReference;
-    void* target1 = target.NativeReference;
-    void* num = Library.GetDelegateForInterfaceFunction<GetWordsD>(engine2, target1, IFACE, GET_WORDS)(engine2, target1);
+    Engine targetEngine = target.Engine;
+    void* engine = targetEngine.NativeReference;
+    void* targetRef = target.NativeReference;
+    void* result = Library.GetDelegateForInterfaceFunction<GetWordsD>(engine, targetRef, IFACE, GET_WORDS)(engine, targetRef);
     // A null handle signals failure, so the engine's pending error goes to Library.GetError.
-    if ((IntPtr) num == IntPtr.Zero)
-      Library.GetError(engine2);
-    return (WordIterator) EngineObjectFactory.Create(engine1, num);
+    if ((IntPtr) result == IntPtr.Zero)
+      Library.GetError(engine);
+    return (WordIterator) EngineObjectFactory.Create(targetEngine, result);
   }
 
   /// <summary>
@@ -127,8 +127,8 @@ public sealed class ILexiconInvoker
     if (word.Length == 0)
       throw new ArgumentException("invalid word: empty string is not allowed");
     void* engine = target.Engine.NativeReference;
-    void* target1 = target.NativeReference;
-    var delegateForInterfaceFunction = Library.GetDelegateForInterfaceFunction<RemoveWordD>(engine, target1, IFACE, REMOVE_WORD);
+    void* targetRef = target.NativeReference;
+    var delegateForInterfaceFunction = Library.GetDelegateForInterfaceFunction<RemoveWordD>(engine, targetRef, IFACE, REMOVE_WORD);
     voString voString = new voString();
     byte[] bytes = Encoding.UTF8.GetBytes(word);
     // Written by the native call through &removed. Its value is only meaningful when that call
@@ -138,7 +138,7 @@ public sealed class ILexiconInvoker
     {
       voString.bytes = bytes1;
       voString.byteCount = new UIntPtr((ulong) bytes.Length);
-      if (!delegateForInterfaceFunction(engine, target1, (void*) null, &voString, &removed))
+      if (!delegateForInterfaceFunction(engine, targetRef, (void*) null, &voString, &removed))
         Library.GetError(engine);
     }
     return removed;
@@ -159,16 +159,16 @@ public sealed class ILexiconInvoker
       throw new ArgumentException("invalid word: empty string is not allowed");
     Library.CheckEngine((IEngineObject) target, (IEngineObject) charset);
     void* engine = target.Engine.NativeReference;
-    void* target1 = target.NativeReference;
-    void* nativeReference = charset.NativeReference;
-    var delegateForInterfaceFunction = Library.GetDelegateForInterfaceFunction<RemoveWordD>(engine, target1, IFACE, REMOVE_WORD);
+    void* targetRef = target.NativeReference;
+    void* charsetRef = charset.NativeReference;
+    var delegateForInterfaceFunction = Library.GetDelegateForInterfaceFunction<RemoveWordD>(engine, targetRef, IFACE, REMOVE_WORD);
     voString voString = new voString();
     bool removed;
     fixed (byte* bytes = word)
     {
       voString.bytes = bytes;
       voString.byteCount = new UIntPtr((ulong) word.Length);
-      if (!delegateForInterfaceFunction(engine, target1, nativeReference, &voString, &removed))
+      if (!delegateForInterfaceFunction(engine, targetRef, charsetRef, &voString, &removed))
         Library.GetError(engine);
     }
     return removed;

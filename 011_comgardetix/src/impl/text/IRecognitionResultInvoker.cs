@@ -31,9 +31,9 @@ public sealed class IRecognitionResultInvoker
     if ((object) target == null)
       throw new NullReferenceException("invalid recognition target: null is not allowed");
     void* engine = target.Engine.NativeReference;
-    void* target1 = target.NativeReference;
+    void* targetRef = target.NativeReference;
     // Slot 0. A negative score is the failure signal, so valid scores are assumed non-negative.
-    float f = Library.GetDelegateForInterfaceFunction<GetObservationScoreD>(engine, target1, IFACE, GET_OBSERVATION_SCORE)(engine, target1);
+    float f = Library.GetDelegateForInterfaceFunction<GetObservationScoreD>(engine, targetRef, IFACE, GET_OBSERVATION_SCORE)(engine, targetRef);
     if ((double) f < 0.0)
       Library.GetError(engine);
     return f;
@@ -45,13 +45,13 @@ public sealed class IRecognitionResultInvoker
   /// </summary>
   public unsafe CandidateIterator GetCandidates(EngineObject target)
   {
-    Engine engine1 = target.Engine;
-    void* engine2 = engine1.NativeReference;
-    void* target1 = target.NativeReference;
-    void* num = Library.GetDelegateForInterfaceFunction<GetCandidatesD>(engine2, target1, IFACE, GET_CANDIDATES)(engine2, target1);
-    if ((IntPtr) num == IntPtr.Zero)
-      Library.GetError(engine2);
-    return (CandidateIterator) EngineObjectFactory.Create(engine1, num);
+    Engine targetEngine = target.Engine;
+    void* engine = targetEngine.NativeReference;
+    void* targetRef = target.NativeReference;
+    void* result = Library.GetDelegateForInterfaceFunction<GetCandidatesD>(engine, targetRef, IFACE, GET_CANDIDATES)(engine, targetRef);
+    if ((IntPtr) result == IntPtr.Zero)
+      Library.GetError(engine);
+    return (CandidateIterator) EngineObjectFactory.Create(targetEngine, result);
   }
 }
 }

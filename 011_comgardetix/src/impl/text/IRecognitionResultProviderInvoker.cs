@@ -39,13 +39,13 @@ public sealed class IRecognitionResultProviderInvoker
   {
     if ((object) target == null)
       throw new NullReferenceException("invalid target: null is not allowed");
-    Engine engine1 = target.Engine;
-    void* engine2 = engine1.NativeReference;
-    void* target1 = target.NativeReference;
-    void* num = Library.GetDelegateForInterfaceFunction<GetResultD>(engine2, target1, IFACE, GET_RESULT)(engine2, target1);
-    if ((IntPtr) num == IntPtr.Zero)
-      Library.GetError(engine2);
-    return (RecognitionResult) EngineObjectFactory.Create(engine1, num);
+    Engine targetEngine = target.Engine;
+    void* engine = targetEngine.NativeReference;
+    void* targetRef = target.NativeReference;
+    void* result = Library.GetDelegateForInterfaceFunction<GetResultD>(engine, targetRef, IFACE, GET_RESULT)(engine, targetRef);
+    if ((IntPtr) result == IntPtr.Zero)
+      Library.GetError(engine);
+    return (RecognitionResult) EngineObjectFactory.Create(targetEngine, result);
   }
 
   /// <summary>
@@ -55,13 +55,13 @@ public sealed class IRecognitionResultProviderInvoker
   {
     if ((object) target == null)
       throw new NullReferenceException("invalid target: null is not allowed");
-    Engine engine1 = target.Engine;
-    void* engine2 = engine1.NativeReference;
-    void* target1 = target.NativeReference;
-    void* num = Library.GetDelegateForInterfaceFunction<GetResultExD>(engine2, target1, IFACE, GET_RESULT_EX)(engine2, target1, enablePartialMatches);
-    if ((IntPtr) num == IntPtr.Zero)
-      Library.GetError(engine2);
-    return (RecognitionResult) EngineObjectFactory.Create(engine1, num);
+    Engine targetEngine = target.Engine;
+    void* engine = targetEngine.NativeReference;
+    void* targetRef = target.NativeReference;
+    void* result = Library.GetDelegateForInterfaceFunction<GetResultExD>(engine, targetRef, IFACE, GET_RESULT_EX)(engine, targetRef, enablePartialMatches);
+    if ((IntPtr) result == IntPtr.Zero)
+      Library.GetError(engine);
+    return (RecognitionResult) EngineObjectFactory.Create(targetEngine, result);
   }
 
   /// <summary>
@@ -70,13 +70,13 @@ public sealed class IRecognitionResultProviderInvoker
   /// </summary>
   public unsafe InputMethodResult GetInputMethodResult(EngineObject target, string separator)
   {
-    Engine engine1 = target.Engine;
-    Charset charset = Charset.Create(engine1, "UTF-16LE");
-    void* engine2 = engine1.NativeReference;
-    void* target1 = target.NativeReference;
-    void* nativeReference = charset.NativeReference;
-    var delegateForInterfaceFunction = Library.GetDelegateForInterfaceFunction<GetInputMethodResultD>(engine2, target1, IFACE, GET_INPUT_METHOD_RESULT);
-    void* voidPtr;
+    Engine targetEngine = target.Engine;
+    Charset charset = Charset.Create(targetEngine, "UTF-16LE");
+    void* engine = targetEngine.NativeReference;
+    void* targetRef = target.NativeReference;
+    void* charsetRef = charset.NativeReference;
+    var delegateForInterfaceFunction = Library.GetDelegateForInterfaceFunction<GetInputMethodResultD>(engine, targetRef, IFACE, GET_INPUT_METHOD_RESULT);
+    void* result;
     if (separator != null)
     {
       voString voString = new voString();
@@ -87,14 +87,14 @@ public sealed class IRecognitionResultProviderInvoker
         // Two bytes per UTF-16 code unit. For example, a separator of length 3 gives a byteCount
         // of 6.
         voString.byteCount = new UIntPtr((ulong) (chArray.Length * 2));
-        voidPtr = delegateForInterfaceFunction(engine2, target1, nativeReference, &voString);
+        result = delegateForInterfaceFunction(engine, targetRef, charsetRef, &voString);
       }
     }
     else
-      voidPtr = delegateForInterfaceFunction(engine2, target1, nativeReference, (voString*) null);
-    if ((IntPtr) voidPtr == IntPtr.Zero)
-      Library.GetError(engine2);
-    return (InputMethodResult) EngineObjectFactory.Create(engine1, voidPtr);
+      result = delegateForInterfaceFunction(engine, targetRef, charsetRef, (voString*) null);
+    if ((IntPtr) result == IntPtr.Zero)
+      Library.GetError(engine);
+    return (InputMethodResult) EngineObjectFactory.Create(targetEngine, result);
   }
 }
 }

@@ -44,21 +44,21 @@ public sealed class ISegmentIteratorInvoker : IIteratorInvoker
   {
     if ((object) target == null)
       throw new NullReferenceException("invalid target: null is not allowed");
-    void* engine1 = target.Engine.NativeReference;
-    void* target1 = target.NativeReference;
-    var delegateForInterfaceFunction = Library.GetDelegateForInterfaceFunction<GetInputRangeD>(engine1, target1, IFACE, GET_INPUT_RANGE);
+    void* targetEngine = target.Engine.NativeReference;
+    void* targetRef = target.NativeReference;
+    var delegateForInterfaceFunction = Library.GetDelegateForInterfaceFunction<GetInputRangeD>(targetEngine, targetRef, IFACE, GET_INPUT_RANGE);
     voInputRange voInputRange = new voInputRange();
     // A zero count with null elements asks the engine for the count only.
     voInputRange.count = 0U;
-    if (!delegateForInterfaceFunction(engine1, target1, &voInputRange))
-      Library.GetError(engine1);
+    if (!delegateForInterfaceFunction(targetEngine, targetRef, &voInputRange))
+      Library.GetError(targetEngine);
     voInputRangeElement[] inputRangeElementArray = new voInputRangeElement[(int) voInputRange.count];
     // The array stays pinned while native code writes the elements into it.
     fixed (voInputRangeElement* elementPtr = inputRangeElementArray)
     {
       voInputRange.elements = elementPtr;
-      if (!delegateForInterfaceFunction(engine1, target1, &voInputRange))
-        Library.GetError(engine1);
+      if (!delegateForInterfaceFunction(targetEngine, targetRef, &voInputRange))
+        Library.GetError(targetEngine);
       return inputRangeElementArray;
     }
   }
@@ -68,12 +68,12 @@ public sealed class ISegmentIteratorInvoker : IIteratorInvoker
     if ((object) target == null)
       throw new NullReferenceException("invalid target: null is not allowed");
     void* engine = target.Engine.NativeReference;
-    void* target1 = target.NativeReference;
+    void* targetRef = target.NativeReference;
     // Slot 4. -1 signals failure.
-    int num = Library.GetDelegateForInterfaceFunction<GetSelectedCandidateIndexD>(engine, target1, IFACE, GET_SELECTED_CANDIDATE_INDEX)(engine, target1);
-    if (num == -1)
+    int result = Library.GetDelegateForInterfaceFunction<GetSelectedCandidateIndexD>(engine, targetRef, IFACE, GET_SELECTED_CANDIDATE_INDEX)(engine, targetRef);
+    if (result == -1)
       Library.GetError(engine);
-    return num;
+    return result;
   }
 
   public unsafe float GetObservationScore(EngineObject target)
@@ -81,8 +81,8 @@ public sealed class ISegmentIteratorInvoker : IIteratorInvoker
     if ((object) target == null)
       throw new NullReferenceException("invalid target: null is not allowed");
     void* engine = target.Engine.NativeReference;
-    void* target1 = target.NativeReference;
-    float f = Library.GetDelegateForInterfaceFunction<GetObservationScoreD>(engine, target1, IFACE, GET_OBSERVATION_SCORE)(engine, target1);
+    void* targetRef = target.NativeReference;
+    float f = Library.GetDelegateForInterfaceFunction<GetObservationScoreD>(engine, targetRef, IFACE, GET_OBSERVATION_SCORE)(engine, targetRef);
     if ((double) f < 0.0)
       Library.GetError(engine);
     return f;
@@ -90,13 +90,13 @@ public sealed class ISegmentIteratorInvoker : IIteratorInvoker
 
   public unsafe CandidateIterator GetCandidates(EngineObject target)
   {
-    Engine engine1 = target.Engine;
-    void* engine2 = engine1.NativeReference;
-    void* target1 = target.NativeReference;
-    void* num = Library.GetDelegateForInterfaceFunction<GetCandidatesD>(engine2, target1, IFACE, GET_CANDIDATES)(engine2, target1);
-    if ((IntPtr) num == IntPtr.Zero)
-      Library.GetError(engine2);
-    return (CandidateIterator) EngineObjectFactory.Create(engine1, num);
+    Engine targetEngine = target.Engine;
+    void* engine = targetEngine.NativeReference;
+    void* targetRef = target.NativeReference;
+    void* result = Library.GetDelegateForInterfaceFunction<GetCandidatesD>(engine, targetRef, IFACE, GET_CANDIDATES)(engine, targetRef);
+    if ((IntPtr) result == IntPtr.Zero)
+      Library.GetError(engine);
+    return (CandidateIterator) EngineObjectFactory.Create(targetEngine, result);
   }
 }
 }
