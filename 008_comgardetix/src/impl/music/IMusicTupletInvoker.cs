@@ -30,18 +30,18 @@ namespace com.gardetix.impl.music
                 throw new System.NullReferenceException("invalid target: null is not allowed");
             }
             // The engine handle is passed both to resolve the function and as its first argument.
-            void* nativeReference = target.Engine.NativeReference;
-            void* nativeReference2 = target.NativeReference;
-            IMusicTupletInvoker.GetPlacementD delegateForInterfaceFunction = com.gardetix.impl.engine.Library.GetDelegateForInterfaceFunction<IMusicTupletInvoker.GetPlacementD>(nativeReference, nativeReference2, IMusicTupletInvoker.IFACE, IMusicTupletInvoker.GET_PLACEMENT);
-            int num = delegateForInterfaceFunction(nativeReference, nativeReference2);
+            void* engineRef = target.Engine.NativeReference;
+            void* targetRef = target.NativeReference;
+            IMusicTupletInvoker.GetPlacementD delegateForInterfaceFunction = com.gardetix.impl.engine.Library.GetDelegateForInterfaceFunction<IMusicTupletInvoker.GetPlacementD>(engineRef, targetRef, IMusicTupletInvoker.IFACE, IMusicTupletInvoker.GET_PLACEMENT);
+            int result = delegateForInterfaceFunction(engineRef, targetRef);
             // -1 is the native failure sentinel for int-returning calls.
-            if(num == -1)
+            if(result == -1)
             {
                 // Library.GetError is called here but nothing is thrown or returned from this
                 // branch, so after it returns the -1 is still cast to MusicPlacement.
-                com.gardetix.impl.engine.Library.GetError(nativeReference);
+                com.gardetix.impl.engine.Library.GetError(engineRef);
             }
-            return (com.gardetix.music.MusicPlacement)num;
+            return (com.gardetix.music.MusicPlacement)result;
         }
 
         public int GetBracketCount(com.gardetix.engine.EngineObject target)
@@ -50,17 +50,17 @@ namespace com.gardetix.impl.music
             {
                 throw new System.NullReferenceException("invalid target: null is not allowed");
             }
-            void* nativeReference = target.Engine.NativeReference;
-            void* nativeReference2 = target.NativeReference;
-            IMusicTupletInvoker.GetBracketCountD delegateForInterfaceFunction = com.gardetix.impl.engine.Library.GetDelegateForInterfaceFunction<IMusicTupletInvoker.GetBracketCountD>(nativeReference, nativeReference2, IMusicTupletInvoker.IFACE, IMusicTupletInvoker.GET_BRACKET_COUNT);
-            int num = delegateForInterfaceFunction(nativeReference, nativeReference2);
+            void* engineRef = target.Engine.NativeReference;
+            void* targetRef = target.NativeReference;
+            IMusicTupletInvoker.GetBracketCountD delegateForInterfaceFunction = com.gardetix.impl.engine.Library.GetDelegateForInterfaceFunction<IMusicTupletInvoker.GetBracketCountD>(engineRef, targetRef, IMusicTupletInvoker.IFACE, IMusicTupletInvoker.GET_BRACKET_COUNT);
+            int result = delegateForInterfaceFunction(engineRef, targetRef);
             // A count of -1 is the failure sentinel; after GetError returns, it is passed on to
             // the caller unchanged.
-            if(num == -1)
+            if(result == -1)
             {
-                com.gardetix.impl.engine.Library.GetError(nativeReference);
+                com.gardetix.impl.engine.Library.GetError(engineRef);
             }
-            return num;
+            return result;
         }
 
         public com.gardetix.music.MusicTupletBracket GetBracketAt(com.gardetix.engine.EngineObject target, int index)
@@ -70,16 +70,16 @@ namespace com.gardetix.impl.music
                 throw new System.NullReferenceException("invalid target: null is not allowed");
             }
             com.gardetix.engine.Engine engine = target.Engine;
-            void* nativeReference = engine.NativeReference;
-            void* nativeReference2 = target.NativeReference;
-            IMusicTupletInvoker.GetBracketAtD delegateForInterfaceFunction = com.gardetix.impl.engine.Library.GetDelegateForInterfaceFunction<IMusicTupletInvoker.GetBracketAtD>(nativeReference, nativeReference2, IMusicTupletInvoker.IFACE, IMusicTupletInvoker.GET_BRACKET_AT);
+            void* engineRef = engine.NativeReference;
+            void* targetRef = target.NativeReference;
+            IMusicTupletInvoker.GetBracketAtD delegateForInterfaceFunction = com.gardetix.impl.engine.Library.GetDelegateForInterfaceFunction<IMusicTupletInvoker.GetBracketAtD>(engineRef, targetRef, IMusicTupletInvoker.IFACE, IMusicTupletInvoker.GET_BRACKET_AT);
             // The index is passed to the engine without any range check against GetBracketCount.
-            void* value = delegateForInterfaceFunction(nativeReference, nativeReference2, index);
+            void* value = delegateForInterfaceFunction(engineRef, targetRef, index);
             // A null handle signals failure; after GetError returns, null still reaches
             // EngineObjectFactory.Create.
             if(value == null)
             {
-                com.gardetix.impl.engine.Library.GetError(nativeReference);
+                com.gardetix.impl.engine.Library.GetError(engineRef);
             }
             // The cast throws InvalidCastException if the factory returns an object that is not a
             // MusicTupletBracket.
@@ -93,13 +93,13 @@ namespace com.gardetix.impl.music
                 throw new System.NullReferenceException("invalid target: null is not allowed");
             }
             com.gardetix.engine.Engine engine = target.Engine;
-            void* nativeReference = engine.NativeReference;
-            void* nativeReference2 = target.NativeReference;
-            IMusicTupletInvoker.GetNumberD delegateForInterfaceFunction = com.gardetix.impl.engine.Library.GetDelegateForInterfaceFunction<IMusicTupletInvoker.GetNumberD>(nativeReference, nativeReference2, IMusicTupletInvoker.IFACE, IMusicTupletInvoker.GET_NUMBER);
-            void* value = delegateForInterfaceFunction(nativeReference, nativeReference2);
+            void* engineRef = engine.NativeReference;
+            void* targetRef = target.NativeReference;
+            IMusicTupletInvoker.GetNumberD delegateForInterfaceFunction = com.gardetix.impl.engine.Library.GetDelegateForInterfaceFunction<IMusicTupletInvoker.GetNumberD>(engineRef, targetRef, IMusicTupletInvoker.IFACE, IMusicTupletInvoker.GET_NUMBER);
+            void* value = delegateForInterfaceFunction(engineRef, targetRef);
             if(value == null)
             {
-                com.gardetix.impl.engine.Library.GetError(nativeReference);
+                com.gardetix.impl.engine.Library.GetError(engineRef);
             }
             return (com.gardetix.music.MusicAnnotation)com.gardetix.impl.engine.EngineObjectFactory.Create(engine, value);
         }
