@@ -39,7 +39,7 @@ namespace com.gardetix.prediction
         uint size;
         // The id is VO_WORD_COMPLETION_CANDIDATE_LIST_SIZE; the native side writes 4 bytes into
         // the uint.
-        Library.GetProperty(this.Engine.NativeReference, this.NativeReference, 393216000, (void*) &size, 4U);
+        Library.GetProperty(this.Engine.NativeReference, this.NativeReference, (int)VO_PREDICTOR_PROP.VO_WORD_COMPLETION_CANDIDATE_LIST_SIZE, (void*) &size, 4U);
         return size;
       }
       set
@@ -47,14 +47,14 @@ namespace com.gardetix.prediction
         // Values above 20 are rejected here, before reaching the native engine; 0 passes.
         if (value > 20U)
           throw new ArgumentException("invalid value: must be <= 20");
-        Library.SetProperty(this.Engine.NativeReference, this.NativeReference, 393216000, (void*) &value, 4U);
+        Library.SetProperty(this.Engine.NativeReference, this.NativeReference, (int)VO_PREDICTOR_PROP.VO_WORD_COMPLETION_CANDIDATE_LIST_SIZE, (void*) &value, 4U);
       }
     }
 
     public unsafe void ResetWordCompletionCandidateListSize()
     {
       // A null value pointer is what the reset methods pass for this property.
-      Library.SetProperty(this.Engine.NativeReference, this.NativeReference, 393216000, (void*) null, 4U);
+      Library.SetProperty(this.Engine.NativeReference, this.NativeReference, (int)VO_PREDICTOR_PROP.VO_WORD_COMPLETION_CANDIDATE_LIST_SIZE, (void*) null, 4U);
     }
 
     public unsafe uint WordPredictionCandidateListSize
@@ -62,7 +62,7 @@ namespace com.gardetix.prediction
       get
       {
         uint size;
-        Library.GetProperty(this.Engine.NativeReference, this.NativeReference, 393216001, (void*) &size, 4U);
+        Library.GetProperty(this.Engine.NativeReference, this.NativeReference, (int)VO_PREDICTOR_PROP.VO_WORD_PREDICTION_CANDIDATE_LIST_SIZE, (void*) &size, 4U);
         return size;
       }
       set
@@ -70,13 +70,13 @@ namespace com.gardetix.prediction
         // Same 20 limit as the completion list size.
         if (value > 20U)
           throw new ArgumentException("invalid value: must be <= 20");
-        Library.SetProperty(this.Engine.NativeReference, this.NativeReference, 393216001, (void*) &value, 4U);
+        Library.SetProperty(this.Engine.NativeReference, this.NativeReference, (int)VO_PREDICTOR_PROP.VO_WORD_PREDICTION_CANDIDATE_LIST_SIZE, (void*) &value, 4U);
       }
     }
 
     public unsafe void ResetWordPredictionCandidateListSize()
     {
-      Library.SetProperty(this.Engine.NativeReference, this.NativeReference, 393216001, (void*) null, 4U);
+      Library.SetProperty(this.Engine.NativeReference, this.NativeReference, (int)VO_PREDICTOR_PROP.VO_WORD_PREDICTION_CANDIDATE_LIST_SIZE, (void*) null, 4U);
     }
 
     public unsafe bool EnablePredictionOnCompletion
@@ -85,19 +85,19 @@ namespace com.gardetix.prediction
       {
         byte enabled;
         // The flag travels as one byte; any nonzero byte reads as true.
-        Library.GetProperty(this.Engine.NativeReference, this.NativeReference, 393216002, (void*) &enabled, 1U);
+        Library.GetProperty(this.Engine.NativeReference, this.NativeReference, (int)VO_PREDICTOR_PROP.VO_ENABLE_PREDICTION_ON_COMPLETION, (void*) &enabled, 1U);
         return (int) enabled != 0;
       }
       set
       {
         byte num = value ? (byte) 1 : (byte) 0;
-        Library.SetProperty(this.Engine.NativeReference, this.NativeReference, 393216002, (void*) &num, 1U);
+        Library.SetProperty(this.Engine.NativeReference, this.NativeReference, (int)VO_PREDICTOR_PROP.VO_ENABLE_PREDICTION_ON_COMPLETION, (void*) &num, 1U);
       }
     }
 
     public unsafe void ResetEnablePredictionOnCompletion()
     {
-      Library.SetProperty(this.Engine.NativeReference, this.NativeReference, 393216002, (void*) null, 1U);
+      Library.SetProperty(this.Engine.NativeReference, this.NativeReference, (int)VO_PREDICTOR_PROP.VO_ENABLE_PREDICTION_ON_COMPLETION, (void*) null, 1U);
     }
 
     /// <summary>
