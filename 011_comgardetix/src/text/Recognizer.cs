@@ -41,7 +41,7 @@ namespace com.gardetix.text
 				var property = new uint();
 				// The buffer size passed must match the managed type read back: 4 bytes here for a
 				// uint, 1 byte for the boolean options stored as a byte.
-				unsafe { Library.GetProperty(Engine.NativeReference, NativeReference, 19726337, &property, 4); }
+				unsafe { Library.GetProperty(Engine.NativeReference, NativeReference, (int)VO_RECOGNIZER_PROP.VO_CHAR_CANDIDATE_LIST_SIZE, &property, 4); }
 				return property;
 			}
 			set
@@ -50,7 +50,7 @@ namespace com.gardetix.text
 				// to 20 reaches the engine.
 				if (value > 20)
 					throw new System.ArgumentException("invalid value: must be <= 20");
-				unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, 19726337, &value, 4); }
+				unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, (int)VO_RECOGNIZER_PROP.VO_CHAR_CANDIDATE_LIST_SIZE, &value, 4); }
 			}
 		}
 
@@ -59,7 +59,7 @@ namespace com.gardetix.text
 		{
 			// Passing a null buffer with the usual size is how every Reset method asks the engine
 			// to restore its default instead of writing a value.
-			unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, 19726337, null, 4); }
+			unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, (int)VO_RECOGNIZER_PROP.VO_CHAR_CANDIDATE_LIST_SIZE, null, 4); }
 		}
 
 		/// <summary>Maximum number of candidates that will be inserted in [RecognitionResult] while walking down a [WordIterator].</summary>
@@ -69,21 +69,21 @@ namespace com.gardetix.text
 			get
 			{
 				var property = new uint();
-				unsafe { Library.GetProperty(Engine.NativeReference, NativeReference, 19726338, &property, 4); }
+				unsafe { Library.GetProperty(Engine.NativeReference, NativeReference, (int)VO_RECOGNIZER_PROP.VO_WORD_CANDIDATE_LIST_SIZE, &property, 4); }
 				return property;
 			}
 			set
 			{
 				if (value > 20)
 					throw new System.ArgumentException("invalid value: must be <= 20");
-				unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, 19726338, &value, 4); }
+				unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, (int)VO_RECOGNIZER_PROP.VO_WORD_CANDIDATE_LIST_SIZE, &value, 4); }
 			}
 		}
 
 		/// <summary>Reset the [WordCandidateListSize] to default value.</summary>
 		public void ResetWordCandidateListSize()
 		{
-			unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, 19726338, null, 4); }
+			unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, (int)VO_RECOGNIZER_PROP.VO_WORD_CANDIDATE_LIST_SIZE, null, 4); }
 		}
 
 		/// <summary>Maximum number of candidates that will be inserted in [RecognitionResult] while walking down a [TextIterator].</summary>
@@ -93,21 +93,21 @@ namespace com.gardetix.text
 			get
 			{
 				var property = new uint();
-				unsafe { Library.GetProperty(Engine.NativeReference, NativeReference, 19726339, &property, 4); }
+				unsafe { Library.GetProperty(Engine.NativeReference, NativeReference, (int)VO_RECOGNIZER_PROP.VO_TEXT_CANDIDATE_LIST_SIZE, &property, 4); }
 				return property;
 			}
 			set
 			{
 				if (value > 20)
 					throw new System.ArgumentException("invalid value: must be <= 20");
-				unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, 19726339, &value, 4); }
+				unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, (int)VO_RECOGNIZER_PROP.VO_TEXT_CANDIDATE_LIST_SIZE, &value, 4); }
 			}
 		}
 
 		/// <summary>Reset the [TextCandidateListSize] to default value.</summary>
 		public void ResetTextCandidateListSize()
 		{
-			unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, 19726339, null, 4); }
+			unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, (int)VO_RECOGNIZER_PROP.VO_TEXT_CANDIDATE_LIST_SIZE, null, 4); }
 		}
 
 		/// <summary>Enables or disables emitting case variations.</summary>
@@ -116,21 +116,21 @@ namespace com.gardetix.text
 			get
 			{
 				byte property;
-				unsafe { Library.GetProperty(Engine.NativeReference, NativeReference, 19726340, &property, 1); }
+				unsafe { Library.GetProperty(Engine.NativeReference, NativeReference, (int)VO_RECOGNIZER_PROP.VO_DISCARD_CASE_VARIATIONS, &property, 1); }
 				// Any nonzero byte reads as true, while the setter only ever writes 1 or 0.
 				return property != 0;
 			}
 			set
 			{
 				byte property = value ? (byte)1 : (byte)0;
-				unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, 19726340, &property, 1); }
+				unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, (int)VO_RECOGNIZER_PROP.VO_DISCARD_CASE_VARIATIONS, &property, 1); }
 			}
 		}
 
 		/// <summary>Reset the [DiscardCaseVariations] to default value.</summary>
 		public void ResetDiscardCaseVariations()
 		{
-			unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, 19726340, null, 1); }
+			unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, (int)VO_RECOGNIZER_PROP.VO_DISCARD_CASE_VARIATIONS, null, 1); }
 		}
 
 		/// <summary>Casing scheme used for global casing overriding.</summary>
@@ -139,7 +139,7 @@ namespace com.gardetix.text
 			get
 			{
 				uint property;
-				unsafe { Library.GetProperty(Engine.NativeReference, NativeReference, 19726342, &property, 4); }
+				unsafe { Library.GetProperty(Engine.NativeReference, NativeReference, (int)VO_RECOGNIZER_PROP.VO_OVERRIDE_CASING_SCHEME, &property, 4); }
 				// The raw value is cast straight to the enum with no range check, so a value the
 				// enum does not define comes back as an unnamed enum value.
 				return (CasingScheme)(int)property;
@@ -147,14 +147,14 @@ namespace com.gardetix.text
 			set
 			{
 				uint property = (uint)value;
-				unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, 19726342, &property, 4); }
+				unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, (int)VO_RECOGNIZER_PROP.VO_OVERRIDE_CASING_SCHEME, &property, 4); }
 			}
 		}
 
 		/// <summary>Reset the [Recognizer.OverrideCasingScheme] to default value.</summary>
 		public void ResetOverrideCasingScheme()
 		{
-			unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, 19726342, null, 4); }
+			unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, (int)VO_RECOGNIZER_PROP.VO_OVERRIDE_CASING_SCHEME, null, 4); }
 		}
 
 		/// <summary>Accentuation scheme used for global accentuation overriding.</summary>
@@ -163,20 +163,20 @@ namespace com.gardetix.text
 			get
 			{
 				uint property;
-				unsafe { Library.GetProperty(Engine.NativeReference, NativeReference, 19726343, &property, 4); }
+				unsafe { Library.GetProperty(Engine.NativeReference, NativeReference, (int)VO_RECOGNIZER_PROP.VO_OVERRIDE_ACCENTUATION_SCHEME, &property, 4); }
 				return (AccentuationScheme)(int)property;
 			}
 			set
 			{
 				uint property = (uint)value;
-				unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, 19726343, &property, 4); }
+				unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, (int)VO_RECOGNIZER_PROP.VO_OVERRIDE_ACCENTUATION_SCHEME, &property, 4); }
 			}
 		}
 
 		/// <summary>Reset the [OverrideAccentuationScheme] to default value.</summary>
 		public void ResetOverrideAccentuationScheme()
 		{
-			unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, 19726343, null, 4); }
+			unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, (int)VO_RECOGNIZER_PROP.VO_OVERRIDE_ACCENTUATION_SCHEME, null, 4); }
 		}
 
 		/// <summary>Tolerated glyph distortion.</summary>
@@ -185,21 +185,21 @@ namespace com.gardetix.text
 			get
 			{
 				byte property;
-				unsafe { Library.GetProperty(Engine.NativeReference, NativeReference, 19726345, &property, 1); }
+				unsafe { Library.GetProperty(Engine.NativeReference, NativeReference, (int)VO_RECOGNIZER_PROP.VO_GLYPH_DISTORTION, &property, 1); }
 				return property;
 			}
 			set
 			{
 				// Unlike the candidate list sizes, no range is checked here, so any byte from 0 to
 				// 255 is passed to the engine as it is.
-				unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, 19726345, &value, 1); }
+				unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, (int)VO_RECOGNIZER_PROP.VO_GLYPH_DISTORTION, &value, 1); }
 			}
 		}
 
 		/// <summary>Reset the [GlyphDistortion] to default value.</summary>
 		public void ResetGlyphDistortion()
 		{
-			unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, 19726345, null, 1); }
+			unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, (int)VO_RECOGNIZER_PROP.VO_GLYPH_DISTORTION, null, 1); }
 		}
 
 		/// <summary>Tolerated spelling distortion.</summary>
@@ -208,19 +208,19 @@ namespace com.gardetix.text
 			get
 			{
 				byte property;
-				unsafe { Library.GetProperty(Engine.NativeReference, NativeReference, 19726346, &property, 1); }
+				unsafe { Library.GetProperty(Engine.NativeReference, NativeReference, (int)VO_RECOGNIZER_PROP.VO_SPELLING_DISTORTION, &property, 1); }
 				return property;
 			}
 			set
 			{
-				unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, 19726346, &value, 1); }
+				unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, (int)VO_RECOGNIZER_PROP.VO_SPELLING_DISTORTION, &value, 1); }
 			}
 		}
 
 		/// <summary>Reset the [SpellingDistortion] to default value.</summary>
 		public void ResetSpellingDistortion()
 		{
-			unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, 19726346, null, 1); }
+			unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, (int)VO_RECOGNIZER_PROP.VO_SPELLING_DISTORTION, null, 1); }
 		}
 
 		/// <summary>Activates the recognition of out-of-lexicon words.</summary>
@@ -229,20 +229,20 @@ namespace com.gardetix.text
 			get
 			{
 				byte property;
-				unsafe { Library.GetProperty(Engine.NativeReference, NativeReference, 19726347, &property, 1); }
+				unsafe { Library.GetProperty(Engine.NativeReference, NativeReference, (int)VO_RECOGNIZER_PROP.VO_ENABLE_OUT_OF_LEXICON, &property, 1); }
 				return property != 0;
 			}
 			set
 			{
 				byte property = value ? (byte)1 : (byte)0;
-				unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, 19726347, &property, 1); }
+				unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, (int)VO_RECOGNIZER_PROP.VO_ENABLE_OUT_OF_LEXICON, &property, 1); }
 			}
 		}
 
 		/// <summary>Reset the [EnableOutOfLexicon] to default value.</summary>
 		public void ResetEnableOutOfLexicon()
 		{
-			unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, 19726347, null, 1); }
+			unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, (int)VO_RECOGNIZER_PROP.VO_ENABLE_OUT_OF_LEXICON, null, 1); }
 		}
 
 		/// <summary>Enables or disables emitting accentuation variations.</summary>
@@ -251,7 +251,7 @@ namespace com.gardetix.text
 			get
 			{
 				byte property;
-				unsafe { Library.GetProperty(Engine.NativeReference, NativeReference, 19726344, &property, 1); }
+				unsafe { Library.GetProperty(Engine.NativeReference, NativeReference, (int)VO_RECOGNIZER_PROP.VO_DISCARD_ACCENTUATION_VARIATIONS, &property, 1); }
 				// This key lies between the casing and glyph distortion keys, even though the
 				// property is declared further down the class.
 				return property != 0;
@@ -259,14 +259,14 @@ namespace com.gardetix.text
 			set
 			{
 				byte property = value ? (byte)1 : (byte)0;
-				unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, 19726344, &property, 1); }
+				unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, (int)VO_RECOGNIZER_PROP.VO_DISCARD_ACCENTUATION_VARIATIONS, &property, 1); }
 			}
 		}
 
 		/// <summary>Reset the [DiscardAccentuationVariations] to default value.</summary>
 		public void ResetDiscardAccentuationVariations()
 		{
-			unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, 19726344, null, 1); }
+			unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, (int)VO_RECOGNIZER_PROP.VO_DISCARD_ACCENTUATION_VARIATIONS, null, 1); }
 		}
 
 		/// <summary>Enables or disables rotated text recognition.</summary>
@@ -275,20 +275,20 @@ namespace com.gardetix.text
 			get
 			{
 				byte property;
-				unsafe { Library.GetProperty(Engine.NativeReference, NativeReference, 19726348, &property, 1); }
+				unsafe { Library.GetProperty(Engine.NativeReference, NativeReference, (int)VO_RECOGNIZER_PROP.VO_ENABLE_ROTATED_TEXT, &property, 1); }
 				return property != 0;
 			}
 			set
 			{
 				byte property = value ? (byte)1 : (byte)0;
-				unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, 19726348, &property, 1); }
+				unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, (int)VO_RECOGNIZER_PROP.VO_ENABLE_ROTATED_TEXT, &property, 1); }
 			}
 		}
 
 		/// <summary>Reset the [EnableRotatedText] to default value.</summary>
 		public void ResetEnableRotatedText()
 		{
-			unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, 19726348, null, 1); }
+			unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, (int)VO_RECOGNIZER_PROP.VO_ENABLE_ROTATED_TEXT, null, 1); }
 		}
 
 		/// <summary>Enables or disables transliteration.</summary>
@@ -297,20 +297,20 @@ namespace com.gardetix.text
 			get
 			{
 				byte property;
-				unsafe { Library.GetProperty(Engine.NativeReference, NativeReference, 19726349, &property, 1); }
+				unsafe { Library.GetProperty(Engine.NativeReference, NativeReference, (int)VO_RECOGNIZER_PROP.VO_ENABLE_TRANSLITERATION, &property, 1); }
 				return property != 0;
 			}
 			set
 			{
 				byte property = value ? (byte)1 : (byte)0;
-				unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, 19726349, &property, 1); }
+				unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, (int)VO_RECOGNIZER_PROP.VO_ENABLE_TRANSLITERATION, &property, 1); }
 			}
 		}
 
 		/// <summary>Reset the [EnableTransliteration] to default value.</summary>
 		public void ResetEnableTransliteration()
 		{
-			unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, 19726349, null, 1); }
+			unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, (int)VO_RECOGNIZER_PROP.VO_ENABLE_TRANSLITERATION, null, 1); }
 		}
 
 		/// <summary>Half-width / full-width recognition scheme.</summary>
@@ -319,20 +319,20 @@ namespace com.gardetix.text
 			get
 			{
 				uint property;
-				unsafe { Library.GetProperty(Engine.NativeReference, NativeReference, 19726350, &property, 4); }
+				unsafe { Library.GetProperty(Engine.NativeReference, NativeReference, (int)VO_RECOGNIZER_PROP.VO_HALF_WIDTH_FULL_WIDTH_SCHEME, &property, 4); }
 				return (HalfWidthFullWidthScheme)(int)property;
 			}
 			set
 			{
 				uint property = (uint)value;
-				unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, 19726350, &property, 4); }
+				unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, (int)VO_RECOGNIZER_PROP.VO_HALF_WIDTH_FULL_WIDTH_SCHEME, &property, 4); }
 			}
 		}
 
 		/// <summary>Reset the [HalfWidthFullWidthScheme] to default value.</summary>
 		public void ResetHalfWidthFullWidthScheme()
 		{
-			unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, 19726350, null, 4); }
+			unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, (int)VO_RECOGNIZER_PROP.VO_HALF_WIDTH_FULL_WIDTH_SCHEME, null, 4); }
 		}
 
 		/// <summary>Enables or disables recognition of alien characters.</summary>
@@ -341,20 +341,20 @@ namespace com.gardetix.text
 			get
 			{
 				byte property;
-				unsafe { Library.GetProperty(Engine.NativeReference, NativeReference, 19726351, &property, 1); }
+				unsafe { Library.GetProperty(Engine.NativeReference, NativeReference, (int)VO_RECOGNIZER_PROP.VO_ENABLE_ALIEN_CHARACTERS, &property, 1); }
 				return property != 0;
 			}
 			set
 			{
 				byte property = value ? (byte)1 : (byte)0;
-				unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, 19726351, &property, 1); }
+				unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, (int)VO_RECOGNIZER_PROP.VO_ENABLE_ALIEN_CHARACTERS, &property, 1); }
 			}
 		}
 
 		/// <summary>Reset the [EnableAlienCharacters] to default value.</summary>
 		public void ResetEnableAlienCharacters()
 		{
-			unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, 19726351, null, 1); }
+			unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, (int)VO_RECOGNIZER_PROP.VO_ENABLE_ALIEN_CHARACTERS, null, 1); }
 		}
 
 		/// <summary>Fuzzy pinyin flags used for pinyin recognition.</summary>
@@ -363,21 +363,21 @@ namespace com.gardetix.text
 			get
 			{
 				var property = new int();
-				unsafe { Library.GetProperty(Engine.NativeReference, NativeReference, 19726352, &property, 4); }
+				unsafe { Library.GetProperty(Engine.NativeReference, NativeReference, (int)VO_RECOGNIZER_PROP.VO_FUZZY_PINYIN_FLAGS, &property, 4); }
 				return (FuzzyPinyinFlags)property;
 			}
 			set
 			{
 				// The enum's own storage is passed directly, so the write size of 4 only holds
 				// while the enum keeps a 4-byte underlying type.
-				unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, 19726352, &value, 4); }
+				unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, (int)VO_RECOGNIZER_PROP.VO_FUZZY_PINYIN_FLAGS, &value, 4); }
 			}
 		}
 
 		/// <summary>Reset the [FuzzyPinyinFlags] to default value.</summary>
 		public void ResetFuzzyPinyinFlags()
 		{
-			unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, 19726352, null, 4); }
+			unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, (int)VO_RECOGNIZER_PROP.VO_FUZZY_PINYIN_FLAGS, null, 4); }
 		}
 
 		/// <summary>Select the superimposed recognition scheme.</summary>
@@ -386,19 +386,19 @@ namespace com.gardetix.text
 			get
 			{
 				var property = new int();
-				unsafe { Library.GetProperty(Engine.NativeReference, NativeReference, 19726353, &property, 4); }
+				unsafe { Library.GetProperty(Engine.NativeReference, NativeReference, (int)VO_RECOGNIZER_PROP.VO_SUPERIMPOSED_SCHEME, &property, 4); }
 				return (SuperimposedScheme)property;
 			}
 			set
 			{
-				unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, 19726353, &value, 4); }
+				unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, (int)VO_RECOGNIZER_PROP.VO_SUPERIMPOSED_SCHEME, &value, 4); }
 			}
 		}
 
 		/// <summary>Reset the [SuperimposedScheme] to default value.</summary>
 		public void ResetSuperimposedScheme()
 		{
-			unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, 19726353, null, 4); }
+			unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, (int)VO_RECOGNIZER_PROP.VO_SUPERIMPOSED_SCHEME, null, 4); }
 		}
 
 		/// <summary>Enables or disables the automatic space insertion between units.</summary>
@@ -407,20 +407,20 @@ namespace com.gardetix.text
 			get
 			{
 				byte property;
-				unsafe { Library.GetProperty(Engine.NativeReference, NativeReference, 19726354, &property, 1); }
+				unsafe { Library.GetProperty(Engine.NativeReference, NativeReference, (int)VO_RECOGNIZER_PROP.VO_ENABLE_AUTO_SPACE_BETWEEN_UNITS, &property, 1); }
 				return property != 0;
 			}
 			set
 			{
 				byte property = value ? (byte)1 : (byte)0;
-				unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, 19726354, &property, 1); }
+				unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, (int)VO_RECOGNIZER_PROP.VO_ENABLE_AUTO_SPACE_BETWEEN_UNITS, &property, 1); }
 			}
 		}
 
 		/// <summary>Reset the [EnableAutoSpaceBetweenUnits] to default value.</summary>
 		public void ResetEnableAutoSpaceBetweenUnits()
 		{
-			unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, 19726354, null, 1); }
+			unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, (int)VO_RECOGNIZER_PROP.VO_ENABLE_AUTO_SPACE_BETWEEN_UNITS, null, 1); }
 		}
 
 		/// <summary>Enables or disables spaces in labels.</summary>
@@ -429,20 +429,20 @@ namespace com.gardetix.text
 			get
 			{
 				byte property;
-				unsafe { Library.GetProperty(Engine.NativeReference, NativeReference, 19726355, &property, 1); }
+				unsafe { Library.GetProperty(Engine.NativeReference, NativeReference, (int)VO_RECOGNIZER_PROP.VO_DISABLE_SPACE_IN_LABEL, &property, 1); }
 				return property != 0;
 			}
 			set
 			{
 				byte property = value ? (byte)1 : (byte)0;
-				unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, 19726355, &property, 1); }
+				unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, (int)VO_RECOGNIZER_PROP.VO_DISABLE_SPACE_IN_LABEL, &property, 1); }
 			}
 		}
 
 		/// <summary>Reset the [DisableSpaceInLabel] to default value.</summary>
 		public void ResetDisableSpaceInLabel()
 		{
-			unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, 19726355, null, 1); }
+			unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, (int)VO_RECOGNIZER_PROP.VO_DISABLE_SPACE_IN_LABEL, null, 1); }
 		}
 
 		/// <summary>Select the transliteration scheme.</summary>
@@ -451,19 +451,19 @@ namespace com.gardetix.text
 			get
 			{
 				var property = new int();
-				unsafe { Library.GetProperty(Engine.NativeReference, NativeReference, 19726356, &property, 4); }
+				unsafe { Library.GetProperty(Engine.NativeReference, NativeReference, (int)VO_RECOGNIZER_PROP.VO_TRANSLITERATION_SCHEME, &property, 4); }
 				return (TransliterationScheme)property;
 			}
 			set
 			{
-				unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, 19726356, &value, 4); }
+				unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, (int)VO_RECOGNIZER_PROP.VO_TRANSLITERATION_SCHEME, &value, 4); }
 			}
 		}
 
 		/// <summary>Reset the [TransliterationScheme] to default value.</summary>
 		public void ResetTransliterationScheme()
 		{
-			unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, 19726356, null, 4); }
+			unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, (int)VO_RECOGNIZER_PROP.VO_TRANSLITERATION_SCHEME, null, 4); }
 		}
 
 		/// <summary>Start running asynchronously.</summary>
@@ -489,20 +489,20 @@ namespace com.gardetix.text
 			get
 			{
 				byte property;
-				unsafe { Library.GetProperty(Engine.NativeReference, NativeReference, 19726357, &property, 1); }
+				unsafe { Library.GetProperty(Engine.NativeReference, NativeReference, (int)VO_RECOGNIZER_PROP.VO_ENABLE_INPUT_METHOD_MODE, &property, 1); }
 				return property != 0;
 			}
 			set
 			{
 				byte property = value ? (byte)1 : (byte)0;
-				unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, 19726357, &property, 1); }
+				unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, (int)VO_RECOGNIZER_PROP.VO_ENABLE_INPUT_METHOD_MODE, &property, 1); }
 			}
 		}
 
 		/// <summary>Reset the [EnableInputMethodMode] to default value.</summary>
 		public void ResetEnableInputMethodMode()
 		{
-			unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, 19726357, null, 1); }
+			unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, (int)VO_RECOGNIZER_PROP.VO_ENABLE_INPUT_METHOD_MODE, null, 1); }
 		}
 
 		/// <summary>Get result with input method result object</summary>

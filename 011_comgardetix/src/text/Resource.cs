@@ -70,7 +70,7 @@ namespace com.gardetix.text
 					// The first call only fills in byteCount so a buffer of the right size can be
 					// allocated; the second call, with bytes pointing at that pinned buffer,
 					// copies the text.
-					Library.GetProperty(Engine.NativeReference, NativeReference, 20119552, &property, (uint)sizeof(voString));
+					Library.GetProperty(Engine.NativeReference, NativeReference, (int)VO_RESOURCE_PROP.VO_RESOURCE_NAME, &property, (uint)sizeof(voString));
 					// A zero byte count is returned as null rather than as an empty string.
 					if (property.byteCount == System.UIntPtr.Zero)
 						return null;
@@ -78,7 +78,7 @@ namespace com.gardetix.text
 					fixed (byte* ptrproperty_bytes = property_bytes)
 					{
 						property.bytes = ptrproperty_bytes;
-						Library.GetProperty(Engine.NativeReference, NativeReference, 20119552, &property, (uint)sizeof(voString));
+						Library.GetProperty(Engine.NativeReference, NativeReference, (int)VO_RESOURCE_PROP.VO_RESOURCE_NAME, &property, (uint)sizeof(voString));
 					}
 					return Encoding.UTF8.GetString(property_bytes, 0, property_bytes.Length);
 				}
@@ -105,7 +105,7 @@ namespace com.gardetix.text
 					{
 						property.bytes = local_ptrproperty_bytes;
 						property.byteCount = (System.UIntPtr)(ulong)local_property_bytes.Length;
-						Library.SetProperty(Engine.NativeReference, NativeReference, 20119552, &property, (uint)sizeof(voString));
+						Library.SetProperty(Engine.NativeReference, NativeReference, (int)VO_RESOURCE_PROP.VO_RESOURCE_NAME, &property, (uint)sizeof(voString));
 					}
 				}
 			}
@@ -119,14 +119,14 @@ namespace com.gardetix.text
 			get
 			{
 				var property = new uint();
-				unsafe { Library.GetProperty(Engine.NativeReference, NativeReference, 20119553, &property, 4); }
+				unsafe { Library.GetProperty(Engine.NativeReference, NativeReference, (int)VO_RESOURCE_PROP.VO_RESOURCE_VERSION, &property, 4); }
 				return new Version(property);
 			}
 			set
 			{
 				// Only the packed uint form of the version is passed to the engine.
 				var property = value.Value;
-				unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, 20119553, &property, 4); }
+				unsafe { Library.SetProperty(Engine.NativeReference, NativeReference, (int)VO_RESOURCE_PROP.VO_RESOURCE_VERSION, &property, 4); }
 			}
 		}
 

@@ -1,4 +1,5 @@
 using com.gardetix.impl.engine;
+using com.gardetix.impl.text;
 using System;
 
 namespace com.gardetix.text {
@@ -11,7 +12,7 @@ namespace com.gardetix.text {
 			get {
 				System.Single frequencyScale;
 				unsafe {
-					Library.GetProperty(Engine.NativeReference, NativeReference, 20512768, &frequencyScale, FormatHelpers.SizeofFloat);
+					Library.GetProperty(Engine.NativeReference, NativeReference, (int)VO_VOCABULARY_PROP.VO_FREQUENCY_SCALE, &frequencyScale, FormatHelpers.SizeofFloat);
 				}
 
 				return frequencyScale;
@@ -29,14 +30,14 @@ namespace com.gardetix.text {
 					throw new System.ArgumentException("invalid value: must be a strictly positive float value");
 
 				unsafe {
-					Library.SetProperty(Engine.NativeReference, NativeReference, 20512768, &value, FormatHelpers.SizeofFloat);
+					Library.SetProperty(Engine.NativeReference, NativeReference, (int)VO_VOCABULARY_PROP.VO_FREQUENCY_SCALE, &value, FormatHelpers.SizeofFloat);
 				}
 			}
 		}
 
 		public void ResetFrequencyScale() {
 			unsafe {
-				Library.SetProperty(Engine.NativeReference, NativeReference, 20512768, null, FormatHelpers.SizeofFloat);
+				Library.SetProperty(Engine.NativeReference, NativeReference, (int)VO_VOCABULARY_PROP.VO_FREQUENCY_SCALE, null, FormatHelpers.SizeofFloat);
 			}
 		}
 
@@ -44,7 +45,7 @@ namespace com.gardetix.text {
 			get {
 				System.Single reservedRecognitionPaths;
 				unsafe {
-					Library.GetProperty(Engine.NativeReference, NativeReference, 20512769, &reservedRecognitionPaths, FormatHelpers.SizeofFloat);
+					Library.GetProperty(Engine.NativeReference, NativeReference, (int)VO_VOCABULARY_PROP.VO_RESERVED_RECOGNITION_PATHS, &reservedRecognitionPaths, FormatHelpers.SizeofFloat);
 				}
 
 				return reservedRecognitionPaths;
@@ -62,14 +63,14 @@ namespace com.gardetix.text {
 					throw new System.ArgumentException("invalid value: must lie in the 0.0f ... 1.0f range");
 
 				unsafe {
-					Library.SetProperty(Engine.NativeReference, NativeReference, 20512769, &value, FormatHelpers.SizeofFloat);
+					Library.SetProperty(Engine.NativeReference, NativeReference, (int)VO_VOCABULARY_PROP.VO_RESERVED_RECOGNITION_PATHS, &value, FormatHelpers.SizeofFloat);
 				}
 			}
 		}
 
 		public void ResetReservedRecognitionPaths() {
 			unsafe {
-				Library.SetProperty(Engine.NativeReference, NativeReference, 20512769, null, FormatHelpers.SizeofFloat);
+				Library.SetProperty(Engine.NativeReference, NativeReference, (int)VO_VOCABULARY_PROP.VO_RESERVED_RECOGNITION_PATHS, null, FormatHelpers.SizeofFloat);
 			}
 		}
 
@@ -77,7 +78,7 @@ namespace com.gardetix.text {
 			get {
 				System.Single recognitionPathLimit;
 				unsafe {
-					Library.GetProperty(Engine.NativeReference, NativeReference, 20512771, &recognitionPathLimit, FormatHelpers.SizeofFloat);
+					Library.GetProperty(Engine.NativeReference, NativeReference, (int)VO_VOCABULARY_PROP.VO_RECOGNITION_PATH_LIMIT, &recognitionPathLimit, FormatHelpers.SizeofFloat);
 				}
 
 				return recognitionPathLimit;
@@ -94,14 +95,14 @@ namespace com.gardetix.text {
 					throw new System.ArgumentException("invalid value: must lie in the 0.0f ... 1.0f range");
 
 				unsafe {
-					Library.SetProperty(Engine.NativeReference, NativeReference, 20512771, &value, FormatHelpers.SizeofFloat);
+					Library.SetProperty(Engine.NativeReference, NativeReference, (int)VO_VOCABULARY_PROP.VO_RECOGNITION_PATH_LIMIT, &value, FormatHelpers.SizeofFloat);
 				}
 			}
 		}
 
 		public void ResetRecognitionPathLimit() {
 			unsafe {
-				Library.SetProperty(Engine.NativeReference, NativeReference, 20512771, null, FormatHelpers.SizeofFloat);
+				Library.SetProperty(Engine.NativeReference, NativeReference, (int)VO_VOCABULARY_PROP.VO_RECOGNITION_PATH_LIMIT, null, FormatHelpers.SizeofFloat);
 			}
 		}
 
@@ -109,7 +110,7 @@ namespace com.gardetix.text {
 			get {
 				System.UInt32 scheme;
 				unsafe {
-					Library.GetProperty(Engine.NativeReference, NativeReference, 20512772, &scheme, FormatHelpers.SizeofUInt32);
+					Library.GetProperty(Engine.NativeReference, NativeReference, (int)VO_VOCABULARY_PROP.VO_CASING_SCHEME, &scheme, FormatHelpers.SizeofUInt32);
 				}
 
 				return (CasingScheme)scheme;
@@ -120,14 +121,14 @@ namespace com.gardetix.text {
 				// undefined enum values get through.
 				var scheme = (System.UInt32)value;
 				unsafe {
-					Library.SetProperty(Engine.NativeReference, NativeReference, 20512772, &scheme, FormatHelpers.SizeofUInt32);
+					Library.SetProperty(Engine.NativeReference, NativeReference, (int)VO_VOCABULARY_PROP.VO_CASING_SCHEME, &scheme, FormatHelpers.SizeofUInt32);
 				}
 			}
 		}
 
 		public void ResetCasingScheme() {
 			unsafe {
-				Library.SetProperty(Engine.NativeReference, NativeReference, 20512772, null, FormatHelpers.SizeofUInt32);
+				Library.SetProperty(Engine.NativeReference, NativeReference, (int)VO_VOCABULARY_PROP.VO_CASING_SCHEME, null, FormatHelpers.SizeofUInt32);
 			}
 		}
 
@@ -135,7 +136,7 @@ namespace com.gardetix.text {
 			get {
 				System.UInt32 scheme;
 				unsafe {
-					Library.GetProperty(Engine.NativeReference, NativeReference, 20512773, &scheme, FormatHelpers.SizeofUInt32);
+					Library.GetProperty(Engine.NativeReference, NativeReference, (int)VO_VOCABULARY_PROP.VO_ACCENTUATION_SCHEME, &scheme, FormatHelpers.SizeofUInt32);
 				}
 
 				return (AccentuationScheme)scheme;
@@ -144,14 +145,14 @@ namespace com.gardetix.text {
 			set {
 				var scheme = (System.UInt32)value;
 				unsafe {
-					Library.SetProperty(Engine.NativeReference, NativeReference, 20512773, &scheme, FormatHelpers.SizeofUInt32);
+					Library.SetProperty(Engine.NativeReference, NativeReference, (int)VO_VOCABULARY_PROP.VO_ACCENTUATION_SCHEME, &scheme, FormatHelpers.SizeofUInt32);
 				}
 			}
 		}
 
 		public void ResetAccentuationScheme() {
 			unsafe {
-				Library.SetProperty(Engine.NativeReference, NativeReference, 20512773, null, FormatHelpers.SizeofUInt32);
+				Library.SetProperty(Engine.NativeReference, NativeReference, (int)VO_VOCABULARY_PROP.VO_ACCENTUATION_SCHEME, null, FormatHelpers.SizeofUInt32);
 			}
 		}
 
