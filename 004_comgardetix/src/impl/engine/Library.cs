@@ -256,10 +256,10 @@ namespace com.gardetix.impl.engine
         /// </summary>
         public static unsafe void* GetInterface(void* engine, Int32 iface)
         {
-            void* jim = voGetInterface(engine, iface);
-            if (jim == null)
+            void* functionTable = voGetInterface(engine, iface);
+            if (functionTable == null)
                 GetError(engine);
-            return jim;
+            return functionTable;
         }
 
         public static unsafe Boolean Implements(void* engine, Int32 type, Int32 iface)

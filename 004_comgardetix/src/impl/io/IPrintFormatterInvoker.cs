@@ -34,12 +34,12 @@ namespace com.gardetix.impl.io
             var engine = target.Engine.NativeReference;
             var reference = target.NativeReference;
             // Unlike target, o is not null-checked, so a null o fails on this dereference.
-            var reference2 = o.NativeReference;
+            var objectReference = o.NativeReference;
 
             var f = impl.engine.Library.GetDelegateForInterfaceFunction<PrintObjectD>(engine, reference, IFACE, PRINT);
             // The format string is marshalled as ANSI and passes the object pointer as its single
             // argument.
-            var success = f(engine, reference, "%!p", reference2);
+            var success = f(engine, reference, "%!p", objectReference);
             if (!success)
             {
                 impl.engine.Library.GetError(engine);
