@@ -421,9 +421,9 @@ namespace com
               // Starts from a default value so it can be passed by ref. The native function fills
               // it in place.
               com.gardetix.shape.ShapeEllipticArcData ret = new com.gardetix.shape.ShapeEllipticArcData();
-              bool ret2 = function(eId, tId, ref ret);
+              bool success = function(eId, tId, ref ret);
               // False means the engine did not fill the data, and its error state is consulted.
-              if (ret2 == false)
+              if (success == false)
                 com.gardetix.impl.engine.Library.GetError(eId);
 
               return ret;
@@ -496,8 +496,8 @@ namespace com
               // A default instance makes the by-ref argument definitely assigned. The native side
               // overwrites it on success.
               com.gardetix.shape.ShapeLineData ret = new com.gardetix.shape.ShapeLineData();
-              bool ret2 = function(eId, tId, ref ret);
-              if (ret2 == false)
+              bool success = function(eId, tId, ref ret);
+              if (success == false)
                 com.gardetix.impl.engine.Library.GetError(eId);
 
               return ret;
