@@ -63,15 +63,15 @@ namespace com.gardetix.impl.math {
             uint n = getPointCount();
             // The stroke is copied into one array so it can be pinned and handed to the engine as
             // a single block; n points need 2 * n floats.
-            float[] xs = new float[2 * n];
+            float[] xy = new float[2 * n];
             int i = 0;
             for (uint index = 0; index < n; index++) {
-                xs[i++] = getFloatX(index);
-                xs[i++] = getFloatY(index);
+                xy[i++] = getFloatX(index);
+                xy[i++] = getFloatY(index);
             }
             // The array stays pinned only inside this block, so the native call must finish before
             // the block ends.
-            fixed (float* pf = xs) {
+            fixed (float* pf = xy) {
                 // The buffer interleaves x and y, so both streams use a byte stride of two floats
                 // and y starts one float after x; for points (1,2),(3,4) the buffer is [1,2,3,4],
                 // x reads 1,3 and y reads 2,4.
@@ -93,13 +93,13 @@ namespace com.gardetix.impl.math {
             var _d_AddStroke = Library.GetDelegateForInterfaceFunction<AddStrokeD>(engine, _target, IFACE, ADD_STROKE);
             // PointCount is cast to uint, so the stroke must report a non-negative count.
             uint n = (uint) stroke.PointCount;
-            float[] xs = new float[2 * n];
+            float[] xy = new float[2 * n];
             int i = 0;
             for (uint index = 0; index < n; index++) {
-                xs[i++] = stroke.GetX((int)index);
-                xs[i++] = stroke.GetY((int)index);
+                xy[i++] = stroke.GetX((int)index);
+                xy[i++] = stroke.GetY((int)index);
             }
-            fixed (float* pf = xs) {
+            fixed (float* pf = xy) {
                 bool _r_AddStroke = _d_AddStroke(engine, _target, pf, new UIntPtr(2 * sizeof(float)), pf + 1, new UIntPtr(2 * sizeof(float)), n);
                 if (!_r_AddStroke) {
                     Library.GetError(engine);

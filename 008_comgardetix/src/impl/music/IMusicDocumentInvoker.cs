@@ -119,20 +119,20 @@ namespace com.gardetix.impl.music
             uint pointCount = getPointCount();
             // Two floats per point, for example 3 points give 6 floats: x at 0, 2, 4 and y at 1,
             // 3, 5.
-            float[] x = new float[2 * pointCount];
+            float[] xy = new float[2 * pointCount];
             int offset = 0;
             for (uint pointIndex = 0; pointIndex < pointCount; ++pointIndex)
             {
-                x[offset++] = getFloatX(pointIndex);
-                x[offset++] = getFloatY(pointIndex);
+                xy[offset++] = getFloatX(pointIndex);
+                xy[offset++] = getFloatY(pointIndex);
             }
             // Pinning keeps the garbage collector from moving the array while the engine reads it
             // through the raw pointers. The result is therefore checked inside the fixed block.
-            fixed (float* pX = x)
+            fixed (float* pXY = xy)
             {
-                // A byte stride of 8 is two floats, which skips over the other coordinate. pX + 1
+                // A byte stride of 8 is two floats, which skips over the other coordinate. pXY + 1
                 // points at y0, so both streams walk the same interleaved buffer.
-                bool result = func(engineRef, targetRef, pX, (UIntPtr)8, pX + 1, (UIntPtr)8, pointCount);
+                bool result = func(engineRef, targetRef, pXY, (UIntPtr)8, pXY + 1, (UIntPtr)8, pointCount);
                 if (!result)
                 {
                     Library.GetError(engineRef); // throws an exception
@@ -156,16 +156,16 @@ namespace com.gardetix.impl.music
             void* targetRef = target.NativeReference;
             AddStrokeD func = Library.GetDelegateForInterfaceFunction<AddStrokeD>(engineRef, targetRef, IFACE, ADD_STROKE); // throws if last call failed
             uint pointCount = (uint)(stroke.PointCount);
-            float[] x = new float[2 * pointCount];
+            float[] xy = new float[2 * pointCount];
             int offset = 0;
             for (uint pointIndex = 0; pointIndex < pointCount; ++pointIndex)
             {
-                x[offset++] = stroke.GetX((int)pointIndex);
-                x[offset++] = stroke.GetY((int)pointIndex);
+                xy[offset++] = stroke.GetX((int)pointIndex);
+                xy[offset++] = stroke.GetY((int)pointIndex);
             }
-            fixed (float* pX = x)
+            fixed (float* pXY = xy)
             {
-                bool result = func(engineRef, targetRef, pX, (UIntPtr)8, pX + 1, (UIntPtr)8, pointCount);
+                bool result = func(engineRef, targetRef, pXY, (UIntPtr)8, pXY + 1, (UIntPtr)8, pointCount);
                 if (!result)
                 {
                     Library.GetError(engineRef); // throws an exception

@@ -180,20 +180,20 @@ public class IShapeDocumentInvoker
         uint pointCount = getPointCount();
         // Points are interleaved as x0,y0,x1,y1,... For 3 points the buffer holds 6 floats: x at
         // 0, 2, 4 and y at 1, 3, 5.
-        float[] x = new float[2 * (int) pointCount];
+        float[] xy = new float[2 * (int) pointCount];
         int jj = 0;
         for (uint ii = 0; ii < pointCount; ++ii)
         {
-            x[jj++] = getFloatX(ii);
-            x[jj++] = getFloatY(ii);
+            xy[jj++] = getFloatX(ii);
+            xy[jj++] = getFloatY(ii);
         }
         // The array is pinned only for the length of the native call, so the engine must not keep
         // these pointers after it returns.
-        fixed (float* xx = x)
+        fixed (float* pXY = xy)
         {
             // Both streams step 8 bytes (two floats) per point. The y stream starts one float
             // after the x stream.
-            bool ret = fct(engineRef, objectRef, xx, (UIntPtr) (2 * sizeof(float)), &xx[1], (UIntPtr) (2 * sizeof(float)), pointCount);
+            bool ret = fct(engineRef, objectRef, pXY, (UIntPtr) (2 * sizeof(float)), &pXY[1], (UIntPtr) (2 * sizeof(float)), pointCount);
             if (!ret)
             {
                 impl.engine.Library.GetError(engineRef);
@@ -222,16 +222,16 @@ public class IShapeDocumentInvoker
         // PointCount is cast to uint, so the stroke is expected to report a count that is not
         // negative.
         uint pointCount = (uint) stroke.PointCount;
-        float[] x = new float[2 * (int) pointCount];
+        float[] xy = new float[2 * (int) pointCount];
         int jj = 0;
         for (uint ii = 0; ii < pointCount; ++ii)
         {
-            x[jj++] = stroke.GetX((int) ii);
-            x[jj++] = stroke.GetY((int) ii);
+            xy[jj++] = stroke.GetX((int) ii);
+            xy[jj++] = stroke.GetY((int) ii);
         }        
-        fixed (float* xx = x)
+        fixed (float* pXY = xy)
         {
-            bool ret = fct(engineRef, objectRef, xx, (UIntPtr) (2 * sizeof(float)), &xx[1], (UIntPtr) (2 * sizeof(float)), pointCount);
+            bool ret = fct(engineRef, objectRef, pXY, (UIntPtr) (2 * sizeof(float)), &pXY[1], (UIntPtr) (2 * sizeof(float)), pointCount);
             if (!ret)
             {
                 impl.engine.Library.GetError(engineRef);
@@ -633,19 +633,19 @@ public class IShapeDocumentInvoker
             impl.engine.Library.GetError(engineRef);
         }
         // Two floats per point. A stroke with 5 points gives 10 floats.
-        float[] x = new float[2 * (int) pointCount];
-        fixed (float* xx = x)
+        float[] xy = new float[2 * (int) pointCount];
+        fixed (float* pXY = xy)
         {
             // pointCount is passed again by address, so the second call sees the same capacity it
             // reported.
-            ret = fct(engineRef, objectRef, index, xx, (UIntPtr) (2 * sizeof(float)), &xx[1], (UIntPtr) (2 * sizeof(float)), &pointCount);
+            ret = fct(engineRef, objectRef, index, pXY, (UIntPtr) (2 * sizeof(float)), &pXY[1], (UIntPtr) (2 * sizeof(float)), &pointCount);
             if (!ret)
             {
                 impl.engine.Library.GetError(engineRef);
             }
         }
 
-        return x;
+        return xy;
     }
 
     /// <summary>
