@@ -7,7 +7,7 @@ using DrawView_CommonLib;
 namespace SymeRo.LoginWin
 {
     // Members of the sign-in window that its files call and none of them holds: the closure
-    // classes of the captcha threads (DrawViewLogin.7), the error page and its display, and the
+    // classes of the captcha threads (DrawViewLogin.CaptchaAndDirectLogin), the error page and its display, and the
     // names of the language keys and messages the login files use.
     public partial class DrawViewLogin
     {
