@@ -37,7 +37,7 @@ namespace SymeRo.LoginWin
         /// 显示验证码错误提示
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void apn()
+        private void ShowVerificationCodeError()
         {
             Style style = (Style)this.FindResource(btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(82676));
             this.errorVC.Text = Application.Current.FindResource(btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(85086)).ToString();
@@ -49,14 +49,14 @@ namespace SymeRo.LoginWin
         /// 直接登录线程
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void apo()
+        private void WaitForDirectLogin()
         {
             bool flag = true;
             while (flag)
             {
                 while (DrawView.GetInstance().IsUserLogin && DrawView.GetInstance().IsUserType)
                 {
-                    Application.Current.Dispatcher.Invoke(new Action(this.app));
+                    Application.Current.Dispatcher.Invoke(new Action(this.OpenCourseManagement));
                     flag = false;
                     break;
                 }
@@ -67,7 +67,7 @@ namespace SymeRo.LoginWin
         /// 登录成功后打开课件管理
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void app()
+        private void OpenCourseManagement()
         {
             DrawView.GetInstance().m_pwd = this.LoginImportPwd.Password;
             DrawView.GetInstance().m_Id = this.LoginImportId.Text;
@@ -88,7 +88,7 @@ namespace SymeRo.LoginWin
         /// 获取短信登录图形验证码
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void apq()
+        private void GetSmsLoginCaptcha()
         {
             try
             {
@@ -96,25 +96,25 @@ namespace SymeRo.LoginWin
                 jsonData = CommonHttpWebRequest.InvokeWebGetPost(EnumApiMethod.GET, EnumApiType.GenerateImgCode, null);
                 if (jsonData == null)
                 {
-                    Application.Current.Dispatcher.Invoke(new Action(DrawViewLogin.fu.apw.aqy));
+                    Application.Current.Dispatcher.Invoke(new Action(DrawViewLogin.NoResponseNotice.Instance.ShowForSmsLoginCaptcha));
                 }
                 else
                 {
                     bool isSucceed = jsonData.IsSucceed;
                     if (isSucceed)
                     {
-                        DrawViewLogin.fx fx = new DrawViewLogin.fx();
-                        fx.ari = this;
+                        DrawViewLogin.SmsLoginCaptcha captcha = new DrawViewLogin.SmsLoginCaptcha();
+                        captcha.login = this;
                         string data = jsonData.data;
                         JObject jobject = (JObject)JsonConvert.DeserializeObject(data);
                         SMSImgGuid = jobject[btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(85140)].ToString();
-                        fx.Code = jobject[btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(85152)].ToString();
-                        fx.Code = fx.Code.Substring(fx.Code.IndexOf(',') + 1, fx.Code.Length - (fx.Code.IndexOf(',') + 1));
+                        captcha.Code = jobject[btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(85152)].ToString();
+                        captcha.Code = captcha.Code.Substring(captcha.Code.IndexOf(',') + 1, captcha.Code.Length - (captcha.Code.IndexOf(',') + 1));
                         if (this.importVerification == null)
                         {
                             return;
                         }
-                        Application.Current.Dispatcher.Invoke(new Action(fx.arj));
+                        Application.Current.Dispatcher.Invoke(new Action(captcha.Show));
                     }
                 }
             }
@@ -129,26 +129,26 @@ namespace SymeRo.LoginWin
         /// 修改密码显示图形验证码
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void apr()
+        private void GetResetPasswordCaptcha()
         {
             try
             {
-                DrawViewLogin.fy fy = new DrawViewLogin.fy();
-                fy.ark = this;
+                DrawViewLogin.ResetPasswordCaptcha captcha = new DrawViewLogin.ResetPasswordCaptcha();
+                captcha.login = this;
                 JsonData jsonData = new JsonData();
                 jsonData = CommonHttpWebRequest.InvokeWebGetPost(EnumApiMethod.GET, EnumApiType.GenerateImgCode, null);
                 if (jsonData == null)
                 {
-                    Application.Current.Dispatcher.Invoke(new Action(DrawViewLogin.fu.apw.aqz));
+                    Application.Current.Dispatcher.Invoke(new Action(DrawViewLogin.NoResponseNotice.Instance.ShowForResetPasswordCaptcha));
                 }
                 else
                 {
                     string data = jsonData.data;
                     JObject jobject = (JObject)JsonConvert.DeserializeObject(data);
                     ResetImgGuid = jobject[btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(85140)].ToString();
-                    fy.Code = jobject[btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(85152)].ToString();
-                    fy.Code = fy.Code.Substring(fy.Code.IndexOf(',') + 1, fy.Code.Length - (fy.Code.IndexOf(',') + 1));
-                    Application.Current.Dispatcher.Invoke(new Action(fy.arl));
+                    captcha.Code = jobject[btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(85152)].ToString();
+                    captcha.Code = captcha.Code.Substring(captcha.Code.IndexOf(',') + 1, captcha.Code.Length - (captcha.Code.IndexOf(',') + 1));
+                    Application.Current.Dispatcher.Invoke(new Action(captcha.Show));
                 }
             }
             catch (Exception ex)

@@ -270,7 +270,7 @@ namespace SymeRo.LoginWin
 
             if (!DrawView.GetInstance().IsCourseware && !DrawView.GetInstance().IsTeaching)
             {
-                Thread InitializationWindows = new Thread(apo);
+                Thread InitializationWindows = new Thread(WaitForDirectLogin);
                 InitializationWindows.Start();
             }
             else
@@ -645,7 +645,7 @@ namespace SymeRo.LoginWin
         /// <param name="e"></param>
         private void importVerification_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            Thread thread = new Thread(apq);
+            Thread thread = new Thread(GetSmsLoginCaptcha);
             thread.Start();
         }
     }

@@ -23,7 +23,7 @@ namespace SymeRo.LoginWin
         private void ForgetVerification_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             // The request runs on a new thread so the UI thread is not blocked while it waits.
-            Thread th = new Thread(new ThreadStart(apr));
+            Thread th = new Thread(new ThreadStart(GetResetPasswordCaptcha));
             th.Start();
         }
 

@@ -14,16 +14,16 @@ namespace SymeRo.LoginWin
         /// <summary>
         /// 服务器无响应时的提示（验证码线程）
         /// </summary>
-        private sealed class fu
+        private sealed class NoResponseNotice
         {
-            public static readonly fu apw = new fu();
+            public static readonly NoResponseNotice Instance = new NoResponseNotice();
 
-            internal void aqy()
+            internal void ShowForSmsLoginCaptcha()
             {
                 MessageBoxEx.TimeShow(NetworkConnectionFailed);
             }
 
-            internal void aqz()
+            internal void ShowForResetPasswordCaptcha()
             {
                 MessageBoxEx.TimeShow(NetworkConnectionFailed);
             }
@@ -32,28 +32,28 @@ namespace SymeRo.LoginWin
         /// <summary>
         /// 短信登录图形验证码：shows the captcha image in importVerification
         /// </summary>
-        private sealed class fx
+        private sealed class SmsLoginCaptcha
         {
-            public DrawViewLogin ari;
+            public DrawViewLogin login;
             public string Code;
 
-            internal void arj()
+            internal void Show()
             {
-                ShowCaptcha(ari.importVerification, Code);
+                ShowCaptcha(login.importVerification, Code);
             }
         }
 
         /// <summary>
         /// 找回密码图形验证码：shows the captcha image in ForgetVerification
         /// </summary>
-        private sealed class fy
+        private sealed class ResetPasswordCaptcha
         {
-            public DrawViewLogin ark;
+            public DrawViewLogin login;
             public string Code;
 
-            internal void arl()
+            internal void Show()
             {
-                ShowCaptcha(ark.ForgetVerification, Code);
+                ShowCaptcha(login.ForgetVerification, Code);
             }
         }
 
