@@ -37,9 +37,9 @@ namespace SymeRo.LoginWin
         /// </summary>
         public void theout(object source, ElapsedEventArgs e)
         {
-            Application.Current.Dispatcher.Invoke(new Action(api));
+            Application.Current.Dispatcher.Invoke(new Action(HideShareTip));
         }
-        void api()
+        void HideShareTip()
         {
             GridName.Visibility = Visibility.Hidden;
         }
