@@ -27,7 +27,7 @@ namespace SymeRo.DrawVote
         /// Per-option tallies for A to F, in the same order as strListy. They are reset in
         /// SetCanvasInfo and raised by SetSituation and SetCanvasInfo.
         /// </summary>
-        int a, b, c, d, e, f = 0;
+        int countA, countB, countC, countD, countE, countF = 0;
         DataSeries dataSeries2 = new DataSeries();
         int curQuestionID;
         string mulAnswer;
@@ -106,27 +106,27 @@ namespace SymeRo.DrawVote
                 {
                     if (dataPoint.LegendText == strListy[0])
                     {
-                        dataPoint.YValue = Double.Parse("" + a.ToString());
+                        dataPoint.YValue = Double.Parse("" + countA.ToString());
                     }
                     if (dataPoint.LegendText == strListy[1])
                     {
-                        dataPoint.YValue = Double.Parse("" + b.ToString());
+                        dataPoint.YValue = Double.Parse("" + countB.ToString());
                     }
                     if (dataPoint.LegendText == strListy[2])
                     {
-                        dataPoint.YValue = Double.Parse("" + c.ToString());
+                        dataPoint.YValue = Double.Parse("" + countC.ToString());
                     }
                     if (dataPoint.LegendText == strListy[3])
                     {
-                        dataPoint.YValue = Double.Parse("" + d.ToString());
+                        dataPoint.YValue = Double.Parse("" + countD.ToString());
                     }
                     if (dataPoint.LegendText == strListy[4])
                     {
-                        dataPoint.YValue = Double.Parse("" + e.ToString());
+                        dataPoint.YValue = Double.Parse("" + countE.ToString());
                     }
                     if (dataPoint.LegendText == strListy[5])
                     {
-                        dataPoint.YValue = Double.Parse("" + f.ToString());
+                        dataPoint.YValue = Double.Parse("" + countF.ToString());
                     }
                 }
             }
@@ -379,22 +379,22 @@ namespace SymeRo.DrawVote
                     switch (sRight[i])
                     {
                         case 'A':
-                            a = a + 1;
+                            countA = countA + 1;
                             break;
                         case 'B':
-                            b = b + 1;
+                            countB = countB + 1;
                             break;
                         case 'C':
-                            c = c + 1;
+                            countC = countC + 1;
                             break;
                         case 'D':
-                            d = d + 1;
+                            countD = countD + 1;
                             break;
                         case 'E':
-                            e = e + 1;
+                            countE = countE + 1;
                             break;
                         case 'F':
-                            f = f + 1;
+                            countF = countF + 1;
                             break;
                     }
                     // The chart is refreshed after each character, not once at the end.
@@ -517,12 +517,12 @@ namespace SymeRo.DrawVote
         {
             // The tallies are reset because they are rebuilt below from the stored answers.
             wplFolder.Children.Clear();
-            a = 0;
-            b = 0;
-            c = 0;
-            d = 0;
-            e = 0;
-            f = 0;
+            countA = 0;
+            countB = 0;
+            countC = 0;
+            countD = 0;
+            countE = 0;
+            countF = 0;
             string str = string.Format("select keyid,useranswer from t_student_{0}", _str);
             DataTable dt = ReadSqlData.GetDataTable(str);  
             DataRowCollection drc = dt.Rows;
@@ -612,22 +612,22 @@ namespace SymeRo.DrawVote
                     switch (sRight[j])
                     {
                         case 'A':
-                            a = a + 1;
+                            countA = countA + 1;
                             break;
                         case 'B':
-                            b = b + 1;
+                            countB = countB + 1;
                             break;
                         case 'C':
-                            c = c + 1;
+                            countC = countC + 1;
                             break;
                         case 'D':
-                            d = d + 1;
+                            countD = countD + 1;
                             break;
                         case 'E':
-                            e = e + 1;
+                            countE = countE + 1;
                             break;
                         case 'F':
-                            f = f + 1;
+                            countF = countF + 1;
                             break;
                     }
                 }
