@@ -221,14 +221,14 @@ namespace SymeRo.LoginWin
             // and the percentage becomes negative.
             string str = (value / MaxSize).ToString();
             //设置显示课件下载进度条格式
-            double int1 = Convert.ToDouble(str) * 100;
+            double percent = Convert.ToDouble(str) * 100;
             //课件下载提示
             string Downloadofthecourse = Application.Current.FindResource("DrawView_UC_MyCourse_DownloadTheCourseware").ToString();
             // Example: 51200 of 102400 bytes gives 0.5, shown as "50%".
-            IsDownloadSize = int1.ToString("") + "%";
+            IsDownloadSize = percent.ToString("") + "%";
             this.Dispatcher.Invoke((Action)(() =>
             {
-                Progress.Value = Convert.ToDouble(int1.ToString(""));
+                Progress.Value = Convert.ToDouble(percent.ToString(""));
                 System.Console.WriteLine(Progress.Value);
                 //更新自身UI
                 WinForms.Application.DoEvents();
@@ -474,8 +474,8 @@ namespace SymeRo.LoginWin
             {
                 if (item is StackPanel)
                 {
-                    var uu = (item as StackPanel);
-                    if (uu.Name == "spMineThree")
+                    var panel = (item as StackPanel);
+                    if (panel.Name == "spMineThree")
                     {
                         UserNamePanel = (item as StackPanel);
                         break;
@@ -486,8 +486,8 @@ namespace SymeRo.LoginWin
             {
                 if (item is StackPanel)
                 {
-                    var uu = (item as StackPanel);
-                    if (uu.Name == "spMineCommnetListFive")
+                    var panel = (item as StackPanel);
+                    if (panel.Name == "spMineCommnetListFive")
                     {
                         UserPanel = (item as StackPanel);
                         break;
@@ -498,21 +498,21 @@ namespace SymeRo.LoginWin
             {
                 if (item is TextBox)
                 {
-                    var uu = (item as TextBox);
-                    uu.Style = (Style)this.FindResource("textbox");
-                    uu.Focus();
-                    uu.SelectionStart = uu.Text.Length;
+                    var textBox = (item as TextBox);
+                    textBox.Style = (Style)this.FindResource("textbox");
+                    textBox.Focus();
+                    textBox.SelectionStart = textBox.Text.Length;
                 }
                 else if (item is TextBlock)
                 {
-                    var uu = (item as TextBlock);
-                    if (uu.Name == "MineGroupID")
-                    SelectGroupID = uu.Text;
+                    var textBlock = (item as TextBlock);
+                    if (textBlock.Name == "MineGroupID")
+                    SelectGroupID = textBlock.Text;
                 }
                 else if (item is CheckBox)
                 {
-                    var uu = (item as CheckBox);
-                    IsSelectFile = uu.IsChecked.Value;
+                    var checkBox = (item as CheckBox);
+                    IsSelectFile = checkBox.IsChecked.Value;
                 }
             }
         }
@@ -535,8 +535,8 @@ namespace SymeRo.LoginWin
         }
         public void actiongroup(string value, string group)
         {
-            double int1 = Convert.ToDouble(value);
-            string IsDownloadSize = int1.ToString("") + "%";
+            double percent = Convert.ToDouble(value);
+            string IsDownloadSize = percent.ToString("") + "%";
             //课件下载提示
             string Downloadofthecourse = Application.Current.FindResource("DrawView_UC_MyCourse_DownloadTheCourseware").ToString();
             foreach (object item in CoursewareList.Items)
@@ -1755,28 +1755,28 @@ namespace SymeRo.LoginWin
             {
                 if (item is TextBlock)
                 {
-                    var sasd = (item as TextBlock);
-                    if (sasd.Name == "MineGroupID")
+                    var textBlock = (item as TextBlock);
+                    if (textBlock.Name == "MineGroupID")
                     {
-                        SelectGroupID = sasd.Text;
+                        SelectGroupID = textBlock.Text;
                     }
-                    if (sasd.Name == "CoursewareSystemName")
+                    if (textBlock.Name == "CoursewareSystemName")
                     {
-                        SelectSystemName = sasd.Text;
+                        SelectSystemName = textBlock.Text;
                     }
-                    if (sasd.Name == "CoursewareMD5")
+                    if (textBlock.Name == "CoursewareMD5")
                     {
-                        SelectFileMd5 = sasd.Text;
+                        SelectFileMd5 = textBlock.Text;
                     }
-                    if (sasd.Name == "CoursewareFileSize")
+                    if (textBlock.Name == "CoursewareFileSize")
                     {
-                        SelectFileSize = sasd.Text;
+                        SelectFileSize = textBlock.Text;
                     }
                 }
                 else if (item is CheckBox)
                 {
-                    var sasd = (item as CheckBox);
-                    IsSelectFile = sasd.IsChecked.Value;
+                    var checkBox = (item as CheckBox);
+                    IsSelectFile = checkBox.IsChecked.Value;
                 }
             }
             e.Handled = true;
@@ -2732,16 +2732,16 @@ namespace SymeRo.LoginWin
                 {
                     if (item is TextBlock)
                     {
-                        var sasd = (item as TextBlock);
+                        var textBlock = (item as TextBlock);
                         // The break stops after the first TextBlock, so the id is read only when
                         // that TextBlock is MineGroupID.
-                        if (sasd.Name == "MineGroupID") DoubleMoveGroupID = sasd.Text;
+                        if (textBlock.Name == "MineGroupID") DoubleMoveGroupID = textBlock.Text;
                         break;
                     }
                 }
             }
-            var uu = (sender as TextBox);
-            uu.SelectionStart = uu.Text.Length;
+            var textBox = (sender as TextBox);
+            textBox.SelectionStart = textBox.Text.Length;
 
             IsAll = false;
         }
@@ -2751,8 +2751,8 @@ namespace SymeRo.LoginWin
 
         private void TextName_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
-            var uu = (sender as TextBox);
-            uu.SelectAll();
+            var textBox = (sender as TextBox);
+            textBox.SelectAll();
             // Tells the double click handlers that this double click selected text.
             IsAll = true;
             e.Handled = true;
