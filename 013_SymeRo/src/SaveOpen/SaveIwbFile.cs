@@ -448,10 +448,10 @@ namespace SymeRo.SaveOpen
                 {
                     Application.Current.Dispatcher.Invoke(() =>
                             {
-                                string app = Application.Current.FindResource("P_LANG_WIN_SAVE_SUCCESS").ToString();
+                                string saveSuccessText = Application.Current.FindResource("P_LANG_WIN_SAVE_SUCCESS").ToString();
                                 DrawView.GetInstance().IsSaveLocal = false;
                                 DrawView.GetInstance().IsSaveCloud = false;
-                                MessageBoxEx.TimeShow(app);
+                                MessageBoxEx.TimeShow(saveSuccessText);
                                 ExcuteMenuCommand.GetInstance(null).mainMenu.btnSave.IsEnabled = true;
                                 DrawView.GetInstance().IsCompletionEnforcement = true;
                                 //将编辑保存条数置为0 为下次编辑的时候恢复保存键显示
@@ -721,7 +721,7 @@ namespace SymeRo.SaveOpen
             //清理GC
             GC.Collect();
 
-            string app = Application.Current.FindResource("P_LANG_WIN_SAVE_SUCCESS").ToString();
+            string saveSuccessText = Application.Current.FindResource("P_LANG_WIN_SAVE_SUCCESS").ToString();
             DrawView.GetInstance().IsSaveCloud = true;
 
             string md5 = StrByParamsHelper.GetFileMD5Hash(DrawView.GetInstance().m_openFileNameLoaclAddress);
