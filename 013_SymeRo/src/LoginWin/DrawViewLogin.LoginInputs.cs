@@ -319,34 +319,34 @@ namespace SymeRo.LoginWin
                     {
                         case 0x0219:
                             break;
-                        case 0x8000:   //这里是识别U盘插入,0x8000是U盘插入的消息，0x8004是U盘删除的消息
+                        case DBT_DEVICEARRIVAL:   //这里是识别U盘插入,0x8000是U盘插入的消息，0x8004是U盘删除的消息
                             GetDrive();
                             break;
-                        case 0x19:
+                        case DBT_CONFIGCHANGECANCELED:
                             break;
-                        case 0x18:
+                        case DBT_CONFIGCHANGED:
                             break;
-                        case 0x8006:
+                        case DBT_CUSTOMEVENT:
                             break;
-                        case 0x8001:
+                        case DBT_DEVICEQUERYREMOVE:
                             break;
-                        case 0x8002:
+                        case DBT_DEVICEQUERYREMOVEFAILED:
                             break;
-                        case 0x8004:
-                            break;
-                            
-                        case 0x8003:
+                        case DBT_DEVICEREMOVECOMPLETE:
                             break;
                             
-                        case 0x8005:
+                        case DBT_DEVICEREMOVEPENDING:
                             break;
                             
-                        case 0x07:
+                        case DBT_DEVICETYPESPECIFIC:
                             break;
                             
-                        case 0x17:
+                        case DBT_DEVNODES_CHANGED:
                             break;
-                        case 0xFFFF:
+                            
+                        case DBT_QUERYCHANGECONFIG:
+                            break;
+                        case DBT_USERDEFINED:
                             break;
                         default:
                             break;
