@@ -288,8 +288,8 @@ namespace SymeRo.SaveOpen
             }
             bool IsSucceed = jsonData.IsSucceed;
             JObject joo = (JObject)JsonConvert.DeserializeObject(jsonData.data);
-            string value = ((object)joo["System_FileName"]).ToString();
-            string md5 = ((object)joo["filemd5"]).ToString();
+            string value = joo["System_FileName"].ToString();
+            string md5 = joo["filemd5"].ToString();
             DrawView.GetInstance().SystemMD5 = md5;
             string sCombine = string.Empty;
             string[] task_id = value.Split('/');
@@ -343,7 +343,7 @@ namespace SymeRo.SaveOpen
 
             // The "file_md5" parameter is filled from System_FileName, and "File_IsActived" from
             // the MD5. The order of this array defines the key/value pairs sent.
-            string IsActived = ((object)joo["System_FileName"]).ToString(); ;
+            string IsActived = joo["System_FileName"].ToString(); ;
             string[] datas =
             {
                 "file_name",
@@ -402,7 +402,7 @@ namespace SymeRo.SaveOpen
                 }));
                 return;
             }
-            string content_id = ((object)jo["content_id"]).ToString();
+            string content_id = jo["content_id"].ToString();
             DrawView.GetInstance().m_openFileGroupId = content_id;
             bool isSucceed = jsonData.IsSucceed; ;
 
@@ -457,12 +457,12 @@ namespace SymeRo.SaveOpen
                 try
                 {
                     SystemCourseware system = new SystemCourseware();
-                    system.groupId = ((object)jo["content_id"]).ToString();
-                    system.name = ((object)jo["content_filename"]).ToString();
-                    system.time = ((object)jo["create_date"]).ToString();
+                    system.groupId = jo["content_id"].ToString();
+                    system.name = jo["content_filename"].ToString();
+                    system.time = jo["create_date"].ToString();
                     system.size = size.ToString();
                     system.IsActived = (int)jo["File_IsActived"];
-                    system.filepath = ((object)jo["main_filepath"]).ToString();
+                    system.filepath = jo["main_filepath"].ToString();
                     system.md5 = md5;
                     UserCoursewareList.Add(system);
                     DrawView.GetInstance().ReadJson(UserCoursewareList);
