@@ -184,11 +184,11 @@ namespace SymeRo.LoginWin
 
         private void Btn_Click(object sender, RoutedEventArgs e)
         {
-            Button temp = (Button)sender;
+            Button button = (Button)sender;
             string Sourcestr = null;
             foreach (var item in source)
             {
-                if (Convert.ToInt32(temp.Tag) == item.Value)
+                if (Convert.ToInt32(button.Tag) == item.Value)
                 {
                     Sourcestr = item.Key + sourcePath;
                 }
@@ -197,7 +197,7 @@ namespace SymeRo.LoginWin
             {
                 System.IO.File.Delete(Sourcestr);
             }
-            temp.Visibility = Visibility.Collapsed;
+            button.Visibility = Visibility.Collapsed;
             e.Handled = true;
         }
 
@@ -323,8 +323,8 @@ namespace SymeRo.LoginWin
                 foreach (var item in source)
                 {
 
-                    ImageRadioButton temp1 = sender as ImageRadioButton;
-                    if (Convert.ToInt32(temp1.Tag) == item.Value)
+                    ImageRadioButton radioButton = sender as ImageRadioButton;
+                    if (Convert.ToInt32(radioButton.Tag) == item.Value)
                     {
                         Sourcestr = item.Key + sourcePath;
                     }
