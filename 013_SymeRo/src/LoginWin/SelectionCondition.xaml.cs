@@ -169,10 +169,10 @@ namespace SymeRo.LoginWin
                     IsOperationId = oldBtn.IsOperationId;
                     IsOperationType = oldBtn.IsOperationType;
                 }
-                string str1 = oldBtn.Name;
+                string chipName = oldBtn.Name;
                 // The group is chosen by a substring of the chip's name. If a name matches none of
                 // the three, no siblings are cleared and str stays null.
-                if (str1.Contains("wplFolder3"))
+                if (chipName.Contains("wplFolder3"))
                 {
                     foreach (CheckHelper ch in wplFolder3.Children)
                     {
@@ -191,7 +191,7 @@ namespace SymeRo.LoginWin
                         str = "";
                 }
                 
-                else if (str1.Contains("wplFolder2"))
+                else if (chipName.Contains("wplFolder2"))
                 {
                     foreach (CheckHelper ch in wplFolder2.Children) {
                         if (ch != oldBtn)
@@ -204,7 +204,7 @@ namespace SymeRo.LoginWin
                     else
                         str = "";
                 }
-                else if (str1.Contains("wplFolder4"))
+                else if (chipName.Contains("wplFolder4"))
                 {
                     foreach (CheckHelper ch in wplFolder4.Children)
                     {
