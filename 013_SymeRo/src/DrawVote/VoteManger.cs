@@ -118,9 +118,9 @@ namespace SymeRo.DrawVote
             if(votewindow.signWin != null && votewindow.signWin.Visibility == Visibility.Visible)
             {
                 // sInfo is read as comma-separated, with the name as the second field. A string
-                // with no comma makes tmp[1] throw.
-                string[] tmp = sInfo.Split(',');
-                string name = tmp[1];
+                // with no comma makes fields[1] throw.
+                string[] fields = sInfo.Split(',');
+                string name = fields[1];
 
                 votewindow.signWin.SetStudentInfo(keySN, name);
 
