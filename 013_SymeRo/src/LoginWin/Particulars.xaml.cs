@@ -262,8 +262,7 @@ namespace SymeRo.LoginWin
                 // The suggested file name is the courseware name label, which must already have
                 // content or ToString throws and the catch hides the failure.
                 dlg.FileName = CoursewareName.Content.ToString();
-                bool? aa = dlg.ShowDialog();
-                if (aa == true)
+                if (dlg.ShowDialog() == true)
                     DownloadFile.DownloadHttpFile(IwbUrl, dlg.FileName);   //保存到所选择的路径下
             }
             catch (Exception ex)
