@@ -244,8 +244,8 @@ namespace SymeRo.LoginWin
                 return;
             }
             JsonData result = new JsonData();
-            string[] asd = { "StudentCode", "/", "DeviceCode", ImportText.Text };
-            result = CommonHttpWebRequest.InvokeWebGetPost(EnumApiMethod.GroupSearch, EnumApiType.Path, asd);
+            string[] requestParams = { "StudentCode", "/", "DeviceCode", ImportText.Text };
+            result = CommonHttpWebRequest.InvokeWebGetPost(EnumApiMethod.GroupSearch, EnumApiType.Path, requestParams);
 
             //网络请求失败
             if (result == null)
@@ -711,8 +711,8 @@ namespace SymeRo.LoginWin
                 }
             }
             JsonData jsonData = new JsonData();
-            string[] asd = { "StudentCode", GroupID, "DeviceCode", Create_Courseware };
-            jsonData = CommonHttpWebRequest.InvokeWebGetPost(EnumApiMethod.GroupAdd, EnumApiType.Path, asd);
+            string[] requestParams = { "StudentCode", GroupID, "DeviceCode", Create_Courseware };
+            jsonData = CommonHttpWebRequest.InvokeWebGetPost(EnumApiMethod.GroupAdd, EnumApiType.Path, requestParams);
             //网络请求失败
             if (jsonData == null)
             {
@@ -1352,8 +1352,8 @@ namespace SymeRo.LoginWin
                 }
             }
             JsonData jsonData = new JsonData();
-            string[] asd = { "StudentCode", GroupID, "DeviceCode", Create_Courseware };
-            jsonData = CommonHttpWebRequest.InvokeWebGetPost(EnumApiMethod.GroupAdd, EnumApiType.Path, asd);
+            string[] requestParams = { "StudentCode", GroupID, "DeviceCode", Create_Courseware };
+            jsonData = CommonHttpWebRequest.InvokeWebGetPost(EnumApiMethod.GroupAdd, EnumApiType.Path, requestParams);
             //网络请求失败
             if (jsonData == null)
             {
@@ -1417,18 +1417,18 @@ namespace SymeRo.LoginWin
             // Ids are joined as "a,b,c"; the trailing comma from the loop is trimmed here.
             GroupToString = GroupToString.TrimEnd(',');
             JsonData jsonData = new JsonData();
-            string[] asd;
+            string[] requestParams;
             if (IsCopy)
             {
                 // Copy and move send the same parameters and differ only in the API method.
-                asd = new string[] { "StudentCode", GroupToString, "DeviceCode", DoubleMoveGroupID };
-                jsonData = CommonHttpWebRequest.InvokeWebGetPost(EnumApiMethod.GroupCopy, EnumApiType.Path, asd);
+                requestParams = new string[] { "StudentCode", GroupToString, "DeviceCode", DoubleMoveGroupID };
+                jsonData = CommonHttpWebRequest.InvokeWebGetPost(EnumApiMethod.GroupCopy, EnumApiType.Path, requestParams);
                 DrawView_CommonLib.DrawViewLog.WriteLog("################课件组移复制接口 编号列表: " + GroupToString + "选中要复制的编号:" + DoubleMoveGroupID);
             }
             else
             {
-                asd = new string[] { "StudentCode", GroupToString, "DeviceCode", DoubleMoveGroupID };
-                jsonData = CommonHttpWebRequest.InvokeWebGetPost(EnumApiMethod.GroupMove, EnumApiType.Path, asd);
+                requestParams = new string[] { "StudentCode", GroupToString, "DeviceCode", DoubleMoveGroupID };
+                jsonData = CommonHttpWebRequest.InvokeWebGetPost(EnumApiMethod.GroupMove, EnumApiType.Path, requestParams);
                 DrawView_CommonLib.DrawViewLog.WriteLog("################课件组移动动接口 编号列表: " + GroupToString + "选中要移动的编号:" + DoubleMoveGroupID);
             }
             //网络请求失败
@@ -1839,10 +1839,10 @@ namespace SymeRo.LoginWin
                     // Drops the last two characters of the size text, which holds a short unit
                     // suffix.
                     string fileSize = SelectFileSize.Substring(0, SelectFileSize.Length - 2);
-                    string[] asd = { "Name", SelectSystemName, "CreateDate", fileSize, "IsActived", SelectFileMd5 };
+                    string[] requestParams = { "Name", SelectSystemName, "CreateDate", fileSize, "IsActived", SelectFileMd5 };
                     // The file metadata goes in a static field of the request helper, read by the
                     // CoursewareSave call below, so these two lines must stay in this order.
-                    CommonHttpWebRequest.SaveCourseware = StrByParamsHelper.ReturnStrByParams(asd);
+                    CommonHttpWebRequest.SaveCourseware = StrByParamsHelper.ReturnStrByParams(requestParams);
                     string[] asd1 = { "StudentCode", SelectGroupID, "DeviceCode", NewGroupName, "UpdateFileName", "" };
                     jsonData = CommonHttpWebRequest.InvokeWebGetPost(EnumApiMethod.CoursewareSave, EnumApiType.Path, asd1);
                     //网络请求失败
@@ -2288,8 +2288,8 @@ namespace SymeRo.LoginWin
             this.loadingname.Visibility = Visibility.Visible;
             this.animation(true);
             JsonData JsonDataList = new JsonData();
-            string[] asd = { "StudentCode", group };
-            JsonDataList = CommonHttpWebRequest.InvokeWebGetPost(EnumApiMethod.GroupIndex, EnumApiType.Path, asd);
+            string[] requestParams = { "StudentCode", group };
+            JsonDataList = CommonHttpWebRequest.InvokeWebGetPost(EnumApiMethod.GroupIndex, EnumApiType.Path, requestParams);
 
             //网络请求失败
             if (JsonDataList == null)
@@ -2352,13 +2352,13 @@ namespace SymeRo.LoginWin
         /// <returns></returns>
         public static string HanderTime(DateTime testTime)
         {
-            string Convert = string.Empty;
-            string str = testTime.ToShortDateString();
+            string timeText = string.Empty;
+            string date = testTime.ToShortDateString();
             // Hours 1 to 12 get the morning prefix and 13 to 23 the afternoon one; 12 itself is
             // counted as morning. hh is the 12 hour clock, so 14:05 gives afternoon 02:05.
-            string str1 = testTime.Hour > 12 ? "下午 " + testTime.ToString("hh:mm") : "上午 " + testTime.ToString("hh:mm");
-            Convert = str + str1;
-            return Convert;
+            string timeOfDay = testTime.Hour > 12 ? "下午 " + testTime.ToString("hh:mm") : "上午 " + testTime.ToString("hh:mm");
+            timeText = date + timeOfDay;
+            return timeText;
         }
         /// <summary>
         /// 当我的课件Selected的时候为该item赋值
