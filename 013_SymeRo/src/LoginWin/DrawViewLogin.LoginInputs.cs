@@ -317,7 +317,7 @@ namespace SymeRo.LoginWin
                 {
                     switch (wParam.ToInt32())
                     {
-                        case 0x0219:
+                        case WM_DEVICECHANGE:
                             break;
                         case DBT_DEVICEARRIVAL:   //这里是识别U盘插入,0x8000是U盘插入的消息，0x8004是U盘删除的消息
                             GetDrive();
