@@ -68,11 +68,11 @@ namespace SymeRo.DrawVote
 			LayoutRoot.Children.Add(textCtl);
 			count--;
 			// Reached after the fourth tick, about four seconds after load; then the vote starts
-			// in mode 13 and the countdown stops.
+			// in quiz mode (VoteType_Quiz) and the countdown stops.
 			if (count == -1)
 			{
 				VoteManger.GetInstance().catchphraseSucceed = new CatchphraseSucceed();
-				VoteManger.GetInstance().StartVote(13, btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(4928));
+				VoteManger.GetInstance().StartVote((int)SunVoteDll.VoteType.VoteType_Quiz, btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(4928));
 				timer.Stop();
 			}
 		}

@@ -258,7 +258,7 @@ namespace SymeRo.DrawVote
             // Here success means ConnectA returned without throwing; ret is not examined.
             try
             {
-                int ret = SunVote.ConnectA(1, "");
+                int ret = SunVote.ConnectA((int)SunVoteDll.ConnectType.conn_type_usb, "");
                 return true;
             }
             catch (Exception)
@@ -349,8 +349,8 @@ namespace SymeRo.DrawVote
         public void StartSignin()
         {
 
-            // The old single-station API is used with mode 1, which is VoteType_Signin.
-            SunVote.VoteStartA(1, "0");
+            // The old single-station API is used with the sign-in mode, VoteType_Signin.
+            SunVote.VoteStartA((int)SunVoteDll.VoteType.VoteType_Signin, "0");
 
         }
 

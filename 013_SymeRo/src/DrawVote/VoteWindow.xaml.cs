@@ -111,7 +111,7 @@ namespace SymeRo.DrawVote
                         CommandContext += ((ComboBoxItem)comboBox.SelectedValue).Content;
                         type = 1;
                     }//多选
-                    VoteManger.GetInstance().StartVote(10, CommandContext);
+                    VoteManger.GetInstance().StartVote((int)SunVoteDll.VoteType.VoteType_Choice, CommandContext);
                     //截屏保存图片
                     Bitmap snapshot = GetScreenSnapshot();
                     if (!File.Exists(DrawView_CommonLib.CommonVariable.s_TempFilePath + "\\Images"))
