@@ -128,17 +128,17 @@ namespace SymeRo.DrawVote
                 // contains every character of it, so order is ignored: "BA" matches "AB".
                 if (rows[i][1].ToString().Length == rows[i][0].ToString().Length)
                 {
-                    bool flog = true;
+                    bool isRight = true;
                     string item = rows[i][0].ToString();
                     for (int k = 0; k < item.Length; k++)
                     {
                         if (!rows[i][1].ToString().Contains(item[k]))
                         {
-                            flog = false;
+                            isRight = false;
                             break;
                         }
                     }
-                    if (flog)
+                    if (isRight)
                     {
                         numRight++;
                     }
