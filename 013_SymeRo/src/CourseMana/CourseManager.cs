@@ -516,8 +516,8 @@ namespace SymeRo.CourseMana
                     // earlier could let the pending save target the new file name.
                     Thread ti = new Thread(new ThreadStart(delegate
                     {
-                        Boolean bbb = true;
-                        while (bbb)
+                        Boolean waitingForSave = true;
+                        while (waitingForSave)
                         {
                             if (DrawView.GetInstance().IsCompletionEnforcement == true)
                             {
@@ -536,7 +536,7 @@ namespace SymeRo.CourseMana
                                     }));
                                 }
 
-                                bbb = false;
+                                waitingForSave = false;
                                 break;
                             }
                         }
