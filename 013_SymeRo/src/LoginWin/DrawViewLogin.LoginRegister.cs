@@ -86,8 +86,8 @@ namespace SymeRo.LoginWin
                         importVerification.Style = style;
                         errorVC.Visibility = Visibility.Visible;
                         SMSVC.Visibility = Visibility.Visible;
-                        var pwor = ChildObject.GetChildObject<Border>(Text, "Tbor");
-                        pwor.BorderBrush = new SolidColorBrush((Color)ColorConverter.ConvertFromString("Transparent"));
+                        var textBorder = ChildObject.GetChildObject<Border>(Text, "Tbor");
+                        textBorder.BorderBrush = new SolidColorBrush((Color)ColorConverter.ConvertFromString("Transparent"));
                         return;
                     }
                     string nameOne = Tbone.Text.Replace("・", "");
@@ -406,8 +406,8 @@ namespace SymeRo.LoginWin
                 if (string.IsNullOrEmpty(TextRegister.Text))
                 {
                     RegistererrorPhoneVC.Visibility = Visibility.Visible;
-                    var pwor = ChildObject.GetChildObject<Border>(TextRegister, "Tbor");
-                    pwor.BorderBrush = new SolidColorBrush((Color)ColorConverter.ConvertFromString("Transparent"));
+                    var textBorder = ChildObject.GetChildObject<Border>(TextRegister, "Tbor");
+                    textBorder.BorderBrush = new SolidColorBrush((Color)ColorConverter.ConvertFromString("Transparent"));
                     return;
                 }
                 InitRegister();
