@@ -606,8 +606,8 @@ namespace SymeRo.LoginWin
                 #region
                 JsonData result = new JsonData();
                 // Only the last selected item is sent, because delstr is overwritten on each pass.
-                string[] asd1 = { "StudentCode", delstr };
-                result = CommonHttpWebRequest.InvokeWebGetPost(EnumApiMethod.GroupDeleteList, EnumApiType.Path, asd1);
+                string[] apiParams = { "StudentCode", delstr };
+                result = CommonHttpWebRequest.InvokeWebGetPost(EnumApiMethod.GroupDeleteList, EnumApiType.Path, apiParams);
 
                 //网络请求失败
                 if (result == null)
@@ -1099,8 +1099,8 @@ namespace SymeRo.LoginWin
                     return;
                 }
                 JsonData jsonData = new JsonData();
-                string[] asd1 = { "StudentCode", GroupToString };
-                jsonData = CommonHttpWebRequest.InvokeWebGetPost(EnumApiMethod.GroupDeleteList, EnumApiType.Path, asd1);
+                string[] apiParams = { "StudentCode", GroupToString };
+                jsonData = CommonHttpWebRequest.InvokeWebGetPost(EnumApiMethod.GroupDeleteList, EnumApiType.Path, apiParams);
                 //网络请求失败
                 if (jsonData == null)
                 {
@@ -1843,8 +1843,8 @@ namespace SymeRo.LoginWin
                     // The file metadata goes in a static field of the request helper, read by the
                     // CoursewareSave call below, so these two lines must stay in this order.
                     CommonHttpWebRequest.SaveCourseware = StrByParamsHelper.ReturnStrByParams(requestParams);
-                    string[] asd1 = { "StudentCode", SelectGroupID, "DeviceCode", NewGroupName, "UpdateFileName", "" };
-                    jsonData = CommonHttpWebRequest.InvokeWebGetPost(EnumApiMethod.CoursewareSave, EnumApiType.Path, asd1);
+                    string[] apiParams = { "StudentCode", SelectGroupID, "DeviceCode", NewGroupName, "UpdateFileName", "" };
+                    jsonData = CommonHttpWebRequest.InvokeWebGetPost(EnumApiMethod.CoursewareSave, EnumApiType.Path, apiParams);
                     //网络请求失败
                     if (jsonData == null)
                     {
@@ -1867,8 +1867,8 @@ namespace SymeRo.LoginWin
                 }
                 else//重命名组
                 {
-                    string[] asd1 = { "StudentCode", SelectGroupID, "DeviceCode", NewGroupName };
-                    jsonData = CommonHttpWebRequest.InvokeWebGetPost(EnumApiMethod.GroupUpdate, EnumApiType.Path, asd1);
+                    string[] apiParams = { "StudentCode", SelectGroupID, "DeviceCode", NewGroupName };
+                    jsonData = CommonHttpWebRequest.InvokeWebGetPost(EnumApiMethod.GroupUpdate, EnumApiType.Path, apiParams);
                     //网络请求失败
                     if (jsonData == null)
                     {
@@ -1929,8 +1929,8 @@ namespace SymeRo.LoginWin
                 }
                 // Renames the folder whose id TextName_PreviewMouseDown stored in
                 // DoubleMoveGroupID.
-                string[] asd1 = { "StudentCode", DoubleMoveGroupID, "DeviceCode", NewGroupName };
-                jsonData = CommonHttpWebRequest.InvokeWebGetPost(EnumApiMethod.GroupUpdate, EnumApiType.Path, asd1);
+                string[] apiParams = { "StudentCode", DoubleMoveGroupID, "DeviceCode", NewGroupName };
+                jsonData = CommonHttpWebRequest.InvokeWebGetPost(EnumApiMethod.GroupUpdate, EnumApiType.Path, apiParams);
                 //网络请求失败
                 if (jsonData == null)
                 {
@@ -2029,8 +2029,8 @@ namespace SymeRo.LoginWin
             {
                 JsonData jsonData = new JsonData();
 
-                string[] asd1 = { "StudentCode", group };
-                jsonData = CommonHttpWebRequest.InvokeWebGetPost(EnumApiMethod.GetDeviceGroup, EnumApiType.Path, asd1);
+                string[] apiParams = { "StudentCode", group };
+                jsonData = CommonHttpWebRequest.InvokeWebGetPost(EnumApiMethod.GetDeviceGroup, EnumApiType.Path, apiParams);
                 //网络请求失败
                 if (jsonData == null)
                 {
