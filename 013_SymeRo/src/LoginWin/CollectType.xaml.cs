@@ -129,8 +129,7 @@ namespace SymeRo.LoginWin
                                     });
                                     return;
                                 }
-                                bool isSucceed = jsonData.IsSucceed;
-                                if (!isSucceed)
+                                if (!jsonData.IsSucceed)
                                 {
                                     Application.Current.Dispatcher.Invoke(new Action(() =>
                                     {
@@ -217,8 +216,7 @@ namespace SymeRo.LoginWin
                                     });
                                     return;
                                 }
-                                bool isSucceed2 = webOnline.IsSucceed;
-                                if (!isSucceed2)
+                                if (!webOnline.IsSucceed)
                                 {
                                     // Unlike the courseware branch, a code with no match here is
                                     // neither shown nor logged.
@@ -300,8 +298,7 @@ namespace SymeRo.LoginWin
                                     });
                                     return;
                                 }
-                                bool isSucceed3 = jsonData2.IsSucceed;
-                                if (!isSucceed3)
+                                if (!jsonData2.IsSucceed)
                                 {
                                     Application.Current.Dispatcher.Invoke(delegate
                                     {
@@ -441,10 +438,9 @@ namespace SymeRo.LoginWin
                             });
                             return;
                         }
-                        bool isSucceed = webOnline.IsSucceed;
                         // The message text is looked up off the UI thread; only showing it is
                         // marshalled.
-                        if (!isSucceed)
+                        if (!webOnline.IsSucceed)
                         {
                             string Online_obtain2 = Application.Current.FindResource(btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(86096)).ToString();
                             Application.Current.Dispatcher.Invoke(delegate
@@ -496,8 +492,7 @@ namespace SymeRo.LoginWin
                                 // handed on. It also returns before the flag is cleared.
                                 return;
                             }
-                            bool isSucceed2 = jsonData.IsSucceed;
-                            if (!isSucceed2)
+                            if (!jsonData.IsSucceed)
                             {
                                 return;
                             }
