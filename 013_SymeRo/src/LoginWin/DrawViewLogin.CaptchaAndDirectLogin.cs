@@ -100,13 +100,11 @@ namespace SymeRo.LoginWin
                 }
                 else
                 {
-                    bool isSucceed = jsonData.IsSucceed;
-                    if (isSucceed)
+                    if (jsonData.IsSucceed)
                     {
                         DrawViewLogin.SmsLoginCaptcha captcha = new DrawViewLogin.SmsLoginCaptcha();
                         captcha.login = this;
-                        string data = jsonData.data;
-                        JObject jobject = (JObject)JsonConvert.DeserializeObject(data);
+                        JObject jobject = (JObject)JsonConvert.DeserializeObject(jsonData.data);
                         SMSImgGuid = jobject[btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(85140)].ToString();
                         captcha.Code = jobject[btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(85152)].ToString();
                         captcha.Code = captcha.Code.Substring(captcha.Code.IndexOf(',') + 1, captcha.Code.Length - (captcha.Code.IndexOf(',') + 1));
@@ -143,8 +141,7 @@ namespace SymeRo.LoginWin
                 }
                 else
                 {
-                    string data = jsonData.data;
-                    JObject jobject = (JObject)JsonConvert.DeserializeObject(data);
+                    JObject jobject = (JObject)JsonConvert.DeserializeObject(jsonData.data);
                     ResetImgGuid = jobject[btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(85140)].ToString();
                     captcha.Code = jobject[btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(85152)].ToString();
                     captcha.Code = captcha.Code.Substring(captcha.Code.IndexOf(',') + 1, captcha.Code.Length - (captcha.Code.IndexOf(',') + 1));
