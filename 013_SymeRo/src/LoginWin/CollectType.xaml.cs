@@ -112,20 +112,20 @@ namespace SymeRo.LoginWin
                                 JsonData jsonData = new JsonData();
                                 // The request takes two arguments: a fixed key and the raw search
                                 // text. Empty text is sent unchanged.
-                                string[] array = new string[2]
+                                string[] searchParams = new string[2]
                                 {
                                     btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(81416),
                                     ImportText.Text
                                 };
-                                jsonData = CommonHttpWebRequest.InvokeWebGetPost(EnumApiMethod.GetOption, EnumApiType.GetCourseware, array);
+                                jsonData = CommonHttpWebRequest.InvokeWebGetPost(EnumApiMethod.GetOption, EnumApiType.GetCourseware, searchParams);
                                 // A null response means the request failed outright, so a generic
                                 // message is shown and the panel keeps its previous results.
                                 if (jsonData == null)
                                 {
                                     Application.Current.Dispatcher.Invoke(delegate
                                     {
-                                        string text2 = Application.Current.FindResource(btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(5798)).ToString();
-                                        MessageBoxEx.TimeShow(text2);
+                                        string noResponseText = Application.Current.FindResource(btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(5798)).ToString();
+                                        MessageBoxEx.TimeShow(noResponseText);
                                     });
                                     return;
                                 }
@@ -137,16 +137,16 @@ namespace SymeRo.LoginWin
                                         // messages. An empty map means nothing is shown and
                                         // nothing is logged. An unmatched code is logged but shows
                                         // nothing.
-                                        Dictionary<string, string> iCode2 = DrawView.GetInstance().InterfaceCode(EnumApiMethod.GetOption);
-                                        if (iCode2.Count != 0)
+                                        Dictionary<string, string> iCode = DrawView.GetInstance().InterfaceCode(EnumApiMethod.GetOption);
+                                        if (iCode.Count != 0)
                                         {
-                                            foreach (KeyValuePair<string, string> item2 in iCode2)
+                                            foreach (KeyValuePair<string, string> codeMessage in iCode)
                                             {
-                                                if (jsonData.StatusCode == item2.Key)
+                                                if (jsonData.StatusCode == codeMessage.Key)
                                                 {
                                                     Application.Current.Dispatcher.Invoke(delegate
                                                     {
-                                                        string text = FindResource(item2.Value).ToString();
+                                                        string text = FindResource(codeMessage.Value).ToString();
                                                         MessageBoxEx.TimeShow(text);
                                                     });
                                                     break;
@@ -173,7 +173,7 @@ namespace SymeRo.LoginWin
                                         // A fresh copy is built per card rather than passing the
                                         // deserialised item. Id goes through ToString, so a null
                                         // Id throws when the queued action runs, not here.
-                                        CollectOperation item2 = new CollectOperation
+                                        CollectOperation cardData = new CollectOperation
                                         {
                                             Id = item.Id.ToString(),
                                             ThumbUrl = item.ThumbUrl,
@@ -186,33 +186,33 @@ namespace SymeRo.LoginWin
                                             url = item.url,
                                             Collection = item.Collection
                                         };
-                                        CollectListView sender = new CollectListView(item2, false);
+                                        CollectListView card = new CollectListView(cardData, false);
                                         // MouseDown, MouseMove and MouseUp together drive the
                                         // click-versus-drag test built on m_IsMove.
-                                        sender.MouseDown += View_MouseDown;
-                                        sender.MouseMove += View_MouseMove;
-                                        sender.MouseUp += View_MouseUp;
-                                        courseware.wplFolder.Children.Add(sender);
+                                        card.MouseDown += View_MouseDown;
+                                        card.MouseMove += View_MouseMove;
+                                        card.MouseUp += View_MouseUp;
+                                        courseware.wplFolder.Children.Add(card);
                                     }));
                                 }
                             }
                             else if (TabResouces.IsSelected)
                             {
                                 JsonData webOnline = new JsonData();
-                                string[] array2 = new string[2]
+                                string[] searchParams = new string[2]
                                 {
                                     btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(81416),
                                     ImportText.Text
                                 };
                                 // This uses the same request arguments as the courseware search,
                                 // with a different API method.
-                                webOnline = CommonHttpWebRequest.InvokeWebGetPost(EnumApiMethod.GetPicVideo, EnumApiType.GetCourseware, array2);
+                                webOnline = CommonHttpWebRequest.InvokeWebGetPost(EnumApiMethod.GetPicVideo, EnumApiType.GetCourseware, searchParams);
                                 if (webOnline == null)
                                 {
                                     Application.Current.Dispatcher.Invoke(delegate
                                     {
-                                        string text2 = Application.Current.FindResource(btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(5798)).ToString();
-                                        MessageBoxEx.TimeShow(text2);
+                                        string noResponseText = Application.Current.FindResource(btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(5798)).ToString();
+                                        MessageBoxEx.TimeShow(noResponseText);
                                     });
                                     return;
                                 }
@@ -225,14 +225,14 @@ namespace SymeRo.LoginWin
                                         Dictionary<string, string> iCode = DrawView.GetInstance().InterfaceCode(EnumApiMethod.GetPicVideo);
                                         if (iCode.Count != 0)
                                         {
-                                            foreach (KeyValuePair<string, string> item2 in iCode)
+                                            foreach (KeyValuePair<string, string> codeMessage in iCode)
                                             {
-                                                if (webOnline.StatusCode == item2.Key)
+                                                if (webOnline.StatusCode == codeMessage.Key)
                                                 {
                                                     DrawViewLog.WriteLog(webOnline.Message + btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(121890) + webOnline.StatusCode);
                                                     Application.Current.Dispatcher.Invoke(delegate
                                                     {
-                                                        string text = FindResource(item2.Value).ToString();
+                                                        string text = FindResource(codeMessage.Value).ToString();
                                                         MessageBoxEx.TimeShow(text);
                                                     });
                                                     break;
@@ -246,17 +246,17 @@ namespace SymeRo.LoginWin
                                 // Only the first 20 resources are shown. The counter is checked
                                 // before each card, so item 21 breaks the loop; with 25 results,
                                 // 20 cards appear.
-                                int d = 0;
-                                List<CollectOperation> list2 = JsonConvert.DeserializeObject<List<CollectOperation>>(webOnline.data);
-                                foreach (CollectOperation item in list2)
+                                int shownCount = 0;
+                                List<CollectOperation> list = JsonConvert.DeserializeObject<List<CollectOperation>>(webOnline.data);
+                                foreach (CollectOperation item in list)
                                 {
-                                    if (++d > 20)
+                                    if (++shownCount > 20)
                                     {
                                         break;
                                     }
                                     Application.Current.Dispatcher.BeginInvoke(new Action(delegate
                                     {
-                                        CollectOperation item2 = new CollectOperation
+                                        CollectOperation cardData = new CollectOperation
                                         {
                                             Id = item.Id.ToString(),
                                             ThumbUrl = item.ThumbUrl,
@@ -269,50 +269,50 @@ namespace SymeRo.LoginWin
                                             url = item.url,
                                             Collection = item.Collection
                                         };
-                                        CollectListView sender = new CollectListView(item2, false);
-                                        sender.MouseDown += View_MouseDown;
-                                        sender.MouseMove += View_MouseMove;
-                                        sender.MouseUp += View_MouseUp;
+                                        CollectListView card = new CollectListView(cardData, false);
+                                        card.MouseDown += View_MouseDown;
+                                        card.MouseMove += View_MouseMove;
+                                        card.MouseUp += View_MouseUp;
                                         // Only resource cards get PreviewMouseMove, so only they
                                         // can be dragged or copied out.
-                                        sender.PreviewMouseMove += View_PreviewMouseMove;
-                                        Resouces.wplFolder.Children.Add(sender);
+                                        card.PreviewMouseMove += View_PreviewMouseMove;
+                                        Resouces.wplFolder.Children.Add(card);
                                     }));
                                 }
                             }
                             else if (TabSubiect.IsSelected)
                             {
-                                JsonData jsonData2 = new JsonData();
-                                string[] array3 = new string[2]
+                                JsonData jsonData = new JsonData();
+                                string[] searchParams = new string[2]
                                 {
                                     btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(81416),
                                     ImportText.Text
                                 };
-                                jsonData2 = CommonHttpWebRequest.InvokeWebGetPost(EnumApiMethod.GetBook, EnumApiType.GetCourseware, array3);
-                                if (jsonData2 == null)
+                                jsonData = CommonHttpWebRequest.InvokeWebGetPost(EnumApiMethod.GetBook, EnumApiType.GetCourseware, searchParams);
+                                if (jsonData == null)
                                 {
                                     Application.Current.Dispatcher.Invoke(delegate
                                     {
-                                        string text2 = Application.Current.FindResource(btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(5798)).ToString();
-                                        MessageBoxEx.TimeShow(text2);
+                                        string noResponseText = Application.Current.FindResource(btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(5798)).ToString();
+                                        MessageBoxEx.TimeShow(noResponseText);
                                     });
                                     return;
                                 }
-                                if (!jsonData2.IsSucceed)
+                                if (!jsonData.IsSucceed)
                                 {
                                     Application.Current.Dispatcher.Invoke(delegate
                                     {
                                         Dictionary<string, string> iCode = DrawView.GetInstance().InterfaceCode(EnumApiMethod.GetBook);
                                         if (iCode.Count != 0)
                                         {
-                                            foreach (KeyValuePair<string, string> item2 in iCode)
+                                            foreach (KeyValuePair<string, string> codeMessage in iCode)
                                             {
-                                                if (jsonData2.StatusCode == item2.Key)
+                                                if (jsonData.StatusCode == codeMessage.Key)
                                                 {
-                                                    DrawViewLog.WriteLog(jsonData2.Message + btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(121934) + jsonData2.StatusCode);
+                                                    DrawViewLog.WriteLog(jsonData.Message + btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(121934) + jsonData.StatusCode);
                                                     Application.Current.Dispatcher.Invoke(delegate
                                                     {
-                                                        string text = FindResource(item2.Value).ToString();
+                                                        string text = FindResource(codeMessage.Value).ToString();
                                                         MessageBoxEx.TimeShow(text);
                                                     });
                                                     break;
@@ -323,12 +323,12 @@ namespace SymeRo.LoginWin
                                     return;
                                 }
                                 subiect.wplFolder.Children.Clear();
-                                List<CollectOperation> list3 = JsonConvert.DeserializeObject<List<CollectOperation>>(jsonData2.data);
-                                foreach (CollectOperation item in list3)
+                                List<CollectOperation> list = JsonConvert.DeserializeObject<List<CollectOperation>>(jsonData.data);
+                                foreach (CollectOperation item in list)
                                 {
                                     Application.Current.Dispatcher.BeginInvoke(new Action(delegate
                                     {
-                                        CollectOperation item2 = new CollectOperation
+                                        CollectOperation cardData = new CollectOperation
                                         {
                                             Id = item.Id.ToString(),
                                             ThumbUrl = item.ThumbUrl,
@@ -342,11 +342,11 @@ namespace SymeRo.LoginWin
                                             url = item.url
                                         };
                                         // isBook marks the card as a textbook card.
-                                        CollectListView sender = new CollectListView(item2, true);
-                                        sender.MouseDown += View_MouseDown;
-                                        sender.MouseMove += View_MouseMove;
-                                        sender.MouseUp += View_MouseUp;
-                                        subiect.wplFolder.Children.Add(sender);
+                                        CollectListView card = new CollectListView(cardData, true);
+                                        card.MouseDown += View_MouseDown;
+                                        card.MouseMove += View_MouseMove;
+                                        card.MouseUp += View_MouseUp;
+                                        subiect.wplFolder.Children.Add(card);
                                     }));
                                 }
                             }
@@ -421,20 +421,20 @@ namespace SymeRo.LoginWin
                     // a later mouse move can still cancel the click.
                     if (!m_IsMove)
                     {
-                        CollectListView sender2 = sender as CollectListView;
+                        CollectListView card = sender as CollectListView;
                         JsonData webOnline = new JsonData();
-                        string[] array = new string[2]
+                        string[] modelParams = new string[2]
                         {
                             btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(28612),
-                            sender2.Id
+                            card.Id
                         };
-                        webOnline = CommonHttpWebRequest.InvokeWebGetPost(EnumApiMethod.GetCoursewareModel, EnumApiType.Item, array);
+                        webOnline = CommonHttpWebRequest.InvokeWebGetPost(EnumApiMethod.GetCoursewareModel, EnumApiType.Item, modelParams);
                         if (webOnline == null)
                         {
                             Application.Current.Dispatcher.Invoke(delegate
                             {
-                                string text2 = Application.Current.FindResource(btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(5798)).ToString();
-                                MessageBoxEx.TimeShow(text2);
+                                string noResponseText = Application.Current.FindResource(btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(5798)).ToString();
+                                MessageBoxEx.TimeShow(noResponseText);
                             });
                             return;
                         }
@@ -455,32 +455,32 @@ namespace SymeRo.LoginWin
                         // Every field read below must exist, or the ToString call on a missing
                         // token throws.
                         JArray jArray = (JArray)JsonConvert.DeserializeObject(webOnline.data);
-                        foreach (JToken item2 in jArray)
+                        foreach (JToken record in jArray)
                         {
                             CollectHelper collectHelper = new CollectHelper();
-                            collectHelper.Id = item2[btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(25366)].ToString();
-                            collectHelper.ThumbURL = item2[btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(86278)].ToString();
-                            collectHelper.Subjects = item2[btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(6406)].ToString();
+                            collectHelper.Id = record[btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(25366)].ToString();
+                            collectHelper.ThumbURL = record[btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(86278)].ToString();
+                            collectHelper.Subjects = record[btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(6406)].ToString();
                             // PublishingHouse and Author read the same key, so they always hold
                             // the same value.
-                            collectHelper.PublishingHouse = item2[btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(86298)].ToString();
-                            collectHelper.SaidName = item2[btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(81416)].ToString();
-                            collectHelper.Author = item2[btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(86298)].ToString();
-                            collectHelper.IsCollection = item2[btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(92140)].ToString();
-                            collectHelper.CoursewareIntroduce = item2[btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(6390)].ToString();
-                            collectHelper.CoursewareSlideImg = item2[btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(86126)].ToString();
+                            collectHelper.PublishingHouse = record[btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(86298)].ToString();
+                            collectHelper.SaidName = record[btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(81416)].ToString();
+                            collectHelper.Author = record[btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(86298)].ToString();
+                            collectHelper.IsCollection = record[btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(92140)].ToString();
+                            collectHelper.CoursewareIntroduce = record[btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(6390)].ToString();
+                            collectHelper.CoursewareSlideImg = record[btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(86126)].ToString();
                             // The detail is handed on before the download count is posted, so
                             // consumers get the record even when the count request fails.
                             actionHelper?.Invoke(collectHelper);
                             JsonData jsonData = new JsonData();
-                            string[] array2 = new string[2]
+                            string[] countParams = new string[2]
                             {
                                 btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(28612),
                                 collectHelper.Id
                             };
                             // The download count is posted once per record in the response, keyed
                             // by that record's Id rather than the card's.
-                            jsonData = CommonHttpWebRequest.InvokeWebGetPost(EnumApiMethod.CoursewareDownloadCount, EnumApiType.Item, array2);
+                            jsonData = CommonHttpWebRequest.InvokeWebGetPost(EnumApiMethod.CoursewareDownloadCount, EnumApiType.Item, countParams);
                             if (jsonData == null)
                             {
                                 Application.Current.Dispatcher.Invoke(delegate
