@@ -22,8 +22,8 @@ namespace SymeRo.LoginWin
         /// </summary>
         private void TextForget_PreviewTouchDown(object sender, System.Windows.Input.TouchEventArgs e)
         {
-            Grid grdMain1 = ChildObject.GetChildObject<Grid>(this.Forgetphone, "grdMain");//璐﹀彿
-            foreach (var item in grdMain1.Children)
+            Grid phoneGrid = ChildObject.GetChildObject<Grid>(this.Forgetphone, "grdMain");//璐﹀彿
+            foreach (var item in phoneGrid.Children)
             {
                 if (item is Button)
                 {
@@ -36,9 +36,9 @@ namespace SymeRo.LoginWin
                 }
             }
 
-            Grid grdMain2 = ChildObject.GetChildObject<Grid>(this.ForgetVerification, "grdMain");//寮曠敤楠岃瘉鐮?
+            Grid verificationGrid = ChildObject.GetChildObject<Grid>(this.ForgetVerification, "grdMain");//寮曠敤楠岃瘉鐮?
 
-            foreach (var item in grdMain2.Children)
+            foreach (var item in verificationGrid.Children)
             {
                 if (item is Button)
                 {
@@ -51,9 +51,9 @@ namespace SymeRo.LoginWin
                 }
             }
 
-            Grid grdMain3 = ChildObject.GetChildObject<Grid>(this.TextForget, "grdMain");
+            Grid textGrid = ChildObject.GetChildObject<Grid>(this.TextForget, "grdMain");
 
-            foreach (var item in grdMain3.Children)
+            foreach (var item in textGrid.Children)
             {
                 if (item is Button)
                 {
@@ -78,9 +78,9 @@ namespace SymeRo.LoginWin
         /// </summary>
         private void StepImportPwd_PreviewMouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            Grid grdMain2 = ChildObject.GetChildObject<Grid>(this.StepImportPwd, "grdMain");
+            Grid stepPwdGrid = ChildObject.GetChildObject<Grid>(this.StepImportPwd, "grdMain");
 
-            foreach (var item in grdMain2.Children)
+            foreach (var item in stepPwdGrid.Children)
             {
                 if (item is Button)
                 {
@@ -114,9 +114,9 @@ namespace SymeRo.LoginWin
 
         private void StepImportPwd_PreviewTouchDown(object sender, System.Windows.Input.TouchEventArgs e)
         {
-            Grid grdMain2 = ChildObject.GetChildObject<Grid>(this.StepImportPwd, "grdMain");
+            Grid stepPwdGrid = ChildObject.GetChildObject<Grid>(this.StepImportPwd, "grdMain");
 
-            foreach (var item in grdMain2.Children)
+            foreach (var item in stepPwdGrid.Children)
             {
                 if (item is Button)
                 {
@@ -153,9 +153,9 @@ namespace SymeRo.LoginWin
 
         private void StepNewImportPwd_PreviewMouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            Grid grdMain2 = ChildObject.GetChildObject<Grid>(this.StepImportPwd, "grdMain");
+            Grid stepPwdGrid = ChildObject.GetChildObject<Grid>(this.StepImportPwd, "grdMain");
 
-            foreach (var item in grdMain2.Children)
+            foreach (var item in stepPwdGrid.Children)
             {
                 if (item is Button)
                 {
@@ -189,9 +189,9 @@ namespace SymeRo.LoginWin
 
         private void StepNewImportPwd_PreviewTouchDown(object sender, System.Windows.Input.TouchEventArgs e)
         {
-            Grid grdMain2 = ChildObject.GetChildObject<Grid>(this.StepImportPwd, "grdMain");
+            Grid stepPwdGrid = ChildObject.GetChildObject<Grid>(this.StepImportPwd, "grdMain");
 
-            foreach (var item in grdMain2.Children)
+            foreach (var item in stepPwdGrid.Children)
             {
                 if (item is Button)
                 {
@@ -230,9 +230,9 @@ namespace SymeRo.LoginWin
         /// </summary>
         private void SetPwd_PreviewMouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            Grid grdMain2 = ChildObject.GetChildObject<Grid>(this.SetPwd, "gridText");//鏂板瘑鐮?
+            Grid setPwdGrid = ChildObject.GetChildObject<Grid>(this.SetPwd, "gridText");//鏂板瘑鐮?
 
-            foreach (var item in grdMain2.Children)
+            foreach (var item in setPwdGrid.Children)
             {
                 if (item is Button)
                 {
@@ -251,9 +251,9 @@ namespace SymeRo.LoginWin
 
         private void SetPwd_PreviewTouchDown(object sender, System.Windows.Input.TouchEventArgs e)
         {
-            Grid grdMain2 = ChildObject.GetChildObject<Grid>(this.SetPwd, "gridText");
+            Grid setPwdGrid = ChildObject.GetChildObject<Grid>(this.SetPwd, "gridText");
 
-            foreach (var item in grdMain2.Children)
+            foreach (var item in setPwdGrid.Children)
             {
                 if (item is Button)
                 {
@@ -278,9 +278,9 @@ namespace SymeRo.LoginWin
         /// </summary>
         private void PART_EmptyText_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            Grid grdMain1 = ChildObject.GetChildObject<Grid>(this.Registerphone, "grdMain");//璐﹀彿
+            Grid phoneGrid = ChildObject.GetChildObject<Grid>(this.Registerphone, "grdMain");//璐﹀彿
 
-            foreach (var item in grdMain1.Children)
+            foreach (var item in phoneGrid.Children)
             {
                 if (item is Button)
                 {
@@ -293,9 +293,9 @@ namespace SymeRo.LoginWin
                 }
             }
 
-            Grid grdMain2 = ChildObject.GetChildObject<Grid>(this.RegisterVerification, "grdMain");//寮曠敤楠岃瘉鐮?
+            Grid verificationGrid = ChildObject.GetChildObject<Grid>(this.RegisterVerification, "grdMain");//寮曠敤楠岃瘉鐮?
 
-            foreach (var item in grdMain2.Children)
+            foreach (var item in verificationGrid.Children)
             {
                 if (item is Button)
                 {
@@ -308,9 +308,9 @@ namespace SymeRo.LoginWin
                 }
             }
 
-            Grid grdMain3 = ChildObject.GetChildObject<Grid>(this.TextRegister, "grdMain");
+            Grid textGrid = ChildObject.GetChildObject<Grid>(this.TextRegister, "grdMain");
 
-            foreach (var item in grdMain3.Children)
+            foreach (var item in textGrid.Children)
             {
                 if (item is Button)
                 {
