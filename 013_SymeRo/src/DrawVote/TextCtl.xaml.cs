@@ -44,37 +44,37 @@ namespace SymeRo.DrawVote
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
             sb = new Storyboard();
-            DoubleAnimation doubleAnimation = new DoubleAnimation();
-            doubleAnimation.Duration = TimeSpan.FromSeconds(0.4);
+            DoubleAnimation zoomX = new DoubleAnimation();
+            zoomX.Duration = TimeSpan.FromSeconds(0.4);
             // Zooms from 20 times size down to normal in 0.4 s while fading in from transparent,
             // so the text appears to fly at the viewer.
-            doubleAnimation.From = 20;
-            doubleAnimation.To = 1;
-            Storyboard.SetTarget(doubleAnimation, this);
-            Storyboard.SetTargetProperty(doubleAnimation, new PropertyPath("(UserControl.RenderTransform).(ScaleTransform.ScaleX)"));
+            zoomX.From = 20;
+            zoomX.To = 1;
+            Storyboard.SetTarget(zoomX, this);
+            Storyboard.SetTargetProperty(zoomX, new PropertyPath("(UserControl.RenderTransform).(ScaleTransform.ScaleX)"));
 
-            DoubleAnimation animation1 = new DoubleAnimation();
-            animation1.Duration = TimeSpan.FromSeconds(0.4);
-            animation1.From = 20;
-            animation1.To = 1;
-            Storyboard.SetTarget(animation1, this);
-            Storyboard.SetTargetProperty(animation1, new PropertyPath("(UserControl.RenderTransform).(ScaleTransform.ScaleY)"));
+            DoubleAnimation zoomY = new DoubleAnimation();
+            zoomY.Duration = TimeSpan.FromSeconds(0.4);
+            zoomY.From = 20;
+            zoomY.To = 1;
+            Storyboard.SetTarget(zoomY, this);
+            Storyboard.SetTargetProperty(zoomY, new PropertyPath("(UserControl.RenderTransform).(ScaleTransform.ScaleY)"));
 
-            DoubleAnimation doubleAnimation2 = new DoubleAnimation();
-            doubleAnimation2.Duration = TimeSpan.FromSeconds(0.4);
-            doubleAnimation2.From = 0;
-            doubleAnimation2.To = 1;
-            Storyboard.SetTarget(doubleAnimation2, this);
-            Storyboard.SetTargetProperty(doubleAnimation2, new PropertyPath("(UserControl.Opacity)"));
+            DoubleAnimation fadeIn = new DoubleAnimation();
+            fadeIn.Duration = TimeSpan.FromSeconds(0.4);
+            fadeIn.From = 0;
+            fadeIn.To = 1;
+            Storyboard.SetTarget(fadeIn, this);
+            Storyboard.SetTargetProperty(fadeIn, new PropertyPath("(UserControl.Opacity)"));
 
-            sb.Children.Add(doubleAnimation);
-            sb.Children.Add(animation1);
-            sb.Children.Add(doubleAnimation2);
+            sb.Children.Add(zoomX);
+            sb.Children.Add(zoomY);
+            sb.Children.Add(fadeIn);
 
             // The window shake starts at 0.4 s, once the zoom ends. Left and Top move by 10 pixels
             // each, with the second pair starting 0.1 s later, so the whole storyboard lasts 0.7
             // s.
-            DoubleAnimation ani1 = new DoubleAnimation()
+            DoubleAnimation shakeLeft = new DoubleAnimation()
             {
                 BeginTime = TimeSpan.FromSeconds(0.4),
                 Duration = TimeSpan.FromSeconds(0.2),
@@ -83,10 +83,10 @@ namespace SymeRo.DrawVote
                 EasingFunction = new BounceEase() { Bounces = 10, EasingMode = EasingMode.EaseInOut }
             };
 
-            Storyboard.SetTarget(ani1, wm);
-            Storyboard.SetTargetProperty(ani1, new PropertyPath("(Window.Left)"));
+            Storyboard.SetTarget(shakeLeft, wm);
+            Storyboard.SetTargetProperty(shakeLeft, new PropertyPath("(Window.Left)"));
 
-            DoubleAnimation ani2 = new DoubleAnimation()
+            DoubleAnimation shakeRight = new DoubleAnimation()
             {
                 BeginTime = TimeSpan.FromSeconds(0.5),
                 Duration = TimeSpan.FromSeconds(0.2),
@@ -95,10 +95,10 @@ namespace SymeRo.DrawVote
                 EasingFunction = new BounceEase() { Bounces = 10, EasingMode = EasingMode.EaseInOut }
             };
 
-            Storyboard.SetTarget(ani2, wm);
-            Storyboard.SetTargetProperty(ani2, new PropertyPath("(Window.Left)"));
+            Storyboard.SetTarget(shakeRight, wm);
+            Storyboard.SetTargetProperty(shakeRight, new PropertyPath("(Window.Left)"));
 
-            DoubleAnimation ani3 = new DoubleAnimation()
+            DoubleAnimation shakeDown = new DoubleAnimation()
             {
                 BeginTime = TimeSpan.FromSeconds(0.4),
                 Duration = TimeSpan.FromSeconds(0.2),
@@ -107,10 +107,10 @@ namespace SymeRo.DrawVote
                 EasingFunction = new BounceEase() { Bounces = 10, EasingMode = EasingMode.EaseInOut }
             };
 
-            Storyboard.SetTarget(ani3, wm);
-            Storyboard.SetTargetProperty(ani3, new PropertyPath("(Window.Top)"));
+            Storyboard.SetTarget(shakeDown, wm);
+            Storyboard.SetTargetProperty(shakeDown, new PropertyPath("(Window.Top)"));
 
-            DoubleAnimation ani4 = new DoubleAnimation()
+            DoubleAnimation shakeUp = new DoubleAnimation()
             {
                 BeginTime = TimeSpan.FromSeconds(0.5),
                 Duration = TimeSpan.FromSeconds(0.2),
@@ -119,13 +119,13 @@ namespace SymeRo.DrawVote
                 EasingFunction = new BounceEase() { Bounces = 10, EasingMode = EasingMode.EaseInOut }
             };
 
-            Storyboard.SetTarget(ani4, wm);
-            Storyboard.SetTargetProperty(ani4, new PropertyPath("(Window.Top)"));
+            Storyboard.SetTarget(shakeUp, wm);
+            Storyboard.SetTargetProperty(shakeUp, new PropertyPath("(Window.Top)"));
 
-            sb.Children.Add(ani1);
-            sb.Children.Add(ani2);
-            sb.Children.Add(ani3);
-            sb.Children.Add(ani4);
+            sb.Children.Add(shakeLeft);
+            sb.Children.Add(shakeRight);
+            sb.Children.Add(shakeDown);
+            sb.Children.Add(shakeUp);
             // Hooked before Begin so the completion of this run is never missed.
             sb.Completed += new EventHandler(sb_Completed);
             // Started as controllable on this control, which is what lets sb_Completed call Remove
