@@ -177,14 +177,14 @@ namespace SymeRo.DrawVote
                 ImageButton imageButton = (ImageButton)vote;
                 if (CompareAnswer(mulAnswer, (string)imageButton.Tag))
                 {
-                    ImageBrush image3 = new ImageBrush((ImageSource)FindResource("sitRight"));
-                    imageButton.Background = image3;
+                    ImageBrush answerBrush = new ImageBrush((ImageSource)FindResource("sitRight"));
+                    imageButton.Background = answerBrush;
                     rightcount++;
                 }
                 else
                 {
-                    ImageBrush image3 = new ImageBrush((ImageSource)FindResource("sitWrong"));
-                    imageButton.Background = image3;
+                    ImageBrush answerBrush = new ImageBrush((ImageSource)FindResource("sitWrong"));
+                    imageButton.Background = answerBrush;
                 }
             }
             // Integer percentage rounded down. For example, 7 right out of 30 buttons gives 700 /
@@ -550,7 +550,7 @@ namespace SymeRo.DrawVote
                 imageButton.enabledSource = (ImageSource)this.FindResource("situation");
                 imageButton.Content = item.Value.studentName;
                 imageButton.RightContent = item.Value.keyID;
-                ImageBrush image3 = new ImageBrush((ImageSource)FindResource("sitUnanswer"));
+                ImageBrush answerBrush = new ImageBrush((ImageSource)FindResource("sitUnanswer"));
                 // Searches the stored rows for this student. If none matches, Tag is "" and the
                 // button shows as unanswered.
                 for (int j = 0; j < drc.Count; j++)
@@ -561,23 +561,23 @@ namespace SymeRo.DrawVote
                         // A stored empty answer counts as unanswered and skips grading.
                         if (String.IsNullOrEmpty(drc[j][1].ToString()))
                         {
-                            image3 = new ImageBrush((ImageSource)FindResource("sitUnanswer"));
+                            answerBrush = new ImageBrush((ImageSource)FindResource("sitUnanswer"));
                             break;
                         }
                         if (CompareAnswer(GetRightAnswer(), drc[j][1].ToString()))
                         {
-                            image3 = new ImageBrush((ImageSource)FindResource("sitRight"));
+                            answerBrush = new ImageBrush((ImageSource)FindResource("sitRight"));
                         }
                         else
                         {
-                            image3 = new ImageBrush((ImageSource)FindResource("sitWrong"));
+                            answerBrush = new ImageBrush((ImageSource)FindResource("sitWrong"));
                         }
                         break;
                     }
                     else
                     {
                         imageButton.Tag = "";
-                        image3 = new ImageBrush((ImageSource)FindResource("sitUnanswer"));
+                        answerBrush = new ImageBrush((ImageSource)FindResource("sitUnanswer"));
                     }
                 }
                 // Once a correct answer exists, it overrides the result above and grades every
@@ -587,11 +587,11 @@ namespace SymeRo.DrawVote
                 {
                     if (CompareAnswer(GetRightAnswer(), (string)imageButton.Tag))
                     {
-                        image3 = new ImageBrush((ImageSource)FindResource("sitRight"));
+                        answerBrush = new ImageBrush((ImageSource)FindResource("sitRight"));
                     }
                     else
                     {
-                        image3 = new ImageBrush((ImageSource)FindResource("sitWrong"));
+                        answerBrush = new ImageBrush((ImageSource)FindResource("sitWrong"));
                     }
                 }
                 imageButton.contentMargin = new Thickness(0, imageButton.Height * 0.1, 0, 0);
@@ -599,7 +599,7 @@ namespace SymeRo.DrawVote
                 imageButton.FontSize = 16;
                 imageButton.Foreground = new SolidColorBrush(Color.FromArgb(255, 23, 23, 23));
                 imageButton.Margin = new Thickness(this.Width * 0.015, this.Height * 0.022, 0, 0);
-                imageButton.Background = image3;
+                imageButton.Background = answerBrush;
                 wplFolder.Children.Add(imageButton);
             }
             // Tallies every letter of every stored answer, the same way SetSituation does for a
