@@ -75,7 +75,7 @@ namespace SymeRo.SaveOpen
 
         double ratio_width = 0;//记录打开iwb时比例
         double ratio_height = 0;
-        int i;
+        int pagesRead;
         #endregion
 
         #region 打开文件
@@ -337,7 +337,7 @@ namespace SymeRo.SaveOpen
                         foreach (XmlNode pageXnl in xnl.ChildNodes)
                         {
                             if (pageXnl == null) continue;
-                            i++;
+                            pagesRead++;
                             var pageAtt = pageXnl.Attributes;
                             DrawView.GetInstance().m_pageBackground = new SolidColorBrush((Color)ColorConverter.ConvertFromString("White"));
                             double width = Convert.ToDouble(pageAtt["width"].Value.ToString());
@@ -396,7 +396,7 @@ namespace SymeRo.SaveOpen
                                             BitmapImage bitmapImage = CommonMethod.GetBitmapImageByPath(strFolderName);
                                             PageManager.GetInstance().curPageNode.pageBackground = CommonMethod.BitmapImageToImageBrush(bitmapImage);
                                             bitmapImage = null;
-                                            if (i == 1)
+                                            if (pagesRead == 1)
                                             {
                                                 DrawView.GetInstance().pageBgType = EnumPageBackgroundType.PreImageBg;
                                                 DrawView.GetInstance().m_pageBackground = PageManager.GetInstance().curPageNode.pageBackground;
@@ -405,7 +405,7 @@ namespace SymeRo.SaveOpen
                                         }
                                     }
 
-                                    i = 0;
+                                    pagesRead = 0;
                                     return;
 
                                 }
