@@ -22,7 +22,7 @@ namespace SymeRo.LoginWin
         /// </summary>
         private void TextForget_PreviewTouchDown(object sender, System.Windows.Input.TouchEventArgs e)
         {
-            Grid phoneGrid = ChildObject.GetChildObject<Grid>(this.Forgetphone, "grdMain");//璐﹀彿
+            Grid phoneGrid = ChildObject.GetChildObject<Grid>(this.Forgetphone, "grdMain");//账号
             foreach (var item in phoneGrid.Children)
             {
                 if (item is Button)
@@ -36,7 +36,7 @@ namespace SymeRo.LoginWin
                 }
             }
 
-            Grid verificationGrid = ChildObject.GetChildObject<Grid>(this.ForgetVerification, "grdMain");//寮曠敤楠岃瘉鐮?
+            Grid verificationGrid = ChildObject.GetChildObject<Grid>(this.ForgetVerification, "grdMain");//引用验证码
 
             foreach (var item in verificationGrid.Children)
             {
@@ -230,7 +230,7 @@ namespace SymeRo.LoginWin
         /// </summary>
         private void SetPwd_PreviewMouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            Grid setPwdGrid = ChildObject.GetChildObject<Grid>(this.SetPwd, "gridText");//鏂板瘑鐮?
+            Grid setPwdGrid = ChildObject.GetChildObject<Grid>(this.SetPwd, "gridText");//新密码
 
             foreach (var item in setPwdGrid.Children)
             {
@@ -278,7 +278,7 @@ namespace SymeRo.LoginWin
         /// </summary>
         private void PART_EmptyText_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            Grid phoneGrid = ChildObject.GetChildObject<Grid>(this.Registerphone, "grdMain");//璐﹀彿
+            Grid phoneGrid = ChildObject.GetChildObject<Grid>(this.Registerphone, "grdMain");//账号
 
             foreach (var item in phoneGrid.Children)
             {
@@ -293,7 +293,7 @@ namespace SymeRo.LoginWin
                 }
             }
 
-            Grid verificationGrid = ChildObject.GetChildObject<Grid>(this.RegisterVerification, "grdMain");//寮曠敤楠岃瘉鐮?
+            Grid verificationGrid = ChildObject.GetChildObject<Grid>(this.RegisterVerification, "grdMain");//引用验证码
 
             foreach (var item in verificationGrid.Children)
             {
@@ -485,7 +485,7 @@ namespace SymeRo.LoginWin
             {
                 return;
             }
-            //鐧婚檰鎴愬姛
+            //登陆成功
             if (jsonData_m.IsSucceed)
             {
                 // The stored reply data must be set before LoginSucceeed runs.
