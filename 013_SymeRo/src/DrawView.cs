@@ -1352,17 +1352,17 @@ namespace SymeRo
                                 XmlElement key = doc.CreateElement("key");
                                 key.InnerText = "NgridCrs";
                                 childLog.AppendChild(key);
-                                XmlElement time1 = doc.CreateElement("time");
-                                time1.InnerText = item["GradeID"].ToString();
-                                childLog.AppendChild(time1);
-                                XmlElement systems = doc.CreateElement("IfmerPN");
-                                systems.InnerText = item["Remark"].ToString();
-                                childLog.AppendChild(systems);
-                                XmlElement timestamp3 = doc.CreateElement("id");
+                                XmlElement timeElement = doc.CreateElement("time");
+                                timeElement.InnerText = item["GradeID"].ToString();
+                                childLog.AppendChild(timeElement);
+                                XmlElement ifmerPNElement = doc.CreateElement("IfmerPN");
+                                ifmerPNElement.InnerText = item["Remark"].ToString();
+                                childLog.AppendChild(ifmerPNElement);
+                                XmlElement idElement = doc.CreateElement("id");
                                 // The ids are numbered from 1 in response order: Crs1, Crs2 and so
                                 // on. Subjects use sbj and resource types use rws in the same way.
-                                timestamp3.InnerText = "Crs" + cgId.ToString();
-                                childLog.AppendChild(timestamp3);
+                                idElement.InnerText = "Crs" + cgId.ToString();
+                                childLog.AppendChild(idElement);
                                 timeLog.AppendChild(childLog);
                             }
                         }
@@ -1402,15 +1402,15 @@ namespace SymeRo
                                 XmlElement key = doc.CreateElement("key");
                                 key.InnerText = "subject";
                                 childLog.AppendChild(key);
-                                XmlElement time1 = doc.CreateElement("time");
-                                time1.InnerText = item["SubjectID"].ToString();
-                                childLog.AppendChild(time1);
-                                XmlElement systems = doc.CreateElement("IfmerPN");
-                                systems.InnerText = item["Remark"].ToString();
-                                childLog.AppendChild(systems);
-                                XmlElement timestamp3 = doc.CreateElement("id");
-                                timestamp3.InnerText = "sbj" + cnt_s.ToString();
-                                childLog.AppendChild(timestamp3);
+                                XmlElement timeElement = doc.CreateElement("time");
+                                timeElement.InnerText = item["SubjectID"].ToString();
+                                childLog.AppendChild(timeElement);
+                                XmlElement ifmerPNElement = doc.CreateElement("IfmerPN");
+                                ifmerPNElement.InnerText = item["Remark"].ToString();
+                                childLog.AppendChild(ifmerPNElement);
+                                XmlElement idElement = doc.CreateElement("id");
+                                idElement.InnerText = "sbj" + cnt_s.ToString();
+                                childLog.AppendChild(idElement);
                                 timeLog.AppendChild(childLog);
                             }
                         }
@@ -1450,15 +1450,15 @@ namespace SymeRo
                                 XmlElement key = doc.CreateElement("key");
                                 key.InnerText = "resources";
                                 childLog.AppendChild(key);
-                                XmlElement time1 = doc.CreateElement("time");
-                                time1.InnerText = item["RtypeID"].ToString();
-                                childLog.AppendChild(time1);
-                                XmlElement systems = doc.CreateElement("IfmerPN");
-                                systems.InnerText = item["id"].ToString();
-                                childLog.AppendChild(systems);
-                                XmlElement timestamp3 = doc.CreateElement("id");
-                                timestamp3.InnerText = "rws" + resourceNumber.ToString();
-                                childLog.AppendChild(timestamp3);
+                                XmlElement timeElement = doc.CreateElement("time");
+                                timeElement.InnerText = item["RtypeID"].ToString();
+                                childLog.AppendChild(timeElement);
+                                XmlElement ifmerPNElement = doc.CreateElement("IfmerPN");
+                                ifmerPNElement.InnerText = item["id"].ToString();
+                                childLog.AppendChild(ifmerPNElement);
+                                XmlElement idElement = doc.CreateElement("id");
+                                idElement.InnerText = "rws" + resourceNumber.ToString();
+                                childLog.AppendChild(idElement);
                                 timeLog.AppendChild(childLog);
                             }
                         }
