@@ -88,8 +88,8 @@ namespace SymeRo
             if (socketClient != null) return;
             
             socketClient = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
-            IPAddress ip = IPAddress.Parse(multicastIP);
-            IPEndPoint point = new IPEndPoint(ip, multicastPort);
+            IPAddress ip = IPAddress.Parse(serverIP);
+            IPEndPoint point = new IPEndPoint(ip, serverPort);
             try
             {
                 socketClient.Connect(point);
@@ -109,8 +109,8 @@ namespace SymeRo
             threadClient.Start();
         }
 
-        public const string multicastIP = "127.0.0.1";
-        public const int multicastPort = 5000;
+        public const string serverIP = "127.0.0.1";
+        public const int serverPort = 5000;
 
         int socketmun = 0;
 
