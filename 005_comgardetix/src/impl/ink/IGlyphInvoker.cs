@@ -34,7 +34,7 @@ namespace com.gardetix.impl.ink
 
 		public unsafe string GetLabel(EngineObject target)
 		{
-			if ((object) target == null)
+			if (target == null)
 				throw new NullReferenceException("invalid target: null is not allowed");
 			com.gardetix.engine.Engine engine = target.Engine;
 		
@@ -73,7 +73,7 @@ namespace com.gardetix.impl.ink
 
 		public unsafe com.gardetix.geometry.Parallelogram GetParallelogram(EngineObject target)
 		{
-			if ((object) target == null)
+			if (target == null)
 				throw new NullReferenceException("invalid target: null is not allowed");
 			com.gardetix.engine.Engine engine = target.Engine;
 		
@@ -94,7 +94,7 @@ namespace com.gardetix.impl.ink
 
 		public unsafe bool HasLines(EngineObject target)
 		{
-			if ((object) target == null)
+			if (target == null)
 				throw new NullReferenceException("invalid target: null is not allowed");
 			com.gardetix.engine.Engine engine = target.Engine;
 		
@@ -115,7 +115,7 @@ namespace com.gardetix.impl.ink
 
 		public unsafe com.gardetix.ink.Glyph.Lines GetLines(EngineObject target)
 		{
-			if ((object) target == null)
+			if (target == null)
 				throw new NullReferenceException("invalid target: null is not allowed");
 			com.gardetix.engine.Engine engine = target.Engine;
 		
@@ -135,7 +135,7 @@ namespace com.gardetix.impl.ink
 
 		public unsafe int GetAlternateCount(EngineObject target)
 		{
-			if ((object) target == null)
+			if (target == null)
 				throw new NullReferenceException("invalid target: null is not allowed");
 			com.gardetix.engine.Engine engine = target.Engine;
 		
@@ -157,7 +157,7 @@ namespace com.gardetix.impl.ink
 		/// </summary>
 		public unsafe com.gardetix.ink.Glyph.Alternate GetAlternateAt(EngineObject target, int index)
 		{
-			if ((object) target == null)
+			if (target == null)
 				throw new NullReferenceException("invalid target: null is not allowed");
 			com.gardetix.engine.Engine engine = target.Engine;
 		

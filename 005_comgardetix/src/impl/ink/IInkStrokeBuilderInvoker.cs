@@ -34,7 +34,7 @@ namespace com.gardetix.impl.ink
 
 		public unsafe void Clear(EngineObject target)
 		{
-			if ((object) target == null)
+			if (target == null)
 				throw new NullReferenceException("invalid target: null is not allowed");
 		
 			void* engineNativeReference = target.Engine.NativeReference;
@@ -53,7 +53,7 @@ namespace com.gardetix.impl.ink
 		/// </summary>
 		public unsafe void AddSample(EngineObject target, object[] values)
 		{
-			if ((object) target == null)
+			if (target == null)
 				throw new NullReferenceException("invalid target: null is not allowed");
 			if (values == null)
 				throw new NullReferenceException("invalid values: null is not allowed");
@@ -137,7 +137,7 @@ namespace com.gardetix.impl.ink
 		/// </summary>
 		public unsafe void AddSample(EngineObject target, float[] values)
 		{
-			if ((object) target == null)
+			if (target == null)
 				throw new NullReferenceException("invalid target: null is not allowed");
 			if (values == null)
 				throw new NullReferenceException("invalid values: null is not allowed");
@@ -156,7 +156,7 @@ namespace com.gardetix.impl.ink
 
 		public unsafe com.gardetix.ink.InkStroke CreateStroke(EngineObject target)
 		{
-			if ((object) target == null)
+			if (target == null)
 				throw new NullReferenceException("invalid target: null is not allowed");
 			com.gardetix.engine.Engine engine = target.Engine;
 		

@@ -33,7 +33,7 @@ namespace com.gardetix.impl.ink
 
 		public unsafe void Remove(EngineObject target)
 		{
-			if ((object) target == null)
+			if (target == null)
 				throw new NullReferenceException("invalid target: null is not allowed");
 		
 			void* engineNativeReference = target.Engine.NativeReference;
@@ -48,7 +48,7 @@ namespace com.gardetix.impl.ink
 
 		public unsafe long GetId(EngineObject target)
 		{
-			if ((object) target == null)
+			if (target == null)
 				throw new NullReferenceException("invalid target: null is not allowed");
 		
 			void* engineNativeReference = target.Engine.NativeReference;
@@ -66,7 +66,7 @@ namespace com.gardetix.impl.ink
 
 		public unsafe string GetName(EngineObject target)
 		{
-			if ((object) target == null)
+			if (target == null)
 				throw new NullReferenceException("invalid target: null is not allowed");
 			com.gardetix.engine.Engine engine = target.Engine;
 		
@@ -100,7 +100,7 @@ namespace com.gardetix.impl.ink
 
 		public unsafe com.gardetix.ink.InkSegment GetSegment(EngineObject target)
 		{
-			if ((object) target == null)
+			if (target == null)
 				throw new NullReferenceException("invalid target: null is not allowed");
 			com.gardetix.engine.Engine engine = target.Engine;
 		
@@ -119,7 +119,7 @@ namespace com.gardetix.impl.ink
 
 		public unsafe com.gardetix.engine.EngineObject GetData(EngineObject target)
 		{
-			if ((object) target == null)
+			if (target == null)
 				throw new NullReferenceException("invalid target: null is not allowed");
 			com.gardetix.engine.Engine engine = target.Engine;
 		
@@ -143,14 +143,14 @@ namespace com.gardetix.impl.ink
 
 		public unsafe void SetData(EngineObject target, EngineObject data)
 		{
-			if ((object) target == null)
+			if (target == null)
 				throw new NullReferenceException("invalid target: null is not allowed");
 			com.gardetix.engine.Engine engine = target.Engine;
 		
 			void* engineNativeReference = engine.NativeReference;
 			void* targetNativeReference = target.NativeReference;
 			// Null data is sent as a null pointer, which detaches any data.
-			void* dataNativeReference = (object) data == null ? null : data.NativeReference;
+			void* dataNativeReference = data == null ? null : data.NativeReference;
 
 			SetDataD setDataD = Library.GetDelegateForInterfaceFunction<SetDataD>(engineNativeReference, targetNativeReference, IInkTagIteratorInvoker.IFACE, IInkTagIteratorInvoker.SET_DATA);
 

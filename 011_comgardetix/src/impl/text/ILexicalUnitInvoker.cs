@@ -63,7 +63,7 @@ public sealed class ILexicalUnitInvoker
   public unsafe void DefineRegex(EngineObject target, string name, string regex,
     float frequency)
   {
-    if ((object) target == null)
+    if (target == null)
       throw new NullReferenceException("invalid target: null is not allowed");
     if (name == null)
       throw new NullReferenceException("invalid name: null is not allowed");
@@ -116,9 +116,9 @@ public sealed class ILexicalUnitInvoker
   public unsafe void DefineRegex(EngineObject target, Charset charset, byte[] name,
     byte[] regex, float frequency)
   {
-    if ((object) target == null)
+    if (target == null)
       throw new NullReferenceException("invalid target: null is not allowed");
-    if ((object) charset == null)
+    if (charset == null)
       throw new NullReferenceException("invalid charset: null is not allowed");
     if (name == null)
       throw new NullReferenceException("invalid name: null is not allowed");
@@ -162,7 +162,7 @@ public sealed class ILexicalUnitInvoker
   /// </summary>
   public unsafe void DefineMainRegex(EngineObject target, string regex, float frequency)
   {
-    if ((object) target == null)
+    if (target == null)
       throw new NullReferenceException("invalid target: null is not allowed");
     if (regex == null)
       throw new NullReferenceException("invalid regular expression: null is not allowed");
@@ -196,9 +196,9 @@ public sealed class ILexicalUnitInvoker
   public unsafe void DefineMainRegex(EngineObject target, Charset charset, byte[] regex,
     float frequency)
   {
-    if ((object) target == null)
+    if (target == null)
       throw new NullReferenceException("invalid target: null is not allowed");
-    if ((object) charset == null)
+    if (charset == null)
       throw new NullReferenceException("invalid charset: null is not allowed");
     if (regex == null)
       throw new NullReferenceException("invalid regular expression: null is not allowed");
@@ -234,13 +234,13 @@ public sealed class ILexicalUnitInvoker
   public unsafe void ImportVocabulary(EngineObject target, string name, Vocabulary vocabulary,
     float frequency)
   {
-    if ((object) target == null)
+    if (target == null)
       throw new NullReferenceException("invalid target: null is not allowed");
     if (name == null)
       throw new NullReferenceException("invalid regular expression: null is not allowed");
     if (name.Length == 0)
       throw new ArgumentException("invalid regular expression: empty string is not allowed");
-    if ((object) vocabulary == null)
+    if (vocabulary == null)
       throw new NullReferenceException("invalid vocabulary: null is not allowed");
     if (float.IsNaN(frequency))
       throw new ArgumentException("invalid frequency: NaN is not allowed");
@@ -275,15 +275,15 @@ public sealed class ILexicalUnitInvoker
   public unsafe void ImportVocabulary(EngineObject target, Charset charset, byte[] name,
     Vocabulary vocabulary, float frequency)
   {
-    if ((object) target == null)
+    if (target == null)
       throw new NullReferenceException("invalid target: null is not allowed");
-    if ((object) charset == null)
+    if (charset == null)
       throw new NullReferenceException("invalid charset: null is not allowed");
     if (name == null)
       throw new NullReferenceException("invalid regular expression: null is not allowed");
     if (name.Length == 0)
       throw new ArgumentException("invalid regular expression: empty string is not allowed");
-    if ((object) vocabulary == null)
+    if (vocabulary == null)
       throw new NullReferenceException("invalid vocabulary: null is not allowed");
     if (float.IsNaN(frequency))
       throw new ArgumentException("invalid frequency: NaN is not allowed");

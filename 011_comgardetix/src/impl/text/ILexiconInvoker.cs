@@ -46,7 +46,7 @@ public sealed class ILexiconInvoker
   /// </summary>
   public unsafe void AddWord(EngineObject target, string word)
   {
-    if ((object) target == null)
+    if (target == null)
       throw new NullReferenceException("invalid target: null is not allowed");
     if (word == null)
       throw new NullReferenceException("invalid word: null is not allowed");
@@ -73,9 +73,9 @@ public sealed class ILexiconInvoker
   /// </summary>
   public unsafe void AddWord(EngineObject target, Charset charset, byte[] word)
   {
-    if ((object) target == null)
+    if (target == null)
       throw new NullReferenceException("invalid target: null is not allowed");
-    if ((object) charset == null)
+    if (charset == null)
       throw new NullReferenceException("invalid charset: null is not allowed");
     if (word == null)
       throw new NullReferenceException("invalid word: null is not allowed");
@@ -102,7 +102,7 @@ public sealed class ILexiconInvoker
   /// </summary>
   public unsafe WordIterator GetWords(EngineObject target)
   {
-    if ((object) target == null)
+    if (target == null)
       throw new NullReferenceException("invalid target: null is not allowed");
     Engine targetEngine = target.Engine;
     void* engine = targetEngine.NativeReference;
@@ -120,7 +120,7 @@ public sealed class ILexiconInvoker
   /// </summary>
   public unsafe bool RemoveWord(EngineObject target, string word)
   {
-    if ((object) target == null)
+    if (target == null)
       throw new NullReferenceException("invalid target: null is not allowed");
     if (word == null)
       throw new NullReferenceException("invalid word: null is not allowed");
@@ -149,9 +149,9 @@ public sealed class ILexiconInvoker
   /// </summary>
   public unsafe bool RemoveWord(EngineObject target, Charset charset, byte[] word)
   {
-    if ((object) target == null)
+    if (target == null)
       throw new NullReferenceException("invalid target: null is not allowed");
-    if ((object) charset == null)
+    if (charset == null)
       throw new NullReferenceException("invalid charset: null is not allowed");
     if (word == null)
       throw new NullReferenceException("invalid word: null is not allowed");

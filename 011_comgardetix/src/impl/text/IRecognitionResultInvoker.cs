@@ -28,7 +28,7 @@ public sealed class IRecognitionResultInvoker
 
   public unsafe float GetObservationScore(EngineObject target)
   {
-    if ((object) target == null)
+    if (target == null)
       throw new NullReferenceException("invalid recognition target: null is not allowed");
     void* engine = target.Engine.NativeReference;
     void* targetRef = target.NativeReference;

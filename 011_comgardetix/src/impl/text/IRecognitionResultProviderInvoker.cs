@@ -37,7 +37,7 @@ public sealed class IRecognitionResultProviderInvoker
 
   public unsafe RecognitionResult GetResult(EngineObject target)
   {
-    if ((object) target == null)
+    if (target == null)
       throw new NullReferenceException("invalid target: null is not allowed");
     Engine targetEngine = target.Engine;
     void* engine = targetEngine.NativeReference;
@@ -53,7 +53,7 @@ public sealed class IRecognitionResultProviderInvoker
   /// </summary>
   public unsafe RecognitionResult GetResultEx(EngineObject target, bool enablePartialMatches)
   {
-    if ((object) target == null)
+    if (target == null)
       throw new NullReferenceException("invalid target: null is not allowed");
     Engine targetEngine = target.Engine;
     void* engine = targetEngine.NativeReference;

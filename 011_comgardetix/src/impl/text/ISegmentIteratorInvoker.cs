@@ -42,7 +42,7 @@ public sealed class ISegmentIteratorInvoker : IIteratorInvoker
   /// </summary>
   public unsafe voInputRangeElement[] GetInputRange(EngineObject target)
   {
-    if ((object) target == null)
+    if (target == null)
       throw new NullReferenceException("invalid target: null is not allowed");
     void* targetEngine = target.Engine.NativeReference;
     void* targetRef = target.NativeReference;
@@ -65,7 +65,7 @@ public sealed class ISegmentIteratorInvoker : IIteratorInvoker
 
   public unsafe int GetSelectedCandidateIndex(EngineObject target)
   {
-    if ((object) target == null)
+    if (target == null)
       throw new NullReferenceException("invalid target: null is not allowed");
     void* engine = target.Engine.NativeReference;
     void* targetRef = target.NativeReference;
@@ -78,7 +78,7 @@ public sealed class ISegmentIteratorInvoker : IIteratorInvoker
 
   public unsafe float GetObservationScore(EngineObject target)
   {
-    if ((object) target == null)
+    if (target == null)
       throw new NullReferenceException("invalid target: null is not allowed");
     void* engine = target.Engine.NativeReference;
     void* targetRef = target.NativeReference;
