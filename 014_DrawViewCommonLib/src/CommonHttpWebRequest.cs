@@ -45,11 +45,11 @@ namespace DrawView_CommonLib
         /// 调用传入字符串
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static JsonData InvokePicturePost(string arr, string suffix, EnumUpload upload)
+        public static JsonData InvokePicturePost(string fileName, string suffix, EnumUpload upload)
         {
             try
             {
-                JObject json = (JObject)JsonConvert.DeserializeObject(invoke(arr, suffix, upload));
+                JObject json = (JObject)JsonConvert.DeserializeObject(invoke(fileName, suffix, upload));
                 return new JsonData
                 {
                     IsSucceed = (bool)json[Text2.StringLookup.GetString(228)],
@@ -88,7 +88,7 @@ namespace DrawView_CommonLib
         /// 访问服务器上传文件或图片
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private static string invoke(string arr, string suffix, EnumUpload upload = EnumUpload.UploadPicture)
+        private static string invoke(string fileName, string suffix, EnumUpload upload = EnumUpload.UploadPicture)
         {
             try
             {
@@ -126,13 +126,13 @@ namespace DrawView_CommonLib
                         headerFormat = Text2.StringLookup.GetString(540) + boundary + Text2.StringLookup.GetString(760) + suffix + Text2.StringLookup.GetString(928);
                         break;
                 }
-                if (arr.Contains(Text2.StringLookup.GetString(940)))
+                if (fileName.Contains(Text2.StringLookup.GetString(940)))
                 {
-                    filePath = arr;
+                    filePath = fileName;
                 }
                 else
                 {
-                    filePath = RootDirectory + Text2.StringLookup.GetString(940) + arr;
+                    filePath = RootDirectory + Text2.StringLookup.GetString(940) + fileName;
                 }
                 string header = string.Format(headerFormat, Text2.StringLookup.GetString(946), Path.GetFileName(filePath));
                 byte[] headerBytes = Encoding.UTF8.GetBytes(header);
@@ -166,7 +166,7 @@ namespace DrawView_CommonLib
         /// 访问服务器上传文件或图片
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static string invokeFileNew(string arr, EnumApiType apitype = EnumApiType.Upload, EnumUpload upload = EnumUpload.UploadFileNew)
+        public static string invokeFileNew(string fileName, EnumApiType apitype = EnumApiType.Upload, EnumUpload upload = EnumUpload.UploadFileNew)
         {
             try
             {
@@ -179,13 +179,13 @@ namespace DrawView_CommonLib
                 MemoryStream memoryStream = new MemoryStream();
                 string headerFormat = Text2.StringLookup.GetString(540) + boundary + Text2.StringLookup.GetString(548);
                 string filePath = string.Empty;
-                if (arr.Contains(Text2.StringLookup.GetString(940)))
+                if (fileName.Contains(Text2.StringLookup.GetString(940)))
                 {
-                    filePath = arr;
+                    filePath = fileName;
                 }
                 else
                 {
-                    filePath = RootDirectory + Text2.StringLookup.GetString(940) + arr;
+                    filePath = RootDirectory + Text2.StringLookup.GetString(940) + fileName;
                 }
                 string header = string.Format(headerFormat, Text2.StringLookup.GetString(946), Path.GetFileName(filePath));
                 byte[] headerBytes = Encoding.UTF8.GetBytes(header);
@@ -227,7 +227,7 @@ namespace DrawView_CommonLib
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static JsonData InvokWetPost(EnumApiMethod method, EnumApiType apitype = EnumApiType.teacher, string arr = null)
+        public static JsonData InvokWetPost(EnumApiMethod method, EnumApiType apitype = EnumApiType.teacher, string body = null)
         {
             try
             {
@@ -241,12 +241,12 @@ namespace DrawView_CommonLib
                 {
                     request.Headers.Add(Text2.StringLookup.GetString(118), Succes);
                 }
-                arr = Text2.StringLookup.GetString(1088) + arr + Text2.StringLookup.GetString(1106);
+                body = Text2.StringLookup.GetString(1088) + body + Text2.StringLookup.GetString(1106);
                 try
                 {
                     using (StreamWriter writer = new StreamWriter(request.GetRequestStream()))
                     {
-                        writer.Write(arr);
+                        writer.Write(body);
                         writer.Close();
                     }
                     HttpWebResponse response = (HttpWebResponse)request.GetResponse();
