@@ -1606,11 +1606,12 @@ namespace SymeRo.TeachingModel
         /// </summary>
         public void ZommOut()
         {
-            // Content shrinks by 1/1.1 while m_ShortCutScale is divided by 1.1. ZommIn's 0.9091 is
-            // about 1/1.1, so one in and one out leave the scale close to 1.0 but not exactly.
-            var sclae = 1.1;
+            // Content shrinks by 0.9091, about 1/1.1, while m_ShortCutScale, the factor that undoes
+            // the zoom when the page leaves full screen, is multiplied by 1.1. One in and one out
+            // leave the scale close to 1.0 but not exactly.
+            var sclae = 0.9091;
             this.ScaleTransform(sclae);
-            curPageNode.m_ShortCutScale /= 1.1;
+            curPageNode.m_ShortCutScale *= 1.1;
         }
 
         /// <summary>
@@ -1618,9 +1619,9 @@ namespace SymeRo.TeachingModel
         /// </summary>
         public void ZommIn()
         {
-            var sclae = 0.9091;
+            var sclae = 1.1;
             this.ScaleTransform(sclae);
-            curPageNode.m_ShortCutScale *= 1.1;
+            curPageNode.m_ShortCutScale /= 1.1;
         }
 
         /// <summary>
