@@ -263,8 +263,8 @@ namespace SymeRo.TeachingModel
                         // does not keep pointing at the removed node.
                         this.SelectedBorder.Clear();
 
-                        // isDeng flips on each press; both branches add the same resource image at
-                        // the saved position.
+                        // isDeng flips on each press: the first puts the lit lamp at the saved
+                        // position, the next puts back the unlit one that AlcoholLampCommand inserts.
                         if (!isDeng)
                         {
                             ImageBrush brush = new ImageBrush((ImageSource)FullScreenManager.GetInstance().m_fullSreenWin.FindResource("images/teachingTools/btnLightOn.png"));
@@ -280,13 +280,13 @@ namespace SymeRo.TeachingModel
                         }
                         else
                         {
-                            ImageBrush brush = new ImageBrush((ImageSource)FullScreenManager.GetInstance().m_fullSreenWin.FindResource("images/teachingTools/btnLightOn.png"));
+                            ImageBrush brush = new ImageBrush((ImageSource)FullScreenManager.GetInstance().m_fullSreenWin.FindResource("酒精灯"));
                             //输出信息 
                             FrameworkElement imageNodeDeng = new ImageNode(brush.ImageSource);
                             ImageNode image = imageNodeDeng as ImageNode;
                             InkCanvas.SetLeft(imageNodeDeng, l);
                             InkCanvas.SetTop(imageNodeDeng, t);
-                            image.Name = "images/teachingTools/btnLightOn.png";
+                            image.Name = "酒精灯";
                             //添加到集合里
                             PageToolCommand.GetInstance().curPageNode.cacheLayer.Children.Add(imageNodeDeng);
                             isDeng = false;
