@@ -273,7 +273,7 @@ namespace SymeRo.TeachingModel
                             ImageNode image = imageNodeDeng as ImageNode;
                             InkCanvas.SetLeft(imageNodeDeng, l);
                             InkCanvas.SetTop(imageNodeDeng, t);
-                            image.Name = "images/teachingTools/btnLightOn.png";
+                            image.Name = "btnLightOn";
                             //添加到集合里
                             PageToolCommand.GetInstance().curPageNode.cacheLayer.Children.Add(imageNodeDeng);
                             isDeng = true;
