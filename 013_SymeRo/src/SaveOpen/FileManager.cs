@@ -715,12 +715,11 @@ namespace SymeRo.SaveOpen
                                         // leaving "doc1" for page 1.
                                         for (int i = files.Length; i > 1; i--)
                                         {
-                                            for (int j = 0; j < files.Length; j++)
+                                            for (int j = 0; j < str.Count; j++)
                                             {
-                                                // j runs up to files.Length while str shrinks by one
-                                                // per claimed page. If no name contains i, the loop
-                                                // reads past the end of str and throws, which ends
-                                                // this thread.
+                                                // j stops at the names still in the pool, which
+                                                // shrinks by one per claimed page. If no name
+                                                // contains i, page i is left unassigned.
                                                 if (str[j].Contains(i.ToString()))
                                                 {
                                                     directory[i] = str[j];
