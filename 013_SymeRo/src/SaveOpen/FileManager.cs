@@ -676,10 +676,12 @@ namespace SymeRo.SaveOpen
                                 bool Success = true;
                                 while (Success)
                                 {
-                                    // This thread polls with no sleep until the converter thread
+                                    // This thread polls every 100 ms until the converter thread
                                     // sets DocSuccess. DocSuccess is a plain captured bool, not
-                                    // volatile. If DocConvert throws, DocSuccess stays false and
-                                    // the outer loop never ends.
+                                    // volatile; the Sleep call makes each pass read it afresh. If
+                                    // DocConvert throws, DocSuccess stays false and the outer loop
+                                    // never ends.
+                                    System.Threading.Thread.Sleep(100);
                                     while (DocSuccess)
                                     {
                                         DirectoryInfo direction = new DirectoryInfo(CommonVariable.s_TempFilePath + "\\Document");
