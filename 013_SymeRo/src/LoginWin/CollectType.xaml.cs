@@ -407,15 +407,15 @@ namespace SymeRo.LoginWin
 
         /// <summary>
         /// Treats a release without movement as a click. It loads the card's details on a worker
-        /// thread, hands each record to actionHelper, and counts a download per record. The
-        /// try/catch only covers starting the thread; exceptions inside the thread are not caught
-        /// here.
+        /// thread, hands each record to actionHelper, and counts a download per record. An
+        /// exception inside the thread, such as a detail response that is not an array or a record
+        /// that lacks a field, is only logged and ends the load.
         /// </summary>
         private void View_MouseUp(object sender, MouseButtonEventArgs e)
         {
-            try
+            Thread thread = new Thread(delegate ()
             {
-                Thread thread = new Thread(delegate ()
+                try
                 {
                     // m_IsMove is read when the thread runs, not when the button was released, so
                     // a later mouse move can still cancel the click.
@@ -453,7 +453,7 @@ namespace SymeRo.LoginWin
                         }
                         // The payload must be a JSON array; anything else throws on the cast.
                         // Every field read below must exist, or the ToString call on a missing
-                        // token throws.
+                        // token throws. The catch below logs either.
                         JArray jArray = (JArray)JsonConvert.DeserializeObject(webOnline.data);
                         foreach (JToken record in jArray)
                         {
@@ -501,13 +501,13 @@ namespace SymeRo.LoginWin
                         // successfully.
                         m_IsMove = false;
                     }
-                });
-                thread.Start();
-            }
-            catch (Exception ex)
-            {
-                DrawViewLog.WriteLog(ex.Message);
-            }
+                }
+                catch (Exception ex)
+                {
+                    DrawViewLog.WriteLog(ex.Message);
+                }
+            });
+            thread.Start();
         }
 
         /// <summary>
