@@ -101,13 +101,11 @@ namespace SymeRo.LoginWin
                 {
                     if (NetCore.IsConnectedInternet())
                     {
-                        // The whole branch, including the blocking web request, runs inside
-                        // Dispatcher.Invoke. That is needed to read IsSelected and
-                        // ImportText.Text, but it also means the UI thread is blocked for the
-                        // length of the request.
-                        Application.Current.Dispatcher.Invoke(new Action(() =>
+                        // The web requests run on this thread; only reading IsSelected and
+                        // ImportText.Text and changing the panels go through the Dispatcher, so
+                        // the window stays responsive while the server answers.
                         {
-                            if (TabCourseware.IsSelected)
+                            if (Application.Current.Dispatcher.Invoke(() => TabCourseware.IsSelected))
                             {
                                 JsonData jsonData = new JsonData();
                                 // The request takes two arguments: a fixed key and the raw search
@@ -115,7 +113,7 @@ namespace SymeRo.LoginWin
                                 string[] searchParams = new string[2]
                                 {
                                     btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(81416),
-                                    ImportText.Text
+                                    Application.Current.Dispatcher.Invoke(() => ImportText.Text)
                                 };
                                 jsonData = CommonHttpWebRequest.InvokeWebGetPost(EnumApiMethod.GetOption, EnumApiType.GetCourseware, searchParams);
                                 // A null response means the request failed outright, so a generic
@@ -159,15 +157,14 @@ namespace SymeRo.LoginWin
                                 }
                                 // Old cards are removed only after a successful response, so a
                                 // failed search leaves the earlier results visible.
-                                courseware.wplFolder.Children.Clear();
+                                Application.Current.Dispatcher.Invoke(() => courseware.wplFolder.Children.Clear());
                                 // If data deserialises to null, the foreach throws. The catch
                                 // below then logs it, leaving the panel empty.
                                 List<CollectOperation> list = JsonConvert.DeserializeObject<List<CollectOperation>>(jsonData.data);
                                 foreach (CollectOperation item in list)
                                 {
-                                    // Each card is queued with BeginInvoke. Because we are already
-                                    // on the UI thread inside Invoke, the cards are added only
-                                    // after this whole method returns, in list order.
+                                    // Each card is queued with BeginInvoke after the panel was
+                                    // cleared, so the cards are added in list order.
                                     Application.Current.Dispatcher.BeginInvoke(new Action(delegate
                                     {
                                         // A fresh copy is built per card rather than passing the
@@ -196,13 +193,13 @@ namespace SymeRo.LoginWin
                                     }));
                                 }
                             }
-                            else if (TabResouces.IsSelected)
+                            else if (Application.Current.Dispatcher.Invoke(() => TabResouces.IsSelected))
                             {
                                 JsonData webOnline = new JsonData();
                                 string[] searchParams = new string[2]
                                 {
                                     btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(81416),
-                                    ImportText.Text
+                                    Application.Current.Dispatcher.Invoke(() => ImportText.Text)
                                 };
                                 // This uses the same request arguments as the courseware search,
                                 // with a different API method.
@@ -242,7 +239,7 @@ namespace SymeRo.LoginWin
                                     });
                                     return;
                                 }
-                                Resouces.wplFolder.Children.Clear();
+                                Application.Current.Dispatcher.Invoke(() => Resouces.wplFolder.Children.Clear());
                                 // Only the first 20 resources are shown. The counter is checked
                                 // before each card, so item 21 breaks the loop; with 25 results,
                                 // 20 cards appear.
@@ -280,13 +277,13 @@ namespace SymeRo.LoginWin
                                     }));
                                 }
                             }
-                            else if (TabSubiect.IsSelected)
+                            else if (Application.Current.Dispatcher.Invoke(() => TabSubiect.IsSelected))
                             {
                                 JsonData jsonData = new JsonData();
                                 string[] searchParams = new string[2]
                                 {
                                     btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(81416),
-                                    ImportText.Text
+                                    Application.Current.Dispatcher.Invoke(() => ImportText.Text)
                                 };
                                 jsonData = CommonHttpWebRequest.InvokeWebGetPost(EnumApiMethod.GetBook, EnumApiType.GetCourseware, searchParams);
                                 if (jsonData == null)
@@ -322,7 +319,7 @@ namespace SymeRo.LoginWin
                                     });
                                     return;
                                 }
-                                subiect.wplFolder.Children.Clear();
+                                Application.Current.Dispatcher.Invoke(() => subiect.wplFolder.Children.Clear());
                                 List<CollectOperation> list = JsonConvert.DeserializeObject<List<CollectOperation>>(jsonData.data);
                                 foreach (CollectOperation item in list)
                                 {
@@ -350,7 +347,7 @@ namespace SymeRo.LoginWin
                                     }));
                                 }
                             }
-                        }));
+                        }
                     }
                 }
             }
