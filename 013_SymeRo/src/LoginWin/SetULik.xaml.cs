@@ -352,7 +352,7 @@ namespace SymeRo.LoginWin
                 WrapName.Visibility = Visibility.Collapsed;
                 LabelName.Visibility = Visibility.Collapsed;
             }
-            catch (System.IO.IOException)
+            catch (Exception ex) when (ex is System.IO.IOException || ex is CryptographicException)
             {
                 WrapName.Visibility = Visibility.Collapsed;
                 girdFailure.Visibility = Visibility.Visible;
