@@ -358,9 +358,10 @@ namespace SymeRo.DrawVote
             bool isFind = false;
             for (int i = 0; i < CSRow.Count; i++)
             {
-                // The class name is taken from column index 4 of the first data row only, so every
-                // row is filed under that one class. An empty sheet returns before this loop.
-                if (CSRow[i][0].ToString() == dataRowCollection[0][4].ToString())
+                // The class name is taken from column index 0 of the first data row only (the
+                // column stored as CLASS_NAME, which Save looks the class up by), so every row is
+                // filed under that one class. An empty sheet returns before this loop.
+                if (CSRow[i][0].ToString() == dataRowCollection[0][0].ToString())
                 {
                     isFind = true;
                     signIndex = CSRow[i][1].ToString();
@@ -371,7 +372,7 @@ namespace SymeRo.DrawVote
                 // A new class id is the current time to the second, e.g. 20240101093005, so two
                 // classes created within the same second would get the same id.
                 signIndex = DateTime.Now.ToString("yyyyMMddHHmmss");
-                string sqlClassSign1 = string.Format(@"INSERT INTO Class_Sign (class_sign_ID,class_name,de1) VALUES('{0}','{1}','1') ", SqlText(signIndex), SqlText(dataRowCollection[0][4]));
+                string sqlClassSign1 = string.Format(@"INSERT INTO Class_Sign (class_sign_ID,class_name,de1) VALUES('{0}','{1}','1') ", SqlText(signIndex), SqlText(dataRowCollection[0][0]));
                 ReadSqlData.ExecuteSQL(sqlClassSign1);
             }
 
@@ -395,7 +396,7 @@ namespace SymeRo.DrawVote
 
                 ReadSqlData.ExecuteSQL(sql3);
             }
-            curClass = dataRowCollection[0][4].ToString();
+            curClass = dataRowCollection[0][0].ToString();
             DrawView.GetInstance().m_CurClassID = signIndex;
 		}
         #endregion
