@@ -185,21 +185,20 @@ namespace com.gardetix.impl.text {
 					result = del.Invoke(engine, ntarget, filter, nativeCandidates_, offset, count, buffer_, &bufferSize_);
 					if (!result)
 						Library.GetError(engine);
-				}
 
-				// Mapping happens after the buffer's fixed block closes, so the candidates' string
-				// pointers may point into the byte array after it is unpinned; the copies rely on
-				// it not having moved.
-				var candidates = new InputMethodCandidate[count];
-				for (var k = 0; k < count; k++) {
-					var rawLabel = mapInputLabel(nativeCandidates[k].rawLabel);
-					var label = mapInputLabel(nativeCandidates[k].label);
-					var transliterationLabel = mapTransliterationLabel(nativeCandidates[k].transliterationLabel);
-					var inputRange = mapInputRange(nativeCandidates[k].inputRange);
-					candidates[k] = new InputMethodCandidate(rawLabel, label, transliterationLabel, inputRange);
-				}
+					// Mapping happens inside the buffer's fixed block, as the candidates' string
+					// pointers point into the byte array.
+					var candidates = new InputMethodCandidate[count];
+					for (var k = 0; k < count; k++) {
+						var rawLabel = mapInputLabel(nativeCandidates[k].rawLabel);
+						var label = mapInputLabel(nativeCandidates[k].label);
+						var transliterationLabel = mapTransliterationLabel(nativeCandidates[k].transliterationLabel);
+						var inputRange = mapInputRange(nativeCandidates[k].inputRange);
+						candidates[k] = new InputMethodCandidate(rawLabel, label, transliterationLabel, inputRange);
+					}
 
-				return candidates;
+					return candidates;
+				}
 			}
 		}
 
