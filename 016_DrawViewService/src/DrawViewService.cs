@@ -423,6 +423,7 @@ namespace DrawViewService
         {
             components = new System.ComponentModel.Container();
             this.ServiceName = "DrawViewService";
+            this.CanShutdown = true;
         }
         #endregion
     }

@@ -49,6 +49,30 @@ namespace DrawView.Tests.Service
         }
 
         [Fact]
+        public async Task WindowsShutdown_PostsState0()
+        {
+            var posts = new List<string>();
+            string saved = CommonHttpWebRequest.m_serviceAddress;
+            var server = Registry(posts, 1, out HttpListener listener);
+            try
+            {
+                var service = new global::DrawViewService.DrawViewService();
+                // The service host's control handler, as the service manager calls it; 5 is
+                // SERVICE_CONTROL_SHUTDOWN.
+                typeof(global::DrawViewService.DrawViewService).BaseType.GetMethod("Win32HandlerFn", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(service, new object[] { 5, 0, System.IntPtr.Zero, System.IntPtr.Zero });
+                Assert.Same(server, await Task.WhenAny(server, Task.Delay(10000)));
+            }
+            finally
+            {
+                CommonHttpWebRequest.m_serviceAddress = saved;
+                listener.Close();
+            }
+
+            Assert.Equal(0, (int)JObject.Parse(Assert.Single(posts).Substring("POST /DatDeviceinfo/AddDeviceinfo ".Length))["State"]);
+        }
+
+        [Fact]
         public async Task Post_ModelWithPlusAndAmpersand_ArrivesUnchangedAsFormField()
         {
             string message = JsonConvert.SerializeObject(new Deviceinfo { State = 1, BootTime = "2026-12-13T21:20:14+08:00", SchoolID = "R&D 100%" });
