@@ -16,8 +16,8 @@ namespace com.gardetix.impl.math
 			com.gardetix.impl.engine.EngineObjectFactory.Register((int)com.gardetix.impl.math.VO_MATH_T.VO_MathAlphabetKnowledge, typeof(com.gardetix.math.MathAlphabetKnowledge));
 			com.gardetix.impl.engine.EngineObjectFactory.Register((int)com.gardetix.impl.math.VO_MATH_T.VO_MathGrammar, typeof(com.gardetix.math.MathGrammar));
 			com.gardetix.impl.engine.EngineObjectFactory.Register((int)com.gardetix.impl.math.VO_MATH_T.VO_MathRecognizer, typeof(com.gardetix.math.MathRecognizer));
-			// VO_MathNode has a value outside the contiguous range of the other type ids, and this
-			// mapping relies on it as it stands.
+			// VO_MathNode, the id of the nodes' abstract base, is in sequence with the other type
+			// ids, as the other services' abstract bases are.
 			com.gardetix.impl.engine.EngineObjectFactory.Register((int)com.gardetix.impl.math.VO_MATH_T.VO_MathNode, typeof(com.gardetix.math.MathNode));
 			com.gardetix.impl.engine.EngineObjectFactory.Register((int)com.gardetix.impl.math.VO_MATH_T.VO_MathTerminalNode, typeof(com.gardetix.math.MathTerminalNode));
 			com.gardetix.impl.engine.EngineObjectFactory.Register((int)com.gardetix.impl.math.VO_MATH_T.VO_MathNonTerminalNode, typeof(com.gardetix.math.MathNonTerminalNode));

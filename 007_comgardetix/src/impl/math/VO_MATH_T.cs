@@ -11,7 +11,7 @@ namespace com.gardetix.impl.math
 		VO_MathAlphabetKnowledge = 0x1389,
 		VO_MathGrammar = 0x138a,
 		VO_MathRecognizer = 0x138b,
-		VO_MathNode = 0x1f41,
+		VO_MathNode = 0x138c,
 		VO_MathTerminalNode = 0x138d,
 		VO_MathNonTerminalNode = 0x138e,
 		VO_MathRuleNode = 0x138f,
