@@ -1190,14 +1190,14 @@ namespace SymeRo
                 // Convert.ToInt32 throws OverflowException once the span exceeds Int32.MaxValue
                 // milliseconds, which is about 24.8 days.
                 long t1 = Convert.ToInt32(Math.Truncate(Convert.ToDouble(TimeMilliseconds)));
-                long minutes = ((t1 % (1000 * 60 * 60)) / (1000 * 60));
+                long minutes = t1 / (1000 * 60);
                 PrepareLessons.Add(Convert.ToInt32(minutes));
             }
             else
             {
                 string TimeMilliseconds = (m_EndTeachingLessons - m_StartTeachingLessons).TotalMilliseconds.ToString();
                 long t1 = Convert.ToInt32(Math.Truncate(Convert.ToDouble(TimeMilliseconds)));
-                long minutes = ((t1 % (1000 * 60 * 60)) / (1000 * 60));
+                long minutes = t1 / (1000 * 60);
                 TeachingLessons.Add(Convert.ToInt32(minutes));
             }
         }
