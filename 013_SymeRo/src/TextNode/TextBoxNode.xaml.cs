@@ -287,8 +287,9 @@ namespace SymeRo.TextNode
             else
                 this.IsEnabled = false;
             this.borderLineType = text.borderLineType;
-            // These assignments share the source's selection tool, border, content and rich text
-            // box with the new node. They are not copies.
+            // These assignments share the source's selection tool, border and rich text box with
+            // the new node. They are not copies. The content element can show in one node only,
+            // so it is taken from the source, which is left empty.
             this.selectedTool = text.selectedTool;
             //动态虚线边框
             this.textBorder = text.textBorder;
@@ -296,7 +297,9 @@ namespace SymeRo.TextNode
             this.textBorderWidth = text.textBorderWidth;
             this.textBorderBrush = text.textBorderBrush;
 
-            this.Content = text.Content;
+            object content = text.Content;
+            text.Content = null;
+            this.Content = content;
 
             this.FontFamily = text.FontFamily;
             this.FontStyle = text.FontStyle;
