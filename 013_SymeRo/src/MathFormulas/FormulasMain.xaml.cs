@@ -854,7 +854,7 @@ namespace SymeRo.MathFormulas
                             s_Type = CommandType.SignSubSuper.ToString();
                             string s_Content = GetJsonData(o, true);
                             temp = temp + "{" + "\"Type\":" + "\"" + s_Type + "\"" + ",\"Content\":"
-                                + "\"" + s_Content + "\"" + ",\"Sign\":" + ("\"" + (o as SignSubSuper).sumSign.Symbol + "\"") + "},";
+                                + Newtonsoft.Json.JsonConvert.ToString("[" + s_Content + "]") + ",\"Sign\":" + ("\"" + (o as SignSubSuper).sumSign.Symbol + "\"") + "},";
                         }
                         break;
                     case "SignBottomTop":
@@ -862,7 +862,7 @@ namespace SymeRo.MathFormulas
                             s_Type = CommandType.SignBottomTop.ToString();
                             string s_Content = GetJsonData(o, true);
                             temp = temp + "{" + "\"Type\":" + "\"" + s_Type + "\"" + ",\"Content\":"
-                                + "\"" + s_Content + "\"" + ",\"Sign\":" + ("\"" + (o as SignBottomTop).sign.Symbol + "\"") + "},";
+                                + Newtonsoft.Json.JsonConvert.ToString("[" + s_Content + "]") + ",\"Sign\":" + ("\"" + (o as SignBottomTop).sign.Symbol + "\"") + "},";
                         }
                         break;
                     case "ScriptsEquation":
