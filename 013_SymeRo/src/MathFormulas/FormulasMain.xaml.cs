@@ -841,12 +841,12 @@ namespace SymeRo.MathFormulas
                             temp = temp + "{" + "\"Type\":" + "\"" + s_Type + "\"" + ",\"Content\":" + Newtonsoft.Json.JsonConvert.ToString(s_Content) + "},";
                         }
                         break;
-                    case "SignComposite":
+                    case "SignSimple":
                         {
                             s_Type = CommandType.SignComposite.ToString();
                             string s_Content = GetJsonData(o, true);
                             temp = temp + "{" + "\"Type\":" + "\"" + s_Type + "\"" + ",\"Content\":"
-                                + "\"" + s_Content + "\"" + ",\"Sign\":" + ("\"" + (o as SignSimple).sign.Symbol + "\"") + "},";
+                                + Newtonsoft.Json.JsonConvert.ToString(s_Content) + ",\"Sign\":" + ("\"" + (o as SignSimple).sign.Symbol + "\"") + "},";
                         }
                         break;
                     case "SignSubSuper":

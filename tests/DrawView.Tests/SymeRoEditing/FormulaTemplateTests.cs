@@ -16,7 +16,7 @@ namespace DrawView.Tests.SymeRoEditing
         public void IntegralWithLimits_IsWrittenAsJson_WithItsThreeParts()
         {
             Template template = MonoWpfDomain.Open<Template>();
-            JArray saved = JArray.Parse(template.Save());
+            JArray saved = JArray.Parse(template.Save(true));
             JObject integral = (JObject)saved[1];
             Assert.Equal("SignSubSuper", (string)integral["Type"]);
             Assert.Equal("Integral", (string)integral["Sign"]);
@@ -25,16 +25,31 @@ namespace DrawView.Tests.SymeRoEditing
             Assert.Equal(new[] { "x", "b", "a" }, new[] { (string)parts[0]["Text"], (string)parts[1]["Text"], (string)parts[2]["Text"] });
         }
 
+        [Fact]
+        public void IntegralWithoutLimits_IsWrittenWithItsSign()
+        {
+            Template template = MonoWpfDomain.Open<Template>();
+            JArray saved = JArray.Parse(template.Save(false));
+            JObject integral = (JObject)saved[1];
+            Assert.Equal("SignComposite", (string)integral["Type"]);
+            Assert.Equal("Integral", (string)integral["Sign"]);
+            // InsertContent reads the body within brackets, as it reads a bracket's.
+            Assert.Equal("x", (string)JArray.Parse("[" + (string)integral["Content"] + "]")[0]["Text"]);
+        }
+
         private class Template : MonoWpfDomain
         {
-            public string Save()
+            public string Save(bool limits)
             {
-                // The integral with limits of the Function panel, filled as a user types it.
+                // An integral of the Function panel, filled as a user types it.
                 RowContainer formula = new RowContainer(null);
-                SignSubSuper integral = (SignSubSuper)formula.GetExecute(CommandType.SignComposite, new object[] { Position.SubSuper, SignCompositeSymbol.Integral });
-                integral.mainEquation.ConsumeText("x");
-                integral.superEquation.ConsumeText("b");
-                integral.subEquation.ConsumeText("a");
+                EquationStructure integral = (EquationStructure)formula.GetExecute(CommandType.SignComposite, new object[] { limits ? Position.SubSuper : Position.None, SignCompositeSymbol.Integral });
+                integral.ConsumeText("x");
+                if (limits)
+                {
+                    ((SignSubSuper)integral).superEquation.ConsumeText("b");
+                    ((SignSubSuper)integral).subEquation.ConsumeText("a");
+                }
 
                 // The window is not shown; GetJsonData uses none of its controls. Reached by name,
                 // as this project does not reference WPF's window.
