@@ -12,8 +12,10 @@ namespace DrawView.Tests.CommonLib
     /// <summary>
     /// Mono has no PresentationFramework or PresentationCore, and it loads every static field's
     /// type when a class is first used: CommonVariable (copyElements, lbltool, icontool,
-    /// iconsource) and CommonMethod (_RenderTargetBitmap) would fail to load. The jobs under test
-    /// use none of those fields, so this gives Mono empty types under those names.
+    /// iconsource), CommonMethod (_RenderTargetBitmap), DrawView (waitLoading, pageEdit,
+    /// m_pageBackground) and FormulasMain (its base, its controls, the nodes' DrawingContext) would
+    /// fail to load. The jobs under test use none of those fields, so this gives Mono empty types
+    /// under those names.
     /// </summary>
     internal static class MonoWpfTypes
     {
@@ -33,11 +35,15 @@ namespace DrawView.Tests.CommonLib
                 string[] types;
                 if (name == "PresentationFramework")
                 {
-                    types = new[] { "System.Windows.FrameworkElement", "System.Windows.Controls.Label", "System.Windows.Shapes.Rectangle" };
+                    types = new[] { "System.Windows.FrameworkElement", "System.Windows.Controls.Label", "System.Windows.Shapes.Rectangle",
+                        "System.Windows.Window", "System.Windows.Controls.UserControl", "System.Windows.Controls.Control", "System.Windows.Controls.Button",
+                        "System.Windows.Controls.ScrollViewer", "System.Windows.Controls.CheckBox", "System.Windows.Controls.TabControl",
+                        "System.Windows.Controls.TabItem", "System.Windows.Controls.Canvas" };
                 }
                 else if (name == "PresentationCore")
                 {
-                    types = new[] { "System.Windows.Media.ImageSource", "System.Windows.Media.Imaging.RenderTargetBitmap" };
+                    types = new[] { "System.Windows.Media.ImageSource", "System.Windows.Media.Imaging.RenderTargetBitmap",
+                        "System.Windows.Media.Brush", "System.Windows.Media.DrawingContext" };
                 }
                 else
                 {
