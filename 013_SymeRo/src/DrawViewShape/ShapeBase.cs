@@ -837,7 +837,8 @@ namespace SymeRo.DrawViewShape
 
         /// <summary>
         /// Requires a LineNode whose path holds a LineGeometry. The right handle moves the end
-        /// point and the left handle moves the origin and the start point by the offset.
+        /// point; the left handle moves the origin by the offset and the end point back by it, so
+        /// the start moves and the end stays put, as in ScaleTransformLine.
         /// </summary>
         public void ScaleLineNode(ShapeBase shape, ScaleParameter scaleInfo, HorizontalAlignment hor)
         {
@@ -864,8 +865,9 @@ namespace SymeRo.DrawViewShape
                     break;
                 case HorizontalAlignment.Left:
                     SetPosition(shape, _oriLeft + scaleInfo.offsetX, _oriTop + scaleInfo.offsetY);
-                    _startX = _geo.StartPoint.X + scaleInfo.offsetX;
-                    _startY = _geo.StartPoint.Y + scaleInfo.offsetY;
+                    GetPosition(shape, out _oriLeft, out _oriTop);
+                    _endX = _geo.EndPoint.X - scaleInfo.offsetX;
+                    _endY = _geo.EndPoint.Y - scaleInfo.offsetY;
                     break;
                 default:
                     break;
@@ -873,14 +875,14 @@ namespace SymeRo.DrawViewShape
             _geo.StartPoint = new Point(_startX, _startY);
             _geo.EndPoint = new Point(_endX, _endY);
             shape.path.Data = _geo;
-            // The bound starts at the smaller coordinate of the two ends, plus the original
-            // position, so it covers the line whichever way it points.
+            // The bound starts at the smaller coordinate of the two ends, plus the shape's
+            // position after the move, so it covers the line whichever way it points.
             _bound.Location = new Point(Math.Min(_endX, _startX) + _oriLeft, Math.Min(_startY, _endY) + _oriTop);
             _bound.Width = _geo.Bounds.Width;
             _bound.Height = _geo.Bounds.Height;
 
             // The stored start and end points are page coordinates, which are the local points
-            // plus the original Left and Top.
+            // plus the Left and Top after the move.
             startPoint = new Point(_geo.StartPoint.X + _oriLeft, _geo.StartPoint.Y + _oriTop);
             endPoint = new Point(_geo.EndPoint.X + _oriLeft, _geo.EndPoint.Y + _oriTop);
             (shape as LineNode).SetEndTopStyle((shape as LineNode).endTopStyle);
