@@ -1202,8 +1202,8 @@ namespace SymeRo.DrawViewMedia
         {
             if (IsUndo == false)
             {
-                // This keeps the element's own middle fixed. Half of the size change is shifted
-                // onto the left/top edge. It is used in the Canvas branch.
+                // This keeps the element's own middle fixed, as UndoTransform expects. Half of the
+                // size change is shifted onto the left/top edge.
                 double offsetX = this.Width * (1 - scaleX) / 2;
                 double offsetY = this.Height * (1 - scaleY) / 2;
 
@@ -1215,7 +1215,7 @@ namespace SymeRo.DrawViewMedia
                     double left = InkCanvas.GetLeft(this);
                     double top = InkCanvas.GetTop(this);
 
-                    var VisualCenter = new Point(960, 540);
+                    var VisualCenter = new Point(left + this.Width / scaleX / 2, top + this.Height / scaleY / 2);
                     double offsetXX = (VisualCenter.X - InkCanvas.GetLeft(this)) * (1 - scaleX);
                     double offsetYY = (VisualCenter.Y - InkCanvas.GetTop(this)) * (1 - scaleY);
                     left += offsetXX;
