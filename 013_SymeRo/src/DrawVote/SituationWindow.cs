@@ -213,7 +213,7 @@ namespace SymeRo.DrawVote
             // Fills the student grid and the chart before the question type and stored percentage
             // are read.
             SetCanvasInfo(VoteManger.GetInstance().votewindow.questionID);
-            string str = string.Format("select type,iscorrect from t_olquestion where idcontent={0} and idcourse={1}", curQuestionID, VoteManger.GetInstance().votewindow.courseID);
+            string str = string.Format("select iscorrect,right_percent from t_olquestion where idcontent={0} and idcourse={1}", curQuestionID, VoteManger.GetInstance().votewindow.courseID);
             DataTable dt = ReadSqlData.GetDataTable(str);
             DataRowCollection drc = dt.Rows;
             // With no question row, the type label and percentage keep their earlier text.
