@@ -412,7 +412,7 @@ namespace SymeRo.DrawVote
                 btnNext.IsEnabled = false;
                 btnPreview.IsEnabled = false;
                 // The navigation buttons stay disabled until dispatcherTimer ticks 1.5 s after a
-                // successful page turn. This spaces out page turns.
+                // page turn, or after a click at either end. This spaces out page turns.
                 BtnPanel.IsEnabled = false;
               
 
@@ -427,8 +427,8 @@ namespace SymeRo.DrawVote
                 if (curQuestionID == 1 || curQuestionID == 0)
                 {
                     BtnPanel.IsEnabled = true;
-                    // On this early return only BtnPanel is re-enabled. btnPreview and btnNext
-                    // stay disabled because the timer is not started.
+                    // The timer re-enables btnPreview and btnNext here too.
+                    dispatcherTimer.Start();
                     return;
                 }
                 curQuestionID--;
@@ -478,6 +478,7 @@ namespace SymeRo.DrawVote
                 if (curQuestionID == VoteManger.GetInstance().votewindow.questionNum || curQuestionID == 0)
                 {
                     BtnPanel.IsEnabled = true;
+                    dispatcherTimer.Start();
                     return;
                 }
                
