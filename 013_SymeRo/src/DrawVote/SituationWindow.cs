@@ -432,11 +432,13 @@ namespace SymeRo.DrawVote
                     return;
                 }
                 curQuestionID--;
-                // Clearing the points makes StackedChart build a new chart for this question.
-                dataSeries2.DataPoints.Clear();
                 string str = string.Format(@"select a.type,right_percent,filepath,itemnum,ansertext,iscorrect from t_olquestion a join t_olanswer b on a.idcontent=b.idcontent and a.idcourse=b.idcourse where a.idcontent={0} and a.idcourse={1}", curQuestionID, VoteManger.GetInstance().votewindow.courseID);
                 DataTable dt = ReadSqlData.GetDataTable(str);
                 DataRowCollection drc = dt.Rows;
+                // Without a joined answer row the current question and its chart stay.
+                if (drc.Count == 0) { curQuestionID++; BtnPanel.IsEnabled = true; dispatcherTimer.Start(); return; }
+                // Clearing the points makes StackedChart build a new chart for this question.
+                dataSeries2.DataPoints.Clear();
                 SetCanvasInfo(drc[0][0].ToString());
                 CorrectNum.Text = drc[0][1].ToString();
                 ImgTopic.Source = CommonMethod.GetBitmapImageByPath(drc[0][2].ToString());
@@ -484,10 +486,11 @@ namespace SymeRo.DrawVote
                
                 
                 curQuestionID++;
-                dataSeries2.DataPoints.Clear();
                 string str = string.Format(@"select a.type,right_percent,filepath,itemnum,ansertext,iscorrect from t_olquestion a join t_olanswer b on a.idcontent=b.idcontent and a.idcourse=b.idcourse where a.idcontent={0} and a.idcourse={1}", curQuestionID, VoteManger.GetInstance().votewindow.courseID);
                 DataTable dt = ReadSqlData.GetDataTable(str);
                 DataRowCollection drc = dt.Rows;
+                if (drc.Count == 0) { curQuestionID--; BtnPanel.IsEnabled = true; dispatcherTimer.Start(); return; }
+                dataSeries2.DataPoints.Clear();
                 SetCanvasInfo(drc[0][0].ToString());
                 CorrectNum.Text = drc[0][1].ToString();
                 ImgTopic.Source = CommonMethod.GetBitmapImageByPath(drc[0][2].ToString());
