@@ -94,6 +94,9 @@ namespace SymeRo.DrawVote
                         dataPoint.Color = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#333333"));
                         dataSeries2.DataPoints.Add(dataPoint);
                     }
+                    // The old chart gives up the shared series and is taken away, so one chart shows.
+                    foreach (Chart old in GridChart.Children) old.Series.Remove(dataSeries2);
+                    GridChart.Children.Clear();
                     chart.Series.Add(dataSeries2);
                     chart.BorderThickness = new Thickness(0);
                     chart.LightingEnabled = false;//状态时刻，灯光典型设置
