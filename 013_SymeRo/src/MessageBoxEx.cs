@@ -12,7 +12,8 @@ namespace SymeRo
     /// <summary>
     /// Keeps at most one pop-up open at a time through the shared dialogForm and IsActivate fields.
     /// A call made while a box is open rewrites that box's text and brings it forward instead of
-    /// opening a second one, except that the three-argument Show replaces an open timed notice.
+    /// opening a second one, except that the three-argument Show and a two-button Show replace an
+    /// open timed notice.
     /// </summary>
     public class MessageBoxEx
     {
@@ -128,6 +129,8 @@ namespace SymeRo
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static MsgBoxDialogResult Show(string text, bool IsBtn)
         {
+            // A timed notice cannot answer a confirmation, so it is closed before asking.
+            if (IsBtn && IsActivate && !dialogForm.ShowInTaskbar) dialogForm.Close();
             if (!IsActivate)
             {
                 dialogForm = new MsgBoxWin(text, IsBtn);
