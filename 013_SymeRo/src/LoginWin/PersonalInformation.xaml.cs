@@ -462,7 +462,7 @@ namespace SymeRo.LoginWin
                     if (againType != SchoolCode2)
                     {
                         if (DrawView.GetInstance().user != null)
-                            DrawView.GetInstance().user.SchoolName = "";
+                            DrawView.GetInstance().user.SchoolName = (CbSchool.SelectedItem as SchoolList).SchoolName;
                     }
                     againType = SchoolCode2;
                     SchoolName2 = (CbSchool.SelectedItem as SchoolList).SchoolName.ToString();
