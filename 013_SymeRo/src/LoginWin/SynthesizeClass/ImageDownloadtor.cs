@@ -223,7 +223,7 @@ namespace SymeRo.LoginWin.SynthesizeClass
                 BitmapImage image = null;
                 if (string.IsNullOrEmpty(imageUrl))
                     return image;
-                if (imageUrl.Length > 4 && (imageUrl.Substring(0, "http".Length).ToLower() == "http" || imageUrl.Substring(0, "ftp".Length).ToLower() == "ftp"))
+                if ((imageUrl.Length > 4 && (imageUrl.Substring(0, "http".Length).ToLower() == "http" || imageUrl.Substring(0, "ftp".Length).ToLower() == "ftp")) || File.Exists(imageUrl))
                 {
                     var uri = new Uri(imageUrl);
                     if ("http".Equals(uri.Scheme, StringComparison.CurrentCultureIgnoreCase) || "https".Equals(uri.Scheme, StringComparison.CurrentCultureIgnoreCase) || "ftp".Equals(uri.Scheme, StringComparison.CurrentCultureIgnoreCase))
@@ -252,9 +252,8 @@ namespace SymeRo.LoginWin.SynthesizeClass
                     }
                     else if ("file".Equals(uri.Scheme, StringComparison.CurrentCultureIgnoreCase))
                     {
-                        // The raw address string, not uri.LocalPath, is passed to FileStream. Only
-                        // the http/ftp prefix test above decides whether this branch can be
-                        // reached.
+                        // The raw address string, not uri.LocalPath, is passed to FileStream, so
+                        // only a path of an existing file, let through above, reaches this branch.
                         using (FileStream fs = new FileStream(imageUrl, FileMode.Open))
                         {
                             image = new BitmapImage();
@@ -368,7 +367,7 @@ namespace SymeRo.LoginWin.SynthesizeClass
                     return DownBitmapImage(imageUrl);
                 if (string.IsNullOrEmpty(imageUrl))
                     return image;
-                if (imageUrl.Length > 4 && (imageUrl.Substring(0, "http".Length).ToLower() == "http" || imageUrl.Substring(0, "ftp".Length).ToLower() == "ftp"))
+                if ((imageUrl.Length > 4 && (imageUrl.Substring(0, "http".Length).ToLower() == "http" || imageUrl.Substring(0, "ftp".Length).ToLower() == "ftp")) || File.Exists(imageUrl))
                 {
                     // The Uri constructor throws on a malformed address before any download
                     // starts. That exception reaches the catch below and is rethrown.
