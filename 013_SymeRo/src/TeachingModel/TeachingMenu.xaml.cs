@@ -56,9 +56,9 @@ namespace SymeRo.TeachingModel
             this.IsShare = false;
             printDocument = new PrintDocument();
             InitializeComponent();
-            // The PaperSize sizes are in hundredths of an inch, so this page is 5.95 by 8.42
+            // The PaperSize sizes are in hundredths of an inch, so this page is A4, 8.27 by 11.69
             // inches. It is set after the document is created and before any Print call.
-            printDocument.DefaultPageSettings.PaperSize = new PaperSize("第十三格", 595, 842);
+            printDocument.DefaultPageSettings.PaperSize = new PaperSize("第十三格", 827, 1169);
             printDocument.PrintPage += new PrintPageEventHandler(PrintDocument_PrintPage);
             printDocument.BeginPrint += (s, ev) => printPageIndex = 0;
 
