@@ -329,11 +329,10 @@ namespace SymeRo.TeachingModel
                         {
                             //定义鞥打开的类型
                             string[] array = openFileDialog.FileName.Split('.');
-                            // The extension is taken after the last '.', so "a.b.pptx" gives
-                            // "pptx"; the match is case-sensitive, so "PPTX" or "PDF" opens
-                            // nothing, and the other extensions in the filter are accepted by the
-                            // dialog but not opened here.
-                            string astype = array[array.Length - 1];
+                            // The extension is taken after the last '.', so "a.b.PPTX" gives
+                            // "pptx"; images and videos go onto the lesson page, as the menu's
+                            // insert does. An .mspt file is accepted by the dialog but not opened.
+                            string astype = array[array.Length - 1].ToLower();
                             if (astype == "ppt" || astype == "pptx")
                             {
                                 TeachingCommand.IsPPTShow = true;
@@ -342,6 +341,14 @@ namespace SymeRo.TeachingModel
                             else if (astype == "pdf")
                             {
                                 OpenPdfFile.GetInstance().OpenFile(openFileDialog.FileName);
+                            }
+                            else if (DrawViewMedia.MediaManager.GetInstance().IsImage(astype))
+                            {
+                                DrawViewPage.PageManager.GetInstance().TeachingInsertMedia(new DrawViewMedia.ImageNode(openFileDialog.FileName, false));
+                            }
+                            else if (DrawViewMedia.MediaManager.GetInstance().IsVideo(astype))
+                            {
+                                DrawViewPage.PageManager.GetInstance().TeachingInsertMedia(new DrawViewMedia.VideoNode(openFileDialog.FileName));
                             }
 
                         }
