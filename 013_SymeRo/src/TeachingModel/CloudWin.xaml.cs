@@ -859,6 +859,7 @@ namespace SymeRo.TeachingModel {
                     Grideditable.Visibility = Visibility.Visible;
                     BtnMoveCourse.Content = Application.Current.FindResource("B_removeTo").ToString();
                     number = 0;
+                    MoveDoubleClick = ",";
                     GetFolder("0");
                 }
             }
@@ -894,20 +895,25 @@ namespace SymeRo.TeachingModel {
                     BtnMoveCourse.Content = Application.Current.FindResource("B_Copy").ToString();
                     IsCopy = true;
                     number = 0;
+                    MoveDoubleClick = ",";
                     GetFolder("0");
                 }
             }
         }
 
         /// <summary>
-        /// Up goes to the last folder entered with NextLayer, or to the root if none was entered,
-        /// and only while a row is selected.
+        /// Up drops the last folder entered from MoveDoubleClick and lists the one before it, or
+        /// the root if none is left, and only while a row is selected.
         /// </summary>
         private void UpperStory_Click(object sender, RoutedEventArgs e) {
             if (!NetCore.IsConnectedInternet() || !DrawView.GetInstance().m_Islogin) {
                 return;
             }
             if (CoursewareMove.SelectedValue != null) {
+                string trail = MoveDoubleClick.TrimEnd(',');
+                MoveDoubleClick = trail.Substring(0, trail.LastIndexOf(',') + 1);
+                trail = MoveDoubleClick.TrimEnd(',');
+                Movehierarchy = trail.Substring(trail.LastIndexOf(',') + 1);
                 if (string.IsNullOrEmpty(Movehierarchy)) {
                     GetFolder("0");
                 }
@@ -927,6 +933,7 @@ namespace SymeRo.TeachingModel {
                     SymeRo.LoginWin.Courseware course = item1 as SymeRo.LoginWin.Courseware;
                     Movehierarchy = course.CoursewareGroupId;
                 }
+                MoveDoubleClick = MoveDoubleClick + Movehierarchy + ",";
                 GetFolder(Movehierarchy);
             }
         }
