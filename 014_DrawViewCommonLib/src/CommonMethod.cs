@@ -533,6 +533,7 @@ namespace DrawView_CommonLib
                 Brush brush = BitmapHelp.BitmapToImageBrush(bitmap);
                 dc.DrawRectangle(brush, null, new Rect(new Point(0, 0), new Point(cvs.Width, cvs.Height)));
             }
+            cvs.Strokes.Draw(dc);
             dc.Close();
 
             r_bit.Render(drawingVisual);

@@ -173,7 +173,8 @@ namespace SymeRo.TeachingModel
             ImageNode imgNode = null;
            
 
-            // Both branches insert the plain bitmap into the current lesson page.
+            // The capture goes into the current lesson page, with the ink drawn over it when an
+            // ink canvas is given.
             if (inkEdit == null)
             {
                 imgNode = new ImageNode(bitmap);
@@ -182,7 +183,7 @@ namespace SymeRo.TeachingModel
             else
             {
                 ImageSource image = CommonMethod.InkCanvasToImageBrush(inkEdit, bitmap);
-                imgNode = new ImageNode(bitmap);
+                imgNode = new ImageNode(image);
 
                 PageManager.GetInstance().TeachingInsertMedia(imgNode);
             }
