@@ -152,10 +152,15 @@ namespace DrawViewService
             }
             catch (Exception ex)
             {
-
-                using (StreamWriter sw = new StreamWriter(this.m_TempFilePath + @"\RunlogUpserver.txt", true))
+                try
                 {
-                    sw.WriteLine(System.DateTime.Now.ToString("d") + ex.Message);
+                    using (StreamWriter sw = new StreamWriter(this.m_TempFilePath + @"\RunlogUpserver.txt", true))
+                    {
+                        sw.WriteLine(System.DateTime.Now.ToString("d") + ex.Message);
+                    }
+                }
+                catch (Exception)
+                {
                 }
             }
         }
@@ -197,10 +202,15 @@ namespace DrawViewService
             }
             catch (Exception ex)
             {
-
-                using (StreamWriter sw = new StreamWriter(this.m_TempFilePath + @"\RunlogUpserver.txt", true))
+                try
                 {
-                    sw.WriteLine(System.DateTime.Now.ToString("d") + ex.Message);
+                    using (StreamWriter sw = new StreamWriter(this.m_TempFilePath + @"\RunlogUpserver.txt", true))
+                    {
+                        sw.WriteLine(System.DateTime.Now.ToString("d") + ex.Message);
+                    }
+                }
+                catch (Exception)
+                {
                 }
             }
         }
@@ -242,10 +252,15 @@ namespace DrawViewService
             }
             catch (Exception ex)
             {
-
-                using (StreamWriter sw = new StreamWriter(this.m_TempFilePath + @"\RunlogUpserver.txt", true))
+                try
                 {
-                    sw.WriteLine(System.DateTime.Now.ToString("d") + ex.Message);
+                    using (StreamWriter sw = new StreamWriter(this.m_TempFilePath + @"\RunlogUpserver.txt", true))
+                    {
+                        sw.WriteLine(System.DateTime.Now.ToString("d") + ex.Message);
+                    }
+                }
+                catch (Exception)
+                {
                 }
             }
         }

@@ -73,6 +73,28 @@ namespace DrawView.Tests.Service
         }
 
         [Fact]
+        public void Start_ReportFailsAndLogFolderCannotBeCreated_StartReturns()
+        {
+            string saved = CommonHttpWebRequest.m_serviceAddress;
+            string file = Path.GetTempFileName();
+            try
+            {
+                // Nothing listens on port 1, so the start report fails and is logged.
+                CommonHttpWebRequest.m_serviceAddress = "http://localhost:1";
+                var service = new global::DrawViewService.DrawViewService();
+                var type = typeof(global::DrawViewService.DrawViewService);
+                // A log folder under a plain file can't be created, so no log file can be opened.
+                type.GetField("m_tempFilePath", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(service, Path.Combine(file, "temp"));
+                type.GetMethod("OnStart", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(service, new object[] { null });
+            }
+            finally
+            {
+                CommonHttpWebRequest.m_serviceAddress = saved;
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
         public async Task Post_ModelWithPlusAndAmpersand_ArrivesUnchangedAsFormField()
         {
             string message = JsonConvert.SerializeObject(new Deviceinfo { State = 1, BootTime = "2026-12-13T21:20:14+08:00", SchoolID = "R&D 100%" });
