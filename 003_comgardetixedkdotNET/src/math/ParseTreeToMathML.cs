@@ -670,12 +670,12 @@ namespace com.gardetix.edk.dotNET.math
             String modifierString = childState.ToString();
             child.Dispose();
 
-            // A backslash maps to updiagonalstrike and a slash to downdiagonalstrike, as the code
-            // pairs them. A multiplication sign or the letter X gives both strokes.
+            // A backslash maps to downdiagonalstrike and a slash to updiagonalstrike, the strokes
+            // of their shape. A multiplication sign or the letter X gives both strokes.
             if ("<mo> \\ </mo>\n".Equals(modifierString)) {
-                state.StartElement("<menclose notation=\"updiagonalstrike\">\n");
-            } else if ("<mo> / </mo>\n".Equals(modifierString)) {
                 state.StartElement("<menclose notation=\"downdiagonalstrike\">\n");
+            } else if ("<mo> / </mo>\n".Equals(modifierString)) {
+                state.StartElement("<menclose notation=\"updiagonalstrike\">\n");
             } else if ("<mo> - </mo>\n".Equals(modifierString)) {
                 state.StartElement("<menclose notation=\"horizontalstrike\">\n");
             } else if ("<mo> &#x00D7;<!--multiplication sign--> </mo>\n".Equals(modifierString)) {
