@@ -1618,10 +1618,9 @@ namespace SymeRo.SaveOpen
             element.Add(new XAttribute("id", id));
             element.Add(new XAttribute("pathclass", shapeBase.GetType().Name));
             element.Add(new XAttribute("stroke", "#" + shapeBase.strokeColor.ToString().Substring(3, 6)));
-            // Integer division: the alpha byte (0..255) divided by 255 gives 0 for any alpha below
-            // 255 and 1 only for fully opaque, so stroke-opacity is written as 0 or 1. Example:
-            // "#80FF0000" has alpha 0x80 = 128, and 128 / 255 = 0.
-            element.Add(new XAttribute("stroke-opacity", Convert.ToInt32(shapeBase.strokeColor.ToString().Substring(1, 2), 16) / 255));
+            // The alpha byte (0..255) as a fraction, which the opener multiplies by 255 again.
+            // Example: "#80FF0000" has alpha 0x80 = 128, written as 128 / 255.0 = 0.50196...
+            element.Add(new XAttribute("stroke-opacity", Convert.ToInt32(shapeBase.strokeColor.ToString().Substring(1, 2), 16) / 255.0));
             element.Add(new XAttribute("stroke-Width", shapeBase.path.StrokeThickness));
             element.Add(new XAttribute("stroke-dasharray", shapeBase.path.StrokeDashArray));
             element.Add(new XAttribute("stroke-startlinecap", shapeBase.path.StrokeStartLineCap));
@@ -1636,9 +1635,8 @@ namespace SymeRo.SaveOpen
                 else if (shapeBase.path.Fill != null)
                 {
                     element.SetAttributeValue("fill", "#" + shapeBase.path.Fill.ToString().Substring(3, 6));
-                    // Same integer division as the stroke opacity, so fill-opacity is 0 unless the
-                    // brush alpha is 0xFF.
-                    element.Add(new XAttribute("fill-opacity", Convert.ToInt32(shapeBase.path.Fill.ToString().Substring(1, 2), 16) / 255));
+                    // The brush alpha as a fraction, as for the stroke opacity.
+                    element.Add(new XAttribute("fill-opacity", Convert.ToInt32(shapeBase.path.Fill.ToString().Substring(1, 2), 16) / 255.0));
 
                 }
             }
