@@ -1030,11 +1030,11 @@ namespace SymeRo.SaveOpen
 
             catch (Exception s) 
             {
-                // Any failure here is only logged. In that case no svg element is added, and
-                // m_viewbox still points to the previous page, so this page's elements land in the
-                // previous page's svg. On the first page it is null, and the element save methods
-                // throw.
+                // Logged and passed on, so the save stops and its caller reports the failure: the
+                // page's svg element was not added, and its elements would land in the previous
+                // page's svg.
                 DrawViewLog.WriteLog(s.ToString());
+                throw;
             }
         }
 
