@@ -1445,22 +1445,21 @@ namespace SymeRo.SaveOpen
                                     new XAttribute("id", i + "," + j));
                         TableCell tc = tr.Cells[j];
                         TextRange tx = new TextRange(tc.ElementStart, tc.ElementEnd);
-                        // Setting tx.Text writes the stripped text back into the document's cell,
-                        // so saving changes the live table content.
-                        if (tx.Text.Contains("\r"))
-                            tx.Text = tx.Text.Replace("\r", "");
+                        // The cell's text without '\r', taken as a copy so the live cell keeps its
+                        // content and formatting.
+                        string text = tx.Text.Replace("\r", "");
 
-                        if (tx.Text != "" && tx.Text != "\r")
+                        if (text != "" && text != "\r")
                         {
 
-                            eleCell.Add(new XAttribute("Text", tx.Text));
+                            eleCell.Add(new XAttribute("Text", text));
                             eleCell.Add(new XAttribute("font-family", tc.FontFamily));
                             eleCell.Add(new XAttribute("font-size", tc.FontSize));
                             eleCell.Add(new XAttribute("font-stretch", tc.FontStretch));
                             eleCell.Add(new XAttribute("font-style", tc.FontStyle));
                             eleCell.Add(new XAttribute("font-weight", tc.FontWeight));
                             eleCell.Add(new XAttribute("alignment", tc.TextAlignment));
-                            eleCell.Add(tx.Text);
+                            eleCell.Add(text);
                             texttable.Add(eleCell);
                         }
                     }
