@@ -920,8 +920,10 @@ namespace SymeRo.SaveOpen
                             _nx = double.Parse(_strarray[1]);
                             _ny = double.Parse(_strarray[2]);
                         }
-
-
+                        // A new shape's rotateTransform is the rotation in its RenderTransform.
+                        shape.rotateTransform.Angle = _nangle;
+                        shape.rotateTransform.CenterX = _nx;
+                        shape.rotateTransform.CenterY = _ny;
                     }
                     else if (_strT.Count() > 9 && _strT.Substring(0, 9) == "translate")
                     {
