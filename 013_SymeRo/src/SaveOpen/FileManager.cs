@@ -123,8 +123,8 @@ namespace SymeRo.SaveOpen
                         load.TextName.Text = (System.Windows.Application.Current.FindResource("GuidanceWaiting")).ToString();
                         load.Show();
                     }
-                    // Only .iwb is written. Other chosen extensions do nothing and leave the
-                    // loading window open.
+                    // Only .iwb is written. Any other chosen extension closes the loading window
+                    // and is reported as a failed save.
                     if (!string.IsNullOrEmpty(filepath))
                     {
                         string s = Path.GetExtension(filepath);
@@ -142,9 +142,11 @@ namespace SymeRo.SaveOpen
                                 break;
                             case ".xls":
                             case ".xlsx":
-                                break;
                             case ".doc":
                             case ".docx":
+                            default:
+                                load?.Close();
+                                MessageBoxEx.TimeShow((System.Windows.Application.Current.FindResource("SaveOpen_Loacldefeated")).ToString());
                                 break;
                         }
                     }
@@ -159,6 +161,7 @@ namespace SymeRo.SaveOpen
                 string SaveOpen_Loacldefeated = (System.Windows.Application.Current.FindResource("SaveOpen_Loacldefeated")).ToString();
                 System.Windows.Application.Current.Dispatcher.Invoke(new Action(() =>
                 {
+                    load?.Close();
                     ExcuteMenuCommand.GetInstance(null).mainMenu.btnSave.IsEnabled = true;
                     MessageBoxEx.TimeShow(SaveOpen_Loacldefeated);
                 }));
@@ -190,9 +193,12 @@ namespace SymeRo.SaveOpen
                             break;
                         case ".xls":
                         case ".xlsx":
-                            break;
                         case ".doc":
                         case ".docx":
+                        default:
+                            // Only .iwb is written; any other extension is reported as failed.
+                            load.Close();
+                            MessageBoxEx.TimeShow((System.Windows.Application.Current.FindResource("SaveOpen_Loacldefeated")).ToString());
                             break;
                     }
                 }
@@ -206,6 +212,7 @@ namespace SymeRo.SaveOpen
                 string SaveOpen_Loacldefeated = (System.Windows.Application.Current.FindResource("SaveOpen_Loacldefeated")).ToString();
                 System.Windows.Application.Current.Dispatcher.Invoke(new Action(() =>
                 {
+                    load?.Close();
                     MessageBoxEx.TimeShow(SaveOpen_Loacldefeated);
                 }));
                 System.Windows.Application.Current.Dispatcher.Invoke(new Action(() =>
