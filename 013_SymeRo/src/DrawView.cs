@@ -1799,14 +1799,15 @@ namespace SymeRo
                                     PageManager.GetInstance().TeachingInsertMedia(element);
                                     break;
                                 case "zip":
-                                    // Extracts into the shared TempFolder without clearing it
-                                    // first, so files left from an earlier archive are inserted
-                                    // again.
-                                    if (UnZip(text, CommonVariable.s_TempFilePath + "TempFolder"))
+                                    // Each archive is extracted into a new folder of its own under
+                                    // TempFolder, so only its files are inserted, and media already
+                                    // inserted from an earlier archive keep their files.
+                                    string zipFolder = CommonVariable.s_TempFilePath + "TempFolder\\" + Guid.NewGuid().ToString("N");
+                                    if (UnZip(text, zipFolder))
                                     {
                                         try
                                         {
-                                            var Address = CommonVariable.s_TempFilePath + "TempFolder";
+                                            var Address = zipFolder;
                                             //去除文件夹和子文件的只读属性
                                             //去除文件夹的只读属性
                                             DirectoryInfo fileInfo = new DirectoryInfo(Address);
@@ -1816,8 +1817,8 @@ namespace SymeRo
                                             //判断文件夹是否还存在
                                             if (Directory.Exists(Address))
                                             {
-                                                // Only files directly under TempFolder are inserted.
-                                                // Files in extracted subfolders are ignored.
+                                                // Only files directly under the archive's folder
+                                                // are inserted. Files in its subfolders are ignored.
                                                 foreach (string f in Directory.GetFileSystemEntries(Address))
                                                 {
                                                     if (File.Exists(f))
